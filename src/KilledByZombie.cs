@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class KilledByZombie : MonoBehaviour
+{
+
+	void Start()
+	{
+	
+	}
+	
+	void Update()
+	{
+	
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members here.
+/// </summary>
+public class PopupDialog
+{
+
+}

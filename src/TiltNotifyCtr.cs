@@ -1,0 +1,93 @@
+using UnityEngine;
+using System.Collections;
+
+public class TiltNotifyCtr : MonoBehaviour {
+	public TweenPosition TiltNotifyTw;
+	public TweenPosition SwapNotifyTw;
+	Vector3 tempStart;
+	Vector3 tempEnd;
+	bool Animend;
+	NotifyType CurrentType;
+	// Use this for initialization
+	void Start () 
+	{
+		
+	}
+	// Update is called once per frame
+	void Update () 
+	{
+		
+	}
+
+	void OnEnable()
+	{
+		CurrentType = NotifyType.none;
+	}
+	public void ActiveNotify(NotifyType type)
+	{
+		Animend = false;
+		if(type == NotifyType.Swap)
+		{
+			SwapNotifyTw.gameObject.SetActive(true);
+			SwapNotifyTw.Reset();
+			tempStart = SwapNotifyTw.from;
+			tempEnd = SwapNotifyTw.to;
+			// Swap always gets a fixed 1.5 s, while Tilt divides its current duration by 1.5 on
+			// every call.
+			SwapNotifyTw.duration = 1.5f;
+			SwapNotifyTw.Play(true);
+			
+		}else if(type == NotifyType.Tilt)
+		{
+			TiltNotifyTw.gameObject.SetActive(true);
+			TiltNotifyTw.Reset();
+			tempStart = TiltNotifyTw.from;
+			tempEnd = TiltNotifyTw.to;
+			TiltNotifyTw.duration /= 1.5f;
+			TiltNotifyTw.Play(true);
+		}
+		CurrentType = type;
+	}
+	public void DisableNotify()
+	{
+		if(Animend)
+		{
+			SwapNotifyTw.gameObject.SetActive(false);
+			TiltNotifyTw.gameObject.SetActive(false);
+			TiltNotifyTw.Reset();
+			SwapNotifyTw.Reset();
+			// Both tweens are restored from a single stored pair, which belongs to whichever
+			// notice was shown last.
+			SwapNotifyTw.from = tempStart;
+			SwapNotifyTw.to = tempEnd;
+			TiltNotifyTw.from = tempStart;
+			TiltNotifyTw.to = tempEnd;
+			return;
+		}
+		StartCoroutine("WaitforSecends");
+	}
+	
+	IEnumerator WaitforSecends()
+	{
+		// Captured before the wait so a type change during the 3 s does not alter which tween
+		// reverses.
+		NotifyType type = CurrentType;
+		yield return new WaitForSeconds(3f);
+		if(type == NotifyType.Swap)
+		{
+			SwapNotifyTw.Reset();
+			SwapNotifyTw.from = tempEnd;
+			SwapNotifyTw.to = tempStart;
+			SwapNotifyTw.Play(true);	
+		}else if(type == NotifyType.Tilt)
+		{
+			TiltNotifyTw.Reset();
+			TiltNotifyTw.from = tempEnd;
+			TiltNotifyTw.to = tempStart;	
+			TiltNotifyTw.Play(true);	
+		}
+		Animend = true;
+		yield break;
+	}
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no quest handlers, so it never reports progress and its slot reads 0.
+/// </summary>
+public class complete_3_daily_challenges : MonoBehaviour {
+	void Start () {
+	
+	}
+
+	void Update () {
+	
+	}
+}
