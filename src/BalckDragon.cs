@@ -7,7 +7,7 @@ using UnityEngine;
 /// sits on the god layer until Distance is covered. Disabling this component is how a run of the
 /// effect ends.
 /// </summary>
-public class BalckDragon:MonoBehaviour
+public class BalckDragon : Dragon
 {
     private const int GodLayer = 17;
     private const int DeathLayer = 18;
@@ -27,13 +27,12 @@ public class BalckDragon:MonoBehaviour
 	
 	public Transform mLavaDragonBody;
 	public Transform mNormalDragonBody;
-	public int Distance=1000;
 
 	/// <summary>
 	/// Undoes every change a dragon run makes, from any point in its coroutines. StopAllCoroutines
 	/// comes first so that no running step can set the god layer or dragon mode again afterwards.
 	/// </summary>
-	public void ResetDragon(){
+	public override void ResetDragon(){
 		StopAllCoroutines();
 
 		dLavactr.ResetDragon();

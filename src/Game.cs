@@ -84,7 +84,7 @@ public class Game : MonoBehaviour {
 	//scripts
 	private PlayerRunner       playerRunner  = null;
 	private PowerUpMgr         pickupMgr     = null;
-	private CharacterInf       inf           = null;
+	private CharacterInf       inf           = default(CharacterInf);
 	public  CellManager        cellManager;
 	public  ThirdPersonCamera  thirdPersonCamera;
 	public  QuestManager	   questManager;

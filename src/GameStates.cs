@@ -8,3 +8,10 @@ public class GameStates  {
     /// </summary>
     public static GameStatesEnum state = 0;
 }
+
+public class State {
+	/// <summary>
+	/// The menu state, in which a completed regular quest set is rewarded.
+	/// </summary>
+	public const GameStatesEnum STATE_MENU = GameStatesEnum.Title;
+}

@@ -7,7 +7,7 @@ using UnityEngine;
 /// Green twin of BalckDragon. Here the speed is restored after the landing tween starts, and the
 /// closing scream loops.
 /// </summary>
-public class GreenDragon : MonoBehaviour
+public class GreenDragon : Dragon
 {
     private const int GodLayer = 17;
     private const int DeathLayer = 18;
@@ -26,13 +26,12 @@ public class GreenDragon : MonoBehaviour
 
     public Transform mLavaDragonBody;
     public Transform mNormalDragonBody;
-    public int Distance = 1000;
 
     /// <summary>
     /// The tweens are reset both before and after the coroutines stop, so a tween started in the
     /// last frame is cleared as well.
     /// </summary>
-    public void ResetDragon()
+    public override void ResetDragon()
     {
 		dLavactr.ResetDragon();
 		dctr.ResetDragon();

@@ -803,7 +803,7 @@ public class NetworkManager  : MonoBehaviour {
 			int pr = int.Parse (result.jsonData["pr"].ToString ());
 			int prt = int.Parse (result.jsonData["prt"].ToString () );
 			
-			if(prt == (int)CurrencyType.coin)
+			if(prt == (int)CurrencyType.coins)
 			{
 				PlayerStats.totalCoins += pr;
 				QuestDataMgr.TotalCoinWithoutCost += pr;
@@ -811,7 +811,7 @@ public class NetworkManager  : MonoBehaviour {
 				
 				UIDataMgr.instance.setUICoins(PlayerStats.totalCoins);
 			}
-			else if(prt == (int)CurrencyType.health)
+			else if(prt == (int)CurrencyType.hearts)
 			{
 				PlayerStats.healthKit += pr;
 				UIDataMgr.instance.setUIHearts(PlayerStats.healthKit);

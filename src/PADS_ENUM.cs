@@ -41,19 +41,6 @@ public enum ability
 	DEFAULT
 };
 
-public enum buff
-{
-	P1X = 0,
-	P2X,
-	P3X,
-	P5X,
-	P10X,
-	RUN_UNDER_SLIDING_OB,
-	IMMUNE_TO_FIRE,
-	FIRST_2_REVIVES_ARE_FREE,
-	DEFAULT
-};
-
 public enum power_ups
 {
 	Dragon_Boots = 0,
@@ -64,3 +51,46 @@ public enum power_ups
 
 	Default
 };
+
+/// <summary>
+/// Indexes into UICommon.g_arrayPages: the store, the settings, the post page that the name prompt
+/// returns to, and the profile page that holds the prize panel.
+/// </summary>
+public enum pices
+{
+	MAG = 8,
+	SET = 7,
+	TOP = 3,
+	PRIZE = 5
+}
+
+/// <summary>
+/// Indexes into UICommon.g_arrayPages for the checkout: the post page with its quests and rank
+/// rows, and the profile page that holds the leaderboards.
+/// </summary>
+public enum PAGE_NAME_CHECKOUT
+{
+	Post = 3,
+	MenuQuest = 3,
+	MenuLeaderBoard = 5
+}
+
+public enum FlyBarType
+{
+	Dragon = Game.RAGEBAR_TYPE_FULL
+}
+
+public class Define
+{
+	/// <summary>
+	/// Order of the run statistics on the post page, as UIDataMgr.GameOverUI fills them.
+	/// </summary>
+	public enum RUN_STATISTIC_INDEX
+	{
+		RUN_SCORE,
+		RUN_DISTANCE,
+		RUN_COINS,
+		RUN_MULTIPLIER,
+		MAX_COUNT
+	}
+}

@@ -398,13 +398,13 @@ public class PanelStoreTabs : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Runs CheckQuests once for each active quest slot that holds a SPEND_GOLD quest, so two such
+	/// Runs CheckQuests once for each active quest slot that holds a SPENT_COINS quest, so two such
 	/// slots mean two checks.
 	/// </summary>
 	public void SpendCoinQuestCheck()
 	{
 			foreach(int i in QuestData.instance.iCurIndex){
-				if(i == (int)QuestType.SPEND_GOLD){
+				if(i == (int)QuestDataType.SPENT_COINS){
 					QuestData.instance.CheckQuests(true);
 				}
 			}

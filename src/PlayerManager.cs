@@ -3,32 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum Characters
-{
-	DefaultPlayer1,
-	DefaultPlayer2
-}
-
-public enum DAMAGETYPE
-{
-	NONE,
-	ONFIRE,
-	FALLDOWN,
-	FALLINTOWATER,
-	CRASHED,
-	SPIKY,
-	KILLEDBYZOMBIE,
-	ROLLRUN,
-	ROLLDIE,
-	CUTHALF,
-	FALLINLAVA,
-	CRASHEDINWOLF
-}
-
 public class PlayerManager : MonoBehaviour
 {
-	public delegate void PlayerChangedNtf();
-
 	private enum PlayerPos
 	{
 		LEFT,
@@ -263,7 +239,7 @@ public class PlayerManager : MonoBehaviour
 	{
 		Instance = this;
 		Application.targetFrameRate = 500;
-		// Reads the last chosen character, defaulting to index 1 (DefaultPlayer2) when none is
+		// Reads the last chosen character, defaulting to index 1 (DefaultPlayer1) when none is
 		// stored.
 		CurrentPlayer = (Characters)SPPrefs.GetInt("currentCharacter", 1);
 		PlayerOriPoint = LoadMgrTest.Instance.PlayerstartP;

@@ -192,7 +192,7 @@ public class PrizeAward:MonoBehaviour
 	        return ret;
 	    }
 		
-		public static AwardPrize CurrentPrize=null;
+		public static AwardPrize CurrentPrize=default(AwardPrize);
 		public static bool hasPrize=false;
 
 		/// <summary>

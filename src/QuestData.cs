@@ -3,6 +3,19 @@ using System.Collections.Generic;
 
 public class QuestData : MonoBehaviour {
 	
+    /// <summary>
+    /// Slots of iCurIndex after the daily quest in slot 0.
+    /// </summary>
+    public enum QuestType
+    {
+        WeeklyQuest_1 = 1,
+        WeeklyQuest_2,
+        WeeklyQuest_3,
+        RegulerQuest_1,
+        RegulerQuest_2,
+        RegulerQuest_3
+    }
+
     public static QuestData instance;
     public bool isDailyQuestDone = false;
     public bool isDailyRewarded = false;

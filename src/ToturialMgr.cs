@@ -104,9 +104,9 @@ public class ToturialMgr : MonoBehaviour
 		{
 			return;
 		}
-		// A step does its one-time work only in the NONE state. INIT finishes itself at once, so
+		// A step does its one-time work only in the PREPARE state. INIT finishes itself at once, so
 		// it must not be forced back to BEGIN.
-		if (StepStatus == ToturialStepStatus.NONE)
+		if (StepStatus == ToturialStepStatus.PREPARE)
 		{
 			PrepareForEnterStep();		// set resources and others
 			UpdateStepMachine();		// update machine
