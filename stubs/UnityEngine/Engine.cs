@@ -65,9 +65,13 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        /// <summary>Empties the scene and the clock, for a new start in the same process.</summary>
+        /// <summary>
+        /// Empties the scene and the clock and reloads the scripts' statics, as entering play mode
+        /// does, for a new start in the same process.
+        /// </summary>
         public static void Reset()
         {
+            ReloadScripts();
             foreach (GameObject go in s_scene.ToArray()) go.m_destroyed = true;
             s_scene.Clear();
             s_coroutines.Clear();
@@ -78,6 +82,61 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             PlayerPrefs.Reload();
+        }
+
+        static List<KeyValuePair<FieldInfo, Func<object>>> s_scriptStatics;
+
+        /// <summary>
+        /// Puts every static field of the script assemblies (those built against the engine, tests
+        /// aside) back to the value its initializer gave it, as Unity's domain reload does.
+        /// </summary>
+        static void ReloadScripts()
+        {
+            if (s_scriptStatics != null)
+            {
+                foreach (KeyValuePair<FieldInfo, Func<object>> f in s_scriptStatics) f.Key.SetValue(null, f.Value());
+                return;
+            }
+            s_scriptStatics = new List<KeyValuePair<FieldInfo, Func<object>>>();
+            foreach (Assembly asm in ScriptAssemblies())
+                foreach (Type t in asm.GetTypes())
+                {
+                    if (t.ContainsGenericParameters) continue;
+                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!f.IsLiteral && !f.IsInitOnly)
+                            s_scriptStatics.Add(new KeyValuePair<FieldInfo, Func<object>>(f, Initial(f.GetValue(null))));
+                }
+        }
+
+        static Func<object> Initial(object v)
+        {
+            if (v == null || v is string || v.GetType().IsValueType) return () => v;
+            if (v is Array)
+            {
+                Array copy = (Array)((Array)v).Clone();
+                return () => copy.Clone();
+            }
+            Type t = v.GetType();
+            if (v is ICollection && ((ICollection)v).Count == 0 && t.GetConstructor(Type.EmptyTypes) != null)
+                return () => Activator.CreateInstance(t);
+            return () => v;
+        }
+
+        static IEnumerable<Assembly> ScriptAssemblies()
+        {
+            string engine = typeof(Engine).Assembly.GetName().Name;
+            List<Assembly> found = new List<Assembly>(), todo = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            for (int i = 0; i < todo.Count; i++)
+            {
+                AssemblyName[] refs = todo[i].GetReferencedAssemblies();
+                if (!Array.Exists(refs, r => r.Name == engine) || found.Contains(todo[i])) continue;
+                foreach (AssemblyName r in refs)
+                    if (!r.Name.StartsWith("System") && r.Name != engine)
+                        try { todo.Add(Assembly.Load(r)); } catch (System.IO.IOException) { }
+                if (!Array.Exists(refs, r => r.Name.StartsWith("xunit"))) found.Add(todo[i]);
+            }
+            return found;
         }
 
         static void Frame(float dt)
@@ -221,14 +280,37 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
-                if (f.GetValue(c) != null) continue;
                 Type t = f.FieldType;
+                Array items = f.GetValue(c) as Array;
+                if (items != null && t.GetElementType() != null && IsEngineType(t.GetElementType()))
+                    for (int i = 0; i < items.Length; i++)
+                        if (items.GetValue(i) == null) items.SetValue(BlankOf(t.GetElementType(), f.Name + i), i);
+                if (f.GetValue(c) != null) continue;
                 if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
-                else if (t == typeof(GameObject)) f.SetValue(c, Placeholder(f.Name, null));
-                else if (typeof(Component).IsAssignableFrom(t) && IsEngineType(t) && !t.IsAbstract) f.SetValue(c, Placeholder(f.Name, null).GetComponent(t));
                 else if (t == typeof(string)) f.SetValue(c, "");
+                else f.SetValue(c, BlankOf(t, f.Name));
             }
+        }
+
+        /// <summary>A blank placeholder for a field of an engine type: the object, or its component.</summary>
+        static object BlankOf(Type t, string name)
+        {
+            if (t == typeof(GameObject)) return Placeholder(name, null);
+            if (typeof(Component).IsAssignableFrom(t) && IsEngineType(t) && !t.IsAbstract) return Placeholder(name, null).GetComponent(t);
+            if (typeof(Object).IsAssignableFrom(t) && IsEngineType(t) && t.GetConstructor(Type.EmptyTypes) != null)
+            {
+                Object asset = (Object)Activator.CreateInstance(t);
+                asset.name = name;
+                return asset;
+            }
+            return null;
+        }
+
+        /// <summary>A blank placeholder object, as the start puts where the scene has art.</summary>
+        public static GameObject Blank(string name, Transform parent = null)
+        {
+            return Placeholder(name, parent);
         }
 
         static IEnumerable<FieldInfo> SerializedFields(Type type)

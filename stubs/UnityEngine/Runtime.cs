@@ -223,23 +223,35 @@ namespace UnityEngine
         public static bool isDebugBuild { get { return true; } }
         static bool Verbose { get { return Environment.GetEnvironmentVariable("UNITY_LOG") == "1"; } }
 
-        public static void Log(object message) { if (Verbose) Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Report("Warning: " + message); }
-        public static void LogError(object message) { Report("Error: " + message); }
-        public static void LogException(Exception e) { Report("Exception: " + e); }
+        public static void Log(object message) { Tell(Convert.ToString(message), LogType.Log); }
+        public static void LogWarning(object message) { Report("Warning: " + message, LogType.Warning); }
+        public static void LogError(object message) { Report("Error: " + message, LogType.Error); }
+        public static void LogException(Exception e) { Report("Exception: " + e, LogType.Exception); }
 
-        static void Report(string line)
+        static void Report(string line, LogType type)
         {
             Engine.Errors.Add(line);
+            Tell(line, type);
+        }
+
+        static void Tell(string line, LogType type)
+        {
             if (Verbose) Console.Error.WriteLine(line);
+            if (Application.s_logCallback != null) Application.s_logCallback(line, "", type);
         }
     }
 
     public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer, LinuxPlayer }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
     public static class Application
     {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        internal static LogCallback s_logCallback;
+        public static void RegisterLogCallback(LogCallback handler) { s_logCallback = handler; }
+
         public static int targetFrameRate = -1;
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }

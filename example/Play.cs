@@ -1,0 +1,192 @@
+// The engine's part of a running game, done by the start: it steps frames, delivers a player's input
+// (NGUI button clicks, swipes, tilt) and, in place of the physics engine, the triggers the runner
+// meets: road triggers as the runner's colliders enter them, and named props ("touch NAME").
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+namespace Example
+{
+    public class Play
+    {
+        public const float Dt = 1f / 30f;
+        readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+        public string LastServerReply = "-";
+
+        public Play()
+        {
+            Application.RegisterLogCallback((message, stack, type) =>
+            {
+                const string reply = "FinishRequest respString: ";
+                if (message.StartsWith(reply)) LastServerReply = message.Substring(reply.Length);
+            });
+        }
+
+        /// <summary>Steps frames until the title page shows, then wires the loaded pages' buttons.</summary>
+        public bool Boot(float maxSeconds = 30f)
+        {
+            for (float t = 0; t < maxSeconds; t += Dt)
+            {
+                Frame();
+                if (LoadUI.Instance != null && LoadUI.Instance.LoadFnished && UICommon.instance.g_arrayPages[10].activeInHierarchy)
+                {
+                    Scene.WireButtons();
+                    Wait(1f);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>One frame: the physics' triggers, then the engine's frame.</summary>
+        public void Frame()
+        {
+            Triggers();
+            Engine.Step(1, Dt);
+        }
+
+        public void Wait(float seconds)
+        {
+            for (float t = 0; t < seconds; t += Dt) Frame();
+        }
+
+        /// <summary>Carries out one line of input; answers what went wrong, or null.</summary>
+        public string Do(string line)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return null;
+            string arg = words.Length > 1 ? words[1].Trim() : "";
+            switch (words[0])
+            {
+                case "tap": return Tap(arg);
+                case "swipe": return Swipe(arg);
+                case "tilt":
+                    Input.acceleration = new Vector3(float.Parse(arg, CultureInfo.InvariantCulture), 0, 0);
+                    Frame();
+                    return null;
+                case "touch": return Touch(arg);
+                case "wait":
+                    Wait(float.Parse(arg, CultureInfo.InvariantCulture));
+                    return null;
+                default:
+                    return "unknown input; use: tap NAME | swipe up|down|left|right | tilt X | touch NAME | wait SECONDS";
+            }
+        }
+
+        /// <summary>A click on the shown button whose handler is name, as NGUI delivers it.</summary>
+        public string Tap(string name)
+        {
+            foreach (UIButtonMessage b in UnityEngine.Object.FindObjectsOfType(typeof(UIButtonMessage)))
+                if (b.functionName == name)
+                {
+                    b.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                    Frame();
+                    return null;
+                }
+            Frame();
+            return "no button " + name + " is shown";
+        }
+
+        public string Swipe(string direction)
+        {
+            Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f), by;
+            switch (direction)
+            {
+                case "up": by = new Vector2(0, 200); break;
+                case "down": by = new Vector2(0, -200); break;
+                case "left": by = new Vector2(-200, 0); break;
+                case "right": by = new Vector2(200, 0); break;
+                default: return "swipe up, down, left or right";
+            }
+            Input.touches = new[] { new UnityEngine.Touch { phase = TouchPhase.Began, position = from, tapCount = 1 } };
+            Frame();
+            Input.touches = new[] { new UnityEngine.Touch { phase = TouchPhase.Ended, position = from + by, tapCount = 1 } };
+            Frame();
+            Input.touches = new UnityEngine.Touch[0];
+            return null;
+        }
+
+        /// <summary>The runner meets a prop: the physics' trigger between it and each of the runner's colliders.</summary>
+        public string Touch(string name)
+        {
+            GameObject prop = Scene.NewProp(name);
+            if (prop == null) return "no prop " + name + "; props: " + string.Join(", ", Scene.PropNames);
+            Frame();
+            Collider trigger = prop.GetComponent<Collider>();
+            foreach (Collider body in RunnerColliders())
+            {
+                prop.SendMessage("OnTriggerEnter", body, SendMessageOptions.DontRequireReceiver);
+                body.gameObject.SendMessage("OnTriggerEnter", trigger, SendMessageOptions.DontRequireReceiver);
+            }
+            Frame();
+            UnityEngine.Object.Destroy(prop);
+            return null;
+        }
+
+        static List<Collider> RunnerColliders()
+        {
+            List<Collider> r = new List<Collider>();
+            if (PlayerManager.Instance == null) return r;
+            foreach (Collider c in PlayerManager.Instance.GetComponentsInChildren<Collider>())
+                if (!c.isTrigger) r.Add(c);
+            return r;
+        }
+
+        /// <summary>Enter and exit messages between the runner's colliders and the trigger boxes they are inside.</summary>
+        void Triggers()
+        {
+            List<Collider> bodies = RunnerColliders();
+            if (bodies.Count == 0) return;
+            HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+            foreach (BoxCollider box in UnityEngine.Object.FindObjectsOfType(typeof(BoxCollider)))
+            {
+                if (!box.isTrigger) continue;
+                foreach (Collider body in bodies)
+                {
+                    Vector3 p = box.transform.InverseTransformPoint(body.transform.position) - box.center;
+                    if (Math.Abs(p.x) * 2 <= box.size.x && Math.Abs(p.y) * 2 <= box.size.y && Math.Abs(p.z) * 2 <= box.size.z)
+                        now.Add(new KeyValuePair<Collider, Collider>(body, box));
+                }
+            }
+            foreach (KeyValuePair<Collider, Collider> pair in now)
+                if (!touching.Contains(pair)) Send("OnTriggerEnter", pair);
+            foreach (KeyValuePair<Collider, Collider> pair in touching)
+                if (!now.Contains(pair) && pair.Key && pair.Value) Send("OnTriggerExit", pair);
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+
+        static void Send(string message, KeyValuePair<Collider, Collider> pair)
+        {
+            pair.Value.gameObject.SendMessage(message, pair.Key, SendMessageOptions.DontRequireReceiver);
+            if (pair.Key) pair.Key.gameObject.SendMessage(message, pair.Value, SendMessageOptions.DontRequireReceiver);
+        }
+
+        /// <summary>What a player sees: the page shown and the figures on it.</summary>
+        public string State()
+        {
+            StringBuilder s = new StringBuilder();
+            List<string> pages = new List<string>();
+            if (UICommon.instance != null)
+                foreach (GameObject page in UICommon.instance.g_arrayPages)
+                    if (page != null && page.activeInHierarchy) pages.Add(page.name);
+            s.Append("page=").Append(pages.Count == 0 ? "-" : string.Join("+", pages));
+            s.Append(" state=").Append(GameStates.state);
+            s.Append(" score=").Append(PlayerStats.currentScore);
+            s.Append(" coins=").Append(PlayerStats.currentCoins).Append(" (total ").Append(PlayerStats.totalCoins).Append(")");
+            s.Append(" distance=").Append(PlayerStats.currentDistance);
+            s.Append(" hearts=").Append(PlayerStats.healthKit);
+            if (QuestData.instance != null)
+            {
+                List<string> q = new List<string>();
+                foreach (int i in QuestData.instance.iCurIndex)
+                    if (i >= 0) q.Add(QuestData.instance.szAllQuests[i] + ":" + QuestData.instance.iAllQuests[i]);
+                s.Append(" quests=[").Append(string.Join(", ", q)).Append("]");
+            }
+            s.Append(" server=").Append(LastServerReply);
+            return s.ToString();
+        }
+    }
+}

@@ -1,0 +1,682 @@
+// The game's scene, as the start builds it in place of the scene files that are not written: the
+// objects the code finds by tag, name and type with the game's own scripts on them, the prefabs it
+// loads by Resources path, one character and the smallest road tiles. References between the game's
+// scripts are set as the scene would set them; everything else is a blank placeholder.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Example
+{
+    public static class Scene
+    {
+        const int PlayerLayer = 9, CoinLayer = 15, InvisibleLayer = 16, DeathLayer = 18, RoadLayer = 21;
+
+        /// <summary>The pages of UICommon.g_arrayPages, by index.</summary>
+        public static readonly string[] Pages =
+        {
+            "PanelCongratulations", "PanelMainGame", "PanelNotEnough", "PanelPost", "PanelPostResult", "PanelProfile",
+            "PanelQuest", "PanelSetting", "PanelStore", "PanelTips", "PanelTitle", "PanelChest",
+        };
+
+        static readonly string[] NotPaged = { "PanelSaveMe", "PanelDisNotify", "PanellevelNotify", "PanelTiltNotify" };
+
+        /// <summary>The NGUI buttons: page (index, or a panel name under UICommon), handler, target script.</summary>
+        static readonly object[][] Buttons =
+        {
+            new object[] { 10, "onagamestart", typeof(UICommon) }, new object[] { 10, "onSetting", typeof(UICommon) },
+            new object[] { 10, "onChestInfo", typeof(UICommon) }, new object[] { 10, "toProfile", typeof(UIPanelTitleSwitch) },
+            new object[] { 10, "toQuest", typeof(UIPanelTitleSwitch) }, new object[] { 10, "toRank", typeof(UIPanelTitleSwitch) },
+            new object[] { 10, "toStore", typeof(UIPanelTitleSwitch) }, new object[] { 10, "OpenDebug", typeof(DebugMgr) },
+            new object[] { 1, "onPause", typeof(UICommon) }, new object[] { 1, "onUsingFullChargedPower", typeof(UICommon) },
+            new object[] { 1, "onGreenDragon", typeof(UICommon) }, new object[] { 1, "onBlackDragon", typeof(UICommon) },
+            new object[] { 1, "onDragonBoots", typeof(UICommon) }, new object[] { 1, "onFiveMultiplier", typeof(UICommon) },
+            new object[] { 2, "NECancel", typeof(UICommon) }, new object[] { 2, "NEStore", typeof(UICommon) },
+            new object[] { 3, "PostBack", typeof(UICommon) }, new object[] { 3, "getBack", typeof(UICommon) },
+            new object[] { 4, "onPlayAgain", typeof(UICommon) }, new object[] { 4, "getBack", typeof(UICommon) },
+            new object[] { 4, "toCoinsAHearts", typeof(UICommon) },
+            new object[] { 5, "onUnlock", typeof(PanelProfile) }, new object[] { 5, "PrizeInfo", typeof(UICommon) },
+            new object[] { 5, "getBack", typeof(UICommon) },
+            new object[] { 6, "getBack", typeof(UICommon) },
+            new object[] { 7, "doneSetting", typeof(UICommon) }, new object[] { 7, "CloseDebug", typeof(DebugMgr) },
+            new object[] { 7, "EnableFps", typeof(DebugMgr) }, new object[] { 7, "EnableLeveLNtf", typeof(DebugMgr) },
+            new object[] { 8, "getBack", typeof(UICommon) }, new object[] { 8, "backCH", typeof(PanelStoreTabs) },
+            new object[] { 0, "confirmCongratulations", typeof(PanelConfirmDialog) },
+            new object[] { 11, "onOpenBox", typeof(PanelChest) }, new object[] { 11, "next", typeof(PanelChest) },
+            new object[] { 11, "skip", typeof(PanelChest) },
+            new object[] { "PanelSaveMe", "SaveLife", typeof(MyUIMgr) },
+            new object[] { "PanelChestInfo", "DoneChestInfo", typeof(UICommon) },
+            new object[] { "PanelProfilePrize", "PrizeBack", typeof(UICommon) },
+            new object[] { "PanelProfilePrize", "CollectPrize", typeof(PrizeAward) },
+            new object[] { "PanelLogin", "SubmitName", typeof(PanelSubmitName) },
+            new object[] { "PanelLogin", "SubmitNameCancel", typeof(PanelSubmitName) },
+        };
+
+        static readonly string[] StoreHandlers =
+        {
+            "fbLogin", "fbLike", "ttFollow", "wVideo", "coin200", "coin1200", "coin13000", "coin28000", "heart5", "heart30",
+            "heart65", "heart140", "goldMagic", "dragonBoots", "greenDragon", "blackDragon", "FiveMultiplier", "ChestKey",
+            "armor", "dragon", "magnet", "doubleCoin", "doubleScore", "powerMeterCharging", "instantCoin", "instantPoint",
+        };
+
+        /// <summary>Quest checkers, one per catalogue entry, in catalogue order (JsonFile/Quests_1).</summary>
+        public static readonly Type[] QuestCheckers = QuestCheckerTypes();
+
+        /// <summary>The props the player meets on the road, delivered by the physics' trigger ("touch NAME").</summary>
+        public static readonly Dictionary<string, GameObject> Props = new Dictionary<string, GameObject>();
+
+        /// <summary>Builds the scene and its prefabs; the next frames start the game.</summary>
+        public static void Build()
+        {
+            Engine.Reset();
+            Props.Clear();
+            BuildPrefabs();
+            Camera cam = Obj("Main Camera").AddComponent<Camera>();
+            cam.tag = "MainCamera";
+            GameObject loading = Obj("LoadingScreen");
+            Obj("LoadUICam", loading.transform).tag = "LoadUI";
+            GameObject start = Obj("StartLoad", null, false);
+            StartLoad startLoad = start.AddComponent<StartLoad>();
+            startLoad.Playerstart = Obj("PlayerStart").transform;
+            startLoad.CoinsStart = Obj("ForestCoinStart").transform;
+            startLoad.FontCacheObj = Obj("FontCache").transform;
+            start.SetActive(true);
+        }
+
+        // ---- building blocks ----
+
+        static GameObject Obj(string name, Transform parent = null, bool active = true, int layer = 0)
+        {
+            GameObject go = Engine.Blank(name, parent);
+            go.layer = layer;
+            go.SetActive(active);
+            return go;
+        }
+
+        static T Add<T>(GameObject go, bool enabled = true) where T : MonoBehaviour
+        {
+            T c = go.AddComponent<T>();
+            c.enabled = enabled;
+            return c;
+        }
+
+        static BoxCollider Box(GameObject go, Vector3 center, Vector3 size, bool trigger)
+        {
+            BoxCollider box = go.AddComponent<BoxCollider>();
+            box.center = center;
+            box.size = size;
+            box.isTrigger = trigger;
+            return box;
+        }
+
+        static Transform At(string name, Transform parent, float x, float z, float yaw = 0f)
+        {
+            Transform t = Obj(name, parent).transform;
+            t.localPosition = new Vector3(x, 0, z);
+            t.localEulerAngles = new Vector3(0, yaw, 0);
+            return t;
+        }
+
+        static void Button(Transform page, string handler, GameObject target)
+        {
+            GameObject b = Obj("Button_" + handler, page);
+            UIButtonMessage msg = b.AddComponent<UIButtonMessage>();
+            msg.target = target;
+            msg.functionName = handler;
+        }
+
+        // ---- prefabs ----
+
+        static void BuildPrefabs()
+        {
+            Engine.Prefab("Prefabs/SoundEffects", root => root.AddComponent<SoundEffects>());
+            Engine.Prefab("Prefabs/LoadMgr", root => root.AddComponent<LoadMgrTest>());
+            Dictionary<string, GameObject> ui = new Dictionary<string, GameObject>();
+            foreach (string name in NotPaged) ui[name] = Engine.Prefab("UI/" + name, root => UiPanel(root, name));
+            for (int i = 0; i < Pages.Length; i++)
+                if (i != 1 && i != 10)
+                {
+                    int page = i;
+                    ui[Pages[i]] = Engine.Prefab("UI/" + Pages[i], root => PageContent(root, page));
+                }
+            Engine.Prefab("Prefabs/loadpfb", Game);
+        }
+
+        static void UiPanel(GameObject root, string name)
+        {
+            if (name == "PanelSaveMe")
+            {
+                GameObject psave = Obj("PanelPsave", root.transform);
+                Add<UIaProgessBar>(Obj("SavePanelBar", psave.transform));
+                Obj("HealthKitNum", psave.transform).AddComponent<UILabel>();
+                Add<InitUiData>(root).UI = Obj("ButtonSave", psave.transform).AddComponent<UIButtonMessage>();
+                root.GetComponent<InitUiData>().UI.functionName = "SaveLife";
+                root.SetActive(false);
+            }
+            else if (name == "PanelDisNotify") Add<DisNotify>(root);
+            else if (name == "PanellevelNotify") Add<LevelNtf>(root);
+            else if (name == "PanelTiltNotify") Add<TiltNotifyCtr>(root);
+        }
+
+        /// <summary>A page's script, as its prefab carries it.</summary>
+        static void PageContent(GameObject root, int page)
+        {
+            switch (page)
+            {
+                case 0: Add<PanelConfirmDialog>(root); break;
+                case 3: Add<PanelPost>(root); break;
+                case 5: Add<PanelProfile>(root); ProfileCells(root); break;
+                case 6: Add<PanelQuestTabs>(root); break;
+                case 8:
+                    PanelStoreTabs store = Add<PanelStoreTabs>(root);
+                    store.PowerUpNumLabel = Blanks("PowerUpNumLabel", 5);
+                    Transform powerUps = Obj("PanelPowerUp", root.transform.Find("Panel/PanelBody/PanelContent")).transform;
+                    for (int i = 0; i < 5; i++) Obj("PowerUp" + i, powerUps);
+                    foreach (string h in StoreHandlers) Button(root.transform, h, root);
+                    Add<UIaToggleTab>(Obj("PanelTabs", root.transform.Find("Panel/PanelBody")));
+                    break;
+                case 9: Add<PanelTips>(root); break;
+                case 11: Add<PanelChest>(root); break;
+            }
+            if (page == 5) Add<UIaToggleTab>(root.transform.Find("Panel/PanelBody/PanelTabs").gameObject);
+            if (page == 7)
+            {
+                SoundSlider(root, "SliderSound", "SetSound");
+                SoundSlider(root, "SliderMusic", "SetMusic");
+            }
+        }
+
+        static void SoundSlider(GameObject page, string name, string handler)
+        {
+            UIaProgessBar bar = Add<UIaProgessBar>(Obj(name, page.transform));
+            bar.functionName = handler;
+            bar.control = true;
+            bar.handlerStart = -300;
+            bar.handlerEnd = 300;
+        }
+
+        static GameObject[] Blanks(string name, int count)
+        {
+            GameObject[] r = new GameObject[count];
+            for (int i = 0; i < count; i++) r[i] = Engine.Blank(name + i);
+            return r;
+        }
+
+        /// <summary>The profile's character cells, one per entry of JsonFile/CharacterInfo.</summary>
+        static void ProfileCells(GameObject page)
+        {
+            Transform grid = page.transform.Find("Panel/PanelBody/PanelChar/PanelSelect/Grid");
+            TextAsset info = (TextAsset)Resources.Load("JsonFile/CharacterInfo");
+            int count = info == null ? 1 : CountCharacters(info.text);
+            for (int i = 0; i < count; i++)
+            {
+                UIaCharCell cell = Add<UIaCharCell>(Obj("Character" + i, grid));
+                cell.index = i;
+                Button(cell.transform, "onSelect", cell.gameObject);
+            }
+        }
+
+        static int CountCharacters(string json)
+        {
+            Dictionary<string, object> d = ZHMiniJSON.Json.Deserialize(json) as Dictionary<string, object>;
+            if (d == null) return 1;
+            foreach (object v in d.Values)
+                if (v is List<object>) return ((List<object>)v).Count;
+            return 1;
+        }
+
+        static Type[] QuestCheckerTypes()
+        {
+            TextAsset file = null;
+            try { file = (TextAsset)Resources.Load("JsonFile/Quests_1"); } catch (InvalidCastException) { }
+            List<Type> types = new List<Type>();
+            if (file == null) return types.ToArray();
+            Dictionary<string, object> d = (Dictionary<string, object>)ZHMiniJSON.Json.Deserialize(file.text);
+            foreach (object q in (List<object>)d["quests"])
+            {
+                Dictionary<string, object> entry = (Dictionary<string, object>)q;
+                string checker = entry.ContainsKey("checker") ? entry["checker"].ToString() : null;
+                types.Add(checker == null ? null : typeof(Game).Assembly.GetType(checker));
+            }
+            return types.ToArray();
+        }
+
+        // ---- the game ----
+
+        /// <summary>The main prefab that LoadMgrTest loads: the runner, the road, the managers and the UI.</summary>
+        static void Game(GameObject root)
+        {
+            Transform rootT = root.transform;
+
+            // The runner: GameMgr is the object PlayerRunner moves; the character rides under it.
+            GameObject gm = Obj("GameMgr", rootT, false, RoadLayer);
+            gm.tag = "GameMgr";
+            Box(gm, Vector3.zero, new Vector3(0.5f, 1f, 0.5f), false);
+            Game game = Add<Game>(gm);
+            GameMgr gameMgr = Add<GameMgr>(gm);
+            PlayerManager pm = Add<PlayerManager>(gm);
+            PlayerRunner runner = Add<PlayerRunner>(gm);
+            PowerUpMgr powerUps = Add<PowerUpMgr>(gm);
+            PickUpMgr pickUps = Add<PickUpMgr>(gm);
+            ChestMgr chests = Add<ChestMgr>(gm);
+            SkyBoxMgr sky = Add<SkyBoxMgr>(gm);
+            Add<PlayerStatusMachine>(gm);
+            Add<PlayerSound>(gm);
+            PlayerAbilityMgr abilities = Add<PlayerAbilityMgr>(gm);
+            Add<PlayerHelthMgr>(gm).playerMgr = pm;
+
+            GameObject character = Character("Player1", 1);
+            pm.Players = new[] { character.transform };
+            pm.runAnim = "run";
+            pm.DeathTrig = Obj("DeathTrig", gm.transform, true, DeathLayer).transform;
+            Box(pm.DeathTrig.gameObject, Vector3.zero, new Vector3(0.5f, 1f, 0.5f), false);
+            GameObject collector = Obj("NormalCoinCollect", gm.transform, true, 0);
+            Box(collector, Vector3.zero, new Vector3(0.5f, 1f, 0.5f), false);
+            coinsCollect collect = Add<coinsCollect>(collector);
+            score scoreFx = Add<score>(Obj("Score", rootT));
+            collect.mscore = scoreFx;
+            collect.mGling = Add<GlingEffect>(Obj("Gling", rootT, true, InvisibleLayer));
+            pm.NormalCoinCollect = collector.transform;
+            GameObject magnetZone = Obj("Magnet", gm.transform, false, 14);
+            Add<Magnet>(magnetZone).mscore = scoreFx;
+            pm.Magnet = magnetZone.transform;
+            pm.mGling = collect.mGling.transform;
+            pm.Playerctrl = runner;
+            pm.m_skyMgr = sky;
+            runner.parentObject = gm;
+            runner.pickupmgr = powerUps;
+
+            GameObject behaviours = Obj("Behaviours", gm.transform);
+            pm.OnFire = Death<OnFire>(behaviours, pm);
+            pm.FallDown = Death<FallDown>(behaviours, pm);
+            pm.FallInToWater = Death<FallInToWater>(behaviours, pm);
+            pm.Crashed = Death<Crashed>(behaviours, pm);
+            pm.Spickyed = Death<Spickied>(behaviours, pm);
+            pm.KilledByZombie = Death<KilledByZombie>(behaviours, pm);
+            pm.RollRun = Death<RollRun>(behaviours, pm);
+            pm.Rolldie = Death<RollDie>(behaviours, pm);
+            pm.GodBehavius = Death<GodBehavious>(behaviours, pm);
+            pm.Cuthalf = Death<CutHalf>(behaviours, pm);
+            pm.FallInLava = Death<FallInLava>(behaviours, pm);
+            pm.CrashedInWolf = Death<CrashedWolftree>(behaviours, pm);
+            pm.PlayerStartBehavious = Death<StartSenceCtr>(behaviours, pm);
+
+            DragonTweenCtr dragonTween = Add<DragonTweenCtr>(Obj("DragonTween", rootT));
+            dragonTween.PlayerMgr = pm;
+            gameMgr.DTctr = dragonTween;
+            gameMgr.PlayerMgr = pm;
+            pm.GodBehavius.GetComponent<GodBehavious>().dctr = dragonTween;
+            GreenDragon green = Dragon<GreenDragon>(behaviours, "GreenDragon", pm, dragonTween);
+            BalckDragon black = Dragon<BalckDragon>(behaviours, "BlackDragon", pm, dragonTween);
+            GreenDragon pickupDragon = Dragon<GreenDragon>(Obj("PickupDragon", gm.transform), "PickupDragon", pm, dragonTween);
+            chests.mGreenDragon = green;
+            chests.mBlackDragon = black;
+            chests.mDragonBoots = Add<DragonBoots>(behaviours, false);
+            chests.mMegaCoin = Add<MegaCoin>(behaviours, false);
+            chests.mScoreX5 = Add<ScoreX5>(behaviours, false);
+            chests.mReleaseCharacter = Add<ReleaseCharacter>(behaviours, false);
+            chests.mHeart = Add<Heart>(behaviours, false);
+            Armor armor = Add<Armor>(behaviours, false);
+            armor.PlayerMgr = armor.mPlayerMgr = pm;
+            armor.DeathTrigger = pm.DeathTrig;
+            pickUps.mArmor = armor;
+            CoinsX2 coinsX2 = Add<CoinsX2>(behaviours, false);
+            coinsX2.PlayerMgr = pm;
+            coinsX2.Effect = Add<DoubleCoinEffect>(Obj("DoubleCoinEffect", rootT));
+            pickUps.mCoinsX2 = coinsX2;
+            ScoreX2 scoreX2 = Add<ScoreX2>(behaviours, false);
+            scoreX2.PlayerMgr = pm;
+            scoreX2.Effect = Add<DoubleScoreEffect>(Obj("DoubleScoreEffect", rootT));
+            chests.mScoreX5.GetComponent<ScoreX5>().Effect = scoreX2.Effect;
+            pickUps.mScoreX2 = scoreX2;
+            magnet timedMagnet = Add<magnet>(behaviours, false);
+            timedMagnet.PlayerMgr = pm;
+            timedMagnet.NormalCoinCollect = collector.transform;
+            timedMagnet.mMagent = magnetZone.transform;
+            pickUps.mMagnet = timedMagnet;
+            pickUps.mDragon = pickupDragon;
+            abilities.FIRST_2_REVIVES_ARE_FREE = Add<first_2_Revive_Free>(behaviours, false);
+            abilities.IMMUNE_TO_FIRE = Add<Immune_Fire>(behaviours, false);
+            abilities.RUN_UNDER_SLIDING_OB = Add<Immune_Slide_Ob>(behaviours, false);
+
+            RandomItem item = Add<RandomItem>(Obj("RandomItem", rootT));
+            item.mPickUpMgr = powerUps;
+            powerUps.mChestMgr = chests;
+            powerUps.mPickupMgr = pickUps;
+            powerUps.randomItem = item;
+            powerUps.playerMgr = pm;
+
+            // Touch input.
+            TouchScreen touch = Add<TouchScreen>(Obj("TouchScreen", rootT));
+            touch.playerRunner = runner;
+            game.ts = touch;
+            pm.ts = touch;
+            runner.ts = touch;
+
+            // The road.
+            GameObject road = Obj("CellManager", rootT);
+            road.tag = "CellManager";
+            CellManager cells = Add<CellManager>(road);
+            cells.playerMgr = pm;
+            Road(cells);
+            pm.mcellmgr = cells;
+            runner.cellManager = cells;
+            game.cellManager = cells;
+            gameMgr.cellManager = cells;
+
+            WolfPlayerMgr wolf = Add<WolfPlayerMgr>(Obj("Wolf", rootT));
+            wolf.PlayerMgr = pm;
+            wolf.mCellMgr = cells;
+            pm.WolfMgr = wolf;
+
+            // The managers.
+            GameObject managers = Obj("Managers", rootT);
+            Add<PlayerStats>(managers);
+            Add<StaticVars>(managers);
+            Add<PlayerStorePowerUpData>(managers);
+            Add<PlayerUtilityData>(managers);
+            BoostUIAnim boost = Add<BoostUIAnim>(managers);
+            QuestDataMgr questMgr = Add<QuestDataMgr>(Obj("QuestDataMgr", rootT, false));
+            questMgr.QuestObj = Obj("QuestObj", questMgr.transform).transform;
+            questMgr.QuestCheckLogicBody = Checkers();
+            questMgr.gameObject.SetActive(true);
+            ToturialMgr tutorial = Add<ToturialMgr>(Obj("ToturialMgr", rootT));
+            tutorial.mCellMgr = cells;
+            tutorial.PlayerMgr = pm;
+            tutorial.mMtf = Add<ToturialNtf>(Obj("ToturialNtf", rootT));
+            QuestManager quests = Add<QuestManager>(managers);
+            game.questManager = quests;
+            game.playermgr = pm;
+            game.pm = powerUps;
+            game.mGameMgr = gameMgr;
+
+            // The UI.
+            GameObject uiRoot = Obj("UIRoot", rootT, false);
+            MyUIMgr uiMgr = Add<MyUIMgr>(uiRoot);
+            game.ui = uiMgr;
+            LoadUI load = Add<LoadUI>(uiRoot);
+            GameObject panelRoot = Obj("PanelRoot", uiRoot.transform);
+            UICommon common = Add<UICommon>(panelRoot, false);
+            UIDataMgr data = Add<UIDataMgr>(panelRoot, false);
+            data.Statu = new GameObject[6];
+            Add<PanelSubmitName>(Obj("PanelLogin", panelRoot.transform, false));
+            Obj("PanelChestInfo", panelRoot.transform, false);
+            Add<PanelProfilePrize>(Obj("PanelProfilePrize", panelRoot.transform, false));
+            GameObject hud = Obj(Pages[1], panelRoot.transform, false);
+            PanelMainGame main = Add<PanelMainGame>(hud);
+            GameObject resume = Obj("PanelGameResume", hud.transform, false);
+            uiMgr.m_Score = Obj("LabelScore", hud.transform).AddComponent<UILabel>();
+            uiMgr.m_Coins = Obj("LabelCoins", hud.transform).AddComponent<UILabel>();
+            Obj("LabelResumCountdown", resume.transform).AddComponent<UILabel>();
+            Obj("RangeBarSlider", hud.transform).AddComponent<UISlider>().sliderValue = 0f;
+            GameObject title = Obj(Pages[10], panelRoot.transform, false);
+            Add<UIPanelTitleSwitch>(title);
+            load.mUICommon = common;
+            load.mUIDataMgr = data;
+            load.Page1 = hud.transform;
+            load.Page10 = title.transform;
+            load.UISection = (string[])Pages.Clone();
+            load.UiNotPaged = (string[])NotPaged.Clone();
+            load.mData = Add<_Data>(managers, false);
+            load.mQuestData = Add<QuestData>(managers, false);
+            load.mPntfMgr = Add<PushNotificationManager>(managers, false);
+            load.NetWMgr = Add<NetworkManager>(managers, false);
+            load.mPrizeAward = Add<PrizeAward>(managers, false);
+            load.PcAnim = Add<ProfileSelectCharacterAnim>(Obj("ProfileAnim", rootT));
+            DebugMgr debug = Add<DebugMgr>(Obj("DebugMgr", rootT));
+            debug.mfps = Add<FPS>(Obj("FPS", rootT), false);
+            uiRoot.SetActive(true);
+            gm.SetActive(true);
+        }
+
+        /// <summary>The object that carries a script of this type in the main prefab.</summary>
+        static GameObject TargetOf(Type t, GameObject root)
+        {
+            MonoBehaviour c = Array.Find(root.GetComponentsInChildren<MonoBehaviour>(true), m => t.IsInstanceOfType(m));
+            return c == null ? null : c.gameObject;
+        }
+
+        static T Death<T>(GameObject holder, PlayerManager pm) where T : MonoBehaviour
+        {
+            T b = Add<T>(holder, false);
+            System.Reflection.FieldInfo f = typeof(T).GetField("PlayerMgr") ?? typeof(T).GetField("PlayerMger");
+            if (f != null && f.FieldType == typeof(PlayerManager)) f.SetValue(b, pm);
+            return b;
+        }
+
+        static T Dragon<T>(GameObject holder, string name, PlayerManager pm, DragonTweenCtr tween) where T : Dragon
+        {
+            T d = Add<T>(holder, false);
+            System.Reflection.FieldInfo[] fields = typeof(T).GetFields();
+            foreach (System.Reflection.FieldInfo f in fields)
+            {
+                if (f.FieldType == typeof(PlayerManager)) f.SetValue(d, pm);
+                if (f.FieldType == typeof(DragonTweenCtr)) f.SetValue(d, tween);
+            }
+            return d;
+        }
+
+        static MonoBehaviour[] Checkers()
+        {
+            MonoBehaviour[] bodies = new MonoBehaviour[56];
+            for (int i = 0; i < bodies.Length && i < QuestCheckers.Length; i++)
+            {
+                if (QuestCheckers[i] == null) continue;
+                GameObject go = Engine.Prefab("Quests/" + QuestCheckers[i].Name + i, null);
+                bodies[i] = (MonoBehaviour)go.AddComponent(QuestCheckers[i]);
+                bodies[i].enabled = false;
+            }
+            return bodies;
+        }
+
+        /// <summary>One character: what PlayerManager clones for each entry of Players.</summary>
+        static GameObject Character(string name, int id)
+        {
+            return Engine.Prefab("Characters/" + name, c =>
+            {
+                c.layer = PlayerLayer;
+                c.AddComponent<PlayerInfo>().Id = id;
+                c.AddComponent<Animation>();
+                c.AddComponent<CharacterController>();
+                c.AddComponent<ThirdPersonController>();
+                c.AddComponent<ThirdPersonCamera>();
+                c.AddComponent<HideAndSHowPlayer>();
+                c.AddComponent<PlayerToolKit>();
+            });
+        }
+
+        // ---- the road ----
+
+        /// <summary>Every tile the road draws from, each its own prefab: turns where the name says so, straights elsewhere.</summary>
+        static void Road(CellManager cells)
+        {
+            cells.forestTileStartHouse = Tile("forestTileStartHouse", "straight", start: true);
+            cells.forestTileHilljump = Tile("forestTileHilljump");
+            cells.forestTileHillupdown = Tile("forestTileHillupdown");
+            cells.forestTileHillcurve = Tile("forestTileHillcurve");
+            cells.forestTileBridge = Tile("forestTileBridge");
+            cells.forestTileTunnel = Tile("forestTileTunnel");
+            cells.forestTileTurn_LFH = Tile("LL_forestTurn", "LL");
+            cells.forestTileTurn_RFH = Tile("LR_forestTurn", "LR");
+            cells.forestTileTurn_TB = Tile("T_forestTurnTB", "T");
+            cells.forestTileTurn_Y = Tile("T_forestTurnY", "T");
+            cells.forestTilestraight = Tile("forestTilestraight");
+            cells.Lava_2M_Left = Tile("Lava_2M_Left");
+            cells.Lava_B_LL = Tile("Lava_B_LL");
+            cells.Lava_619 = Tile("Lava_619");
+            cells.Lava_534 = Tile("Lava_534");
+            cells.Lava_Long_MidBroken = Tile("Lava_Long_MidBroken");
+            cells.Lava_Long_OneSide_L = Tile("Lava_Long_OneSide_L");
+            cells.Lava_Long_OneSide_R = Tile("Lava_Long_OneSide_R");
+            cells.Lava_IN = Tile("lava_in_forest");
+            cells.Lava_OUT = Tile("lava_out_forest");
+            cells.skyTileCombine1 = Tile("skyTileCombine1");
+            cells.skyTileCombine2 = Tile("skyTileCombine2");
+            cells.skyTileCombine3 = Tile("skyTileCombine3");
+            cells.skyTileCombine4 = Tile("skyTileCombine4");
+            cells.skyTileCombine5 = Tile("skyTileCombine5");
+            cells.skyTileCombine6 = Tile("skyTileCombine6");
+            cells.skyTileCombine7 = Tile("skyTileCombine7");
+            cells.skyTileIn = Tile("skyTileIn");
+            cells.skyTileOUT = Tile("skyTileOUT");
+            cells.SkyTileInCastle = Tile("SkyTileInCastle");
+            cells.castleTileIn = Tile("castleTileIn");
+            cells.castleTileOut = Tile("castleTileOut");
+            cells.castleTileSideL = Tile("castleTileSideL");
+            cells.castleTileLiberary = Tile("castleTileLiberary");
+            cells.castleTileMainT = Tile("castleTileMainT");
+            cells.castleTileCorridor1 = Tile("castleTileCorridor1");
+            cells.castleTileCorridor2 = Tile("castleTileCorridor2");
+            cells.castleTileTowerT = Tile("castleTileTowerT");
+            cells.castleTileGreatHall = Tile("castleTileGreatHall");
+            cells.castleTilegardenL = Tile("castleTilegardenL");
+            cells.castleTilegardenstraight = Tile("castleTilegardenstraight");
+            cells.castleTilegardenT = Tile("castleTilegardenT");
+            cells.castleTileCombine = Tile("castleTileCombine");
+            cells.CastleTileInSky = Tile("CastleTileInSky");
+            cells.ForestTileCoinEnter = Tile("ForestTileCoinEnter");
+            cells.ForestTileCoin1 = Tile("ForestTileCoin1");
+            cells.ForestTileCoin2 = Tile("ForestTileCoin2");
+            cells.ForestTileCoin3 = Tile("ForestTileCoin3");
+            cells.ForestTileCoin4 = Tile("ForestTileCoin4");
+            cells.ForestTileCoinT = Tile("ForestTileCoinT");
+            cells.ForestTileCoinExit = Tile("ForestTileCoinExit");
+            cells.NomorlToturialRoad = Tile("ToturialRoadNormal", "straight", tutorial: true);
+            cells.LLToturialRoad = Tile("ToturialRoadLL", "straight", tutorial: true);
+            cells.LRToturialRoad = Tile("ToturialRoadLR", "straight", tutorial: true);
+            cells.Jump1ToturialRoad = Tile("ToturialRoadJump1", "straight", tutorial: true);
+            cells.Jump2ToturialRoad = Tile("ToturialRoadJump2", "straight", tutorial: true);
+            cells.Slide1ToturialRoad = Tile("ToturialRoadSlide1", "straight", tutorial: true);
+            cells.Slide2ToturialRoad = Tile("ToturialRoadSlide2", "straight", tutorial: true);
+            cells.DodgeToturialRoad = Tile("ToturialRoadDodge", "straight", tutorial: true);
+            cells.LavaToturialRoadL = Tile("ToturialRoadLavaL", "straight", tutorial: true);
+            cells.LavaToturialRoadR = Tile("ToturialRoadLavaR", "straight", tutorial: true);
+        }
+
+        /// <summary>
+        /// A tile 10 long from its start marker: waypoints every 2.5, a trigger that asks for the next
+        /// tile. A turn stops its waypoints at the junction 5 in, where its branches go off left
+        /// (endMarker1) and right (endMarker2) with their own waypoints and triggers.
+        /// </summary>
+        public static GameObject Tile(string name, string kind = "straight", bool start = false, bool tutorial = false)
+        {
+            return Engine.Prefab("Tiles/" + name, root =>
+            {
+                Transform t = root.transform;
+                TileMarker marker = root.AddComponent<TileMarker>();
+                marker.startMarker = At("startMarker", t, 0, 0);
+                bool turn = kind != "straight";
+                int count = turn ? 3 : 4;
+                marker.waypoints = new Transform[count];
+                for (int i = 0; i < count; i++) marker.waypoints[i] = At("wp" + i, t, 0, i * 2.5f);
+                if (!turn)
+                {
+                    marker.endMarker1 = At("endMarker1", t, 0, 10);
+                    marker.CellTrigger = RoadTrigger(t, "CellTrigger", 0, 5, 0);
+                }
+                else
+                {
+                    Box(root, new Vector3(0, 0, 2.5f), new Vector3(3, 4, 5), true);
+                    root.AddComponent<Camturntrig>();
+                    if (kind != "LR") marker.endMarker1 = Branch(marker, t, -1);
+                    if (kind != "LL") marker.endMarker2 = Branch(marker, t, 1);
+                    GameObject wall = Obj("Wall", t);
+                    wall.transform.localPosition = new Vector3(0, 0, 8);
+                    Box(wall, Vector3.zero, new Vector3(3, 4, 1), true);
+                    wall.AddComponent<CrashedTriger>();
+                }
+                if (start)
+                {
+                    StartRoadInFo info = root.AddComponent<StartRoadInFo>();
+                    info.PlayerStartP = At("PlayerStartP", t, 0, 0);
+                    info.CamStartP = At("CamStartP", t, 0, -2);
+                    root.AddComponent<Animation>();
+                }
+                if (tutorial) root.AddComponent<ToturialRoad>();
+            });
+        }
+
+        /// <summary>One branch of a turn: its waypoints, its exit marker and the trigger that builds on from it.</summary>
+        static Transform Branch(TileMarker marker, Transform t, int side)
+        {
+            Transform wps = At(side < 0 ? "LchildWaypoint" : "RchildWaypoint", t, 0, 5);
+            for (int i = 1; i <= 3; i++) At((side < 0 ? "L" : "R") + i, wps, side * 2.5f * i, 0);
+            if (side < 0) marker.LchildWaypoint = wps; else marker.RchildWaypoint = wps;
+            Transform trigger = RoadTrigger(t, side < 0 ? "LeftTrigger" : "RightTrigger", side * 4f, 5, side);
+            if (marker.CellTrigger == null) marker.CellTrigger = trigger;
+            return At(side < 0 ? "endMarker1" : "endMarker2", t, side * 7.5f, 5, side * 90f);
+        }
+
+        static Transform RoadTrigger(Transform tile, string name, float x, float z, int side)
+        {
+            GameObject go = Obj(name, tile);
+            go.transform.localPosition = new Vector3(x, 0, z);
+            Box(go, Vector3.zero, new Vector3(side == 0 ? 3 : 1, 4, side == 0 ? 1 : 3), true);
+            CellCreateTrig trig = go.AddComponent<CellCreateTrig>();
+            trig.isLT = side != 0;
+            trig.TriggrSide = side;
+            return go.transform;
+        }
+
+        /// <summary>
+        /// Gives the pages loaded from Resources their buttons, aimed at the scripts in the scene, as
+        /// the scene's pages are wired. Runs once the UI has loaded.
+        /// </summary>
+        public static void WireButtons()
+        {
+            GameObject root = UICommon.instance.transform.root.gameObject;
+            foreach (object[] b in Buttons)
+            {
+                Transform page = b[0] is int ? UICommon.instance.g_arrayPages[(int)b[0]].transform : UICommon.instance.transform.Find((string)b[0]);
+                if (!HasChild(page, "Button_" + b[1])) Button(page, (string)b[1], TargetOf((Type)b[2], root));
+            }
+        }
+
+        static bool HasChild(Transform t, string name)
+        {
+            foreach (Transform c in t) if (c.name == name) return true;
+            return false;
+        }
+
+        // ---- props ----
+
+        public static readonly string[] PropNames = { "Coin", "PowerUp", "Chest", "Obstacle" };
+
+        /// <summary>A new prop of that name, out of the runner's way until the physics delivers it.</summary>
+        public static GameObject NewProp(string name)
+        {
+            GameObject prop = null;
+            switch (name)
+            {
+                case "Coin":
+                    prop = Obj("Coin", null, true, CoinLayer);
+                    break;
+                case "PowerUp":
+                    prop = Obj("PowerUp", null, false, 0);
+                    RandomPickUp pickup = prop.AddComponent<RandomPickUp>();
+                    pickup.Item = PowerUpMgr.Instance.randomItem;
+                    pickup.Pmgr = PickUpMgr.Instance;
+                    pickup.PlayerMgr = PlayerManager.Instance;
+                    pickup.Banim = BoostUIAnim.Instance;
+                    prop.SetActive(true);
+                    break;
+                case "Chest":
+                    prop = Obj("Chest", null, false, 0);
+                    RandomChest chest = prop.AddComponent<RandomChest>();
+                    chest.Item = PowerUpMgr.Instance.randomItem;
+                    chest.mchestMgr = ChestMgr.Instance;
+                    chest.PlayerMgr = PlayerManager.Instance;
+                    prop.SetActive(true);
+                    break;
+                case "Obstacle":
+                    prop = Obj("Obstacle", null, true, 0);
+                    prop.AddComponent<CrashedTriger>();
+                    break;
+            }
+            if (prop == null) return null;
+            prop.transform.position = new Vector3(0, -1000, 0);
+            Box(prop, Vector3.zero, Vector3.one, true);
+            return prop;
+        }
+    }
+}
