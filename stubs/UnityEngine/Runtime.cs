@@ -216,6 +216,8 @@ namespace UnityEngine
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; }
+        /// <summary>As in Unity, a TextAsset's ToString is its text (the game's readers rely on it).</summary>
+        public override string ToString() { return text; }
     }
 
     public static class Debug
