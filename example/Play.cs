@@ -134,7 +134,7 @@ namespace Example
             return r;
         }
 
-        /// <summary>Enter and exit messages between the runner's colliders and the trigger boxes they are inside.</summary>
+        /// <summary>Enter and exit messages between the runner's colliders and the trigger boxes they overlap.</summary>
         void Triggers()
         {
             List<Collider> bodies = RunnerColliders();
@@ -142,13 +142,9 @@ namespace Example
             HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
             foreach (BoxCollider box in UnityEngine.Object.FindObjectsOfType(typeof(BoxCollider)))
             {
-                if (!box.isTrigger) continue;
+                if (!box.isTrigger || !box.enabled) continue;
                 foreach (Collider body in bodies)
-                {
-                    Vector3 p = box.transform.InverseTransformPoint(body.transform.position) - box.center;
-                    if (Math.Abs(p.x) * 2 <= box.size.x && Math.Abs(p.y) * 2 <= box.size.y && Math.Abs(p.z) * 2 <= box.size.z)
-                        now.Add(new KeyValuePair<Collider, Collider>(body, box));
-                }
+                    if (Overlap(body, box)) now.Add(new KeyValuePair<Collider, Collider>(body, box));
             }
             foreach (KeyValuePair<Collider, Collider> pair in now)
                 if (!touching.Contains(pair)) Send("OnTriggerEnter", pair);
@@ -156,6 +152,24 @@ namespace Example
                 if (!now.Contains(pair) && pair.Key && pair.Value) Send("OnTriggerExit", pair);
             touching.Clear();
             touching.UnionWith(now);
+        }
+
+        /// <summary>Whether the body's box, seen from the trigger, meets the trigger's box.</summary>
+        static bool Overlap(Collider body, BoxCollider trigger)
+        {
+            BoxCollider bodyBox = body as BoxCollider;
+            Vector3 center = bodyBox != null ? bodyBox.center : new Vector3(0, 0.5f, 0);
+            Vector3 size = bodyBox != null ? bodyBox.size : new Vector3(0.3f, 1f, 0.3f);
+            Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
+            for (int i = 0; i < 8; i++)
+            {
+                Vector3 corner = center + Vector3.Scale(new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f), size);
+                Vector3 p = trigger.transform.InverseTransformPoint(body.transform.TransformPoint(corner)) - trigger.center;
+                min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+                max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+            }
+            Vector3 h = trigger.size * 0.5f;
+            return min.x <= h.x && max.x >= -h.x && min.y <= h.y && max.y >= -h.y && min.z <= h.z && max.z >= -h.z;
         }
 
         static void Send(string message, KeyValuePair<Collider, Collider> pair)
@@ -185,6 +199,7 @@ namespace Example
                     if (i >= 0) q.Add(QuestData.instance.szAllQuests[i] + ":" + QuestData.instance.iAllQuests[i]);
                 s.Append(" quests=[").Append(string.Join(", ", q)).Append("]");
             }
+            if (ToturialMgr.IsInToturial) s.Append(" tutorial=").Append(ToturialMgr.mCurrStep);
             s.Append(" server=").Append(LastServerReply);
             return s.ToString();
         }

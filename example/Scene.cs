@@ -60,7 +60,22 @@ namespace Example
         };
 
         /// <summary>Quest checkers, one per catalogue entry, in catalogue order (JsonFile/Quests_1).</summary>
-        public static readonly Type[] QuestCheckers = QuestCheckerTypes();
+        public static readonly string[] QuestCheckers =
+        {
+            "Coin_ALl", "COIN_ONERUN", "RIDE_WOLF_TIMES_ONE_RUN", "RIDE_WOLF_MINUTES_ONE_RUN", "coins_on_wolf",
+            "coins_with_magnet_onerun", "spend_coins", "meter_onerun", "meter_without_collectcoin_onerun",
+            "meter_without_trpping_onerun", "score_all", "score_onerun", "score_without_collectcoin_onerun",
+            "score_without_powerups_onerun", "score_without_tripping_onerun", "score_without_dying_onerun",
+            "pickup_powerups", "pickup_armors", "pickup_dragons", "pickup_magnets", "pickup_2xcoins", "pickup_2xscore",
+            "pickup_armor_onrun", "pickup_dragon_onerun", "pickup_magnet_onerun", "pickup_2xcoins_onerun",
+            "pickup_2xscore_onerun", "pickup_powerups_onerun", "pickup_one_of_each", "fill_powermeter_times",
+            "use_abilities", "use_greendragon", "use_dragonBoots", "use_x5multiplier", "upgrade_armor", "upgrade_magnet",
+            "upgrade_2xscore", "upgrade_2xcoin", "pickup_mysterychest", "buy_mysterychest", "survive_obstacles",
+            "slide_obstacles", "jump_obstacles", "dodge_obstacles", "complete_daily_challenge",
+            "complete_weekly_challenge", "complete_3_daily_challenges", "unlock_characters",
+            "get_collectables_from_mysterychest", "crash_times", "losehead_times", "run_into_tripping_times",
+            "get_burned_times", "fall_into_water_times", "restore_life_with_hearts_times", "use_blackdragon",
+        };
 
         /// <summary>The props the player meets on the road, delivered by the physics' trigger ("touch NAME").</summary>
         public static readonly Dictionary<string, GameObject> Props = new Dictionary<string, GameObject>();
@@ -158,32 +173,65 @@ namespace Example
             else if (name == "PanelTiltNotify") Add<TiltNotifyCtr>(root);
         }
 
-        /// <summary>A page's script, as its prefab carries it.</summary>
+        /// <summary>A page's script and the parts of it the code reaches, as its prefab carries them.</summary>
         static void PageContent(GameObject root, int page)
         {
+            Transform t = root.transform;
             switch (page)
             {
                 case 0: Add<PanelConfirmDialog>(root); break;
-                case 3: Add<PanelPost>(root); break;
-                case 5: Add<PanelProfile>(root); ProfileCells(root); break;
-                case 6: Add<PanelQuestTabs>(root); break;
+                case 3:
+                    PanelPost post = Add<PanelPost>(root);
+                    foreach (GameObject cell in post.PostQuestCell)
+                    {
+                        Bar(cell.transform, "ON/PanelBar/SpriteBar");
+                        Bar(cell.transform, "OFF/PanelBar/SpriteBar");
+                    }
+                    break;
+                case 5:
+                    Add<PanelProfile>(root);
+                    ProfileCells(root);
+                    Rows(t.Find("Panel/PanelBody/PanelRank/PanelContentAllTime/PanelAllTimeRank/Grid"), 25);
+                    Rows(t.Find("Panel/PanelBody/PanelRank/PanelContentWeeklyCur/PanelWeeklyRank/Grid"), 25);
+                    Rows(t.Find("Panel/PanelBody/PanelRank/PanelContentWeeklyPrev/PanelWeeklyRank/Grid"), 25);
+                    Add<UIaToggleTab>(t.Find("Panel/PanelBody/PanelTabs").gameObject);
+                    break;
+                case 6:
+                    PanelQuestTabs quests = Add<PanelQuestTabs>(root);
+                    Add<UIaProgessBar>(quests.DailyProcess);
+                    Add<UIaProgessBar>(quests.QuestProcess);
+                    foreach (GameObject cell in quests.WeeklyCell) Bar(cell.transform, "SpriteBar");
+                    foreach (GameObject cell in quests.QuestCell) Bar(cell.transform, "SpriteBar");
+                    Add<UIaToggleTab>(t.Find("Panel/PanelBody/PanelTabs").gameObject);
+                    break;
+                case 7:
+                    SoundSlider(root, "SliderSound", "SetSound");
+                    SoundSlider(root, "SliderMusic", "SetMusic");
+                    break;
                 case 8:
                     PanelStoreTabs store = Add<PanelStoreTabs>(root);
-                    store.PowerUpNumLabel = Blanks("PowerUpNumLabel", 5);
-                    Transform powerUps = Obj("PanelPowerUp", root.transform.Find("Panel/PanelBody/PanelContent")).transform;
+                    foreach (GameObject cell in store.AbilityNumCell) Add<UIaStageProcessBar>(cell);
+                    Transform powerUps = t.Find("Panel/PanelBody/PanelContent/PanelPowerUp");
                     for (int i = 0; i < 5; i++) Obj("PowerUp" + i, powerUps);
-                    foreach (string h in StoreHandlers) Button(root.transform, h, root);
-                    Add<UIaToggleTab>(Obj("PanelTabs", root.transform.Find("Panel/PanelBody")));
+                    foreach (string h in StoreHandlers) Button(t, h, root);
+                    Add<UIaToggleTab>(t.Find("Panel/PanelBody/PanelTabs").gameObject);
                     break;
-                case 9: Add<PanelTips>(root); break;
+                case 9: Add<PanelTips>(root).LoadingBar = Bar(t, "LoadingBar"); break;
                 case 11: Add<PanelChest>(root); break;
             }
-            if (page == 5) Add<UIaToggleTab>(root.transform.Find("Panel/PanelBody/PanelTabs").gameObject);
-            if (page == 7)
-            {
-                SoundSlider(root, "SliderSound", "SetSound");
-                SoundSlider(root, "SliderMusic", "SetMusic");
-            }
+            // Pages whose scripts set their instance in Awake come loaded active; the rest wake when shown.
+            root.SetActive(page == 5 || page == 6 || page == 9 || page == 11);
+        }
+
+        /// <summary>A progress bar at path under parent.</summary>
+        static UIaProgessBar Bar(Transform parent, string path)
+        {
+            return Add<UIaProgessBar>(parent.Find(path).gameObject);
+        }
+
+        static void Rows(Transform grid, int count)
+        {
+            for (int i = 0; i < count; i++) Obj("Row" + i, grid);
         }
 
         static void SoundSlider(GameObject page, string name, string handler)
@@ -205,7 +253,7 @@ namespace Example
         /// <summary>The profile's character cells, one per entry of JsonFile/CharacterInfo.</summary>
         static void ProfileCells(GameObject page)
         {
-            Transform grid = page.transform.Find("Panel/PanelBody/PanelChar/PanelSelect/Grid");
+            Transform grid = page.transform.Find("Panel/PanelBody/PanelChar/PanelSelect/ClipPanel/Grid");
             TextAsset info = (TextAsset)Resources.Load("JsonFile/CharacterInfo");
             int count = info == null ? 1 : CountCharacters(info.text);
             for (int i = 0; i < count; i++)
@@ -223,22 +271,6 @@ namespace Example
             foreach (object v in d.Values)
                 if (v is List<object>) return ((List<object>)v).Count;
             return 1;
-        }
-
-        static Type[] QuestCheckerTypes()
-        {
-            TextAsset file = null;
-            try { file = (TextAsset)Resources.Load("JsonFile/Quests_1"); } catch (InvalidCastException) { }
-            List<Type> types = new List<Type>();
-            if (file == null) return types.ToArray();
-            Dictionary<string, object> d = (Dictionary<string, object>)ZHMiniJSON.Json.Deserialize(file.text);
-            foreach (object q in (List<object>)d["quests"])
-            {
-                Dictionary<string, object> entry = (Dictionary<string, object>)q;
-                string checker = entry.ContainsKey("checker") ? entry["checker"].ToString() : null;
-                types.Add(checker == null ? null : typeof(Game).Assembly.GetType(checker));
-            }
-            return types.ToArray();
         }
 
         // ---- the game ----
@@ -269,11 +301,15 @@ namespace Example
             pm.Players = new[] { character.transform };
             pm.runAnim = "run";
             pm.DeathTrig = Obj("DeathTrig", gm.transform, true, DeathLayer).transform;
-            Box(pm.DeathTrig.gameObject, Vector3.zero, new Vector3(0.5f, 1f, 0.5f), false);
+            Box(pm.DeathTrig.gameObject, new Vector3(0, 0.5f, 0), new Vector3(0.2f, 1f, 0.2f), false);
             GameObject collector = Obj("NormalCoinCollect", gm.transform, true, 0);
             Box(collector, Vector3.zero, new Vector3(0.5f, 1f, 0.5f), false);
             coinsCollect collect = Add<coinsCollect>(collector);
-            score scoreFx = Add<score>(Obj("Score", rootT));
+            GameObject scoreObj = Obj("Score", rootT, false);
+            score scoreFx = Add<score>(scoreObj);
+            scoreFx.LableArry = new[] { Add<ScoreEffect>(Obj("ScoreLabel", scoreObj.transform)) };
+            scoreFx.FlycoinsArry = new[] { Obj("FlyCoin", scoreObj.transform).transform };
+            scoreObj.SetActive(true);
             collect.mscore = scoreFx;
             collect.mGling = Add<GlingEffect>(Obj("Gling", rootT, true, InvisibleLayer));
             pm.NormalCoinCollect = collector.transform;
@@ -301,7 +337,12 @@ namespace Example
             pm.CrashedInWolf = Death<CrashedWolftree>(behaviours, pm);
             pm.PlayerStartBehavious = Death<StartSenceCtr>(behaviours, pm);
 
-            DragonTweenCtr dragonTween = Add<DragonTweenCtr>(Obj("DragonTween", rootT));
+            GameObject dragonBody = Obj("Dragon", rootT);
+            dragonBody.AddComponent<Animation>();
+            GameObject tweenObj = Obj("DragonTween", rootT, false);
+            DragonTweenCtr dragonTween = Add<DragonTweenCtr>(tweenObj);
+            dragonTween.Dragonfoot = Obj("Dragonfoot", dragonBody.transform).transform;
+            tweenObj.SetActive(true);
             dragonTween.PlayerMgr = pm;
             gameMgr.DTctr = dragonTween;
             gameMgr.PlayerMgr = pm;
@@ -319,6 +360,7 @@ namespace Example
             Armor armor = Add<Armor>(behaviours, false);
             armor.PlayerMgr = armor.mPlayerMgr = pm;
             armor.DeathTrigger = pm.DeathTrig;
+            armor.mArmor = Obj("ArmorShield", gm.transform, false).transform;
             pickUps.mArmor = armor;
             CoinsX2 coinsX2 = Add<CoinsX2>(behaviours, false);
             coinsX2.PlayerMgr = pm;
@@ -353,14 +395,19 @@ namespace Example
             pm.ts = touch;
             runner.ts = touch;
 
+            ToturialMgr tutorial = Add<ToturialMgr>(Obj("ToturialMgr", rootT));
+            tutorial.mMtf = Add<ToturialNtf>(Obj("ToturialNtf", rootT));
+            tutorial.PlayerMgr = pm;
+
             // The road.
-            GameObject road = Obj("CellManager", rootT);
+            GameObject road = Obj("CellManager", rootT, false);
             road.tag = "CellManager";
             CellManager cells = Add<CellManager>(road);
             cells.playerMgr = pm;
             Road(cells);
             pm.mcellmgr = cells;
             runner.cellManager = cells;
+            tutorial.mCellMgr = cells;
             game.cellManager = cells;
             gameMgr.cellManager = cells;
 
@@ -380,10 +427,6 @@ namespace Example
             questMgr.QuestObj = Obj("QuestObj", questMgr.transform).transform;
             questMgr.QuestCheckLogicBody = Checkers();
             questMgr.gameObject.SetActive(true);
-            ToturialMgr tutorial = Add<ToturialMgr>(Obj("ToturialMgr", rootT));
-            tutorial.mCellMgr = cells;
-            tutorial.PlayerMgr = pm;
-            tutorial.mMtf = Add<ToturialNtf>(Obj("ToturialNtf", rootT));
             QuestManager quests = Add<QuestManager>(managers);
             game.questManager = quests;
             game.playermgr = pm;
@@ -404,12 +447,14 @@ namespace Example
             Add<PanelProfilePrize>(Obj("PanelProfilePrize", panelRoot.transform, false));
             GameObject hud = Obj(Pages[1], panelRoot.transform, false);
             PanelMainGame main = Add<PanelMainGame>(hud);
+            Transform preItems = Obj("PanelPreItems", hud.transform).transform;
+            for (int i = 0; i < main.Abilities.Length; i++) main.Abilities[i] = Obj("Ability" + i, preItems);
             GameObject resume = Obj("PanelGameResume", hud.transform, false);
             uiMgr.m_Score = Obj("LabelScore", hud.transform).AddComponent<UILabel>();
             uiMgr.m_Coins = Obj("LabelCoins", hud.transform).AddComponent<UILabel>();
             Obj("LabelResumCountdown", resume.transform).AddComponent<UILabel>();
             Obj("RangeBarSlider", hud.transform).AddComponent<UISlider>().sliderValue = 0f;
-            GameObject title = Obj(Pages[10], panelRoot.transform, false);
+            GameObject title = Obj(Pages[10], panelRoot.transform);
             Add<UIPanelTitleSwitch>(title);
             load.mUICommon = common;
             load.mUIDataMgr = data;
@@ -426,6 +471,7 @@ namespace Example
             DebugMgr debug = Add<DebugMgr>(Obj("DebugMgr", rootT));
             debug.mfps = Add<FPS>(Obj("FPS", rootT), false);
             uiRoot.SetActive(true);
+            road.SetActive(true);
             gm.SetActive(true);
         }
 
@@ -459,11 +505,10 @@ namespace Example
         static MonoBehaviour[] Checkers()
         {
             MonoBehaviour[] bodies = new MonoBehaviour[56];
-            for (int i = 0; i < bodies.Length && i < QuestCheckers.Length; i++)
+            for (int i = 0; i < bodies.Length; i++)
             {
-                if (QuestCheckers[i] == null) continue;
-                GameObject go = Engine.Prefab("Quests/" + QuestCheckers[i].Name + i, null);
-                bodies[i] = (MonoBehaviour)go.AddComponent(QuestCheckers[i]);
+                GameObject go = Engine.Prefab("Quests/" + QuestCheckers[i], null);
+                bodies[i] = (MonoBehaviour)go.AddComponent(typeof(Game).Assembly.GetType(QuestCheckers[i], true));
                 bodies[i].enabled = false;
             }
             return bodies;
@@ -490,7 +535,7 @@ namespace Example
         /// <summary>Every tile the road draws from, each its own prefab: turns where the name says so, straights elsewhere.</summary>
         static void Road(CellManager cells)
         {
-            cells.forestTileStartHouse = Tile("forestTileStartHouse", "straight", start: true);
+            cells.forestTileStartHouse = Tile("forestTileStartHouse", start: true);
             cells.forestTileHilljump = Tile("forestTileHilljump");
             cells.forestTileHillupdown = Tile("forestTileHillupdown");
             cells.forestTileHillcurve = Tile("forestTileHillcurve");
@@ -541,16 +586,16 @@ namespace Example
             cells.ForestTileCoin4 = Tile("ForestTileCoin4");
             cells.ForestTileCoinT = Tile("ForestTileCoinT");
             cells.ForestTileCoinExit = Tile("ForestTileCoinExit");
-            cells.NomorlToturialRoad = Tile("ToturialRoadNormal", "straight", tutorial: true);
-            cells.LLToturialRoad = Tile("ToturialRoadLL", "straight", tutorial: true);
-            cells.LRToturialRoad = Tile("ToturialRoadLR", "straight", tutorial: true);
-            cells.Jump1ToturialRoad = Tile("ToturialRoadJump1", "straight", tutorial: true);
-            cells.Jump2ToturialRoad = Tile("ToturialRoadJump2", "straight", tutorial: true);
-            cells.Slide1ToturialRoad = Tile("ToturialRoadSlide1", "straight", tutorial: true);
-            cells.Slide2ToturialRoad = Tile("ToturialRoadSlide2", "straight", tutorial: true);
-            cells.DodgeToturialRoad = Tile("ToturialRoadDodge", "straight", tutorial: true);
-            cells.LavaToturialRoadL = Tile("ToturialRoadLavaL", "straight", tutorial: true);
-            cells.LavaToturialRoadR = Tile("ToturialRoadLavaR", "straight", tutorial: true);
+            cells.NomorlToturialRoad = TutorialTile("ToturialRoadNormal", ToturialType.NONE);
+            cells.LLToturialRoad = TutorialTile("ToturialRoadLL", ToturialType.TURNLEFT);
+            cells.LRToturialRoad = TutorialTile("ToturialRoadLR", ToturialType.TURNRIGHT);
+            cells.Jump1ToturialRoad = TutorialTile("ToturialRoadJump1", ToturialType.JUMP);
+            cells.Jump2ToturialRoad = TutorialTile("ToturialRoadJump2", ToturialType.JUMP2);
+            cells.Slide1ToturialRoad = TutorialTile("ToturialRoadSlide1", ToturialType.SLIDE);
+            cells.Slide2ToturialRoad = TutorialTile("ToturialRoadSlide2", ToturialType.SLIDE2);
+            cells.DodgeToturialRoad = TutorialTile("ToturialRoadDodge", ToturialType.DODGE);
+            cells.LavaToturialRoadL = TutorialTile("ToturialRoadLavaL", ToturialType.SWIPL);
+            cells.LavaToturialRoadR = TutorialTile("ToturialRoadLavaR", ToturialType.SWIPR);
         }
 
         /// <summary>
@@ -558,7 +603,7 @@ namespace Example
         /// tile. A turn stops its waypoints at the junction 5 in, where its branches go off left
         /// (endMarker1) and right (endMarker2) with their own waypoints and triggers.
         /// </summary>
-        public static GameObject Tile(string name, string kind = "straight", bool start = false, bool tutorial = false)
+        public static GameObject Tile(string name, string kind = "straight", bool start = false)
         {
             return Engine.Prefab("Tiles/" + name, root =>
             {
@@ -592,8 +637,61 @@ namespace Example
                     info.CamStartP = At("CamStartP", t, 0, -2);
                     root.AddComponent<Animation>();
                 }
-                if (tutorial) root.AddComponent<ToturialRoad>();
             });
+        }
+
+        /// <summary>
+        /// A tutorial tile: a hint as the runner enters, the obstacle its lesson is about half way,
+        /// and the step trigger at its end. The turn lessons bend their own waypoints.
+        /// </summary>
+        static GameObject TutorialTile(string name, ToturialType type)
+        {
+            return Engine.Prefab("Tiles/" + name, root =>
+            {
+                Transform t = root.transform;
+                TileMarker marker = root.AddComponent<TileMarker>();
+                marker.startMarker = At("startMarker", t, 0, 0);
+                int side = type == ToturialType.TURNLEFT ? -1 : type == ToturialType.TURNRIGHT ? 1 : 0;
+                List<Transform> wps = new List<Transform>();
+                for (int i = 0; i < 3; i++) wps.Add(At("wp" + i, t, 0, i * 2.5f));
+                if (side == 0) wps.Add(At("wp3", t, 0, 7.5f));
+                else for (int i = 1; i <= 2; i++) wps.Add(At("wp" + (2 + i), t, side * 2.5f * i, 5));
+                marker.waypoints = wps.ToArray();
+                marker.endMarker1 = side == 0 ? At("endMarker1", t, 0, 10) : At("endMarker1", t, side * 7.5f, 5, side * 90f);
+                ToturialRoad road = root.AddComponent<ToturialRoad>();
+                road.type = type;
+                road.isLava = type == ToturialType.SWIPL || type == ToturialType.SWIPR;
+                if (road.isLava)
+                {
+                    road.LavaL = Obj("LavaL", t).transform;
+                    road.LavaR = Obj("LavaR", t).transform;
+                }
+                GameObject hint = Obj("Hint", t);
+                hint.transform.localPosition = new Vector3(0, 0, 1);
+                Box(hint, Vector3.zero, new Vector3(3, 4, 1), true);
+                ToturialTrigger tip = hint.AddComponent<ToturialTrigger>();
+                tip.ArrowTrigger = type != ToturialType.DODGE && type != ToturialType.NONE;
+                tip.mArrowDir = type == ToturialType.JUMP || type == ToturialType.JUMP2 ? ARROWDIR.UP
+                    : type == ToturialType.SLIDE || type == ToturialType.SLIDE2 ? ARROWDIR.DOWM
+                    : type == ToturialType.TURNLEFT || type == ToturialType.SWIPL ? ARROWDIR.LEFT : ARROWDIR.RIGHT;
+                tip.IsTitleDevice = type == ToturialType.DODGE;
+                tip.Discript = type == ToturialType.DODGE ? "TILT TO DODGE" : "";
+                if (type == ToturialType.JUMP || type == ToturialType.JUMP2) Obstacle(t, new Vector3(0, 0.1f, 5), new Vector3(3, 0.2f, 0.3f));
+                if (type == ToturialType.SLIDE || type == ToturialType.SLIDE2) Obstacle(t, new Vector3(0, 1f, 5), new Vector3(3, 1f, 0.3f));
+                if (type == ToturialType.DODGE) Obstacle(t, new Vector3(0, 0.5f, 5), new Vector3(0.1f, 1f, 0.3f));
+                GameObject step = Obj("StepTrigger", t);
+                step.transform.localPosition = side == 0 ? new Vector3(0, 0, 9) : new Vector3(side * 6f, 0, 5);
+                Box(step, Vector3.zero, side == 0 ? new Vector3(20, 4, 0.5f) : new Vector3(0.5f, 4, 20), true);
+                step.AddComponent<ToturialStepTrigger>();
+            });
+        }
+
+        static void Obstacle(Transform tile, Vector3 at, Vector3 size)
+        {
+            GameObject o = Obj("Obstacle", tile);
+            o.transform.localPosition = at;
+            Box(o, Vector3.zero, size, true);
+            o.AddComponent<CrashedTriger>();
         }
 
         /// <summary>One branch of a turn: its waypoints, its exit marker and the trigger that builds on from it.</summary>

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The runner's jump: StartJump rises by jumpHeight and gravity brings the character back down to
-/// the height it jumped from. Nothing jumps while isControllable is off.
+/// the road it runs on (the runner's current waypoint), where it stays until the next jump. Nothing
+/// jumps while isControllable is off.
 /// </summary>
 public class ThirdPersonController : MonoBehaviour {
 	public float jumpHeight = 0.5f;
@@ -11,7 +12,6 @@ public class ThirdPersonController : MonoBehaviour {
 
 	private bool jumping;
 	private float verticalSpeed;
-	private float groundHeight;
 
 	public void StartJump()
 	{
@@ -20,26 +20,40 @@ public class ThirdPersonController : MonoBehaviour {
 			return;
 		}
 		jumping = true;
-		groundHeight = transform.localPosition.y;
 		// The take-off speed that reaches jumpHeight under this gravity.
 		verticalSpeed = Mathf.Sqrt(2f * jumpHeight * gravity);
 	}
 
 	void Update()
 	{
-		if (!jumping)
+		float ground = Ground();
+		Vector3 pos = transform.position;
+		if (!jumping && pos.y <= ground)
 		{
+			verticalSpeed = 0f;
+			pos.y = ground;
+			transform.position = pos;
 			return;
 		}
 		verticalSpeed -= gravity * Time.deltaTime;
-		Vector3 pos = transform.localPosition;
 		pos.y += verticalSpeed * Time.deltaTime;
-		if (pos.y <= groundHeight)
+		if (pos.y <= ground && verticalSpeed <= 0f)
 		{
-			pos.y = groundHeight;
+			pos.y = ground;
+			verticalSpeed = 0f;
 			jumping = false;
 		}
-		transform.localPosition = pos;
+		transform.position = pos;
+	}
+
+	/// <summary>
+	/// The height of the road under the runner, or the character's own height off the road.
+	/// </summary>
+	float Ground()
+	{
+		PlayerRunner runner = transform.parent != null ? transform.parent.GetComponent<PlayerRunner>() : null;
+		Transform road = runner != null ? runner.GetCurrentWayPoint() : null;
+		return road != null ? road.position.y : transform.position.y;
 	}
 
 	public bool IsJumping()
@@ -49,6 +63,6 @@ public class ThirdPersonController : MonoBehaviour {
 
 	public bool IsGrounded()
 	{
-		return !jumping;
+		return !jumping && transform.position.y <= Ground();
 	}
 }

@@ -89,8 +89,10 @@ public class TouchScreen : MonoBehaviour {
 		{
 			return;
 		}
+		// The runner's own controller unless one was handed over with a character change.
+		ThirdPersonController controller = thirdPersonController != null ? thirdPersonController : playerRunner.thirdPersonController;
 		playerRunner.PlayJumpSound();
-		thirdPersonController.StartJump();
+		controller.StartJump();
 	}
 
 	void SwipeLeft()

@@ -41,8 +41,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Builds a prefab: what build makes under the root is an asset, not in the scene, until
-        /// Instantiate clones it. Resources.Load(path) answers it from then on.
+        /// Builds a prefab on a blank placeholder root: what build makes under it is an asset, not in
+        /// the scene, until Instantiate clones it. Resources.Load(path) answers it from then on.
         /// </summary>
         public static GameObject Prefab(string path, Action<GameObject> build)
         {
@@ -50,7 +50,7 @@ namespace UnityEngine
             s_buildingAssets = true;
             try
             {
-                GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+                GameObject root = Placeholder(path.Substring(path.LastIndexOf('/') + 1), null, true);
                 if (build != null) build(root);
                 Resources.Register(path, root);
                 return root;
@@ -274,7 +274,7 @@ namespace UnityEngine
 
         /// <summary>
         /// What a scene gives a script before Awake: serialized arrays and lists empty rather than
-        /// null, and the engine objects it points at as blank placeholders.
+        /// null, and the engine objects it points at (those the inspector shows) as blank placeholders.
         /// </summary>
         static void FillSceneDefaults(Component c, GameObject owner)
         {
@@ -289,7 +289,7 @@ namespace UnityEngine
                 if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
                 else if (t == typeof(string)) f.SetValue(c, "");
-                else f.SetValue(c, BlankOf(t, f.Name));
+                else if (!f.IsDefined(typeof(HideInInspector), true)) f.SetValue(c, BlankOf(t, f.Name));
             }
         }
 
