@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>A new start of the game, as the start builds it, with saved data of its own.</summary>
+    public static class Run
+    {
+        public static Play Boot(bool tutorialDone = true)
+        {
+            Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
+            Scene.Build();
+            if (tutorialDone) SPPrefs.SetInt("FirstTimePlay", 0);
+            Play play = new Play();
+            Assert.True(play.Boot(), "the game did not reach its title page");
+            return play;
+        }
+
+        /// <summary>Boots and starts a run, then waits for the runner to leave the start house.</summary>
+        public static Play Running()
+        {
+            Play play = Boot();
+            Assert.Null(play.Tap("onagamestart"));
+            play.Wait(2f);
+            return play;
+        }
+
+        /// <summary>Steps frames until the condition holds, for at most seconds of game time.</summary>
+        public static bool Until(Play play, Func<bool> done, float seconds)
+        {
+            for (float t = 0; t < seconds; t += Play.Dt)
+            {
+                if (done()) return true;
+                play.Frame();
+            }
+            return done();
+        }
+    }
+}
