@@ -68,7 +68,11 @@ namespace UnityEngine
         /// <summary>Empties the scene and the clock, for a new start in the same process.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in s_scene.ToArray()) go.m_destroyed = true;
+            foreach (GameObject go in s_scene.ToArray())
+            {
+                go.m_destroyed = true;
+                foreach (Component c in go.m_components) c.m_destroyed = true;
+            }
             s_scene.Clear();
             s_coroutines.Clear();
             s_invokes.Clear();
