@@ -16,7 +16,7 @@ using ZHMiniJSON;
 		private const int DefaultTimeout = 20000;
 
 		private static Network _instance;
-		private string apiUrl = "http://api.example";
+		private string apiUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://api.example";
 
 		public static string sharedSecret = "SHARED_SECRET_PLACEHOLDER";
 
