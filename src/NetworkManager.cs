@@ -138,9 +138,7 @@ public class NetworkManager  : MonoBehaviour {
 	bool CheckUserCalled = false;
 	void AuthenticateUser()
 	{
-		// Both halves test UserIdKey, so a missing ApiKey is not caught here; CheckUser is the
-		// caller that checks both keys.
-		if(!SPPrefs.HasKey(UserIdKey) || !SPPrefs.HasKey(UserIdKey)) return;
+		if(!SPPrefs.HasKey(UserIdKey) || !SPPrefs.HasKey(ApikeyKey)) return;
 		
 		userId = SPPrefs.GetString(UserIdKey);
 		apikey = SPPrefs.GetString(ApikeyKey);

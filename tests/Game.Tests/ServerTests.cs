@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Reflection;
 using System.Threading;
 using StandIn;
 using UnityEngine;
@@ -127,6 +128,18 @@ namespace Game.Tests
             SPPrefs.DeleteKey("ApiKey");
             CreateUser();
             Assert.Equal(12, SubmitName("RUNNER1"));
+        }
+
+        [Fact]
+        public void AuthenticateSendsNothingWithoutAStoredApiKey()
+        {
+            SPPrefs.SetString("UserId", "abcdef123456");
+            NetworkManager manager = new GameObject("NetworkManager").AddComponent<NetworkManager>();
+            typeof(NetworkManager).GetMethod("AuthenticateUser", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, null);
+            // No frame is stepped: a request signed with no key would throw on Network's worker thread.
+            Queue<ApiRequestData> queued = (Queue<ApiRequestData>)typeof(Network)
+                .GetField("queueApiRequestData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Network.getInstance());
+            Assert.Empty(queued);
         }
     }
 }
