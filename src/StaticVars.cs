@@ -100,9 +100,11 @@ public class StaticVars : MonoBehaviour
 			HighestDisOneLife = Mathf.Max(DisEnd - DisStart,HighestDisOneLife);
 			temp = HighestDisOneLife;
 			break;
-		// This case returns UseHealKitTimesOneRun, not TotalGamePlayTimelength.
+		case StaticVarType.USE_HEALKIT_TIMES_ONERUN:
+			temp = UseHealKitTimesOneRun;
+			break;
 		case StaticVarType.TOTAL_GAMEPLAY_TIMELENGTH:
-            temp = UseHealKitTimesOneRun;
+			temp = (int)TotalGamePlayTimelength;
 			break;
 		}
 		return temp;

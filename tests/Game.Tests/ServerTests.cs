@@ -141,5 +141,16 @@ namespace Game.Tests
                 .GetField("queueApiRequestData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Network.getInstance());
             Assert.Empty(queued);
         }
+
+        [Fact]
+        public void TheScorePostGetsTheHealKitUsesAndThePlayTimeOfTheRun()
+        {
+            StaticVars vars = new GameObject("s").AddComponent<StaticVars>();
+            StaticVars.UseHealKitTimesOneRun = 2;
+            StaticVars.TotalGamePlayTimelength = 95.6f;
+            Assert.Equal(2, vars.GetStaticVars(StaticVarType.USE_HEALKIT_TIMES_ONERUN));
+            Assert.Equal(95, vars.GetStaticVars(StaticVarType.TOTAL_GAMEPLAY_TIMELENGTH));
+            vars.RestStaticVars();
+        }
     }
 }
