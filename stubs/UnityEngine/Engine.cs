@@ -72,7 +72,11 @@ namespace UnityEngine
         public static void Reset()
         {
             ReloadScripts();
-            foreach (GameObject go in s_scene.ToArray()) go.m_destroyed = true;
+            foreach (GameObject go in s_scene.ToArray())
+            {
+                go.m_destroyed = true;
+                foreach (Component c in go.m_components) c.m_destroyed = true;
+            }
             s_scene.Clear();
             s_coroutines.Clear();
             s_invokes.Clear();
