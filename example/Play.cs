@@ -67,11 +67,12 @@ namespace Example
                     Frame();
                     return null;
                 case "touch": return Touch(arg);
+                case "type": return Type(arg);
                 case "wait":
                     Wait(float.Parse(arg, CultureInfo.InvariantCulture));
                     return null;
                 default:
-                    return "unknown input; use: tap NAME | swipe up|down|left|right | tilt X | touch NAME | wait SECONDS";
+                    return "unknown input; use: tap NAME | swipe up|down|left|right | tilt X | touch NAME | type TEXT | wait SECONDS";
             }
         }
 
@@ -87,6 +88,16 @@ namespace Example
                 }
             Frame();
             return "no button " + name + " is shown";
+        }
+
+        /// <summary>Text typed into the shown text field.</summary>
+        public string Type(string text)
+        {
+            UIInput input = (UIInput)UnityEngine.Object.FindObjectOfType(typeof(UIInput));
+            if (input == null) return "no text field is shown";
+            input.text = text;
+            Frame();
+            return null;
         }
 
         public string Swipe(string direction)
@@ -178,6 +189,12 @@ namespace Example
             if (pair.Key) pair.Key.gameObject.SendMessage(message, pair.Value, SendMessageOptions.DontRequireReceiver);
         }
 
+        static string Text(Transform t)
+        {
+            UILabel label = t == null ? null : t.GetComponent<UILabel>();
+            return label == null ? "" : label.text;
+        }
+
         /// <summary>What a player sees: the page shown and the figures on it.</summary>
         public string State()
         {
@@ -186,6 +203,12 @@ namespace Example
             if (UICommon.instance != null)
                 foreach (GameObject page in UICommon.instance.g_arrayPages)
                     if (page != null && page.activeInHierarchy) pages.Add(page.name);
+            if (UICommon.instance != null)
+                foreach (string popup in new[] { "PanelSaveMe", "PanelLogin", "PanelChestInfo", "PanelProfilePrize" })
+                {
+                    Transform t = UICommon.instance.transform.Find(popup);
+                    if (t != null && t.gameObject.activeInHierarchy) pages.Add(popup);
+                }
             s.Append("page=").Append(pages.Count == 0 ? "-" : string.Join("+", pages));
             s.Append(" state=").Append(GameStates.state);
             s.Append(" score=").Append(PlayerStats.currentScore);
@@ -200,6 +223,16 @@ namespace Example
                 s.Append(" quests=[").Append(string.Join(", ", q)).Append("]");
             }
             if (ToturialMgr.IsInToturial) s.Append(" tutorial=").Append(ToturialMgr.mCurrStep);
+            if (UICommon.instance != null && UICommon.instance.g_arrayPages[3].activeInHierarchy)
+            {
+                // The post page: the run's figures and the board's rows, the player's own first.
+                s.Append(" run=[");
+                foreach (GameObject label in PanelPost.StatisticLabel) s.Append(Text(label.transform)).Append(' ');
+                s.Append("] board=[");
+                foreach (GameObject row in PanelPost.RankCell)
+                    s.Append(Text(row.transform.Find("LabelName"))).Append(':').Append(Text(row.transform.Find("LabelScore"))).Append(' ');
+                s.Append("]");
+            }
             s.Append(" server=").Append(LastServerReply);
             return s.ToString();
         }

@@ -9,7 +9,8 @@ namespace Example
     {
         public static int Main(string[] args)
         {
-            Scene.Build();
+            string seed = Environment.GetEnvironmentVariable("EXAMPLE_SEED");
+            Scene.Build(seed == null ? 1 : int.Parse(seed));
             Play play = new Play();
             if (!play.Boot())
             {

@@ -32,7 +32,7 @@ namespace Example
             new object[] { 1, "onGreenDragon", typeof(UICommon) }, new object[] { 1, "onBlackDragon", typeof(UICommon) },
             new object[] { 1, "onDragonBoots", typeof(UICommon) }, new object[] { 1, "onFiveMultiplier", typeof(UICommon) },
             new object[] { 2, "NECancel", typeof(UICommon) }, new object[] { 2, "NEStore", typeof(UICommon) },
-            new object[] { 3, "PostBack", typeof(UICommon) }, new object[] { 3, "getBack", typeof(UICommon) },
+            new object[] { 3, "resumeQuest", typeof(UICommon) }, new object[] { 3, "PostBack", typeof(UICommon) },
             new object[] { 4, "onPlayAgain", typeof(UICommon) }, new object[] { 4, "getBack", typeof(UICommon) },
             new object[] { 4, "toCoinsAHearts", typeof(UICommon) },
             new object[] { 5, "onUnlock", typeof(PanelProfile) }, new object[] { 5, "PrizeInfo", typeof(UICommon) },
@@ -80,10 +80,11 @@ namespace Example
         /// <summary>The props the player meets on the road, delivered by the physics' trigger ("touch NAME").</summary>
         public static readonly Dictionary<string, GameObject> Props = new Dictionary<string, GameObject>();
 
-        /// <summary>Builds the scene and its prefabs; the next frames start the game.</summary>
-        public static void Build()
+        /// <summary>Builds the scene and its prefabs; the next frames start the game. The seed makes a run repeatable.</summary>
+        public static void Build(int seed = 1)
         {
             Engine.Reset();
+            UnityEngine.Random.seed = seed;
             Props.Clear();
             BuildPrefabs();
             Camera cam = Obj("Main Camera").AddComponent<Camera>();
@@ -418,7 +419,7 @@ namespace Example
 
             // The managers.
             GameObject managers = Obj("Managers", rootT);
-            Add<PlayerStats>(managers);
+            PlayerStats stats = Add<PlayerStats>(managers);
             Add<StaticVars>(managers);
             Add<PlayerStorePowerUpData>(managers);
             Add<PlayerUtilityData>(managers);
@@ -428,6 +429,7 @@ namespace Example
             questMgr.QuestCheckLogicBody = Checkers();
             questMgr.gameObject.SetActive(true);
             QuestManager quests = Add<QuestManager>(managers);
+            quests.playerStats = stats;
             game.questManager = quests;
             game.playermgr = pm;
             game.pm = powerUps;
@@ -442,7 +444,9 @@ namespace Example
             UICommon common = Add<UICommon>(panelRoot, false);
             UIDataMgr data = Add<UIDataMgr>(panelRoot, false);
             data.Statu = new GameObject[6];
-            Add<PanelSubmitName>(Obj("PanelLogin", panelRoot.transform, false));
+            PanelSubmitName login = Add<PanelSubmitName>(Obj("PanelLogin", panelRoot.transform, false));
+            UIInput nameInput = Obj("InputName", login.transform).AddComponent<UIInput>();
+            nameInput.label = login.Label = nameInput.gameObject.AddComponent<UILabel>();
             Obj("PanelChestInfo", panelRoot.transform, false);
             Add<PanelProfilePrize>(Obj("PanelProfilePrize", panelRoot.transform, false));
             GameObject hud = Obj(Pages[1], panelRoot.transform, false);

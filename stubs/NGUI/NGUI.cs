@@ -32,9 +32,21 @@ public class UICheckbox : MonoBehaviour
     void OnClick() { isChecked = !isChecked; }
 }
 
+/// <summary>A text field: what the player types shows on its label.</summary>
 public class UIInput : MonoBehaviour
 {
-    public string text = "";
+    public UILabel label;
+    string m_text = "";
+
+    public string text
+    {
+        get { return m_text; }
+        set
+        {
+            m_text = value ?? "";
+            if (label != null) label.text = m_text;
+        }
+    }
 }
 
 public class UIButton : MonoBehaviour { }
