@@ -14,6 +14,8 @@ namespace Example
         public const float Dt = 1f / 30f;
         readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
         public string LastServerReply = "-";
+        /// <summary>Real milliseconds each frame takes at least, so the server's replies come in as the game runs.</summary>
+        public int FrameMilliseconds;
 
         public Play()
         {
@@ -45,6 +47,7 @@ namespace Example
         {
             Triggers();
             Engine.Step(1, Dt);
+            if (FrameMilliseconds > 0) System.Threading.Thread.Sleep(FrameMilliseconds);
         }
 
         public void Wait(float seconds)
