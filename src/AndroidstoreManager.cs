@@ -41,7 +41,7 @@ public class AndroidstoreManager {
 		{
 			PlayerStats.healthKit += Hearts(type);
 			PlayerStats.boughthealthkit += Hearts(type);
-			PlayerStats.SavePlayerStats();
+			PlayerStats.SaveStatistics("heart");
 		}
 		UIDataMgr.instance.setUICoins(PlayerStats.totalCoins);
 		UIDataMgr.instance.setUIHearts(PlayerStats.healthKit);
