@@ -38,7 +38,8 @@ public class LeaderBoardManager {
 	}
 
 	/// <summary>
-	/// Reports the run's score while signed in.
+	/// Reports the score just posted while signed in: the one held for the chest page
+	/// (_Data.scoretmp, the run's figures being reset by then), else the run's.
 	/// </summary>
 	public void ReportScore()
 	{
@@ -46,7 +47,8 @@ public class LeaderBoardManager {
 		{
 			return;
 		}
-		if (!GameCenterService.ReportScore(PlayerStats.currentScore, LeaderboardId))
+		int score = _Data.scoretmp >= 0 ? _Data.scoretmp : PlayerStats.currentScore;
+		if (!GameCenterService.ReportScore(score, LeaderboardId))
 		{
 			Logger.log("Game Center: score report refused");
 		}
