@@ -246,7 +246,9 @@ using ZHMiniJSON;
 			Logger.log("Encrypt");
 			Logger.log("builtSentBuffer: "+builtSentBuffer);
 			byte[] receiveBuffer = encoding.GetBytes(builtSentBuffer);
-			HMACSHA1 hmacsha1 = new HMACSHA1(Encoding.ASCII.GetBytes(key));
+			// A request sent before any api key was issued is signed with an empty key, and the
+			// server refuses it, instead of throwing on the worker thread.
+			HMACSHA1 hmacsha1 = new HMACSHA1(Encoding.ASCII.GetBytes(key ?? string.Empty));
 			
 			CryptoStream cs = new CryptoStream(Stream.Null, hmacsha1, CryptoStreamMode.Write);
 			cs.Write(receiveBuffer, 0, receiveBuffer.Length);
