@@ -183,6 +183,8 @@ namespace Example
                 case 0: Add<PanelConfirmDialog>(root); break;
                 case 3:
                     PanelPost post = Add<PanelPost>(root);
+                    // The quest cells are named Panel_1..3: PanelPost.OnEnable reads a cell's index from its name.
+                    for (int i = 0; i < post.PostQuestCell.Length; i++) post.PostQuestCell[i].name = "Panel_" + (i + 1);
                     foreach (GameObject cell in post.PostQuestCell)
                     {
                         Bar(cell.transform, "ON/PanelBar/SpriteBar");
@@ -742,7 +744,7 @@ namespace Example
 
         // ---- props ----
 
-        public static readonly string[] PropNames = { "Coin", "PowerUp", "Chest", "Obstacle" };
+        public static readonly string[] PropNames = { "Coin", "PowerUp", "Chest", "Obstacle", "CutHalf" };
 
         /// <summary>A new prop of that name, out of the runner's way until the physics delivers it.</summary>
         public static GameObject NewProp(string name)
@@ -773,6 +775,10 @@ namespace Example
                 case "Obstacle":
                     prop = Obj("Obstacle", null, true, 0);
                     prop.AddComponent<CrashedTriger>();
+                    break;
+                case "CutHalf":
+                    prop = Obj("CutHalf", null, true, 0);
+                    prop.AddComponent<CutHalfTrigger>();
                     break;
             }
             if (prop == null) return null;
