@@ -483,9 +483,9 @@ public class PlayerManager : MonoBehaviour
 			StaticVars.Dying = true;
 			break;
 		case DAMAGETYPE.CUTHALF:
-			// Reuses the Crashed behaviour, but leaves player control on.
+			// Leaves player control on.
 			TouchScreen.Shake();
-			Crashed.enabled = true;
+			Cuthalf.enabled = true;
 			QuestDataMgr.Dying = true;
 			QuestDataMgr.DieOneRun++;
 			StaticVars.Dying = true;

@@ -312,8 +312,7 @@ public class PlayerRunner : MonoBehaviour {
 		if(fDistanceBuffer>=1)
 		{			
 			PlayerStats.currentDistance+=(int)fDistanceBuffer;
-			// totalDistance grows by 1 per commit, not by the distance committed.
-			PlayerStats.totalDistance+=1;
+			PlayerStats.totalDistance+=(int)fDistanceBuffer;
 			PlayerStats.currentScore+=PlayerStats.scoreMultiplier * (int)fDistanceBuffer;
 
 			// The fractional remainder is dropped here rather than carried over.

@@ -148,7 +148,7 @@ public class QuestDataMgr : MonoBehaviour {
 		TotalSaveMeTime = SPPrefs.GetInt("TotalSaveMeTime", 0);
 		TotalSpeenCoins = SPPrefs.GetInt("TotalSpeenCoins", 0);
 		TotalCoinWithoutCost = SPPrefs.GetInt("TotalCoinWithoutCost", 0);
-		TotalBuymysterychestNum = SPPrefs.GetInt("TotalBuymysterychestNum", 0);
+		TotalBuyChestKeyNum = SPPrefs.GetInt("TotalBuyChestKeyNum", 0);
 		CoinsOnWolfTotal = SPPrefs.GetInt("CoinsOnWolfTotal", 0);
 
 		// Defaults to -1 so the first round passed to SetActiveQuests with a real number triggers
@@ -195,7 +195,7 @@ public class QuestDataMgr : MonoBehaviour {
 		SPPrefs.SetInt("TotalSpeenCoins", TotalSpeenCoins);
 		SPPrefs.SetInt("TotalCoinWithoutCost", TotalCoinWithoutCost);
 				
-		SPPrefs.SetInt("TotalBuymysterychestNum", TotalBuymysterychestNum);
+		SPPrefs.SetInt("TotalBuyChestKeyNum", TotalBuyChestKeyNum);
 		SPPrefs.SetInt("CoinsOnWolfTotal", CoinsOnWolfTotal);
 		SPPrefs.SetInt("TotalCoinALL", TotalCoinALL);
 		SPPrefs.SetInt("TotalScoreQuest", TotalScoreQuest);

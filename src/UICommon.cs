@@ -315,10 +315,10 @@ public class UICommon : MonoBehaviour {
 		
 		instance.g_arrayPages[1].SetActive(true);		
 
-		PanelMainGame.instance.GameStartUI();
 		Game.getInstance().changeGameState(GameStatesEnum.Game);
 		PlayerAbilityMgr.Instance.ResetPlayerbufAbility();
 		ChestMgr.Instance.DisActiveDragonBoots();
+		PanelMainGame.instance.GameStartUI();
 	}
 	
 
