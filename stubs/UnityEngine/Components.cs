@@ -102,7 +102,9 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
+        float m_volume = 1f;
+        /// <summary>Kept between 0 and 1, as the engine does.</summary>
+        public float volume { get { return m_volume; } set { m_volume = Mathf.Clamp01(value); } }
         public float pitch = 1f;
         public bool loop, mute, playOnAwake = true;
         public bool isPlaying { get; private set; }

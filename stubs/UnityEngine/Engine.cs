@@ -156,6 +156,7 @@ namespace UnityEngine
             ResumeCoroutines(false);
             foreach (MonoBehaviour mb in Behaviours())
                 if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+            GUI.Drawn.Clear();
             foreach (MonoBehaviour mb in Behaviours())
                 if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "OnGUI");
             ResumeCoroutines(true);

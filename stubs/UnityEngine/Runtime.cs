@@ -292,12 +292,14 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The immediate-mode GUI draws nothing. A button reports a click when its text has been
-    /// queued with Click, as a player's tap on it would.
+    /// The immediate-mode GUI draws nothing; the labels of the last OnGUI pass are kept in Drawn (what
+    /// the screen would show). A button reports a click when its text has been queued with Click, as a
+    /// player's tap on it would.
     /// </summary>
     public static class GUI
     {
         static readonly List<string> s_clicks = new List<string>();
+        public static readonly List<string> Drawn = new List<string>();
         public static void Click(string text) { s_clicks.Add(text); }
         internal static bool Take(string text) { return s_clicks.Remove(text); }
         public static bool Button(Rect position, string text) { return Take(text); }
@@ -308,7 +310,7 @@ namespace UnityEngine
     public static class GUILayout
     {
         public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Take(text); }
-        public static void Label(string text, params GUILayoutOption[] options) { }
+        public static void Label(string text, params GUILayoutOption[] options) { GUI.Drawn.Add(text); }
         public static void Space(float pixels) { }
     }
 
