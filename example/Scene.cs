@@ -27,7 +27,7 @@ namespace Example
             new object[] { 10, "onagamestart", typeof(UICommon) }, new object[] { 10, "onSetting", typeof(UICommon) },
             new object[] { 10, "onChestInfo", typeof(UICommon) }, new object[] { 10, "toProfile", typeof(UIPanelTitleSwitch) },
             new object[] { 10, "toQuest", typeof(UIPanelTitleSwitch) }, new object[] { 10, "toRank", typeof(UIPanelTitleSwitch) },
-            new object[] { 10, "toStore", typeof(UIPanelTitleSwitch) }, new object[] { 10, "OpenDebug", typeof(DebugMgr) },
+            new object[] { 10, "toStore", typeof(UIPanelTitleSwitch) }, new object[] { 7, "OpenDebug", typeof(DebugMgr) },
             new object[] { 1, "onPause", typeof(UICommon) }, new object[] { 1, "onUsingFullChargedPower", typeof(UICommon) },
             new object[] { 1, "onGreenDragon", typeof(UICommon) }, new object[] { 1, "onBlackDragon", typeof(UICommon) },
             new object[] { 1, "onDragonBoots", typeof(UICommon) }, new object[] { 1, "onFiveMultiplier", typeof(UICommon) },
@@ -38,8 +38,8 @@ namespace Example
             new object[] { 5, "onUnlock", typeof(PanelProfile) }, new object[] { 5, "PrizeInfo", typeof(UICommon) },
             new object[] { 5, "getBack", typeof(UICommon) },
             new object[] { 6, "getBack", typeof(UICommon) },
-            new object[] { 7, "doneSetting", typeof(UICommon) }, new object[] { 7, "CloseDebug", typeof(DebugMgr) },
-            new object[] { 7, "EnableFps", typeof(DebugMgr) }, new object[] { 7, "EnableLeveLNtf", typeof(DebugMgr) },
+            new object[] { 7, "doneSetting", typeof(UICommon) }, new object[] { "PanelDebug", "CloseDebug", typeof(DebugMgr) },
+            new object[] { "PanelDebug", "EnableFps", typeof(DebugMgr) }, new object[] { "PanelDebug", "EnableLeveLNtf", typeof(DebugMgr) },
             new object[] { 8, "getBack", typeof(UICommon) }, new object[] { 8, "backCH", typeof(PanelStoreTabs) },
             new object[] { 0, "confirmCongratulations", typeof(PanelConfirmDialog) },
             new object[] { 11, "onOpenBox", typeof(PanelChest) }, new object[] { 11, "next", typeof(PanelChest) },
@@ -169,9 +169,38 @@ namespace Example
                 root.GetComponent<InitUiData>().UI.functionName = "SaveLife";
                 root.SetActive(false);
             }
-            else if (name == "PanelDisNotify") Add<DisNotify>(root);
-            else if (name == "PanellevelNotify") Add<LevelNtf>(root);
-            else if (name == "PanelTiltNotify") Add<TiltNotifyCtr>(root);
+            else if (name == "PanelDisNotify")
+            {
+                DisNotify dis = Add<DisNotify>(root);
+                dis.DisNotifyTw = Notice(root, "DisNotify");
+                dis.DisLable = Obj("LabelDis", dis.DisNotifyTw.transform).AddComponent<UILabel>();
+            }
+            else if (name == "PanellevelNotify")
+            {
+                LevelNtf level = Add<LevelNtf>(root);
+                level.LevelNotifyTw = Notice(root, "LevelNotify");
+                level.LevelLable = Obj("LabelLevel", level.LevelNotifyTw.transform).AddComponent<UILabel>();
+            }
+            else if (name == "PanelTiltNotify")
+            {
+                TiltNotifyCtr tilt = Add<TiltNotifyCtr>(root);
+                tilt.TiltNotifyTw = Notice(root, "TiltNotify");
+                tilt.SwapNotifyTw = Notice(root, "SwapNotify");
+            }
+        }
+
+        /// <summary>A notice banner: hidden until shown, it slides in and, when its slide ends, tells its panel.</summary>
+        static TweenPosition Notice(GameObject panel, string name)
+        {
+            GameObject banner = Obj(name, panel.transform, false);
+            TweenPosition tween = banner.AddComponent<TweenPosition>();
+            tween.enabled = false;
+            tween.from = new Vector3(0, 700, 0);
+            tween.to = new Vector3(0, 400, 0);
+            tween.duration = 0.5f;
+            tween.eventReceiver = panel;
+            tween.callWhenFinished = "DisableNotify";
+            return tween;
         }
 
         /// <summary>A page's script and the parts of it the code reaches, as its prefab carries them.</summary>
@@ -242,6 +271,21 @@ namespace Example
             bar.control = true;
             bar.handlerStart = -300;
             bar.handlerEnd = 300;
+            bar.barEnd = 600;
+            bar.pBar = Obj("Bar", bar.transform);
+            bar.pHandler = Obj("Handle", bar.transform);
+            bar.existHandler = true;
+            bar.EventReceiver = null; // left empty in the scene: the bar reports to UICommon
+        }
+
+        /// <summary>A checkbox whose click toggles it, then tells the target's handler.</summary>
+        static UICheckbox Checkbox(Transform panel, string handler, GameObject target)
+        {
+            UICheckbox box = Obj("Button_" + handler, panel).AddComponent<UICheckbox>();
+            UIButtonMessage msg = box.gameObject.AddComponent<UIButtonMessage>();
+            msg.target = target;
+            msg.functionName = handler;
+            return box;
         }
 
         static GameObject[] Blanks(string name, int count)
@@ -474,6 +518,9 @@ namespace Example
             load.PcAnim = Add<ProfileSelectCharacterAnim>(Obj("ProfileAnim", rootT));
             DebugMgr debug = Add<DebugMgr>(Obj("DebugMgr", rootT));
             debug.mfps = Add<FPS>(Obj("FPS", rootT), false);
+            debug.debugPanel = Obj("PanelDebug", panelRoot.transform, false).transform;
+            debug.FpsCheckbox = Checkbox(debug.debugPanel, "EnableFps", debug.gameObject);
+            debug.LevelNtfCheckBox = Checkbox(debug.debugPanel, "EnableLeveLNtf", debug.gameObject);
             uiRoot.SetActive(true);
             road.SetActive(true);
             gm.SetActive(true);
