@@ -68,11 +68,18 @@ namespace Example
                     return null;
                 case "touch": return Touch(arg);
                 case "type": return Type(arg);
+                case "drag":
+                    {
+                        string[] a = arg.Split(' ');
+                        float x;
+                        if (a.Length != 2 || !float.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)) return "drag NAME X";
+                        return Drag(a[0], x);
+                    }
                 case "wait":
                     Wait(float.Parse(arg, CultureInfo.InvariantCulture));
                     return null;
                 default:
-                    return "unknown input; use: tap NAME | swipe up|down|left|right | tilt X | touch NAME | type TEXT | wait SECONDS";
+                    return "unknown input; use: tap NAME | swipe up|down|left|right | tilt X | touch NAME | type TEXT | drag NAME X | wait SECONDS";
             }
         }
 
@@ -98,6 +105,31 @@ namespace Example
             input.text = text;
             Frame();
             return null;
+        }
+
+        /// <summary>
+        /// A drag on the shown bar of that name: the pointer goes down on its handle, moves to x (screen
+        /// pixels) over a few frames and lifts, as NGUI hands the press and release to the bar.
+        /// </summary>
+        public string Drag(string name, float x)
+        {
+            foreach (UIaProgessBar bar in UnityEngine.Object.FindObjectsOfType(typeof(UIaProgessBar)))
+                if (bar.name == name)
+                {
+                    float from = Screen.width / 2f + (bar.pHandler != null ? bar.pHandler.transform.localPosition.x : 0f);
+                    Input.mousePosition = new Vector3(from, Screen.height / 2f, 0);
+                    bar.gameObject.SendMessage("buttonClick");
+                    for (int i = 1; i <= 6; i++)
+                    {
+                        Input.mousePosition = new Vector3(from + (x - from) * i / 6f, Screen.height / 2f, 0);
+                        Frame();
+                    }
+                    bar.gameObject.SendMessage("onMouseRelease");
+                    Frame();
+                    return null;
+                }
+            Frame();
+            return "no bar " + name + " is shown";
         }
 
         public string Swipe(string direction)
@@ -204,7 +236,7 @@ namespace Example
                 foreach (GameObject page in UICommon.instance.g_arrayPages)
                     if (page != null && page.activeInHierarchy) pages.Add(page.name);
             if (UICommon.instance != null)
-                foreach (string popup in new[] { "PanelSaveMe", "PanelLogin", "PanelChestInfo", "PanelProfilePrize" })
+                foreach (string popup in new[] { "PanelSaveMe", "PanelLogin", "PanelChestInfo", "PanelProfilePrize", "PanelDebug" })
                 {
                     Transform t = UICommon.instance.transform.Find(popup);
                     if (t != null && t.gameObject.activeInHierarchy) pages.Add(popup);
@@ -215,6 +247,7 @@ namespace Example
             s.Append(" coins=").Append(PlayerStats.currentCoins).Append(" (total ").Append(PlayerStats.totalCoins).Append(")");
             s.Append(" distance=").Append(PlayerStats.currentDistance);
             s.Append(" hearts=").Append(PlayerStats.healthKit);
+            if (Time.timeScale != 1f) s.Append(" timeScale=").Append(Time.timeScale.ToString("0.##", CultureInfo.InvariantCulture));
             if (QuestData.instance != null)
             {
                 List<string> q = new List<string>();
@@ -223,6 +256,16 @@ namespace Example
                 s.Append(" quests=[").Append(string.Join(", ", q)).Append("]");
             }
             if (ToturialMgr.IsInToturial) s.Append(" tutorial=").Append(ToturialMgr.mCurrStep);
+            if (UICommon.instance != null && UICommon.instance.g_arrayPages[7].activeInHierarchy && SoundEffects.asSound1 != null)
+                s.Append(" sound=").Append(SoundEffects.asSound1.volume.ToString("0.##", CultureInfo.InvariantCulture))
+                    .Append(" music=").Append(SoundEffects.asMusicSlow.volume.ToString("0.##", CultureInfo.InvariantCulture));
+            List<string> notices = new List<string>();
+            foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
+                if (label.name == "LabelDis" || label.name == "LabelLevel") notices.Add(label.text);
+            foreach (string n in new[] { "TiltNotify", "SwapNotify" })
+                if (GameObject.Find(n) != null) notices.Add(n);
+            if (notices.Count > 0) s.Append(" notice=[").Append(string.Join(", ", notices)).Append("]");
+            if (GUI.Drawn.Count > 0) s.Append(" overlay=[").Append(string.Join(", ", GUI.Drawn)).Append("]");
             if (UICommon.instance != null && UICommon.instance.g_arrayPages[3].activeInHierarchy)
             {
                 // The post page: the run's figures and the board's rows, the player's own first.
