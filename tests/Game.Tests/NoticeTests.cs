@@ -1,0 +1,66 @@
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Job 24: the run speeds up with play time; banners mark distances and, with the debug switch, minutes.</summary>
+    public class NoticeTests
+    {
+        /// <summary>Plays on like a player who takes every turn the road offers, until the condition holds.</summary>
+        static bool Drive(Play play, System.Func<bool> done, float seconds)
+        {
+            CellManager cells = PlayerManager.Instance.mcellmgr;
+            for (float t = 0; t < seconds && !done(); t += Play.Dt)
+            {
+                if (GameStates.state == GameStatesEnum.Game && cells.PlayerCanChoose)
+                    Assert.Null(play.Swipe(cells.CurrentTurnTilemarker.m_queueLWaypoints.Count > 0 ? "left" : "right"));
+                else play.Frame();
+            }
+            return done();
+        }
+
+        static GameObject Banner(string name)
+        {
+            return UICommon.instance.transform.Find(name).gameObject;
+        }
+
+        [Fact]
+        public void TheRunSpeedsUpAfterAMinuteAndBannersShowTheMinuteAnd1000M()
+        {
+            Play play = Run.Boot();
+            foreach (string tap in new[] { "onSetting", "OpenDebug", "EnableLeveLNtf", "CloseDebug", "doneSetting" })
+                Assert.Null(play.Tap(tap));
+            play.Wait(0.5f);
+            Assert.Null(play.Tap("onagamestart"));
+            GameObject level = Banner("PanellevelNotify/LevelNotify"), distance = Banner("PanelDisNotify/DisNotify");
+            Assert.True(Drive(play, () => level.activeSelf, 70f), "no level banner");
+            Assert.InRange(StaticVars.TotalGamePlayTimelength, 60f, 60.2f);
+            Assert.Equal("LEVEL: 2", level.GetComponentInChildren<UILabel>().text);
+            Assert.True(Drive(play, () => Time.timeScale > 1f, 1f));
+            Assert.Equal(1.05f, Time.timeScale, 3);
+            Assert.False(distance.activeSelf);
+            Assert.True(Drive(play, () => distance.activeSelf, 30f), "no distance banner");
+            Assert.Equal(1000, PlayerStats.currentDistance);
+            Assert.Equal("1000 M", distance.GetComponentInChildren<UILabel>().text);
+            Assert.False(level.activeSelf);
+            Assert.True(Drive(play, () => !distance.activeSelf, 5f), "the banner stays");
+            Assert.Equal(GameStatesEnum.Game, GameStates.state);
+        }
+
+        [Fact]
+        public void AMinuteLeftPausedIsNotPlayTime()
+        {
+            Play play = Run.Running();
+            Assert.Null(play.Tap("onPause"));
+            float played = StaticVars.TotalGamePlayTimelength;
+            play.Wait(65f);
+            Assert.Equal(played, StaticVars.TotalGamePlayTimelength);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Null(play.Tap("resumeQuest"));
+            Assert.True(Run.Until(play, () => GameStates.state == GameStatesEnum.Game, 4f));
+            play.Frame();
+            Assert.Equal(1f, Time.timeScale);
+        }
+    }
+}
