@@ -557,7 +557,7 @@ namespace UnityEngine
                 if (w is WaitForEndOfFrame) ready = endOfFrame;
                 else if (endOfFrame) ready = false;
                 else if (w is WaitForSeconds) ready = Time.time >= co.m_resumeAt && Time.frameCount > co.m_frame;
-                else if (w is Coroutine) ready = ((Coroutine)w).m_done;
+                else if (w is Coroutine) ready = ((Coroutine)w).m_done && Time.frameCount > co.m_frame;
                 else ready = Time.frameCount > co.m_frame;
                 if (ready) Resume(co);
             }
@@ -581,7 +581,6 @@ namespace UnityEngine
                 if (!more) { co.m_stack.Pop(); continue; }
                 object y = top.Current;
                 if (y is IEnumerator) { co.m_stack.Push((IEnumerator)y); continue; }
-                if (y is Coroutine && ((Coroutine)y).m_done) continue;
                 co.m_waitFor = y;
                 co.m_frame = Time.frameCount;
                 if (y is WaitForSeconds) co.m_resumeAt = Time.time + ((WaitForSeconds)y).m_seconds;
