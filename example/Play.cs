@@ -76,18 +76,24 @@ namespace Example
             }
         }
 
-        /// <summary>A click on the shown button whose handler is name, as NGUI delivers it.</summary>
+        /// <summary>
+        /// A click on the shown button whose handler is name, as NGUI delivers it. "NAME OBJECT" picks
+        /// among buttons of one handler the one aimed at that object (e.g. "onSelect Character2").
+        /// </summary>
         public string Tap(string name)
         {
+            string[] words = name.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            string on = words.Length > 1 ? words[1].Trim() : null;
+            if (words.Length > 0) name = words[0];
             foreach (UIButtonMessage b in UnityEngine.Object.FindObjectsOfType(typeof(UIButtonMessage)))
-                if (b.functionName == name)
+                if (b.functionName == name && (on == null || (b.target != null && b.target.name == on)))
                 {
                     b.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                     Frame();
                     return null;
                 }
             Frame();
-            return "no button " + name + " is shown";
+            return "no button " + name + (on == null ? "" : " for " + on) + " is shown";
         }
 
         /// <summary>Text typed into the shown text field.</summary>
@@ -195,6 +201,52 @@ namespace Example
             return label == null ? "" : label.text;
         }
 
+        /// <summary>The figures on the not-enough popup, the store, the profile and the chest page, when shown.</summary>
+        static void Pages(StringBuilder s, GameObject[] pages)
+        {
+            if (pages[2].activeInHierarchy)
+                s.Append(" notice=\"").Append(Text(pages[2].transform.Find("Panel/Anchor/Offset/PanelNotEnough/LabelTittle"))).Append('"');
+            if (pages[8].activeInHierarchy)
+            {
+                PanelStoreTabs store = pages[8].GetComponent<PanelStoreTabs>();
+                s.Append(" items=[");
+                foreach (GameObject label in store.PowerUpNumLabel) s.Append(Text(label.transform).Replace("YOU HAVE ", "").Replace(" ITEMS", "")).Append(' ');
+                s.Append("] upgrade prices=[");
+                foreach (GameObject cell in store.AbilityNumCell) s.Append(Text(cell.GetComponent<UIaStageProcessBar>().priceLabel.transform)).Append(' ');
+                s.Append("]");
+            }
+            if (pages[5].activeInHierarchy)
+            {
+                PanelProfile profile = pages[5].GetComponent<PanelProfile>();
+                Transform unlock = pages[5].transform.Find("Panel/PanelBody/PanelChar/PanelShow/PanelUnlock/Button");
+                s.Append(" character=\"").Append(Text(profile.CharacterName.transform)).Append("\" button=").Append(Text(unlock.Find("LabelUnlock")));
+                if (unlock.Find("LabelPrice").gameObject.activeSelf) s.Append(' ').Append(Text(unlock.Find("LabelPrice")));
+                s.Append(" stats=[");
+                foreach (GameObject label in profile.StatisticsLabel) s.Append(Text(label.transform)).Append(' ');
+                Transform weekly = pages[5].transform.Find("Panel/PanelBody/PanelRank/PanelContentWeeklyCur");
+                s.Append("] week=[me ").Append(Text(weekly.Find("PanelMe/LabelName"))).Append(':').Append(Text(weekly.Find("PanelMe/LabelScore")));
+                foreach (Transform row in weekly.Find("PanelWeeklyRank/Grid"))
+                    if (Text(row.Find("LabelName")) != "") s.Append(", ").Append(Text(row.Find("LabelName"))).Append(':').Append(Text(row.Find("LabelScore")));
+                s.Append("]");
+            }
+            if (pages[11].activeInHierarchy)
+            {
+                Transform dialog = pages[11].transform.Find("Panel/Anchor/Offset/PanelDialog");
+                s.Append(" keys=").Append(PlayerUtilityData.PlayerUtilityChestKeyNum);
+                if (dialog.gameObject.activeSelf)
+                    s.Append(" chests=").Append(Text(dialog.Find("LabelNum"))).Append(" open=").Append(Text(dialog.Find("ButtonOpen/LabelNum")))
+                        .Append(dialog.Find("ButtonOpen/SpriteHeart").gameObject.activeSelf ? " hearts" : " keys");
+                GameObject[] items = pages[11].GetComponent<PanelChest>().Items;
+                if (pages[11].transform.Find("Panel/Anchor/Offset/PanelWon").gameObject.activeSelf)
+                {
+                    s.Append(" won=[");
+                    for (int i = 0; i < items.Length; i++)
+                        if (items[i].activeSelf) s.Append((ChestType)i).Append(" x").Append(Text(items[i].transform.Find("PanelText/LabelNum"))).Append(' ');
+                    s.Append("]");
+                }
+            }
+        }
+
         /// <summary>What a player sees: the page shown and the figures on it.</summary>
         public string State()
         {
@@ -233,6 +285,7 @@ namespace Example
                     s.Append(Text(row.transform.Find("LabelName"))).Append(':').Append(Text(row.transform.Find("LabelScore"))).Append(' ');
                 s.Append("]");
             }
+            if (UICommon.instance != null) Pages(s, UICommon.instance.g_arrayPages);
             s.Append(" server=").Append(LastServerReply);
             return s.ToString();
         }

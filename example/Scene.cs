@@ -218,7 +218,12 @@ namespace Example
                     Add<UIaToggleTab>(t.Find("Panel/PanelBody/PanelTabs").gameObject);
                     break;
                 case 9: Add<PanelTips>(root).LoadingBar = Bar(t, "LoadingBar"); break;
-                case 11: Add<PanelChest>(root); break;
+                case 11:
+                    // The rewards and the won banner come hidden, and the open button shows a key, not a heart.
+                    foreach (GameObject item in Add<PanelChest>(root).Items) item.SetActive(false);
+                    t.Find("Panel/Anchor/Offset/PanelWon").gameObject.SetActive(false);
+                    t.Find("Panel/Anchor/Offset/PanelDialog/ButtonOpen/SpriteHeart").gameObject.SetActive(false);
+                    break;
             }
             // Pages whose scripts set their instance in Awake come loaded active; the rest wake when shown.
             root.SetActive(page == 5 || page == 6 || page == 9 || page == 11);
