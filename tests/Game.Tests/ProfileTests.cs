@@ -1,0 +1,99 @@
+using System;
+using Example;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Job 18: the profile's characters (select, unlock), statistics and leaderboards.</summary>
+    public class ProfileTests
+    {
+        static Transform Profile(string path)
+        {
+            return UICommon.instance.g_arrayPages[5].transform.Find("Panel/PanelBody/" + path);
+        }
+
+        static string Text(Transform t) { return t.GetComponent<UILabel>().text; }
+
+        [Fact]
+        public void ACharacterIsRefusedWithoutTheCoinsThenUnlockedWithThemAndSelected()
+        {
+            Play play = Run.Boot();
+            Assert.Null(play.Tap("toProfile"));
+            Assert.Null(play.Tap("onSelect Character1"));
+            Assert.Equal("CHARACTER 2", PanelProfile.instance.CharacterName.GetComponent<UILabel>().text);
+            Assert.Equal("UNLOCK", Text(Profile("PanelChar/PanelShow/PanelUnlock/Button/LabelUnlock")));
+            Assert.Equal("2000", Text(Profile("PanelChar/PanelShow/PanelUnlock/Button/LabelPrice")));
+
+            Assert.Null(play.Tap("onUnlock")); // 1000 coins for a 2000 price
+            Assert.True(UICommon.instance.g_arrayPages[2].activeSelf);
+            Assert.Equal("NOT ENOUGH COINS", Text(UICommon.instance.g_arrayPages[2].transform.Find("Panel/Anchor/Offset/PanelNotEnough/LabelTittle")));
+            Assert.Equal(1000, PlayerStats.totalCoins);
+            Assert.Equal(1, SPPrefs.GetInt("CharacterList"));
+            play.Wait(1f);
+            Assert.Null(play.Tap("NECancel"));
+            play.Wait(1f);
+
+            Assert.Null(play.Tap("getBack"));
+            Assert.Null(play.Tap("toStore"));
+            Assert.Null(play.Tap("coin200"));
+            Assert.Null(play.Tap("getBack"));
+            Assert.Null(play.Tap("toProfile"));
+            Assert.Null(play.Tap("onSelect Character1"));
+            Assert.Null(play.Tap("onUnlock"));
+            Assert.Equal(0, PlayerStats.totalCoins);
+            Assert.Equal(0, SPPrefs.GetInt("totalCoins"));
+            Assert.Equal(3, SPPrefs.GetInt("CharacterList"));
+            Assert.Equal(1, SPPrefs.GetInt("CharacterSelected"));
+            Assert.Equal(1, QuestDataMgr.TotalUnLockCharactersTimes);
+            Assert.Equal("SELECTED", Text(Profile("PanelChar/PanelShow/PanelUnlock/Button/LabelUnlock")));
+
+            // Back to the first character: it is owned, so the same button selects it for nothing.
+            Assert.Null(play.Tap("onSelect Character0"));
+            Assert.Equal("SELECT", Text(Profile("PanelChar/PanelShow/PanelUnlock/Button/LabelUnlock")));
+            Assert.Null(play.Tap("onUnlock"));
+            Assert.Equal(0, SPPrefs.GetInt("CharacterSelected"));
+            Assert.Equal(0, PlayerStats.totalCoins);
+            Assert.Equal(1, QuestDataMgr.TotalUnLockCharactersTimes);
+        }
+
+        [Fact]
+        public void AfterARunTheProfileShowsItsStatisticsAndTheWeeklyBoardFromTheServer()
+        {
+            using (GameServer server = new GameServer())
+            {
+                server.Log = null;
+                server.Start();
+                Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+                Play play = Run.Running();
+                Assert.True(ChestTests.Answered(play, () => SPPrefs.HasKey("ApiKey")), "no login");
+                Assert.Null(play.Swipe("up")); // the first touch starts input, and with it damage
+                play.Wait(1f);
+                Assert.Null(play.Touch("Obstacle"));
+                Assert.True(Run.Until(play, () => UICommon.instance.g_arrayPages[3].activeSelf, 10f), "no post page");
+                string score = PlayerStats.highestScore.ToString();
+                Transform week = Profile("PanelRank/PanelContentWeeklyCur");
+                play.Wait(3f); // the post page's figures count up
+                Assert.Null(play.Tap("resumeQuest"));
+                play.Wait(1f);
+                Assert.Null(play.Type("RUNNER1"));
+                Assert.Null(play.Tap("SubmitName"));
+                Assert.True(ChestTests.Answered(play, () => Text(week.Find("PanelMe/LabelScore")) == score && SPPrefs.HasKey("AndroidUserName")),
+                    "no board or name from the server: " + play.LastServerReply);
+                play.Wait(1f);
+                Assert.Null(play.Tap("resumeQuest"));
+                play.Wait(1f);
+                Assert.Null(play.Tap("getBack"));
+                Assert.Null(play.Tap("toRank"));
+                Assert.True(UICommon.instance.g_arrayPages[5].activeSelf);
+                Assert.Equal("1", Text(week.Find("PanelMe/LabelName")));
+                Assert.Equal(score, Text(week.Find("PanelMe/LabelScore")));
+                Assert.Equal(score, Text(week.Find("PanelWeeklyRank/Grid").GetChild(0).Find("LabelScore")));
+                GameObject[] stats = PanelProfile.instance.StatisticsLabel;
+                Assert.Equal(score, stats[1].GetComponent<UILabel>().text);
+                Assert.Equal("1", stats[5].GetComponent<UILabel>().text);
+            }
+        }
+    }
+}
