@@ -706,7 +706,9 @@ namespace Example
             if (side < 0) marker.LchildWaypoint = wps; else marker.RchildWaypoint = wps;
             Transform trigger = RoadTrigger(t, side < 0 ? "LeftTrigger" : "RightTrigger", side * 4f, 5, side);
             if (marker.CellTrigger == null) marker.CellTrigger = trigger;
-            return At(side < 0 ? "endMarker1" : "endMarker2", t, side * 7.5f, 5, side * 90f);
+            // The exit lies a waypoint's step past the branch's last waypoint, as a straight tile's end does, so
+            // the next tile's first waypoint is not on top of it (the runner would find no heading there).
+            return At(side < 0 ? "endMarker1" : "endMarker2", t, side * 10f, 5, side * 90f);
         }
 
         static Transform RoadTrigger(Transform tile, string name, float x, float z, int side)
