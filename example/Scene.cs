@@ -316,6 +316,12 @@ namespace Example
             pm.NormalCoinCollect = collector.transform;
             GameObject magnetZone = Obj("Magnet", gm.transform, false, 14);
             Add<Magnet>(magnetZone).mscore = scoreFx;
+            // The magnet's reach: coins in it are credited and pulled to its middle, where the inner trigger takes them.
+            Box(magnetZone, new Vector3(0, 0.5f, 0), new Vector3(5f, 2f, 5f), false);
+            magnetZone.GetComponent<Magnet>().dist = magnetZone.transform;
+            GameObject magnetInside = Obj("InSideMagnet", magnetZone.transform, true, 14);
+            Box(magnetInside, new Vector3(0, 0.5f, 0), new Vector3(0.5f, 1f, 0.5f), false);
+            Add<InSideMagenet>(magnetInside).mMagenet = magnetZone.GetComponent<Magnet>();
             pm.Magnet = magnetZone.transform;
             pm.mGling = collect.mGling.transform;
             pm.Playerctrl = runner;
