@@ -422,6 +422,7 @@ namespace Example
             wolf.PlayerMgr = pm;
             wolf.mCellMgr = cells;
             pm.WolfMgr = wolf;
+            pm.CrashedInWolf.GetComponent<CrashedWolftree>().WMgr = wolf;
 
             // The managers.
             GameObject managers = Obj("Managers", rootT);
@@ -596,6 +597,7 @@ namespace Example
             cells.ForestTileCoin4 = Tile("ForestTileCoin4");
             cells.ForestTileCoinT = Tile("ForestTileCoinT");
             cells.ForestTileCoinExit = Tile("ForestTileCoinExit");
+            WolfSection(cells.forestTilestraight, cells.ForestTileCoinEnter, cells.ForestTileCoinExit);
             cells.NomorlToturialRoad = TutorialTile("ToturialRoadNormal", ToturialType.NONE);
             cells.LLToturialRoad = TutorialTile("ToturialRoadLL", ToturialType.TURNLEFT);
             cells.LRToturialRoad = TutorialTile("ToturialRoadLR", ToturialType.TURNRIGHT);
@@ -648,6 +650,35 @@ namespace Example
                     root.AddComponent<Animation>();
                 }
             });
+        }
+
+        /// <summary>
+        /// The wolf section: a forest tile on which, after a minute of play, the wolf waits (RandomWolf
+        /// shows it: a WolfTrigger that lays the coin road on from the tile's end, then the wolf the
+        /// runner mounts, RideWolfTrigger); the coin road's first tile, with a tree in its left lane
+        /// (wolfExitTrigger); and the coin road's exit tile, where the runner gets off.
+        /// </summary>
+        static void WolfSection(GameObject wolfTile, GameObject enter, GameObject exit)
+        {
+            RandomWolf random = wolfTile.AddComponent<RandomWolf>();
+            random.tm = wolfTile.GetComponent<TileMarker>();
+            random.CellcreateTs = random.tm.CellTrigger;
+            random.rLandScript = wolfTile.AddComponent<RandomLandScape>();
+            random.rLandScript.mRandomChoseOnePiece = false;
+            random.Wolf = Obj("Wolf", wolfTile.transform, false).transform;
+            Piece(random.Wolf, "WolfTrigger", new Vector3(0, 0, 4), new Vector3(3, 4, 1)).AddComponent<WolfTrigger>();
+            RideWolfTrigger mount = Piece(random.Wolf, "RideWolf", new Vector3(0, 0, 6), new Vector3(3, 4, 1)).AddComponent<RideWolfTrigger>();
+            mount.RoadWolf = Obj("RoadWolf", random.Wolf).transform;
+            Piece(enter.transform, "Tree", new Vector3(-2, 0.5f, 3), new Vector3(0.5f, 1f, 0.5f)).AddComponent<wolfExitTrigger>();
+            Piece(exit.transform, "GetOffWolf", new Vector3(0, 0, 1), new Vector3(3, 4, 1)).AddComponent<RideWolfTrigger>().Exit = true;
+        }
+
+        static GameObject Piece(Transform tile, string name, Vector3 at, Vector3 size)
+        {
+            GameObject go = Obj(name, tile);
+            go.transform.localPosition = at;
+            Box(go, Vector3.zero, size, true);
+            return go;
         }
 
         /// <summary>
