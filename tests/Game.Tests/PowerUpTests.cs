@@ -1,0 +1,181 @@
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Coins, power-ups and chests on the road, the power meter's ability, and the pre-run items.</summary>
+    public class PowerUpTests
+    {
+        const int DeathLayer = 18, GodLayer = 17;
+
+        static MonoBehaviour Behaviour(PickUpType type)
+        {
+            PickUpMgr p = PickUpMgr.Instance;
+            switch (type)
+            {
+                case PickUpType.ARMOR: return p.mArmor;
+                case PickUpType.COINSX2: return p.mCoinsX2;
+                case PickUpType.DRAGON: return p.mDragon;
+                case PickUpType.MAGNET: return p.mMagnet;
+                default: return p.mScoreX2;
+            }
+        }
+
+        [Fact]
+        public void APowerUpOrChestOnTheRoadIsTakenAndNotWhileTheRunnerIsDown()
+        {
+            Play play = RunTests.Boot(() => { });
+            Assert.Null(play.Do("touch PowerUp"));
+            PickUpType rolled = PowerUpMgr.Instance.randomItem.ActivePickUp;
+            Assert.True(Behaviour(rolled).enabled, rolled + " did not start");
+            Assert.Equal(1, QuestDataMgr.PowerUpsNum);
+            PickUpMgr.Instance.Resetpickup();
+
+            Assert.Null(play.Do("touch Chest"));
+            Assert.Equal(1, PlayerManager.Instance.GetCollectChestBoxNum(PowerUpMgr.Instance.randomItem.ActiveChest));
+
+            // RandomPickUp ignores a runner who is down.
+            Assert.Null(play.Do("touch Obstacle"));
+            Assert.Equal(PlayerStatuEnums.DIE, PlayerStatusMachine.CurrentStatus);
+            Assert.Null(play.Do("touch PowerUp"));
+            Assert.Equal(1, QuestDataMgr.PowerUpsNum);
+            Assert.False(Behaviour(PowerUpMgr.Instance.randomItem.ActivePickUp).enabled);
+        }
+
+        [Fact]
+        public void EachPowerUpShowsItsEffect()
+        {
+            Play play = RunTests.Boot(() => { });
+            PickUpMgr pickUps = PickUpMgr.Instance;
+            PlayerManager pm = PlayerManager.Instance;
+
+            // Armor: the death trigger moves to the armor layer, and an obstacle does not hurt.
+            pickUps.EnableBehavious(PickUpType.ARMOR);
+            play.Frame();
+            Assert.Null(play.Do("touch Obstacle"));
+            Assert.Equal(GameStatesEnum.Game, GameStates.state);
+            Assert.True(((Armor)pickUps.mArmor).mArmor.gameObject.activeSelf);
+            pickUps.Resetpickup();
+
+            // 2x coins: a coin is worth two.
+            pickUps.EnableBehavious(PickUpType.COINSX2);
+            play.Frame();
+            int coins = PlayerStats.currentCoins;
+            Assert.Null(play.Do("touch Coin"));
+            Assert.Equal(coins + 2, PlayerStats.currentCoins);
+            pickUps.Resetpickup();
+            Assert.Equal(1, PlayerStats.coinDoubler);
+
+            // 2x score: each metre scores two.
+            pickUps.EnableBehavious(PickUpType.SCOREX2);
+            play.Frame();
+            int score = PlayerStats.currentScore, distance = PlayerStats.currentDistance;
+            play.Wait(1f);
+            Assert.Equal(2 * (PlayerStats.currentDistance - distance), PlayerStats.currentScore - score);
+            pickUps.Resetpickup();
+
+            // Magnet: a coin in the next lane ahead is credited when in reach and pulled in.
+            pickUps.EnableBehavious(PickUpType.MAGNET);
+            play.Frame();
+            Transform runner = pm.CurrentPlayerinfo.transform;
+            GameObject coin = Engine.Blank("Coin", null);
+            coin.layer = 15;
+            coin.transform.position = runner.position + runner.right * 1.5f + runner.forward * 4f;
+            BoxCollider box = coin.AddComponent<BoxCollider>();
+            box.size = new Vector3(0.3f, 0.3f, 0.3f);
+            box.isTrigger = true;
+            coins = PlayerStats.currentCoins;
+            Assert.True(Run.Until(play, () => PlayerStats.currentCoins == coins + 1, 2f), "the magnet took no coin");
+            Assert.True(Run.Until(play, () => coin.layer == 16, 2f), "the coin was not pulled in");
+            pickUps.Resetpickup();
+
+            // Dragon: the runner rides at 1.5 times the speed, invulnerable (its landing: PreRunItemsFromStockTakeEffect).
+            pickUps.EnableBehavious(PickUpType.DRAGON);
+            Assert.True(Run.Until(play, () => PlayerStatusMachine.CurrentEquip == PlayerEquipMode.DRAGON_MODE, 1f));
+            Assert.Equal(GodLayer, pm.DeathTrig.gameObject.layer);
+            Assert.Equal(4.8f, PlayerStats.Levelspeed, 3);
+            Assert.Null(play.Do("touch Obstacle"));
+            Assert.Equal(GameStatesEnum.Game, GameStates.state);
+        }
+
+        static UISlider PowerMeter()
+        {
+            return GameObject.Find("RangeBarSlider").GetComponent<UISlider>();
+        }
+
+        [Fact]
+        public void AFullPowerMeterUsesTheCharactersAbilityAndNotBefore()
+        {
+            Play play = RunTests.Boot(() => { });
+            Assert.Null(play.Do("touch Coin"));
+            Assert.True(PowerMeter().sliderValue > 0f);
+
+            // UICommon.onUsingFullChargedPower does nothing until the meter is full.
+            Assert.Null(play.Tap("onUsingFullChargedPower"));
+            Assert.False(PickUpMgr.Instance.mArmor.enabled);
+            Assert.True(PowerMeter().sliderValue > 0f);
+
+            Assert.True(Run.Until(play, () => { play.Do("touch Coin"); return MyUIMgr.Instance.CheckPowerStatsFull(); }, 30f));
+            Assert.True(PanelMainGame.instance.PowerFull.activeSelf);
+            Assert.Equal(1, QuestDataMgr.TotalFillPowerUpTimes);
+
+            // Character 1's ability is armor.
+            Assert.Null(play.Tap("onUsingFullChargedPower"));
+            Assert.True(PickUpMgr.Instance.mArmor.enabled);
+            Assert.Equal(0f, PowerMeter().sliderValue);
+        }
+
+        [Theory]
+        [InlineData(5, 0, 11000)]   // instant points (1000) times the multiplier 11 (1, +10 from the character)
+        [InlineData(6, 100, 0)]     // instant coins
+        public void TheInstantAbilitiesAddTheirAmounts(int character, int addsCoins, int addsScore)
+        {
+            Play play = RunTests.Boot(() => SPPrefs.SetInt("CharacterSelected", character));
+            Assert.True(Run.Until(play, () => { play.Do("touch Coin"); return MyUIMgr.Instance.CheckPowerStatsFull(); }, 30f));
+            int coins = PlayerStats.currentCoins, score = PlayerStats.currentScore;
+            Assert.Null(play.Tap("onUsingFullChargedPower"));
+            Assert.Equal(addsCoins, PlayerStats.currentCoins - coins);
+            Assert.InRange(PlayerStats.currentScore - score - addsScore, 0, 50);   // and the frame's metres
+        }
+
+        [Fact]
+        public void PreRunItemsFromStockTakeEffect()
+        {
+            Play play = RunTests.Boot(() =>
+            {
+                SPPrefs.SetInt("UtGreenDragonNum", 2);
+                SPPrefs.SetInt("UtBlackDragonNum", 0);
+                SPPrefs.SetInt("UtDragonBootsNum", 1);
+                SPPrefs.SetInt("UtMutiplyX5", 1);
+            });
+            // Each item's icon is offered only while it is in stock: none for the black dragon.
+            GameObject[] icons = PanelMainGame.instance.Abilities;
+            Assert.True(icons[0].activeSelf && icons[2].activeSelf && icons[3].activeSelf);
+            Assert.False(icons[1].activeSelf);
+
+            int multiplier = PlayerStats.scoreMultiplier;
+            Assert.Null(play.Tap("onFiveMultiplier"));
+            Assert.Equal(multiplier + 5, PlayerStats.scoreMultiplier);
+            Assert.Equal(0, PlayerUtilityData.PlayerUtilityMutiplyX5Num);
+
+            Assert.Null(play.Tap("onDragonBoots"));
+            Assert.True(ChestMgr.Instance.EnableDragonBoots);
+            Assert.Equal(0, PlayerUtilityData.PlayerUtilityDragonBootsNum);
+
+            // The green dragon carries the runner, invulnerable, for its distance and puts it down.
+            Assert.Null(play.Tap("onGreenDragon"));
+            Assert.Equal(1, PlayerUtilityData.PlayerUtilityGreenDragonNum);
+            Assert.True(Run.Until(play, () => PlayerStatusMachine.CurrentEquip == PlayerEquipMode.DRAGON_MODE, 1f));
+            Assert.Equal(GodLayer, PlayerManager.Instance.DeathTrig.gameObject.layer);
+            Assert.Null(play.Do("touch Obstacle"));
+            Assert.Equal(GameStatesEnum.Game, GameStates.state);
+            int start = PlayerStats.currentDistance;
+            Assert.True(RunTests.Drive(play, () => !ChestMgr.Instance.mGreenDragon.enabled, 90f), "the dragon did not land");
+            Assert.True(PlayerStats.currentDistance - start >= ((Dragon)ChestMgr.Instance.mGreenDragon).Distance);
+            Assert.Equal(PlayerEquipMode.NOMORAL_MODE, PlayerStatusMachine.CurrentEquip);
+            Assert.Equal(DeathLayer, PlayerManager.Instance.DeathTrig.gameObject.layer);
+            Assert.Equal(3.2f, PlayerStats.Levelspeed, 3);
+        }
+    }
+}
