@@ -367,6 +367,12 @@ namespace Example
             pm.NormalCoinCollect = collector.transform;
             GameObject magnetZone = Obj("Magnet", gm.transform, false, 14);
             Add<Magnet>(magnetZone).mscore = scoreFx;
+            // The magnet's reach: coins in it are credited and pulled to its middle, where the inner trigger takes them.
+            Box(magnetZone, new Vector3(0, 0.5f, 0), new Vector3(5f, 2f, 5f), false);
+            magnetZone.GetComponent<Magnet>().dist = magnetZone.transform;
+            GameObject magnetInside = Obj("InSideMagnet", magnetZone.transform, true, 14);
+            Box(magnetInside, new Vector3(0, 0.5f, 0), new Vector3(0.5f, 1f, 0.5f), false);
+            Add<InSideMagenet>(magnetInside).mMagenet = magnetZone.GetComponent<Magnet>();
             pm.Magnet = magnetZone.transform;
             pm.mGling = collect.mGling.transform;
             pm.Playerctrl = runner;
@@ -467,6 +473,7 @@ namespace Example
             wolf.PlayerMgr = pm;
             wolf.mCellMgr = cells;
             pm.WolfMgr = wolf;
+            pm.CrashedInWolf.GetComponent<CrashedWolftree>().WMgr = wolf;
 
             // The managers.
             GameObject managers = Obj("Managers", rootT);
@@ -644,6 +651,7 @@ namespace Example
             cells.ForestTileCoin4 = Tile("ForestTileCoin4");
             cells.ForestTileCoinT = Tile("ForestTileCoinT");
             cells.ForestTileCoinExit = Tile("ForestTileCoinExit");
+            WolfSection(cells.forestTilestraight, cells.ForestTileCoinEnter, cells.ForestTileCoinExit);
             cells.NomorlToturialRoad = TutorialTile("ToturialRoadNormal", ToturialType.NONE);
             cells.LLToturialRoad = TutorialTile("ToturialRoadLL", ToturialType.TURNLEFT);
             cells.LRToturialRoad = TutorialTile("ToturialRoadLR", ToturialType.TURNRIGHT);
@@ -696,6 +704,35 @@ namespace Example
                     root.AddComponent<Animation>();
                 }
             });
+        }
+
+        /// <summary>
+        /// The wolf section: a forest tile on which, after a minute of play, the wolf waits (RandomWolf
+        /// shows it: a WolfTrigger that lays the coin road on from the tile's end, then the wolf the
+        /// runner mounts, RideWolfTrigger); the coin road's first tile, with a tree in its left lane
+        /// (wolfExitTrigger); and the coin road's exit tile, where the runner gets off.
+        /// </summary>
+        static void WolfSection(GameObject wolfTile, GameObject enter, GameObject exit)
+        {
+            RandomWolf random = wolfTile.AddComponent<RandomWolf>();
+            random.tm = wolfTile.GetComponent<TileMarker>();
+            random.CellcreateTs = random.tm.CellTrigger;
+            random.rLandScript = wolfTile.AddComponent<RandomLandScape>();
+            random.rLandScript.mRandomChoseOnePiece = false;
+            random.Wolf = Obj("Wolf", wolfTile.transform, false).transform;
+            Piece(random.Wolf, "WolfTrigger", new Vector3(0, 0, 4), new Vector3(3, 4, 1)).AddComponent<WolfTrigger>();
+            RideWolfTrigger mount = Piece(random.Wolf, "RideWolf", new Vector3(0, 0, 6), new Vector3(3, 4, 1)).AddComponent<RideWolfTrigger>();
+            mount.RoadWolf = Obj("RoadWolf", random.Wolf).transform;
+            Piece(enter.transform, "Tree", new Vector3(-2, 0.5f, 3), new Vector3(0.5f, 1f, 0.5f)).AddComponent<wolfExitTrigger>();
+            Piece(exit.transform, "GetOffWolf", new Vector3(0, 0, 1), new Vector3(3, 4, 1)).AddComponent<RideWolfTrigger>().Exit = true;
+        }
+
+        static GameObject Piece(Transform tile, string name, Vector3 at, Vector3 size)
+        {
+            GameObject go = Obj(name, tile);
+            go.transform.localPosition = at;
+            Box(go, Vector3.zero, size, true);
+            return go;
         }
 
         /// <summary>
@@ -760,7 +797,9 @@ namespace Example
             if (side < 0) marker.LchildWaypoint = wps; else marker.RchildWaypoint = wps;
             Transform trigger = RoadTrigger(t, side < 0 ? "LeftTrigger" : "RightTrigger", side * 4f, 5, side);
             if (marker.CellTrigger == null) marker.CellTrigger = trigger;
-            return At(side < 0 ? "endMarker1" : "endMarker2", t, side * 7.5f, 5, side * 90f);
+            // The exit lies a waypoint's step past the branch's last waypoint, as a straight tile's end does, so
+            // the next tile's first waypoint is not on top of it (the runner would find no heading there).
+            return At(side < 0 ? "endMarker1" : "endMarker2", t, side * 10f, 5, side * 90f);
         }
 
         static Transform RoadTrigger(Transform tile, string name, float x, float z, int side)
