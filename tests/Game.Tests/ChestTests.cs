@@ -46,7 +46,7 @@ namespace Game.Tests
         static Play RunWithChests(int chests)
         {
             Play play = Run.Running();
-            Assert.True(Answered(play, () => SPPrefs.HasKey("ApiKey")), "no login"); // as it comes in real time
+            Assert.True(Run.Answered(play, () => SPPrefs.HasKey("ApiKey")), "no login"); // as it comes in real time
             Assert.Null(play.Swipe("up")); // the first touch starts input, and with it damage
             play.Wait(1f);
             for (int i = 0; i < chests; i++) Assert.Null(play.Touch("Chest"));
@@ -56,17 +56,6 @@ namespace Game.Tests
         }
 
         // Frames go on while the in-process server answers on its own thread.
-        internal static bool Answered(Play play, Func<bool> done)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed < TimeSpan.FromSeconds(20))
-            {
-                play.Frame();
-                Thread.Sleep(2);
-            }
-            return done();
-        }
-
         [Fact]
         public void ChestsOpenWithTheKeysThenWithHeartsAndTheScoreIsPostedAfter()
         {
@@ -97,7 +86,7 @@ namespace Game.Tests
             Assert.True(Page(3).activeSelf);
             Assert.Equal(-1, _Data.scoretmp);
             Transform mine = PanelPost.RankCell[0].transform;
-            Assert.True(Answered(play, () => mine.Find("LabelScore").GetComponent<UILabel>().text == score.ToString()),
+            Assert.True(Run.Answered(play, () => mine.Find("LabelScore").GetComponent<UILabel>().text == score.ToString()),
                 "the posted score did not come back; server said " + play.LastServerReply);
             Assert.Equal("1", mine.Find("LabelName").GetComponent<UILabel>().text);
         }

@@ -67,7 +67,7 @@ namespace Game.Tests
                 server.Start();
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
                 Play play = Run.Running();
-                Assert.True(ChestTests.Answered(play, () => SPPrefs.HasKey("ApiKey")), "no login");
+                Assert.True(Run.Answered(play, () => SPPrefs.HasKey("ApiKey")), "no login");
                 Assert.Null(play.Swipe("up")); // the first touch starts input, and with it damage
                 play.Wait(1f);
                 Assert.Null(play.Touch("Obstacle"));
@@ -79,7 +79,7 @@ namespace Game.Tests
                 play.Wait(1f);
                 Assert.Null(play.Type("RUNNER1"));
                 Assert.Null(play.Tap("SubmitName"));
-                Assert.True(ChestTests.Answered(play, () => Text(week.Find("PanelMe/LabelScore")) == score && SPPrefs.HasKey("AndroidUserName")),
+                Assert.True(Run.Answered(play, () => Text(week.Find("PanelMe/LabelScore")) == score && SPPrefs.HasKey("AndroidUserName")),
                     "no board or name from the server: " + play.LastServerReply);
                 play.Wait(1f);
                 Assert.Null(play.Tap("resumeQuest"));

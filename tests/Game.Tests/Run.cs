@@ -28,6 +28,18 @@ namespace Game.Tests
             return play;
         }
 
+        /// <summary>Steps frames until the condition holds or 20 real seconds pass, for what the server answers.</summary>
+        public static bool Answered(Play play, Func<bool> done)
+        {
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.Elapsed < TimeSpan.FromSeconds(20))
+            {
+                play.Frame();
+                System.Threading.Thread.Sleep(2);
+            }
+            return done();
+        }
+
         /// <summary>Steps frames until the condition holds, for at most seconds of game time.</summary>
         public static bool Until(Play play, Func<bool> done, float seconds)
         {

@@ -28,7 +28,7 @@ namespace Game.Tests
             if (savedData != null) savedData();
             Play = new Play();
             Assert.True(Play.Boot(), "the game did not reach its title page");
-            Assert.True(Run.Until(Play, () => { Thread.Sleep(1); return SPPrefs.HasKey("ApiKey"); }, 30f), "no login");
+            Assert.True(Run.Answered(Play, () => SPPrefs.HasKey("ApiKey")), "no login");
         }
 
         /// <summary>Starts a run and makes the first touch, after which the runner can be hurt.</summary>

@@ -50,7 +50,7 @@ namespace Game.Tests
                 Play play = new Play { FrameMilliseconds = 1 };
                 Assert.True(play.Boot());
                 Assert.Equal("RUNNER1", LeaderBoardManager.instance.userName);
-                Assert.True(Run.Until(play, () => SPPrefs.HasKey("ApiKey"), 10f), "no login reply");
+                Assert.True(Run.Answered(play, () => SPPrefs.HasKey("ApiKey")), "no login reply");
 
                 Assert.Null(play.Tap("onagamestart"));
                 play.Wait(2f);
