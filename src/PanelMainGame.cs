@@ -235,7 +235,9 @@ public class PanelMainGame : MonoBehaviour
         }
 
         PlayerManager.Instance.ResetChestCollect();
-
+        // The items in stock are offered at the start of each run, for 10 s.
+        showAbilities();
+        HideAbilityFlash();
     }
 
     public void HideAbilityFlash()

@@ -140,30 +140,35 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PreRunItemsFromStockTakeEffect()
+        public void APreRunItemFromStockTakesEffectAndTheOfferCloses()
         {
             Play play = RunTests.Boot(() =>
             {
-                SPPrefs.SetInt("UtGreenDragonNum", 2);
+                SPPrefs.SetInt("UtGreenDragonNum", 0);
                 SPPrefs.SetInt("UtBlackDragonNum", 0);
                 SPPrefs.SetInt("UtDragonBootsNum", 1);
                 SPPrefs.SetInt("UtMutiplyX5", 1);
             });
-            // Each item's icon is offered only while it is in stock: none for the black dragon.
+            // The run starts offering the items in stock: none for the dragons.
             GameObject[] icons = PanelMainGame.instance.Abilities;
-            Assert.True(icons[0].activeSelf && icons[2].activeSelf && icons[3].activeSelf);
-            Assert.False(icons[1].activeSelf);
+            Assert.True(icons[0].transform.parent.gameObject.activeSelf);
+            Assert.True(icons[2].activeSelf && icons[3].activeSelf);
+            Assert.False(icons[0].activeSelf || icons[1].activeSelf);
+            Assert.NotNull(play.Tap("onGreenDragon"));
 
             int multiplier = PlayerStats.scoreMultiplier;
             Assert.Null(play.Tap("onFiveMultiplier"));
             Assert.Equal(multiplier + 5, PlayerStats.scoreMultiplier);
             Assert.Equal(0, PlayerUtilityData.PlayerUtilityMutiplyX5Num);
+            // One item a run: the offer closes once one is used.
+            Assert.NotNull(play.Tap("onDragonBoots"));
+            Assert.Equal(1, PlayerUtilityData.PlayerUtilityDragonBootsNum);
+        }
 
-            Assert.Null(play.Tap("onDragonBoots"));
-            Assert.True(ChestMgr.Instance.EnableDragonBoots);
-            Assert.Equal(0, PlayerUtilityData.PlayerUtilityDragonBootsNum);
-
-            // The green dragon carries the runner, invulnerable, for its distance and puts it down.
+        [Fact]
+        public void TheGreenDragonCarriesTheRunnerInvulnerableForItsDistance()
+        {
+            Play play = RunTests.Boot(() => SPPrefs.SetInt("UtGreenDragonNum", 2));
             Assert.Null(play.Tap("onGreenDragon"));
             Assert.Equal(1, PlayerUtilityData.PlayerUtilityGreenDragonNum);
             Assert.True(Run.Until(play, () => PlayerStatusMachine.CurrentEquip == PlayerEquipMode.DRAGON_MODE, 1f));
