@@ -407,6 +407,11 @@ public class PanelPost : MonoBehaviour {
 		animationDone = enable;
 	}
 
+	// The form Invoke calls: a method it calls takes no parameters.
+	void EnableNextBtn() {
+		EnableNextBtn(true);
+	}
+
 	/// <summary>
 	/// Skip handler that stops every tween and jumps to the final state. If a new quest set is
 	/// pending, only the reset is run, without the slide.

@@ -42,6 +42,21 @@ namespace Game.Tests
             }
         }
 
+        // The post page's NEXT comes back on after its quest animations, by Invoke at the latest.
+        [Fact]
+        public void ThePostPageNextButtonComesBackByItsInvokeAfterTheAnimations()
+        {
+            using (ServerRun run = new ServerRun())
+            {
+                run.Start();
+                run.Die();
+                PanelPost.instance.animationDone = false;
+                run.Play.Wait(PanelPost.instance.GetTargetList().Count * 2 + 1f);
+                Assert.True(PanelPost.instance.animationDone);
+                Assert.DoesNotContain(Engine.Errors, e => e.Contains("EnableNextBtn"));
+            }
+        }
+
         [Fact]
         public void ABladeKillsTheRunnerThroughTheCutHalfBehaviour()
         {
