@@ -183,12 +183,19 @@ namespace Example
                 case 0: Add<PanelConfirmDialog>(root); break;
                 case 3:
                     PanelPost post = Add<PanelPost>(root);
-                    // The quest cells are named Panel_1..3: PanelPost.OnEnable reads a cell's index from its name.
-                    for (int i = 0; i < post.PostQuestCell.Length; i++) post.PostQuestCell[i].name = "Panel_" + (i + 1);
+                    // The quest cells are named Panel_1..3 (PanelPost.OnEnable reads a cell's index from its name),
+                    // on the page beside PanelNew, so their tweens run while the page shows.
+                    for (int i = 0; i < post.PostQuestCell.Length; i++)
+                        post.PostQuestCell[i] = Obj("Panel_" + (i + 1), t.Find("Panel/AnchorMiddle/Offset/PanelQuest"));
                     foreach (GameObject cell in post.PostQuestCell)
                     {
                         Bar(cell.transform, "ON/PanelBar/SpriteBar");
                         Bar(cell.transform, "OFF/PanelBar/SpriteBar");
+                        // A reached quest's flip: OFF turns away, then ON turns in, then the check fades in;
+                        // each tween, played by the page, calls the page's next step when it ends.
+                        Flip<TweenRotation>(cell.transform, "OFF", root, "showON");
+                        Flip<TweenRotation>(cell.transform, "ON", root, "showCheck");
+                        Flip<TweenAlpha>(cell.transform, "SpriteCheck", root, "hideOFF");
                     }
                     break;
                 case 5:
@@ -224,6 +231,15 @@ namespace Example
             }
             // Pages whose scripts set their instance in Awake come loaded active; the rest wake when shown.
             root.SetActive(page == 5 || page == 6 || page == 9 || page == 11);
+        }
+
+        /// <summary>A tween at path under parent, idle until played, that calls receiver's handler when it ends.</summary>
+        static void Flip<T>(Transform parent, string path, GameObject receiver, string handler) where T : UITweener
+        {
+            T tween = Add<T>(parent.Find(path).gameObject, false);
+            tween.duration = 0.5f;
+            tween.eventReceiver = receiver;
+            tween.callWhenFinished = handler;
         }
 
         /// <summary>A progress bar at path under parent.</summary>

@@ -195,6 +195,7 @@ public class WeeklyQuest
 				cnt = cnt + 1;
 			} else {
 				if (AWeeklyQuest [i].quest.percentageComplished () >= 1) {
+					cnt = cnt + 1;
 					AWeeklyQuest [i].active = false;
 					string data = save.index [0] + "#" + save.level [0] + "#" + save.index [1] + "#" + save.level [1] + "#" + save.index [2] + "#" + save.level [2] + "#" +
 						DateTime.Now.ToShortDateString () + "#" + save.week_index + "#" + (AWeeklyQuest [0].active ? "0" : "1");
