@@ -11,7 +11,7 @@ namespace Example
         {
             string seed = Environment.GetEnvironmentVariable("EXAMPLE_SEED");
             Scene.Build(seed == null ? 1 : int.Parse(seed));
-            Play play = new Play { FrameMilliseconds = 1 };
+            Play play = new Play { FrameMilliseconds = 5 };
             if (!play.Boot())
             {
                 Console.WriteLine("the game did not reach its title page");

@@ -35,7 +35,7 @@ namespace Game.Tests
                 string prefs = Path.GetTempFileName();
                 Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
                 Scene.Build();
-                Play play = new Play { FrameMilliseconds = 1 };
+                Play play = new Play { FrameMilliseconds = 5 };
                 Assert.True(play.Boot());
                 string board = null;
                 foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "sample-run.txt")))
