@@ -698,11 +698,14 @@ namespace Example
             o.AddComponent<CrashedTriger>();
         }
 
-        /// <summary>One branch of a turn: its waypoints, its exit marker and the trigger that builds on from it.</summary>
+        /// <summary>
+        /// One branch of a turn: its waypoints (short of its exit marker, where the next tile's first
+        /// waypoint is), its exit marker and the trigger that builds on from it.
+        /// </summary>
         static Transform Branch(TileMarker marker, Transform t, int side)
         {
             Transform wps = At(side < 0 ? "LchildWaypoint" : "RchildWaypoint", t, 0, 5);
-            for (int i = 1; i <= 3; i++) At((side < 0 ? "L" : "R") + i, wps, side * 2.5f * i, 0);
+            for (int i = 1; i <= 3; i++) At((side < 0 ? "L" : "R") + i, wps, side * (2.5f * i - 1.25f), 0);
             if (side < 0) marker.LchildWaypoint = wps; else marker.RchildWaypoint = wps;
             Transform trigger = RoadTrigger(t, side < 0 ? "LeftTrigger" : "RightTrigger", side * 4f, 5, side);
             if (marker.CellTrigger == null) marker.CellTrigger = trigger;
