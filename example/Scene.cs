@@ -559,6 +559,9 @@ namespace Example
             cells.Lava_Long_OneSide_R = Tile("Lava_Long_OneSide_R");
             cells.Lava_IN = Tile("lava_in_forest");
             cells.Lava_OUT = Tile("lava_out_forest");
+            // Entering and leaving lava: the entry and exit tiles' triggers turn the lava road (lane hops) on and off.
+            cells.Lava_IN.GetComponent<TileMarker>().CellTrigger.GetComponent<CellCreateTrig>().IsLavaIn = true;
+            cells.Lava_OUT.GetComponent<TileMarker>().CellTrigger.GetComponent<CellCreateTrig>().IsLavaOut = true;
             cells.skyTileCombine1 = Tile("skyTileCombine1");
             cells.skyTileCombine2 = Tile("skyTileCombine2");
             cells.skyTileCombine3 = Tile("skyTileCombine3");

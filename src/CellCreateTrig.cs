@@ -38,6 +38,7 @@ public class CellCreateTrig : MonoBehaviour
             {
                 ((PlayerManager)PlayerMgr).gameObject.GetComponent<SkyBoxMgr>().changeskyBox(SkyType.LAVASKY);
                 ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.InOuthidecell = true;
+                ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.LavaSenceEnabled = true;
                 // During the lava tutorial, generation is left to ToturialMgr's step roads, so no
                 // normal cells are generated here.
                 if (ToturialMgr.IsInToturial && (ToturialMgr.Instance.mCurrentToturialSence == ToturialSenceType.LavaSence))
@@ -59,6 +60,7 @@ public class CellCreateTrig : MonoBehaviour
             if (IsLavaOut)
             {
                 ((PlayerManager)PlayerMgr).gameObject.GetComponent<SkyBoxMgr>().changeskyBox(SkyType.DEFAULTSKY);
+                ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.LavaSenceEnabled = false;
                 PlayerMgr.Tctr.ActiveNotify(NotifyType.Tilt);
                 PlayerMgr.CurrentPlayerinfo.ThpCam.reset(0);
             }
