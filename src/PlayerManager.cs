@@ -636,7 +636,7 @@ public class PlayerManager : MonoBehaviour
 			TURNLIMMIT turnLimit = CurrentTurnLimmit;
 			// With a turn limit that matches this move, the hop is only allowed while already
 			// jumping and while ForbidLimiteChoose is off.
-			if (turnLimit == TURNLIMMIT.NONE)
+			if (turnLimit == TURNLIMMIT.LEFT)
 			{
 				if (ForbidLimiteChoose)
 				{
