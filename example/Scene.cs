@@ -460,6 +460,7 @@ namespace Example
             Obj("RangeBarSlider", hud.transform).AddComponent<UISlider>().sliderValue = 0f;
             GameObject title = Obj(Pages[10], panelRoot.transform);
             Add<UIPanelTitleSwitch>(title);
+            title.transform.Find("Panel/AnchorBottom/Offset/PanelRank/PrizeNotify").gameObject.SetActive(false);
             load.mUICommon = common;
             load.mUIDataMgr = data;
             load.Page1 = hud.transform;

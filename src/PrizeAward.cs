@@ -12,7 +12,6 @@ public class PrizeAward:MonoBehaviour
     void Awake()
     {
         instance = this;
-        Load();
     }
     void OnApplicationQuit()
     {
@@ -20,6 +19,7 @@ public class PrizeAward:MonoBehaviour
     }
     void OnEnable()
     {
+        Load();
     }
     
     List<AwardPrize> list;
@@ -27,7 +27,8 @@ public class PrizeAward:MonoBehaviour
     string key = "PrizeAwardList";
     void Load()
     {
-	 // Loads only once even if Awake runs again.
+	 // Loads only once, on the first enable (LoadUI enables this once the title page exists, which
+	 // Push needs for the badge), even if enabled again.
 	 if (isInitiated)
 	 {
 	     return;
