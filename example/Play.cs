@@ -226,6 +226,9 @@ namespace Example
                 s.Append(" quests=[").Append(string.Join(", ", q)).Append("]");
             }
             if (ToturialMgr.IsInToturial) s.Append(" tutorial=").Append(ToturialMgr.mCurrStep);
+            if (PlayerManager.Instance != null && PlayerManager.Instance.mcellmgr.LavaSenceEnabled)
+                s.Append(" lava lane x=").Append(PlayerManager.Instance.CurrentPlayerinfo.transform.localPosition.x.ToString("0.0", CultureInfo.InvariantCulture));
+            if (PrizeAward.hasPrize) s.Append(" prize badge");
             if (UICommon.instance != null && UICommon.instance.g_arrayPages[3].activeInHierarchy)
             {
                 // The post page: the run's figures and the board's rows, the player's own first.
