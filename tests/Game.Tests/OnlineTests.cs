@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Example;
 using StandIn;
@@ -18,7 +19,8 @@ namespace Game.Tests
     {
         GameServer server;
         readonly TimeSpan? week;
-        readonly List<string> sent = new List<string>();
+        readonly List<string> sent = new List<string>(), read = new List<string>();
+        int mark;
         public readonly string Prefs = Path.GetTempFileName();
 
         public Online(TimeSpan? week = null)
@@ -58,22 +60,36 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", newDevice ? Path.GetTempFileName() : Prefs);
             Scene.Build();
             SPPrefs.SetInt("FirstTimePlay", 0);
-            Play play = new Play { FrameMilliseconds = 1 };
-            int boards = Sent("/rc/glb").Count;
+            Play play = Listen(new Play { FrameMilliseconds = 1 });
             Assert.True(play.Boot());
-            Answered(play, "/rc/glb", boards + 1);
+            Read(play, "/rc/glb"); // asked for by the login's handler, once done
             return play;
         }
 
-        /// <summary>Frames until the game has read the server's count-th reply on path.</summary>
-        public void Answered(Play play, string path, int count)
+        /// <summary>A new start: keeps every reply its game reads (Network logs each), besides the start's last one.</summary>
+        public Play Listen(Play play)
+        {
+            lock (sent) mark = sent.Count;
+            lock (read) read.Clear();
+            Application.LogCallback shown = Application.s_logCallback;
+            Application.RegisterLogCallback((message, stack, type) =>
+            {
+                const string reply = "FinishRequest respString: ";
+                if (message.StartsWith(reply)) lock (read) read.Add(message.Substring(reply.Length));
+                shown(message, stack, type);
+            });
+            return play;
+        }
+
+        /// <summary>Frames until the game has read the server's first reply on path in this start.</summary>
+        public void Read(Play play, string path)
         {
             Assert.True(Until(play, () =>
             {
-                List<string> s = Sent(path);
-                return s.Count >= count && play.LastServerReply == s[count - 1].Substring(s[count - 1].IndexOf(" -> ") + 4);
+                string line;
+                lock (sent) line = sent.Skip(mark).FirstOrDefault(l => l.StartsWith("POST " + path + " "));
+                lock (read) return line != null && read.Contains(line.Substring(line.IndexOf(" -> ") + 4));
             }), "no reply on " + path);
-            play.Wait(0.2f);
         }
 
         /// <summary>Frames until the condition holds, for at most 20 real seconds (the server answers on its own thread).</summary>
@@ -97,7 +113,8 @@ namespace Game.Tests
             play.Wait(1f);
             Assert.Null(play.Touch("Obstacle"));
             Assert.True(Run.Until(play, () => UICommon.instance.g_arrayPages[3].activeSelf, 10f), "no post page");
-            Answered(play, "/rc/pg", Sent("/rc/pg").Count + 1);
+            Read(play, "/rc/pg");
+            Assert.True(Until(play, () => PanelPost.RankCell[0].transform.Find("LabelName").GetComponent<UILabel>().text != "-"), "no rank");
         }
 
         public static string Label(int page, string path)
@@ -126,11 +143,11 @@ namespace Game.Tests
                 Assert.True(Online.Until(play, () => online.Sent("/rc/ac").Count == 1), "no app-close report");
                 int score = int.Parse(Online.Label(5, Weekly + "PanelWeeklyRank/Grid/Row0/LabelScore"));
 
-                online.Start();
+                play = online.Start();
+                Assert.True(Online.Until(play, () => Online.Label(5, Weekly + "PanelWeeklyRank/Grid/Row0/LabelScore") == score.ToString()), "no board");
                 Assert.Single(online.Sent("/rc/cu"));
                 Assert.Contains(" -> {\"c\":1", online.Sent("/rc/au")[0]);
                 Assert.Equal(uid, SPPrefs.GetString("UserId"));
-                Assert.Equal(score.ToString(), Online.Label(5, Weekly + "PanelWeeklyRank/Grid/Row0/LabelScore"));
                 Assert.Equal("1", Online.Label(5, Weekly + "PanelMe/LabelName"));
                 Assert.Equal(score.ToString(), Online.Label(5, "Panel/PanelBody/PanelRank/PanelContentAllTime/PanelAllTimeRank/Grid/Row0/LabelScore"));
             }
@@ -145,9 +162,9 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
                 Scene.Build();
                 SPPrefs.SetString("AndroidUserName", "RUNNER1");
-                Play other = new Play { FrameMilliseconds = 1 };
+                Play other = online.Listen(new Play { FrameMilliseconds = 1 });
                 Assert.True(other.Boot());
-                online.Answered(other, "/rc/glb", 1);
+                online.Read(other, "/rc/glb");
 
                 Play play = online.Start(true);
                 online.GameOver(play);
@@ -209,7 +226,8 @@ namespace Game.Tests
                 Assert.True(UICommon.instance.g_arrayPages[0].activeSelf);
                 Assert.Equal("1000", UICommon.instance.g_arrayPages[0].GetComponent<PanelConfirmDialog>().Label3.text);
                 Assert.Null(play.Tap("confirmCongratulations"));
-                online.Answered(play, "/rc/cp", 1);
+                online.Read(play, "/rc/cp");
+                Assert.True(Online.Until(play, () => !UICommon.instance.g_arrayPages[5].transform.Find("Panel/PanelBody/PanelWaiting").gameObject.activeSelf));
                 Assert.Equal(coins + 1000, PlayerStats.totalCoins);
                 Assert.False(Badge().gameObject.activeSelf);
                 Assert.False(PrizeAward.hasPrize);
@@ -230,7 +248,8 @@ namespace Game.Tests
                 Assert.True(Badge().gameObject.activeSelf);
                 Assert.Null(play.Tap("toRank"));
                 Assert.Null(play.Tap("confirmCongratulations"));
-                online.Answered(play, "/rc/cp", 1);
+                online.Read(play, "/rc/cp");
+                Assert.True(Online.Until(play, () => !UICommon.instance.g_arrayPages[5].transform.Find("Panel/PanelBody/PanelWaiting").gameObject.activeSelf));
                 Assert.Contains("-> {\"c\":4}", online.Sent("/rc/cp")[0]);
                 Assert.Equal("SORRY", UICommon.instance.g_arrayPages[0].GetComponent<PanelConfirmDialog>().LabelTitle.text);
                 Assert.Equal(coins, PlayerStats.totalCoins);
