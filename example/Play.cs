@@ -321,6 +321,9 @@ namespace Example
                 if (GameObject.Find(n) != null) notices.Add(n);
             if (notices.Count > 0) s.Append(" notice=[").Append(string.Join(", ", notices)).Append("]");
             if (GUI.Drawn.Count > 0) s.Append(" overlay=[").Append(string.Join(", ", GUI.Drawn)).Append("]");
+            if (PlayerManager.Instance != null && PlayerManager.Instance.mcellmgr.LavaSenceEnabled)
+                s.Append(" lava lane x=").Append(PlayerManager.Instance.CurrentPlayerinfo.transform.localPosition.x.ToString("0.0", CultureInfo.InvariantCulture));
+            if (PrizeAward.hasPrize) s.Append(" prize badge");
             if (UICommon.instance != null && UICommon.instance.g_arrayPages[3].activeInHierarchy)
             {
                 // The post page: the run's figures and the board's rows, the player's own first.

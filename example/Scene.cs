@@ -536,6 +536,7 @@ namespace Example
             Obj("RangeBarSlider", hud.transform).AddComponent<UISlider>().sliderValue = 0f;
             GameObject title = Obj(Pages[10], panelRoot.transform);
             Add<UIPanelTitleSwitch>(title);
+            title.transform.Find("Panel/AnchorBottom/Offset/PanelRank/PrizeNotify").gameObject.SetActive(false);
             load.mUICommon = common;
             load.mUIDataMgr = data;
             load.Page1 = hud.transform;
@@ -638,6 +639,9 @@ namespace Example
             cells.Lava_Long_OneSide_R = Tile("Lava_Long_OneSide_R");
             cells.Lava_IN = Tile("lava_in_forest");
             cells.Lava_OUT = Tile("lava_out_forest");
+            // Entering and leaving lava: the entry and exit tiles' triggers turn the lava road (lane hops) on and off.
+            cells.Lava_IN.GetComponent<TileMarker>().CellTrigger.GetComponent<CellCreateTrig>().IsLavaIn = true;
+            cells.Lava_OUT.GetComponent<TileMarker>().CellTrigger.GetComponent<CellCreateTrig>().IsLavaOut = true;
             cells.skyTileCombine1 = Tile("skyTileCombine1");
             cells.skyTileCombine2 = Tile("skyTileCombine2");
             cells.skyTileCombine3 = Tile("skyTileCombine3");
@@ -807,11 +811,14 @@ namespace Example
             o.AddComponent<CrashedTriger>();
         }
 
-        /// <summary>One branch of a turn: its waypoints, its exit marker and the trigger that builds on from it.</summary>
+        /// <summary>
+        /// One branch of a turn: its waypoints (short of its exit marker, where the next tile's first
+        /// waypoint is), its exit marker and the trigger that builds on from it.
+        /// </summary>
         static Transform Branch(TileMarker marker, Transform t, int side)
         {
             Transform wps = At(side < 0 ? "LchildWaypoint" : "RchildWaypoint", t, 0, 5);
-            for (int i = 1; i <= 3; i++) At((side < 0 ? "L" : "R") + i, wps, side * 2.5f * i, 0);
+            for (int i = 1; i <= 3; i++) At((side < 0 ? "L" : "R") + i, wps, side * (2.5f * i - 1.25f), 0);
             if (side < 0) marker.LchildWaypoint = wps; else marker.RchildWaypoint = wps;
             Transform trigger = RoadTrigger(t, side < 0 ? "LeftTrigger" : "RightTrigger", side * 4f, 5, side);
             if (marker.CellTrigger == null) marker.CellTrigger = trigger;
