@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 using Example;
-using StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -13,21 +10,8 @@ namespace Game.Tests
     /// Job 17: mystery chests collected on the road are opened after the run, with keys and then
     /// with hearts, and the score is posted to the server stand-in (in-process) afterwards.
     /// </summary>
-    public class ChestTests : IDisposable
+    public class ChestTests : WithServer
     {
-        readonly GameServer server = new GameServer();
-
-        public ChestTests()
-        {
-            server.Log = null;
-            server.Start();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
-        }
 
         static GameObject Page(int i) { return UICommon.instance.g_arrayPages[i]; }
 

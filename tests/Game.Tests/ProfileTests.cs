@@ -1,6 +1,5 @@
 using System;
 using Example;
-using StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -61,11 +60,8 @@ namespace Game.Tests
         [Fact]
         public void AfterARunTheProfileShowsItsStatisticsAndTheWeeklyBoardFromTheServer()
         {
-            using (GameServer server = new GameServer())
+            using (new WithServer())
             {
-                server.Log = null;
-                server.Start();
-                Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
                 Play play = Run.Running();
                 Assert.True(Run.Answered(play, () => SPPrefs.HasKey("ApiKey")), "no login");
                 Assert.Null(play.Swipe("up")); // the first touch starts input, and with it damage

@@ -1,6 +1,5 @@
 using System;
 using Example;
-using StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -10,22 +9,8 @@ namespace Game.Tests
     /// Crashes, the revive offer, hearts, and the game over that posts the run: against the server
     /// stand-in in-process, since the game over sends requests that need the user it created.
     /// </summary>
-    public class ReviveTests : IDisposable
+    public class ReviveTests : WithServer
     {
-        readonly GameServer server = new GameServer();
-
-        public ReviveTests()
-        {
-            server.Log = null;
-            server.Start();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-        }
 
         static bool Shown(string popup)
         {

@@ -7,21 +7,36 @@ using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>The server stand-in run in-process on a free loopback port, with the game's URL setting pointed at it.</summary>
+    public class WithServer : IDisposable
+    {
+        protected readonly GameServer server = new GameServer();
+
+        public WithServer()
+        {
+            server.Log = null;
+            server.Start();
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        }
+    }
+
     /// <summary>
     /// A start logged in to the server stand-in (run in-process), for runs that reach game over,
     /// which sends the score and the tutorial's end to the server.
     /// </summary>
-    public sealed class ServerRun : IDisposable
+    public sealed class ServerRun : WithServer
     {
-        readonly GameServer server = new GameServer();
         public readonly Play Play;
 
         /// <param name="savedData">Writes saved data before the boot, as an earlier start would have.</param>
         public ServerRun(Action savedData = null)
         {
-            server.Log = null;
-            server.Start();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
             Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
             Scene.Build();
             SPPrefs.SetInt("FirstTimePlay", 0);
@@ -48,10 +63,5 @@ namespace Game.Tests
                 "no game over");
         }
 
-        public void Dispose()
-        {
-            server.Stop();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-        }
     }
 }

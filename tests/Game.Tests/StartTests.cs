@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Example;
-using StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -26,12 +25,8 @@ namespace Game.Tests
         [Fact]
         public void TheSampleRunPostsItsScoreAndTheNextStartFindsTheSavedCoins()
         {
-            GameServer server = new GameServer();
-            server.Log = null;
-            server.Start();
-            try
+            using (new WithServer())
             {
-                Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
                 string prefs = Path.GetTempFileName();
                 Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
                 Scene.Build();
@@ -54,11 +49,6 @@ namespace Game.Tests
                 Scene.Build();
                 Assert.True(new Play { FrameMilliseconds = 1 }.Boot());
                 Assert.Equal(coins, PlayerStats.totalCoins);
-            }
-            finally
-            {
-                server.Stop();
-                Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             }
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Example;
-using StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -37,12 +36,8 @@ namespace Game.Tests
         [Fact]
         public void PlayAgainFromThePostResultsStartsANewRunAndHomeGoesBackToTheTitle()
         {
-            GameServer server = new GameServer();
-            server.Log = null;
-            server.Start();
-            try
+            using (new WithServer())
             {
-                Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
                 Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
                 Scene.Build();
                 SPPrefs.SetInt("FirstTimePlay", 0);
@@ -69,11 +64,6 @@ namespace Game.Tests
                 Assert.True(Page(10).activeSelf);
                 Assert.False(Page(4).activeSelf);
                 Assert.Equal(GameStatesEnum.Title, GameStates.state);
-            }
-            finally
-            {
-                server.Stop();
-                Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             }
         }
 
