@@ -17,8 +17,7 @@ namespace Game.Tests
             Assert.Null(play.Tap("ChestKey"));
             Assert.Equal(1, QuestDataMgr.TotalBuyChestKeyNum);
             Engine.Quit();
-            Scene.Build();
-            Assert.True(new Play().Boot());
+            Run.Restart();
             Assert.Equal(1, QuestDataMgr.TotalBuyChestKeyNum);
         }
 
@@ -81,24 +80,13 @@ namespace Game.Tests
             Assert.Equal(PlayerStats.currentDistance - meters, PlayerStats.totalDistance - total);
         }
 
-        static Play BootWith(Action savedData)
-        {
-            Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
-            Scene.Build();
-            SPPrefs.SetInt("FirstTimePlay", 0);
-            savedData();
-            Play play = new Play();
-            Assert.True(play.Boot());
-            return play;
-        }
-
         // Quests 44, 45, 46, 50 and 28: daily and weekly challenges done, deaths in the run, one
         // power-up of each kind. Day 3 of the daily chain (jump 20 obstacles) and the weekly quests
         // are completed by their counters.
         [Fact]
         public void EveryCatalogueCheckerAnswersTheGatherWithItsCount()
         {
-            BootWith(() => SPPrefs.SetString("DailyQuest", "42#20#" + DateTime.Now.ToShortDateString() + "#3#0#0"));
+            Run.Boot(true, () => SPPrefs.SetString("DailyQuest", "42#20#" + DateTime.Now.ToShortDateString() + "#3#0#0"));
             QuestDataMgr.TotalJumpObsNum = 20;
             QuestDataMgr.CoinsOnWolfTotal = 500;
             QuestDataMgr.TotalDragonNum = 10;
@@ -124,7 +112,7 @@ namespace Game.Tests
         [Fact]
         public void ARunFromTheTitleKeepsTheCharactersBuff()
         {
-            Play play = BootWith(() => Select(7));
+            Play play = Run.Boot(true, () => Select(7));
             Assert.Null(play.Tap("onagamestart"));
             play.Wait(1f);
             Assert.True(PlayerAbilityMgr.Immute_Fire_Factor);

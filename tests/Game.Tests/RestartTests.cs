@@ -34,8 +34,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { 3, 1 }, new[] { saved[4], saved[5] });
                 Assert.True(saved[2] > 0 && saved[3] > 0 && saved[6] == saved[3]);
 
-                Scene.Build();
-                Assert.True(new Play().Boot());
+                Run.Restart();
                 Assert.Equal(saved, Stats());
                 Assert.Equal(saved[0].ToString(), Page(10, "Panel/AnchorTop/Offset/PanelCoins/Label"));
             }
@@ -55,8 +54,7 @@ namespace Game.Tests
                 if (lines[i] == "i\ttotalCoins\t1000") lines[i] = "i\ttotalCoins\t999999";
             File.WriteAllLines(file, lines);
 
-            Scene.Build();
-            Assert.True(new Play().Boot());
+            Run.Restart();
             Assert.Equal(0, PlayerStats.totalCoins);
             Assert.Equal(hearts, PlayerStats.healthKit);
             Assert.Equal("0", Page(10, "Panel/AnchorTop/Offset/PanelCoins/Label"));

@@ -114,14 +114,12 @@ namespace Game.Tests
         [Fact]
         public void ARegularSetCompletedInTheMenuByAPurchaseStartsTheNextSetAtOnce()
         {
-            Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
-            Scene.Build();
-            SPPrefs.SetInt("FirstTimePlay", 0);
-            SPPrefs.SetString("RegularQuest", "8#200#22#1#6#1000#7#1#1#0");
-            SPPrefs.SetInt("QuestRound", 7);
-            SPPrefs.SetInt("totalCoins", 1000);
-            Play play = new Play();
-            Assert.True(play.Boot());
+            Play play = Run.Boot(true, () =>
+            {
+                SPPrefs.SetString("RegularQuest", "8#200#22#1#6#1000#7#1#1#0");
+                SPPrefs.SetInt("QuestRound", 7);
+                SPPrefs.SetInt("totalCoins", 1000);
+            });
 
             Assert.Null(play.Tap("toStore"));
             Assert.Null(play.Tap("ChestKey"));

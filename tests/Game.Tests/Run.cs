@@ -9,13 +9,24 @@ namespace Game.Tests
     /// <summary>A new start of the game, as the start builds it, with saved data of its own.</summary>
     public static class Run
     {
-        public static Play Boot(bool tutorialDone = true)
+        /// <param name="saved">Writes saved data before the boot, as an earlier start would have.</param>
+        public static Play Boot(bool tutorialDone = true, Action saved = null)
         {
             Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
             Scene.Build();
             if (tutorialDone) SPPrefs.SetInt("FirstTimePlay", 0);
+            if (saved != null) saved();
             Play play = new Play();
             Assert.True(play.Boot(), "the game did not reach its title page");
+            return play;
+        }
+
+        /// <summary>The next start of the game, on the same saved data (the same PLAYERPREFS_PATH).</summary>
+        public static Play Restart()
+        {
+            Scene.Build();
+            Play play = new Play();
+            Assert.True(play.Boot(), "the game did not reach its title page again");
             return play;
         }
 

@@ -13,12 +13,8 @@ namespace Game.Tests
         /// <summary>Boots to the title with saved data set first, as a player's earlier runs would leave it.</summary>
         internal static Play Boot(Action saved, int frameMilliseconds = 0)
         {
-            Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
-            Scene.Build();
-            SPPrefs.SetInt("FirstTimePlay", 0);
-            saved();
-            Play play = new Play { FrameMilliseconds = frameMilliseconds };
-            Assert.True(play.Boot(), "the game did not reach its title page");
+            Play play = Run.Boot(true, saved);
+            play.FrameMilliseconds = frameMilliseconds;
             Assert.Null(play.Tap("onagamestart"));
             play.Wait(2f);
             Assert.Null(play.Swipe("up"));

@@ -27,9 +27,7 @@ namespace Game.Tests
 
             // A restart with the same saved data (the same PLAYERPREFS_PATH).
             Engine.Quit();
-            Scene.Build();
-            play = new Play();
-            Assert.True(play.Boot());
+            play = Run.Restart();
             Assert.Equal(0.25f, SoundEffects.asSound1.volume, 3);
             Assert.Equal(0.75f, SoundEffects.asMusicSlow.volume, 3);
             Assert.Null(play.Tap("onSetting"));

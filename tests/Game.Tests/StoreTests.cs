@@ -18,12 +18,8 @@ namespace Game.Tests
         public void HeartsBuyCoinsAndCoinsBuyAKeyAndAnArmorUpgrade()
         {
             // A player back after eight weeks: this week's set (entry 10 of QuestDWQ) asks for coins spent.
-            Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
-            Scene.Build();
-            SPPrefs.SetInt("FirstTimePlay", 0);
-            SPPrefs.SetString("WeeklyQuest", "0#1#4#1#18#1#" + new DateTime(2000, 1, 3).ToShortDateString() + "#8#0#0#0#0#0#0");
-            Play play = new Play();
-            Assert.True(play.Boot());
+            Play play = Run.Boot(true, () =>
+                SPPrefs.SetString("WeeklyQuest", "0#1#4#1#18#1#" + new DateTime(2000, 1, 3).ToShortDateString() + "#8#0#0#0#0#0#0"));
             Assert.Equal((int)QuestDataType.SPENT_COINS, QuestData.instance.iCurIndex[1]);
             Assert.Null(play.Tap("toStore"));
             Assert.Equal(1000, PlayerStats.totalCoins);

@@ -67,8 +67,7 @@ namespace Game.Tests
             Assert.Equal(GameStatesEnum.Game, GameStates.state);
 
             // Both were saved as they ended: the next start (same prefs file) has no tutorial.
-            Scene.Build();
-            Assert.True(new Play().Boot());
+            Run.Restart();
             Assert.False(ToturialMgr.IsInToturial);
             Assert.Equal(1, SPPrefs.GetInt("FirestTimeLava", 0));
         }

@@ -112,12 +112,7 @@ namespace Game.Tests
         [Fact]
         public void HeartsBoughtFromTheReviveOfferReviveTheRunWithoutResettingIt()
         {
-            Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
-            Scene.Build();
-            SPPrefs.SetInt("FirstTimePlay", 0);
-            SPPrefs.SetInt("healthKit", 0);
-            Play play = new Play();
-            Assert.True(play.Boot());
+            Play play = Run.Boot(true, () => SPPrefs.SetInt("healthKit", 0));
             Assert.Null(play.Tap("onagamestart"));
             play.Wait(2f);
             Assert.Null(play.Swipe("up"));
