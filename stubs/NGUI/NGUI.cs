@@ -90,7 +90,6 @@ public abstract class UITweener : MonoBehaviour
     float m_waited;
     bool m_begun;
 
-    public float tweenFactor { get { return m_factor; } }
 
     void Update()
     {

@@ -4,12 +4,10 @@ using System;
 
 public static class ChartboostService
 {
-    public static bool Initialized { get; private set; }
-
     /// <summary>Raised when a shown interstitial is closed; never, as none is ever shown.</summary>
     public static event Action<string> InterstitialClosed;
 
-    public static void Init() { Initialized = true; }
+    public static void Init() { }
     public static void CacheInterstitial(string location) { }
     public static void CacheMoreApps() { }
     public static bool HasInterstitial(string location) { return false; }

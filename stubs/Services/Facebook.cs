@@ -4,8 +4,6 @@ using System;
 
 public static class FacebookService
 {
-    public static bool IsLoggedIn { get { return false; } }
-
     /// <summary>Answers at once: the login failed, with the reason.</summary>
     public static void Login(Action<bool, string> onResult)
     {

@@ -41,7 +41,6 @@ namespace UnityEngine
         public bool enabled = true;
         Material m_material;
         public Material material { get { return m_material ?? (m_material = new Material()); } set { m_material = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         /// <summary>A blank mesh is a unit cube under the object's scale.</summary>
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
@@ -116,8 +115,6 @@ namespace UnityEngine
     }
 
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 5 }
 
     public class AnimationClip : Object
     {
@@ -132,16 +129,10 @@ namespace UnityEngine
         public AnimationClip clip;
         public float speed = 1f;
         public float time;
-        public float weight;
         public int layer;
         public bool enabled;
         public WrapMode wrapMode;
         public float length { get { return clip.length; } }
-        public float normalizedTime
-        {
-            get { return length > 0 ? time / length : 0f; }
-            set { time = value * length; }
-        }
     }
 
     /// <summary>Keeps which clip plays and its speed; clips are blank, so nothing moves.</summary>
@@ -150,7 +141,6 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
         public AnimationClip clip;
         public WrapMode wrapMode;
-        public bool playAutomatically = true;
         string m_playing;
 
         public AnimationState this[string name] { get { return State(name); } }
@@ -166,19 +156,12 @@ namespace UnityEngine
         public bool IsPlaying(string name) { return m_playing == name; }
         public bool Play() { return clip != null && Play(clip.name); }
         public bool Play(string name) { m_playing = name; State(name).enabled = true; return true; }
-        public bool Play(string name, PlayMode mode) { return Play(name); }
         public void CrossFade(string name) { Play(name); }
         public void CrossFade(string name, float fadeLength) { Play(name); }
-        public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name); }
         public AnimationState PlayQueued(string name) { Play(name); return State(name); }
-        public AnimationState PlayQueued(string name, QueueMode queue) { Play(name); return State(name); }
-        public void Blend(string name) { }
-        public void Blend(string name, float targetWeight) { }
         public void Stop() { m_playing = null; }
         public void Stop(string name) { if (m_playing == name) m_playing = null; }
         public void Sample() { }
-        public void Rewind() { }
-        public void Rewind(string name) { }
         public IEnumerator GetEnumerator() { return new List<AnimationState>(m_states.Values).GetEnumerator(); }
     }
 }

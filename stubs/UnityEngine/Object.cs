@@ -9,7 +9,6 @@ namespace UnityEngine
 {
     public enum Space { World, Self }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class Object
     {
@@ -115,11 +114,6 @@ namespace UnityEngine
             m_activeSelf = value;
             Engine.ApplyActivation(before, Engine.ActiveSubtree(this));
         }
-        public void SetActiveRecursively(bool value)
-        {
-            foreach (Transform t in Engine.Subtree(m_transform)) t.gameObject.SetActive(value);
-        }
-        public bool CompareTag(string t) { return tag == t; }
 
         internal void AttachComponent(Component c)
         {
@@ -172,7 +166,6 @@ namespace UnityEngine
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -187,12 +180,6 @@ namespace UnityEngine
             List<GameObject> chain = new List<GameObject>();
             for (Transform t = m_transform; t != null; t = t.parent) chain.Add(t.gameObject);
             Engine.Send(chain, methodName, value, options);
-        }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            List<GameObject> all = new List<GameObject>();
-            foreach (Transform t in Engine.Subtree(m_transform)) all.Add(t.gameObject);
-            Engine.Send(all, methodName, value, options);
         }
 
         /// <summary>By name, or by path "a/b" from a root object; active objects only.</summary>
@@ -218,14 +205,6 @@ namespace UnityEngine
             return null;
         }
         public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> r = new List<GameObject>();
-            foreach (GameObject go in Engine.SceneObjects())
-                if (go.tag == tag && go.activeInHierarchy) r.Add(go);
-            return r.ToArray();
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
     }
 
     public class Component : Object
@@ -236,7 +215,6 @@ namespace UnityEngine
         public Transform transform { get { return m_gameObject == null ? null : m_gameObject.m_transform; } }
         public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
         public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
-        public bool CompareTag(string t) { return m_gameObject.tag == t; }
 
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
@@ -252,7 +230,6 @@ namespace UnityEngine
         public Renderer renderer { get { return m_gameObject.renderer; } }
         public AudioSource audio { get { return m_gameObject.audio; } }
         public Rigidbody rigidbody { get { return m_gameObject.rigidbody; } }
-        public ParticleSystem particleSystem { get { return m_gameObject.particleSystem; } }
 
         public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
@@ -262,10 +239,6 @@ namespace UnityEngine
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             m_gameObject.SendMessageUpwards(methodName, value, options);
-        }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_gameObject.BroadcastMessage(methodName, value, options);
         }
     }
 
@@ -348,11 +321,6 @@ namespace UnityEngine
         public int childCount { get { return m_children.Count; } }
         public int GetChildCount() { return m_children.Count; }
         public Transform GetChild(int index) { return m_children[index]; }
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true;
-            return false;
-        }
         public void DetachChildren() { foreach (Transform c in m_children.ToArray()) c.parent = null; }
         public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 

@@ -41,9 +41,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
         public int tapCount;
     }
@@ -56,14 +54,11 @@ namespace UnityEngine
         public static Touch[] touches = new Touch[0];
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
-        public static bool[] mouseButtons = new bool[3];
-        public static bool GetMouseButton(int button) { return mouseButtons[button]; }
 
         internal static void Reset()
         {
             acceleration = mousePosition = Vector3.zero;
             touches = new Touch[0];
-            mouseButtons = new bool[3];
         }
     }
 
@@ -243,7 +238,6 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer, LinuxPlayer }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -255,11 +249,9 @@ namespace UnityEngine
         public static void RegisterLogCallback(LogCallback handler) { s_logCallback = handler; }
 
         public static int targetFrameRate = -1;
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-        public static string loadedLevelName = "Main";
-        /// <summary>Scenes are not written: loading one names it and is done at once.</summary>
-        public static AsyncOperation LoadLevelAsync(string name) { loadedLevelName = name; return new AsyncOperation(); }
+        /// <summary>Scenes are not written: loading one is done at once.</summary>
+        public static AsyncOperation LoadLevelAsync(string name) { return new AsyncOperation(); }
         public static void Quit() { Engine.Quit(); }
     }
 
@@ -287,8 +279,7 @@ namespace UnityEngine
     /// <summary>Movie playback: nothing is shown, so it ends at once.</summary>
     public static class Handheld
     {
-        public static string lastMovie;
-        public static void PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode mode) { lastMovie = path; }
+        public static void PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode mode) { }
     }
 
     /// <summary>
