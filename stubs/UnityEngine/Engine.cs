@@ -34,12 +34,6 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame(dt);
         }
 
-        /// <summary>Runs frames of dt seconds until seconds of unscaled time have passed.</summary>
-        public static void Run(float seconds, float dt = 1f / 30f)
-        {
-            Step(Math.Max(1, (int)Math.Round(seconds / dt)), dt);
-        }
-
         /// <summary>
         /// Builds a prefab on a blank placeholder root: what build makes under it is an asset, not in
         /// the scene, until Instantiate clones it. Resources.Load(path) answers it from then on.
