@@ -140,19 +140,17 @@ namespace UnityEngine
         static void Frame(float dt)
         {
             Time.Advance(dt);
-            foreach (MonoBehaviour mb in Behaviours())
-                if (!mb.m_started && mb.isActiveAndEnabled) StartBehaviour(mb);
-            foreach (MonoBehaviour mb in Behaviours())
-                if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
-            foreach (MonoBehaviour mb in Behaviours())
-                if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "Update");
+            // One list a frame: what is added during it starts on the next, as in Unity.
+            List<MonoBehaviour> all = Behaviours();
+            foreach (MonoBehaviour mb in all)
+                if (!mb.m_started && Live(mb)) StartBehaviour(mb);
+            CallStarted(all, "FixedUpdate");
+            CallStarted(all, "Update");
             RunInvokes();
             ResumeCoroutines(false);
-            foreach (MonoBehaviour mb in Behaviours())
-                if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+            CallStarted(all, "LateUpdate");
             GUI.Drawn.Clear();
-            foreach (MonoBehaviour mb in Behaviours())
-                if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "OnGUI");
+            CallStarted(all, "OnGUI");
             ResumeCoroutines(true);
             for (int i = 0; i < s_destroyQueue.Count; i++)
             {
@@ -161,6 +159,14 @@ namespace UnityEngine
                 s_destroyQueue.RemoveAt(i--);
                 if (o) DestroyNow(o);
             }
+        }
+
+        static bool Live(MonoBehaviour mb) { return !mb.m_destroyed && mb.isActiveAndEnabled; }
+
+        static void CallStarted(List<MonoBehaviour> all, string message)
+        {
+            foreach (MonoBehaviour mb in all)
+                if (mb.m_started && Live(mb)) Call(mb, message);
         }
 
         static void StartBehaviour(MonoBehaviour mb)
