@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using System.Threading;
+using System.Diagnostics;
 using UnityEngine;
 
 namespace Example
@@ -23,7 +25,25 @@ namespace Example
             {
                 const string reply = "FinishRequest respString: ";
                 if (message.StartsWith(reply)) LastServerReply = message.Substring(reply.Length);
+                // The game's log tells when a request goes out and when its answer (or failure) is back.
+                if (message.StartsWith("URi = ")) Interlocked.Increment(ref inFlight);
+                else if ((message.StartsWith(reply) || message.Contains(" Exception raised: ")) && Interlocked.Decrement(ref inFlight) < 0)
+                    Interlocked.Exchange(ref inFlight, 0);
             });
+        }
+
+        int inFlight;
+
+        /// <summary>
+        /// While the game waits on the server, frames go on until the answer is back and handed to the
+        /// game (at most 10 real seconds), so input read from a file does not outrun the server.
+        /// </summary>
+        void Settle()
+        {
+            if (FrameMilliseconds <= 0 || inFlight <= 0) return;
+            Stopwatch clock = Stopwatch.StartNew();
+            while (inFlight > 0 && clock.Elapsed < TimeSpan.FromSeconds(10)) Frame();
+            Frame();
         }
 
         /// <summary>Steps frames until the title page shows, then wires the loaded pages' buttons.</summary>
@@ -57,6 +77,13 @@ namespace Example
 
         /// <summary>Carries out one line of input; answers what went wrong, or null.</summary>
         public string Do(string line)
+        {
+            string answer = Command(line);
+            Settle();
+            return answer;
+        }
+
+        string Command(string line)
         {
             string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return null;
