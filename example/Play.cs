@@ -27,7 +27,7 @@ namespace Example
                 if (message.StartsWith(reply)) LastServerReply = message.Substring(reply.Length);
                 // The game's log tells when a request goes out and when its answer (or failure) is back.
                 if (message.StartsWith("URi = ")) Interlocked.Increment(ref inFlight);
-                else if ((message.StartsWith(reply) || message.Contains(" Exception raised: ")) && Interlocked.Decrement(ref inFlight) < 0)
+                else if ((message.StartsWith(reply) || message.Contains(" Exception raised: ") || message == "timed out") && Interlocked.Decrement(ref inFlight) < 0)
                     Interlocked.Exchange(ref inFlight, 0);
             });
         }
@@ -35,15 +35,14 @@ namespace Example
         int inFlight;
 
         /// <summary>
-        /// While the game waits on the server, frames go on until the answer is back and handed to the
-        /// game (at most 10 real seconds), so input read from a file does not outrun the server.
+        /// While the game waits on the server, the start waits in real time (at most 10 seconds) without
+        /// stepping the game, so every line runs the same frames whatever the server's speed; the answer
+        /// reaches the game on the next line's first frame.
         /// </summary>
         void Settle()
         {
-            if (FrameMilliseconds <= 0 || inFlight <= 0) return;
             Stopwatch clock = Stopwatch.StartNew();
-            while (inFlight > 0 && clock.Elapsed < TimeSpan.FromSeconds(10)) Frame();
-            Frame();
+            while (FrameMilliseconds > 0 && inFlight > 0 && clock.Elapsed < TimeSpan.FromSeconds(10)) Thread.Sleep(FrameMilliseconds);
         }
 
         /// <summary>Steps frames until the title page shows, then wires the loaded pages' buttons.</summary>

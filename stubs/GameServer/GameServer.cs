@@ -87,7 +87,7 @@ namespace StandIn
         {
             if (listener == null) return;
             listener.Close();
-            loop.Join();
+            loop.Join(TimeSpan.FromSeconds(5)); // bounded, so a stop never hangs; the thread is a background one
             listener = null;
         }
 
