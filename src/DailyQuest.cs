@@ -125,7 +125,7 @@ public class DailyQuest {
 		save.day = QuestTime;
 		// The baseline is the counter's value when the quest is handed out, so only later gains
 		// count. With counter 130, baseline 100 and goal 50, progress is 30/50 = 0.6.
-		save.baseline = QuestDataMgr.Instance.GetDataFromAssignArray()[0];
+		save.baseline = QuestDataMgr.Instance.GetQuestValue(newQuestIndex);
 		
 		return result_quest;
 	}

@@ -245,6 +245,7 @@ public class NetworkManager  : MonoBehaviour {
 					if(ltplsc.ContainsKey("rank") && ltplsc.ContainsKey("score") && ltplsc["rank"] != null  && ltplsc["score"] != null)
 					{
 						localPlayerRank.rank  = ltplsc["rank"].ToString();
+						SaveBestRank("highestAllTimeRank", localPlayerRank.rank);
 						localPlayerRank.score = ltplsc["score"].ToString();
 					}
 					else
@@ -333,6 +334,7 @@ public class NetworkManager  : MonoBehaviour {
 					if(ltplsc.ContainsKey("rank") && ltplsc.ContainsKey("score") && ltplsc["rank"] != null  && ltplsc["score"] != null)
 					{
 						localPlayerRank.rank  = ltplsc["rank"].ToString();
+						SaveBestRank("highestAllTimeRank", localPlayerRank.rank);
 						localPlayerRank.score = ltplsc["score"].ToString();
 					}
 					else
@@ -350,6 +352,16 @@ public class NetworkManager  : MonoBehaviour {
 		// Runs after a failed authentication too, so the leaderboard request in InitAfterLogin
 		// still goes out when the server rejects the stored credentials.
 		InitAfterLogin();		
+	}
+
+	/// <summary>
+	/// Keeps the best (lowest) rank the server has answered, which the profile shows; 0 is none yet.
+	/// </summary>
+	void SaveBestRank(string key, string rank)
+	{
+		int r, best = SPPrefs.GetInt(key, 0);
+		if (int.TryParse(rank, out r) && r > 0 && (best == 0 || r < best))
+			SPPrefs.SetInt(key, r);
 	}
 
 	void InitAfterLogin()
@@ -510,6 +522,7 @@ public class NetworkManager  : MonoBehaviour {
 			// if missing.
 			currentPlayerRank.score = plsc["currScore"].ToString();
 			currentPlayerRank.rank = plsc["currRank"].ToString();
+			SaveBestRank("highestCurWeekRank", currentPlayerRank.rank);
 			if(plsc.ContainsKey("prevScore") && plsc.ContainsKey("prevRank") && plsc["prevScore"] != null && plsc["prevRank"] != null)
 			{
 				previousPlayerRank.score = plsc["prevScore"].ToString();
@@ -708,6 +721,7 @@ public class NetworkManager  : MonoBehaviour {
 			if(plsc.ContainsKey("currRank") && plsc["currRank"] != null)
 			{
 				currentPlayerRank.rank  = plsc["currRank"].ToString(); 
+				SaveBestRank("highestCurWeekRank", currentPlayerRank.rank);
 			}
 			
 			if(plsc.ContainsKey("currScore") && plsc["currScore"] != null)

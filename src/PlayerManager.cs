@@ -1036,7 +1036,7 @@ public class PlayerManager : MonoBehaviour
 				GodBehavius.enabled = true;
 			}
 		}
-		else if (ToturialMgr.Instance.mCurrentToturialSence == ToturialSenceType.LavaSence && !mcellmgr.LavaSenceEnabled)
+		else if (ToturialMgr.Instance.mCurrentToturialSence == ToturialSenceType.LavaSence)
 		{
 			CurrentRebonPoint = CurrentPlayerinfo.Pr.GetCurrentWayPoint();
 			if (CurrentRebonPoint == null)

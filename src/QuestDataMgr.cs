@@ -292,6 +292,19 @@ public class QuestDataMgr : MonoBehaviour {
 		}
 		return AssiginQuestData;
 	}
+	/// <summary>
+	/// What one quest's checker reports now, whether or not the quest holds a slot yet: the
+	/// baseline of a quest handed out while the slots still hold the quests before it.
+	/// </summary>
+	public int GetQuestValue(int quest)
+	{
+		MonoBehaviour temp = Instantiate(QuestCheckLogicBody[quest]) as MonoBehaviour;
+		temp.SendMessage("AssignQuestIndex", 0, SendMessageOptions.DontRequireReceiver);
+		AssiginQuestData[0] = 0;
+		temp.SendMessage("GetQuestData");
+		Destroy(temp.gameObject);
+		return AssiginQuestData[0];
+	}
 	public void RestDataWhichNeeded()
 	{
 		RideOnWolf_Times = 0;
@@ -383,10 +396,9 @@ public class QuestDataMgr : MonoBehaviour {
 		EndWolfCoinNum = PlayerStats.currentCoins;
 		// Coins earned during the ride, e.g. 120 at start and 175 at end adds 55.
 		CoinOnWolf += EndWolfCoinNum - StartWolfCoinNum;
+		CoinsOnWolfTotal += EndWolfCoinNum - StartWolfCoinNum;
 		EndWolfCoinNum =0;
 		StartWolfCoinNum = 0;
-		// Adds the accumulated per-round CoinOnWolf, not just this ride's gain.
-		CoinsOnWolfTotal += CoinOnWolf;
 	}
 
 }

@@ -129,7 +129,7 @@ public class RegularQuest
 			QuestData.instance.iCurIndex[(int)QuestData.QuestType.RegulerQuest_2] = save.index [1];
 			QuestData.instance.iCurIndex[(int)QuestData.QuestType.RegulerQuest_3] = save.index [2];
 
-			QuestDataMgr.Instance.SetActiveQuests (QuestData.instance.iCurIndex, save.quest_index);
+			QuestDataMgr.Instance.SetActiveQuests (QuestData.instance.iCurIndex, save.quest_index - 1);
 
 			UIDataMgr.instance.UIQuest.initQuest (new int[]{QuestData.instance.iAllQuests [save.index [0]], QuestData.instance.iAllQuests [save.index [1]],
 				QuestData.instance.iAllQuests [save.index [2]]}, new int[]{ARegularQuest [0].quest.getGoal (), ARegularQuest [1].quest.getGoal (), ARegularQuest [2].quest.getGoal ()},

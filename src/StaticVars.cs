@@ -119,5 +119,6 @@ public class StaticVars : MonoBehaviour
 		HighestDisOneLife = 0;
 		UseHealKitTimesOneRun = 0;
 		TotalGamePlayTimelength = 0f;
+		PlayerStats.LastLevelNtf = -1;
 	}
 }

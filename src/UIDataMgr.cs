@@ -179,6 +179,7 @@ public class UIDataMgr : MonoBehaviour
 			UIStore.PowerUpNumLabel[4].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityChestKeyNum + " ITEMS";
             // This flag makes the weekly reward pay out only once, even over later game overs.
             QuestData.instance.isWeeklyRewarded = true;
+            _Data.scoretmp = PlayerStats.currentScore;
             com.g_arrayPages[11].GetComponent<PanelChest>().SetReward(PlayerMgr.GetChestDict());
             com.g_oCurrent_page = com.g_arrayPages[11];
             com.Congratulations("WEELY CHALLENGE COMPLETED!\nHERE IS YOUR REWARD:", "1 MYSTERY CHEST & 1 CHEST KEY");

@@ -39,9 +39,6 @@ public class WeeklyQuest
 		List<object> season_quests = qs.loadJsonFile(quest_url, "weekly");
 		List<object> quests = (season_quests[weekindex+1] as Dictionary<string, object>)["quests"] as List<object>;
 
-		// The baselines come from the weekly slots before the new quests are made active.
-		int[] old_values = QuestDataMgr.Instance.GetDataFromAssignArray ();
-
 		for(int i = 0 ;i < 3; ++i)
 		{
 			Dictionary<string, object> each_quest_dict = quests[i] as Dictionary<string, object>;
@@ -51,7 +48,7 @@ public class WeeklyQuest
 			save.level[i] = level[i];
 			save.date = DateTime.Now.ToShortDateString ();
 			save.week_index = weekindex;
-			save.baseline [i] = old_values [i + (int)QuestData.QuestType.WeeklyQuest_1];
+			save.baseline [i] = QuestDataMgr.Instance.GetQuestValue (index[i]);
 			AWeeklyQuest [i] = qs.getQuest (index[i], level[i]);
 			// For example, a total of 130 with baseline 100 and goal 60 gives 0.5.
 			AWeeklyQuest [i].quest.setPercentageComplished ((double)(QuestData.instance.iAllQuests [save.index [i]]

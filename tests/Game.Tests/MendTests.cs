@@ -101,6 +101,53 @@ namespace Game.Tests
             Assert.Equal(new[] { 3, 1, 1, 2, 1 }, new[] { counts[0], counts[1], counts[2], counts[3], counts[4] });
         }
 
+        // Yesterday's daily (day 1: jump 20 obstacles) was done and the week's quests are a week old. The
+        // next start hands out day 2's daily and the next weekly set, each counted from its own counter
+        // (not from the quest its slot held), and the regular set in play keeps its counts.
+        [Fact]
+        public void TheNextStartHandsOutNewDailyAndWeeklyQuestsFromTheirOwnCountsAndKeepsTheOthers()
+        {
+            Run.Boot();
+            Assert.Equal(new[] { 42, 4, 18, 43 }, new ArraySegment<int>(QuestData.instance.iCurIndex, 0, 4).ToArray());
+            QuestDataMgr.TotalJumpObsNum = 20;
+            QuestDataMgr.CoinsOnWolfTotal = 21;
+            QuestDataMgr.TotalDragonNum = 22;
+            QuestDataMgr.TotalDodgeObsNum = 23;
+            QuestDataMgr.CollectCoins = 7;
+            QuestDataMgr.TotalArmorNum = 8;
+            QuestDataMgr.TotalSlideObsNum = 9;
+            QuestDataMgr.TotalPickupChestBoxNum = 11;
+            QuestDataMgr.TotalMagnetNum = 12;
+            QuestDataMgr.TotalCrashedTimes = 13;
+            QuestDataMgr.Instance.SaveTotalPrf();
+            SPPrefs.SetString("DailyQuest", "42#20#" + DateTime.Now.AddDays(-1).ToShortDateString() + "#1#1#0");
+            SPPrefs.SetString("WeeklyQuest", "4#500#18#10#43#100#" + DateTime.Now.AddDays(-7).ToShortDateString() + "#1#0#0#0#0#0#0");
+            Engine.Quit();
+
+            Run.Restart();
+            int[] slots = QuestData.instance.iCurIndex;
+            string[] daily = SPPrefs.GetString("DailyQuest").Split('#'), weekly = SPPrefs.GetString("WeeklyQuest").Split('#');
+            Assert.Equal("2", daily[3]);
+            Assert.Equal(slots[0] == 0 ? 7 : slots[0] == 17 ? 8 : 9, int.Parse(daily[5]));
+            Assert.Equal(new[] { 38, 19, 49 }, new ArraySegment<int>(slots, 1, 3).ToArray());
+            Assert.Equal(new[] { "11", "12", "13" }, new ArraySegment<string>(weekly, 11, 3).ToArray());
+            Assert.Equal(new[] { 12, 13 }, new[] { QuestDataMgr.TotalMagnetNum, QuestDataMgr.TotalCrashedTimes });
+        }
+
+        [Fact]
+        public void EachWolfRideAddsOnlyItsOwnCoinsToTheWolfCoinTotal()
+        {
+            Play play = RunTests.Boot(() => { });
+            CellManager cells = PlayerManager.Instance.mcellmgr;
+            for (int ride = 1; ride <= 2; ride++)
+            {
+                Assert.True(RunTests.Drive(play, () => cells.EnabledForesetCoinsSence, 200f), "no wolf ride " + ride);
+                Assert.Null(play.Touch("Coin"));
+                Assert.True(RunTests.Drive(play, () => !cells.EnabledForesetCoinsSence, 40f), "ride " + ride + " did not end");
+                Assert.Equal(ride, QuestDataMgr.CoinsOnWolfTotal);
+            }
+        }
+
         static void Select(int character)
         {
             SPPrefs.SetInt("CharacterList", 1 | 1 << character);

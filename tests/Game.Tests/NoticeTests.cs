@@ -48,6 +48,27 @@ namespace Game.Tests
             Assert.Equal(GameStatesEnum.Game, GameStates.state);
         }
 
+        // The minute the last banner showed is set back with the play time at the start of each run.
+        [Fact]
+        public void TheMinuteBannerShowsAgainInTheNextRun()
+        {
+            Play play = Run.Boot(true, () => SPPrefs.SetString("AndroidUserName", "RUNNER1"));
+            foreach (string tap in new[] { "onSetting", "OpenDebug", "EnableLeveLNtf", "CloseDebug", "doneSetting" })
+                Assert.Null(play.Tap(tap));
+            play.Wait(0.5f);
+            GameObject level = Banner("PanellevelNotify/LevelNotify");
+            foreach (string start in new[] { "onagamestart", "onPlayAgain" })
+            {
+                Assert.Null(play.Tap(start));
+                Assert.False(level.activeSelf);
+                Assert.True(Drive(play, () => level.activeSelf, 70f), "no level banner after " + start);
+                Assert.Equal("LEVEL: 2", level.GetComponentInChildren<UILabel>().text);
+                Assert.Null(play.Touch("Obstacle"));
+                Assert.True(Run.Until(play, () => UICommon.instance.g_arrayPages[3].activeSelf && PanelPost.instance.animationDone, 15f), "no post page");
+                Assert.Null(play.Tap("resumeQuest"));
+            }
+        }
+
         [Fact]
         public void AMinuteLeftPausedIsNotPlayTime()
         {

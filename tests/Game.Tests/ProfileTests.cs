@@ -91,5 +91,22 @@ namespace Game.Tests
                 Assert.Equal("1", stats[5].GetComponent<UILabel>().text);
             }
         }
+
+        // The best (lowest) ranks the server answers: the week's after a posted run, the all-time one at
+        // the next login.
+        [Fact]
+        public void TheProfileShowsTheBestWeeklyAndAllTimeRanksTheServerAnswered()
+        {
+            using (ServerRun run = new ServerRun())
+            {
+                run.Start();
+                run.Die();
+                Assert.True(Run.Answered(run.Play, () => SPPrefs.GetInt("highestCurWeekRank") == 1), "no weekly rank kept: " + run.Play.LastServerReply);
+                Engine.Quit();
+                Play play = Run.Restart();
+                Assert.Equal("1", PanelProfile.instance.StatisticsLabel[4].GetComponent<UILabel>().text);
+                Assert.True(Run.Answered(play, () => SPPrefs.GetInt("highestAllTimeRank") == 1), "no all-time rank kept: " + play.LastServerReply);
+            }
+        }
     }
 }

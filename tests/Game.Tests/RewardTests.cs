@@ -8,7 +8,8 @@ namespace Game.Tests
     /// <summary>
     /// Quest rewards (job 13): daily coins at the results, the weekly chest and key at game over, the next
     /// regular set and a higher multiplier. Earlier progress is saved data, as the quests' readers parse it;
-    /// a crash in the run (or a purchase) is the last bit.
+    /// a crash in the run (or a purchase) is the last bit. A set's round is saved one below its number, as
+    /// a new set saves it.
     /// </summary>
     public class RewardTests
     {
@@ -32,7 +33,7 @@ namespace Game.Tests
             {
                 SPPrefs.SetString("DailyQuest", "49#3#" + Today + "#1#0#0");
                 SPPrefs.SetString("RegularQuest", "9#400#21#2#49#3#5#0#0#0");
-                SPPrefs.SetInt("QuestRound", 5);
+                SPPrefs.SetInt("QuestRound", 4);
                 SPPrefs.SetInt("TotalCrashedTimes", 2);
                 SPPrefs.SetString("AndroidUserName", "RUNNER1");
             }))
@@ -55,7 +56,8 @@ namespace Game.Tests
             }
         }
 
-        // Week set 3 (entry 4 of the list): two quests done, the third is crash 20 times.
+        // Week set 3 (entry 4 of the list): two quests done, the third is crash 20 times. The run's score is
+        // posted from the chest page.
         [Fact]
         public void TheLastWeeklyChallengeDoneGivesAChestAndAKeyOnTheChestPage()
         {
@@ -63,13 +65,14 @@ namespace Game.Tests
             {
                 SPPrefs.SetString("WeeklyQuest", "38#10#19#15#49#20#" + Today + "#3#1#1#0#0#0#0");
                 SPPrefs.SetString("RegularQuest", "11#2000#16#3#0#500#1#0#0#0");
-                SPPrefs.SetInt("QuestRound", 1);
+                SPPrefs.SetInt("QuestRound", 0);
                 SPPrefs.SetInt("TotalCrashedTimes", 19);
             }))
             {
                 int keys = PlayerUtilityData.PlayerUtilityChestKeyNum;
                 run.Start();
                 Assert.Null(run.Play.Touch("Obstacle"));
+                int score = PlayerStats.currentScore;
                 Assert.True(Run.Until(run.Play, () => Page(0).activeSelf || Page(3).activeSelf, 10f), "no game over");
 
                 Assert.True(QuestData.instance.isWeeklyQuestDone && QuestData.instance.isWeeklyRewarded);
@@ -79,6 +82,12 @@ namespace Game.Tests
                 Assert.Null(run.Play.Tap("confirmCongratulations"));
                 Assert.True(Run.Until(run.Play, () => Page(11).activeSelf, 2f), "no chest page");
                 Assert.False(Page(3).activeSelf);
+
+                // Leaving the chest page posts the run's score, kept at game over as for collected chests.
+                Assert.Null(run.Play.Tap("skip"));
+                Transform mine = PanelPost.RankCell[0].transform;
+                Assert.True(score > 0 && Run.Answered(run.Play, () => mine.Find("LabelScore").GetComponent<UILabel>().text == score.ToString()),
+                    "the run's score " + score + " was not posted; server said " + run.Play.LastServerReply);
             }
         }
 
@@ -89,7 +98,7 @@ namespace Game.Tests
             using (ServerRun run = new ServerRun(() =>
             {
                 SPPrefs.SetString("RegularQuest", "9#400#21#2#49#3#5#1#1#0");
-                SPPrefs.SetInt("QuestRound", 5);
+                SPPrefs.SetInt("QuestRound", 4);
                 SPPrefs.SetInt("TotalCrashedTimes", 2);
             }))
             {
@@ -116,7 +125,7 @@ namespace Game.Tests
             Play play = Run.Boot(true, () =>
             {
                 SPPrefs.SetString("RegularQuest", "8#200#22#1#6#1000#7#1#1#0");
-                SPPrefs.SetInt("QuestRound", 7);
+                SPPrefs.SetInt("QuestRound", 6);
                 SPPrefs.SetInt("totalCoins", 1000);
             });
 

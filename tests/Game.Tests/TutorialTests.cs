@@ -72,6 +72,30 @@ namespace Game.Tests
             Assert.Equal(1, SPPrefs.GetInt("FirestTimeLava", 0));
         }
 
+        // On the lava road the lesson retries for free, from the runner's waypoint (its tiles give the
+        // tutorial no waypoints of its own).
+        [Fact]
+        public void ADeathInTheLavaLessonRespawnsOnTheLavaRoadAndTheLessonGoesOn()
+        {
+            Play play = Run.Boot(true, () => SPPrefs.SetInt("FirestTimeLava", 0));
+            int hearts = PlayerStats.healthKit;
+            Assert.Null(play.Tap("onagamestart"));
+            play.Wait(2f);
+            Assert.Null(play.Swipe("up"));
+            CellManager cells = Pm.mcellmgr;
+            Assert.True(RunTests.Drive(play, () => cells.LavaSenceEnabled && ToturialMgr.mCurrStep == ToturialStep.SWIPL, 60f), "no lava lesson");
+            Assert.Null(play.Swipe("left"));
+            play.Wait(1f);
+            Assert.Null(play.Do("touch Obstacle"));
+            Assert.Equal(GameStatesEnum.Game_Revive, GameStates.state);
+            Assert.True(Run.Until(play, () => GameStates.state == GameStatesEnum.Game, 12f), "the runner was not put back");
+            Assert.True(cells.LavaSenceEnabled);
+            Assert.Equal(hearts, PlayerStats.healthKit);
+            for (float t = 0; t < 20f && ToturialMgr.IsInToturial; t += Play.Dt) Player(play);
+            Assert.Equal(ToturialStep.COMPLET, ToturialMgr.mCurrStep);
+            Assert.Empty(Engine.Errors.FindAll(e => e.StartsWith("Exception")));
+        }
+
         [Fact]
         public void RunningIntoATutorialObstacleRetriesTheStepWithoutAskingForHearts()
         {
