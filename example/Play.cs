@@ -186,19 +186,27 @@ namespace Example
             return null;
         }
 
-        /// <summary>The runner meets a prop: the physics' trigger between it and each of the runner's colliders.</summary>
+        /// <summary>The runner meets a prop: the physics' triggers (enter, then exit) between it and each of the runner's colliders.</summary>
         public string Touch(string name)
         {
             GameObject prop = Scene.NewProp(name);
             if (prop == null) return "no prop " + name + "; props: " + string.Join(", ", Scene.PropNames);
             Frame();
             Collider trigger = prop.GetComponent<Collider>();
-            foreach (Collider body in RunnerColliders())
+            List<Collider> bodies = RunnerColliders();
+            foreach (Collider body in bodies)
             {
                 prop.SendMessage("OnTriggerEnter", body, SendMessageOptions.DontRequireReceiver);
                 body.gameObject.SendMessage("OnTriggerEnter", trigger, SendMessageOptions.DontRequireReceiver);
             }
             Frame();
+            // The runner passes through and out of it (a prop that took itself away gets no exit).
+            foreach (Collider body in bodies)
+                if (prop && body)
+                {
+                    prop.SendMessage("OnTriggerExit", body, SendMessageOptions.DontRequireReceiver);
+                    body.gameObject.SendMessage("OnTriggerExit", trigger, SendMessageOptions.DontRequireReceiver);
+                }
             UnityEngine.Object.Destroy(prop);
             return null;
         }

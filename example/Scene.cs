@@ -10,7 +10,7 @@ namespace Example
 {
     public static class Scene
     {
-        const int PlayerLayer = 9, CoinLayer = 15, InvisibleLayer = 16, DeathLayer = 18, RoadLayer = 21;
+        const int PlayerLayer = 9, CoinLayer = 15, InvisibleLayer = 16, DeathLayer = 18, RoadLayer = 21, QuestLayer = 22;
 
         /// <summary>The pages of UICommon.g_arrayPages, by index.</summary>
         public static readonly string[] Pages =
@@ -235,7 +235,11 @@ namespace Example
                     Rows(t.Find("Panel/PanelBody/PanelRank/PanelContentAllTime/PanelAllTimeRank/Grid"), 25);
                     Rows(t.Find("Panel/PanelBody/PanelRank/PanelContentWeeklyCur/PanelWeeklyRank/Grid"), 25);
                     Rows(t.Find("Panel/PanelBody/PanelRank/PanelContentWeeklyPrev/PanelWeeklyRank/Grid"), 25);
-                    Add<UIaToggleTab>(t.Find("Panel/PanelBody/PanelTabs").gameObject);
+                    // The character panel is the first tab, shown by it; OnDestory selects the saved character then.
+                    GameObject characters = t.Find("Panel/PanelBody/PanelChar").gameObject;
+                    Add<OnDestory>(characters);
+                    characters.SetActive(false);
+                    Add<UIaToggleTab>(t.Find("Panel/PanelBody/PanelTabs").gameObject).Panels[0] = characters;
                     break;
                 case 6:
                     PanelQuestTabs quests = Add<PanelQuestTabs>(root);
@@ -372,6 +376,8 @@ namespace Example
             pm.runAnim = "run";
             pm.DeathTrig = Obj("DeathTrig", gm.transform, true, DeathLayer).transform;
             Box(pm.DeathTrig.gameObject, new Vector3(0, 0.5f, 0), new Vector3(0.2f, 1f, 0.2f), false);
+            // The collider by which the road's obstacles count the ones the runner passes, for the quests.
+            Box(Obj("QuestTrig", gm.transform, true, QuestLayer), Vector3.zero, new Vector3(0.5f, 1f, 0.5f), false);
             GameObject collector = Obj("NormalCoinCollect", gm.transform, true, 0);
             Box(collector, Vector3.zero, new Vector3(0.5f, 1f, 0.5f), false);
             coinsCollect collect = Add<coinsCollect>(collector);
@@ -500,6 +506,9 @@ namespace Example
             Add<PlayerStorePowerUpData>(managers);
             Add<PlayerUtilityData>(managers);
             BoostUIAnim boost = Add<BoostUIAnim>(managers);
+            // The instant coins and score banners are hidden until a burst of them ends.
+            boost.mInstantCoin.gameObject.SetActive(false);
+            boost.mInstantScore.gameObject.SetActive(false);
             QuestDataMgr questMgr = Add<QuestDataMgr>(Obj("QuestDataMgr", rootT, false));
             questMgr.QuestObj = Obj("QuestObj", questMgr.transform).transform;
             questMgr.QuestCheckLogicBody = Checkers();
@@ -860,7 +869,7 @@ namespace Example
 
         // ---- props ----
 
-        public static readonly string[] PropNames = { "Coin", "PowerUp", "Chest", "Obstacle", "CutHalf" };
+        public static readonly string[] PropNames = { "Coin", "PowerUp", "Chest", "Obstacle", "CutHalf", "FallDown", "Water", "Spiky", "Fire", "Lava", "RollRun" };
 
         /// <summary>A new prop of that name, out of the runner's way until the physics delivers it.</summary>
         public static GameObject NewProp(string name)
@@ -888,18 +897,26 @@ namespace Example
                     chest.PlayerMgr = PlayerManager.Instance;
                     prop.SetActive(true);
                     break;
-                case "Obstacle":
-                    prop = Obj("Obstacle", null, true, 0);
-                    prop.AddComponent<CrashedTriger>();
-                    break;
-                case "CutHalf":
-                    prop = Obj("CutHalf", null, true, 0);
-                    prop.AddComponent<CutHalfTrigger>();
-                    break;
+                case "Obstacle": prop = Hazard<CrashedTriger>(name); break;
+                case "CutHalf": prop = Hazard<CutHalfTrigger>(name); break;
+                case "FallDown": prop = Hazard<FallDownTriger>(name); break;
+                case "Water": prop = Hazard<FallInToWaterTriger>(name); break;
+                case "Spiky": prop = Hazard<SpikyTriger>(name); break;
+                case "Fire": prop = Hazard<FireTrig>(name); break;
+                case "Lava": prop = Hazard<fallinLavaTrigger>(name); break;
+                case "RollRun": prop = Hazard<RollRunTrigger>(name); break;
             }
             if (prop == null) return null;
             prop.transform.position = new Vector3(0, -1000, 0);
             Box(prop, Vector3.zero, Vector3.one, true);
+            return prop;
+        }
+
+        /// <summary>A hazard of the road: its trigger, which checks the layer of each of the runner's colliders it meets.</summary>
+        static GameObject Hazard<T>(string name) where T : MonoBehaviour
+        {
+            GameObject prop = Obj(name, null, true, 0);
+            prop.AddComponent<T>();
             return prop;
         }
     }

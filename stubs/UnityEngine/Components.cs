@@ -80,9 +80,12 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        /// <summary>How long a burst plays, in game seconds (the engine's default); it stops by itself then.</summary>
+        public float duration = 5f;
+        float m_end = float.MinValue;
+        public bool isPlaying { get { return Time.time < m_end; } }
+        public void Play() { m_end = Time.time + duration; }
+        public void Stop() { m_end = float.MinValue; }
     }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }

@@ -55,6 +55,35 @@ namespace Game.Tests
             }
         }
 
+        // The road's other hazards: each kills the runner (a rolling log at the second hit, the first only
+        // trips), and counts for its quests: jumped, dodged, burned, fallen into water, tripped. The
+        // obstacles jumped or dodged are counted by the runner's quest collider.
+        [Theory]
+        [InlineData("FallDown", 1, new[] { 0, 0, 0, 0, 0 })]
+        [InlineData("Water", 1, new[] { 1, 0, 0, 1, 0 })]
+        [InlineData("Spiky", 1, new[] { 1, 0, 0, 0, 0 })]
+        [InlineData("Fire", 1, new[] { 1, 0, 1, 0, 0 })]
+        [InlineData("Lava", 1, new[] { 0, 0, 0, 0, 0 })]
+        [InlineData("RollRun", 2, new[] { 2, 2, 0, 0, 1 })]
+        public void EachHazardKillsTheRunnerAndCountsForItsQuests(string hazard, int touches, int[] counted)
+        {
+            Func<int[]> counts = () => new[] { QuestDataMgr.TotalJumpObsNum, QuestDataMgr.TotalDodgeObsNum,
+                QuestDataMgr.TotalGetBurnTimes, QuestDataMgr.TotalFallintoWater, QuestDataMgr.TotalRunintoTrippingTimes };
+            Play play = RunTests.Boot(() => { });
+            int[] before = counts();
+            for (int i = 0; i < touches; i++)
+            {
+                Assert.Equal(PlayerStatuEnums.RUN, PlayerStatusMachine.CurrentStatus);
+                Assert.Null(play.Do("touch " + hazard));
+            }
+            Assert.Equal(PlayerStatuEnums.DIE, PlayerStatusMachine.CurrentStatus);
+            Assert.Equal(1, QuestDataMgr.DieOneRun);
+            int[] after = counts();
+            for (int i = 0; i < after.Length; i++) after[i] -= before[i];
+            Assert.Equal(counted, after);
+            Assert.True(Run.Until(play, () => GameStates.state == GameStatesEnum.Game_Revive, 5f), "no revive offer");
+        }
+
         [Fact]
         public void ABladeKillsTheRunnerThroughTheCutHalfBehaviour()
         {

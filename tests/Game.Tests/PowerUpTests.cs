@@ -50,12 +50,16 @@ namespace Game.Tests
             PickUpMgr pickUps = PickUpMgr.Instance;
             PlayerManager pm = PlayerManager.Instance;
 
-            // Armor: the death trigger moves to the armor layer, and an obstacle does not hurt.
+            // Armor: the death trigger moves to the armor layer, and an obstacle does not hurt; leaving it uses
+            // the armor up.
             pickUps.EnableBehavious(PickUpType.ARMOR);
             play.Frame();
-            Assert.Null(play.Do("touch Obstacle"));
-            Assert.Equal(GameStatesEnum.Game, GameStates.state);
             Assert.True(((Armor)pickUps.mArmor).mArmor.gameObject.activeSelf);
+            Assert.Null(play.Do("touch Obstacle"));
+            play.Frame();
+            Assert.Equal(GameStatesEnum.Game, GameStates.state);
+            Assert.False(((Armor)pickUps.mArmor).mArmor.gameObject.activeSelf);
+            Assert.Equal(DeathLayer, pm.DeathTrig.gameObject.layer);
             pickUps.Resetpickup();
 
             // 2x coins: a coin is worth two.
@@ -137,6 +141,11 @@ namespace Game.Tests
             Assert.Null(play.Tap("onUsingFullChargedPower"));
             Assert.Equal(addsCoins, PlayerStats.currentCoins - coins);
             Assert.InRange(PlayerStats.currentScore - score - addsScore, 0, 50);   // and the frame's metres
+
+            // The banner slides in once the particle burst is over.
+            TweenPosition banner = addsCoins > 0 ? BoostUIAnim.Instance.mInstantCoin : BoostUIAnim.Instance.mInstantScore;
+            Assert.False(banner.gameObject.activeSelf);
+            Assert.True(Run.Until(play, () => banner.gameObject.activeSelf, 6f), "no banner after the burst");
         }
 
         [Fact]

@@ -15,6 +15,16 @@ namespace Game.Tests
 
         static string Text(Transform t) { return t.GetComponent<UILabel>().text; }
 
+        // The character panel's OnDestory selects the saved character each time the panel shows.
+        [Fact]
+        public void TheProfileOpensOnTheSavedCharacter()
+        {
+            Play play = Run.Boot(true, () => { SPPrefs.SetInt("CharacterList", 3); SPPrefs.SetInt("CharacterSelected", 1); });
+            Assert.Null(play.Tap("toProfile"));
+            Assert.Equal("CHARACTER 2", PanelProfile.instance.CharacterName.GetComponent<UILabel>().text);
+            Assert.Equal("SELECTED", Text(Profile("PanelChar/PanelShow/PanelUnlock/Button/LabelUnlock")));
+        }
+
         [Fact]
         public void ACharacterIsRefusedWithoutTheCoinsThenUnlockedWithThemAndSelected()
         {
