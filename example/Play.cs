@@ -193,20 +193,12 @@ namespace Example
             if (prop == null) return "no prop " + name + "; props: " + string.Join(", ", Scene.PropNames);
             Frame();
             Collider trigger = prop.GetComponent<Collider>();
-            List<Collider> bodies = RunnerColliders();
-            foreach (Collider body in bodies)
-            {
-                prop.SendMessage("OnTriggerEnter", body, SendMessageOptions.DontRequireReceiver);
-                body.gameObject.SendMessage("OnTriggerEnter", trigger, SendMessageOptions.DontRequireReceiver);
-            }
+            List<KeyValuePair<Collider, Collider>> pairs = RunnerColliders().ConvertAll(body => new KeyValuePair<Collider, Collider>(body, trigger));
+            foreach (KeyValuePair<Collider, Collider> pair in pairs) Send("OnTriggerEnter", pair);
             Frame();
-            // The runner passes through and out of it (a prop that took itself away gets no exit).
-            foreach (Collider body in bodies)
-                if (prop && body)
-                {
-                    prop.SendMessage("OnTriggerExit", body, SendMessageOptions.DontRequireReceiver);
-                    body.gameObject.SendMessage("OnTriggerExit", trigger, SendMessageOptions.DontRequireReceiver);
-                }
+            // The runner passes through and out of it, as Triggers sends the exit (a prop that took itself away gets none).
+            foreach (KeyValuePair<Collider, Collider> pair in pairs)
+                if (pair.Key && pair.Value) Send("OnTriggerExit", pair);
             UnityEngine.Object.Destroy(prop);
             return null;
         }

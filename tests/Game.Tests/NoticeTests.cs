@@ -20,6 +20,14 @@ namespace Game.Tests
             return done();
         }
 
+        /// <summary>Turns the minute banners on from the settings page's debug panel.</summary>
+        static void LevelNoticesOn(Play play)
+        {
+            foreach (string tap in new[] { "onSetting", "OpenDebug", "EnableLeveLNtf", "CloseDebug", "doneSetting" })
+                Assert.Null(play.Tap(tap));
+            play.Wait(0.5f);
+        }
+
         static GameObject Banner(string name)
         {
             return UICommon.instance.transform.Find(name).gameObject;
@@ -29,9 +37,7 @@ namespace Game.Tests
         public void TheRunSpeedsUpAfterAMinuteAndBannersShowTheMinuteAnd1000M()
         {
             Play play = Run.Boot();
-            foreach (string tap in new[] { "onSetting", "OpenDebug", "EnableLeveLNtf", "CloseDebug", "doneSetting" })
-                Assert.Null(play.Tap(tap));
-            play.Wait(0.5f);
+            LevelNoticesOn(play);
             Assert.Null(play.Tap("onagamestart"));
             GameObject level = Banner("PanellevelNotify/LevelNotify"), distance = Banner("PanelDisNotify/DisNotify");
             Assert.True(Drive(play, () => level.activeSelf, 70f), "no level banner");
@@ -53,9 +59,7 @@ namespace Game.Tests
         public void TheMinuteBannerShowsAgainInTheNextRun()
         {
             Play play = Run.Boot(true, () => SPPrefs.SetString("AndroidUserName", "RUNNER1"));
-            foreach (string tap in new[] { "onSetting", "OpenDebug", "EnableLeveLNtf", "CloseDebug", "doneSetting" })
-                Assert.Null(play.Tap(tap));
-            play.Wait(0.5f);
+            LevelNoticesOn(play);
             GameObject level = Banner("PanellevelNotify/LevelNotify");
             foreach (string start in new[] { "onagamestart", "onPlayAgain" })
             {
