@@ -137,7 +137,9 @@ using ZHMiniJSON;
 			}
 		}
 		public void DiscardCurrentRequest(){
-			queueApiRequestData.Dequeue();
+			lock (queueApiRequestData) {
+				queueApiRequestData.Dequeue();
+			}
 			restartProcessing();
 		}
 
@@ -154,6 +156,7 @@ using ZHMiniJSON;
 				res.status = WebExceptionStatus.NameResolutionFailure;
 				res.exception = new WebException("No Internet Connection", res.status);
 				handler(res);
+				return;
 			}
 
 			string apiKey = null;
@@ -227,7 +230,7 @@ using ZHMiniJSON;
 			StringBuilder postParamsSb = new StringBuilder();
 			foreach (KeyValuePair<string, string> postPat in currDictParams)
 			{
-				postParamsSb.AppendFormat("{0}={1}&", postPat.Key, postPat.Value);
+				postParamsSb.AppendFormat("{0}={1}&", postPat.Key, Uri.EscapeDataString(postPat.Value ?? string.Empty));
 			}
 
 			postParamsSb.Remove(postParamsSb.Length - 1, 1);
@@ -377,7 +380,7 @@ using ZHMiniJSON;
 
 				System.Net.ServicePointManager.DefaultConnectionLimit = 200;
 				
-				if (apiReq.postParams != null)
+				if (!string.IsNullOrEmpty(apiReq.postParams))
 				{
 					using (StreamWriter streamWriter = new StreamWriter(request.GetRequestStream()))
 					{
@@ -388,8 +391,8 @@ using ZHMiniJSON;
 				}
 
 				// now we create some async action, RespCallback will invoke when done
-				IAsyncResult iar = request.BeginGetResponse(RespCallback, apiReq);
 				apiReq.reqState = ApiRequestState.Sent;
+				IAsyncResult iar = request.BeginGetResponse(RespCallback, apiReq);
 				// Register a delegate that is invoked when the response to this call is received
 				ThreadPool.RegisterWaitForSingleObject(
 					iar.AsyncWaitHandle,
@@ -518,6 +521,7 @@ using ZHMiniJSON;
 			apiReq.webResponse.Close();
 			int resultCode = 0;
 			Dictionary<string, object> respJson = null;
+			Exception parseError = null;
 			string respString = apiReq.responseData.ToString();
 			Logger.log("FinishRequest respString: "+respString);
 			try
@@ -530,14 +534,16 @@ using ZHMiniJSON;
 				}
 				Logger.log("resultCode: "+resultCode);
 			} 
-			catch	(Exception)
+			catch	(Exception e)
 			{
+				parseError = e;
 				Logger.log("Error parsing json from server");
 			}
 			ApiResult result = new ApiResult();
 			result.respString = respString;
 			result.resultCode = resultCode;
 			result.jsonData = respJson;
+			result.exception = parseError;
 			result.status = WebExceptionStatus.Success;
 			apiReq.reqData.result = result;
 
