@@ -50,8 +50,6 @@ namespace Example
             new object[] { "PanelChestInfo", "DoneChestInfo", typeof(UICommon) },
             new object[] { "PanelProfilePrize", "PrizeBack", typeof(UICommon) },
             new object[] { "PanelProfilePrize", "CollectPrize", typeof(PrizeAward) },
-            new object[] { "PanelLogin", "SubmitName", typeof(PanelSubmitName) },
-            new object[] { "PanelLogin", "SubmitNameCancel", typeof(PanelSubmitName) },
         };
 
         static readonly string[] StoreHandlers =
@@ -135,12 +133,13 @@ namespace Example
             return t;
         }
 
-        static void Button(Transform page, string handler, GameObject target)
+        static GameObject Button(Transform page, string handler, GameObject target)
         {
             GameObject b = Obj("Button_" + handler, page);
             UIButtonMessage msg = b.AddComponent<UIButtonMessage>();
             msg.target = target;
             msg.functionName = handler;
+            return b;
         }
 
         // ---- prefabs ----
@@ -532,6 +531,8 @@ namespace Example
             PanelSubmitName login = Add<PanelSubmitName>(Obj("PanelLogin", panelRoot.transform, false));
             UIInput nameInput = Obj("InputName", login.transform).AddComponent<UIInput>();
             nameInput.label = login.Label = nameInput.gameObject.AddComponent<UILabel>();
+            login.BtnOK = Button(login.transform, "SubmitName", login.gameObject);
+            login.BtnCancel = Button(login.transform, "SubmitNameCancel", login.gameObject);
             Obj("PanelChestInfo", panelRoot.transform, false);
             Add<PanelProfilePrize>(Obj("PanelProfilePrize", panelRoot.transform, false));
             GameObject hud = Obj(Pages[1], panelRoot.transform, false);

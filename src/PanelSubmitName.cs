@@ -51,8 +51,8 @@ public class PanelSubmitName : MonoBehaviour {
             return;
         }
 
-        // Shows the spinner. It is hidden again only through NotifyText with an error or on
-        // reopening.
+        // Shows the spinner and takes OK and Cancel away until the reply. They come back only
+        // through NotifyText with an error or on reopening.
         SetButtonsActive(false);
 
         _Data.AndroidUserName = newName;
@@ -141,6 +141,8 @@ public class PanelSubmitName : MonoBehaviour {
     private void SetButtonsActive(bool active)
     {
         Spinner.SetActive(!active);
+        BtnOK.SetActive(active);
+        BtnCancel.SetActive(active);
     }
     //每次打開都判斷次數是否小於3次
     public bool ShouldOpenNameRegister()

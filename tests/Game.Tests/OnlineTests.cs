@@ -182,8 +182,13 @@ namespace Game.Tests
 
                 Assert.Null(play.Type("RUNNER1"));
                 Assert.Null(play.Tap("SubmitName"));
+                // OK and Cancel are off while the name waits on the server, and back with its answer.
+                Assert.False(PanelSubmitName.instance.BtnCancel.activeSelf);
+                Assert.NotNull(play.Tap("SubmitName"));
                 Assert.True(Online.Until(play, () => notice.text == "USERNAME IS NOT AVAILABLE"), "the taken name was not refused: " + notice.text);
+                Assert.Single(online.Sent("/rc/en"));
                 Assert.Contains("-> {\"c\":12}", online.Sent("/rc/en")[0]);
+                Assert.True(PanelSubmitName.instance.BtnOK.activeSelf && PanelSubmitName.instance.BtnCancel.activeSelf);
                 Assert.False(SPPrefs.HasKey("AndroidUserName"));
                 Assert.True(PanelSubmitName.instance.gameObject.activeSelf);
             }
