@@ -8,10 +8,11 @@ public class TiltNotifyCtr : MonoBehaviour {
 	Vector3 tempEnd;
 	bool Animend;
 	NotifyType CurrentType;
+	float TiltDuration;
 	// Use this for initialization
 	void Start () 
 	{
-		
+		TiltDuration = TiltNotifyTw.duration;
 	}
 	// Update is called once per frame
 	void Update () 
@@ -32,8 +33,7 @@ public class TiltNotifyCtr : MonoBehaviour {
 			SwapNotifyTw.Reset();
 			tempStart = SwapNotifyTw.from;
 			tempEnd = SwapNotifyTw.to;
-			// Swap always gets a fixed 1.5 s, while Tilt divides its current duration by 1.5 on
-			// every call.
+			// Swap always gets a fixed 1.5 s, while Tilt gets its own duration divided by 1.5.
 			SwapNotifyTw.duration = 1.5f;
 			SwapNotifyTw.Play(true);
 			
@@ -43,7 +43,7 @@ public class TiltNotifyCtr : MonoBehaviour {
 			TiltNotifyTw.Reset();
 			tempStart = TiltNotifyTw.from;
 			tempEnd = TiltNotifyTw.to;
-			TiltNotifyTw.duration /= 1.5f;
+			TiltNotifyTw.duration = TiltDuration / 1.5f;
 			TiltNotifyTw.Play(true);
 		}
 		CurrentType = type;
@@ -56,12 +56,17 @@ public class TiltNotifyCtr : MonoBehaviour {
 			TiltNotifyTw.gameObject.SetActive(false);
 			TiltNotifyTw.Reset();
 			SwapNotifyTw.Reset();
-			// Both tweens are restored from a single stored pair, which belongs to whichever
-			// notice was shown last.
-			SwapNotifyTw.from = tempStart;
-			SwapNotifyTw.to = tempEnd;
-			TiltNotifyTw.from = tempStart;
-			TiltNotifyTw.to = tempEnd;
+			// The stored pair belongs to whichever notice was shown last, so only its tween is
+			// restored from it.
+			if(CurrentType == NotifyType.Swap)
+			{
+				SwapNotifyTw.from = tempStart;
+				SwapNotifyTw.to = tempEnd;
+			}else if(CurrentType == NotifyType.Tilt)
+			{
+				TiltNotifyTw.from = tempStart;
+				TiltNotifyTw.to = tempEnd;
+			}
 			return;
 		}
 		StartCoroutine("WaitforSecends");

@@ -73,6 +73,26 @@ namespace Game.Tests
             }
         }
 
+        // The wolf ride's start shows the swap notice and its end the tilt notice; each banner keeps its
+        // own slide and pace however often it shows.
+        [Fact]
+        public void EachNoticeBannerKeepsItsSlideAndPaceAfterTheOtherShows()
+        {
+            Play play = Run.Running();
+            TiltNotifyCtr notices = PlayerManager.Instance.Tctr;
+            notices.SwapNotifyTw.from = new Vector3(0, 900, 0);
+            Vector3 tiltFrom = notices.TiltNotifyTw.from;
+            notices.ActiveNotify(NotifyType.Swap);
+            Assert.True(Run.Until(play, () => !notices.SwapNotifyTw.gameObject.activeSelf, 10f));
+            Assert.Equal(tiltFrom, notices.TiltNotifyTw.from);
+            notices.ActiveNotify(NotifyType.Tilt);
+            float pace = notices.TiltNotifyTw.duration;
+            Assert.Equal(0.5f / 1.5f, pace, 3); // the scene's banner takes 0.5 s
+            Assert.True(Run.Until(play, () => !notices.TiltNotifyTw.gameObject.activeSelf, 10f));
+            notices.ActiveNotify(NotifyType.Tilt);
+            Assert.Equal(pace, notices.TiltNotifyTw.duration);
+        }
+
         [Fact]
         public void AMinuteLeftPausedIsNotPlayTime()
         {
