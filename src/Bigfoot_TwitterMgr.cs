@@ -78,8 +78,9 @@ public class TwitterEventListener : MonoBehaviour
 
 			Dictionary<string, object> content = result as Dictionary<string, object>;
 			// The stored flag limits the reward to once per saved data, so a repeated follow
-			// response pays nothing. Only a "follow" value that reads as "true" counts.
-			if(!TwitterMgr.instance.hasFollowed() && content.ContainsKey("follow") && content["follow"].ToString().Equals("true"))
+			// response pays nothing. Only a "follow" value that reads as "true" counts, in any case
+			// (the parser hands a JSON boolean back as a bool, which prints as "True").
+			if(!TwitterMgr.instance.hasFollowed() && content.ContainsKey("follow") && content["follow"].ToString().ToLower().Equals("true"))
 			{
 				TwitterMgr.instance.RewardFreeCoin();
 				TwitterMgr.instance.SetFollowed();

@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class BottonAnim : MonoBehaviour {
 	/// <summary>
-	/// Static, so every BottonAnim instance shares one parity counter.
+	/// Each button keeps its own parity counter, in step with its own label.
 	/// </summary>
-	private static int index=1;
+	private int index=1;
 	public TweenPosition tp;
 	public UILabel lable;
 	// Use this for initialization

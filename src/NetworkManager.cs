@@ -110,9 +110,8 @@ public class NetworkManager  : MonoBehaviour {
 		if(cu == null)
 		{
 			Logger.logError("NetworkManager Awake!!!!11111");
-			// The coroutine handle is kept and never cleared, so any later call, including each
-			// resume from pause, skips this block and CheckUser runs at most once through this
-			// path.
+			// The coroutine handle is kept until CheckUser has run, so a call while it waits
+			// starts no second one; each resume from pause after that checks the user again.
 			cu = StartCoroutine("WaitForLoadFnished");
 		}
 	}
@@ -128,6 +127,7 @@ public class NetworkManager  : MonoBehaviour {
 		}
 		
 		CheckUser();
+		cu = null;
 	}
 	
 	void OnApplicationQuit()

@@ -285,10 +285,10 @@ public class PanelChest : MonoBehaviour
         int[] ri = new int[10];
         for (int i = 0; i < num; i++)
         {
-            // Range(int,int) excludes its top, so cur is in 1..remaining-1; cur picks which
+            // Range(int,int) excludes its top, so cur is in 1..remaining; cur picks which
             // remaining unit is drawn, and the loop finds the entry whose running total first
             // reaches cur.
-            int cur = UnityEngine.Random.Range(1, chest_box_num - i);
+            int cur = UnityEngine.Random.Range(1, chest_box_num - i + 1);
             int r_sum = 0;
             for (int j = 0; j < RewardList.Length; j++)
             {

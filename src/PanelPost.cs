@@ -93,16 +93,15 @@ public class PanelPost : MonoBehaviour {
 		}
 		Logger.logError(temp);
 
-		// A cell whose quest needs a tick is skipped when any queued cell still has a pending
-		// tick, since hideOFF will animate it; otherwise it is snapped straight to the finished ON
-		// state.
+		// A cell whose quest needs a tick is skipped when it is queued, since hideOFF will animate
+		// it; otherwise it is snapped straight to the finished ON state.
 		for(int i = 0; i < 3; i++) {
 			if(tickCheck[i] == 0) //no tick need to happen
 				continue;
 			
 			bool exportToIdle = false;
 			foreach(int n in idx) {
-				if(tickCheck[n] > 0) {
+				if(n == i) {
 					exportToIdle = true;
 					break;
 				}

@@ -29,6 +29,7 @@ public class UIMGR : MonoBehaviour
 		if (bRunOnce) return;
 
 		Transform root 		= GameObject.Find("PanelParent").transform;
+		InitUIMgr(root);
 		bRunOnce 			= true;
 	}
 
@@ -185,6 +186,6 @@ public class UIMGR : MonoBehaviour
 	
 	private static bool equals(GameObject gameObjectInList)
 	{
-		return gameObjectInList.name.Equals(searchGameObjectName);
+		return gameObjectInList != null && gameObjectInList.name.Equals(searchGameObjectName);
 	}
 }
