@@ -230,7 +230,7 @@ using ZHMiniJSON;
 			StringBuilder postParamsSb = new StringBuilder();
 			foreach (KeyValuePair<string, string> postPat in currDictParams)
 			{
-				postParamsSb.AppendFormat("{0}={1}&", postPat.Key, Uri.EscapeDataString(postPat.Value ?? string.Empty));
+				postParamsSb.AppendFormat("{0}={1}&", postPat.Key, postPat.Value);
 			}
 
 			postParamsSb.Remove(postParamsSb.Length - 1, 1);

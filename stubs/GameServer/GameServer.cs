@@ -143,7 +143,7 @@ namespace StandIn
             res.Close();
         }
 
-        /// <summary>The body is k=v&amp;…&amp;m3=sig, a url-encoded form: split on &amp; and on the first =, values decoded.</summary>
+        /// <summary>The body is k=v&amp;…&amp;m3=sig: split on &amp; and on the first =, decode nothing.</summary>
         static Dictionary<string, string> Parse(string body)
         {
             var d = new Dictionary<string, string>();
@@ -152,7 +152,7 @@ namespace StandIn
                 if (pair.Length == 0) continue;
                 int eq = pair.IndexOf('=');
                 if (eq < 0) d[pair] = "";
-                else d[pair.Substring(0, eq)] = WebUtility.UrlDecode(pair.Substring(eq + 1));
+                else d[pair.Substring(0, eq)] = pair.Substring(eq + 1);
             }
             return d;
         }

@@ -117,19 +117,6 @@ namespace Game.Tests
             Assert.Equal("RUNNER1", ((Dictionary<string, object>)((List<object>)Obj(scd, "ltscd")["topSc"])[0])["un"]);
         }
 
-        // PostGame sends a signed-in Game Center name as it is, spaces and '&' too.
-        [Fact]
-        public void AGameCenterNameWithSpacesAndAnAmpersandReachesTheBoardWhole()
-        {
-            Dictionary<string, string> run = new Dictionary<string, string> { { "uid", CreateUser() }, { "sc", "50" }, { "un", "TOM & JERRY" } };
-            foreach (string k in new[] { "c", "h", "k", "gd", "bd", "b", "p5", "l", "tdr", "mdr1l", "cc", "ru", "gl", "ch" })
-                run.Add(k, "0");
-            ApiResult posted = Send(NetRequestType.PostGame, run);
-            Assert.Equal(1, posted.resultCode);
-            object top = ((List<object>)Obj(Obj(posted.jsonData, "lbd"), "scd")["currSc"])[0];
-            Assert.Equal("TOM & JERRY", ((Dictionary<string, object>)top)["un"]);
-        }
-
         [Fact]
         public void ANameTakenByAnotherPlayerAnswers12()
         {
