@@ -137,7 +137,7 @@ public class PlayerRunner : MonoBehaviour {
 		T_currentWaypoint=m_currWaypoint;
 		T_NextWaypoint=m_nextWayPoint;
 		m_currWaypoint=null;
-		m_currWaypoint=null;
+		m_nextWayPoint=null;
 	}
 	public void SetTempC_NWayPoint()
 	{
@@ -222,6 +222,7 @@ public class PlayerRunner : MonoBehaviour {
 		}
 		else
 		{
+			StopCoroutine("WaitForJumpToSlide");
 			StartCoroutine("WaitForJumpToSlide");
 		}
 	}
@@ -303,12 +304,13 @@ public class PlayerRunner : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Distance accrues in a float buffer and is committed in whole units. With speed 25, a 60 fps
-	/// deltaTime and timeScale 1, the buffer gains about 4.17 per frame, so each commit adds 4
+	/// Distance accrues in a float buffer every frame and is committed in whole units. With speed
+	/// 25 and a 60 fps deltaTime, the buffer gains about 4.17 per frame, so each commit adds 4
 	/// distance and 4×scoreMultiplier score.
 	/// </summary>
 	private void calculateDistance()
 	{		
+		fDistanceBuffer+=speed*Time.deltaTime*10;
 		if(fDistanceBuffer>=1)
 		{			
 			PlayerStats.currentDistance+=(int)fDistanceBuffer;
@@ -317,10 +319,6 @@ public class PlayerRunner : MonoBehaviour {
 
 			// The fractional remainder is dropped here rather than carried over.
 			fDistanceBuffer=0;
-		}
-		else
-		{
-			fDistanceBuffer+=speed*Time.deltaTime*Time.timeScale*10;
 		}
 	}
 	void LateUpdate () {
@@ -464,7 +462,7 @@ public class PlayerRunner : MonoBehaviour {
 				bIsSliding=false;
 				PlayerStatusMachine.ChangePlayerStatus(PlayerStatuEnums.JUMP);
 				gameObject.GetComponent<PlayerManager>().ResetGlingPostion();
-				
+				DeathTrigger.localScale=new Vector3(DeathTrigger.localScale.x,tempDeathTriggerHeight,DeathTrigger.localScale.z);
 			}
 
 			if(PlayerStats.currentDistance-iStartSlidePosition>=iMaxSlidingDistance)

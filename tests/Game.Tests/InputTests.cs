@@ -37,6 +37,24 @@ namespace Game.Tests
             Assert.Equal(height / 3f, PlayerManager.Instance.DeathTrig.localScale.y, 3);
         }
 
+        // A slide asked for twice in a jump starts once on landing; a jump out of it stands the runner up.
+        [Fact]
+        public void ASlideAfterAJumpShrinksTheRunnerOnceAndAJumpStandsItUp()
+        {
+            Play play = Run.Running();
+            Transform trigger = PlayerManager.Instance.DeathTrig;
+            float height = trigger.localScale.y;
+            Assert.Null(play.Swipe("up"));
+            Assert.Null(play.Swipe("down"));
+            Assert.Null(play.Swipe("down"));
+            Assert.True(Run.Until(play, () => PlayerManager.Instance.CurrentPlayerinfo.Pr.bIsSliding, 3f));
+            play.Frame();
+            Assert.Equal(height / 3f, trigger.localScale.y, 3);
+            Assert.Null(play.Swipe("up"));
+            play.Frame();
+            Assert.Equal(height, trigger.localScale.y, 3);
+        }
+
         [Fact]
         public void ASwipeAtATurnTileTurnsTheRunnerOntoThatBranch()
         {

@@ -34,7 +34,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheRunSpeedsUpAfterAMinuteAndBannersShowTheMinuteAnd1000M()
+        public void TheRunSpeedsUpAfterAMinuteAndBannersShowTheMinuteAnd2500M()
         {
             Play play = Run.Boot();
             LevelNoticesOn(play);
@@ -47,8 +47,8 @@ namespace Game.Tests
             Assert.Equal(1.05f, Time.timeScale, 3);
             Assert.False(distance.activeSelf);
             Assert.True(Drive(play, () => distance.activeSelf, 30f), "no distance banner");
-            Assert.Equal(1000, PlayerStats.currentDistance);
-            Assert.Equal("1000 M", distance.GetComponentInChildren<UILabel>().text);
+            Assert.Equal(2500, PlayerStats.currentDistance);
+            Assert.Equal("2500 M", distance.GetComponentInChildren<UILabel>().text);
             Assert.False(level.activeSelf);
             Assert.True(Drive(play, () => !distance.activeSelf, 5f), "the banner stays");
             Assert.Equal(GameStatesEnum.Game, GameStates.state);

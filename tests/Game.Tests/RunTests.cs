@@ -45,9 +45,13 @@ namespace Game.Tests
             // Character 2 (unlocked, chosen) raises the score multiplier by 1.
             Play play = Boot(() => { SPPrefs.SetInt("CharacterList", 3); SPPrefs.SetInt("CharacterSelected", 1); });
             Assert.Equal(2, PlayerStats.scoreMultiplier);
+            int ran = PlayerStats.currentDistance;
+            float time = Time.time;
             play.Wait(3f);
             int distance = PlayerStats.currentDistance;
-            Assert.True(distance > 30, "ran " + distance);
+            // Ten meters a second for each unit of speed; each frame counts its whole meters.
+            float meters = PlayerManager.Instance.CurrentPlayerinfo.Pr.speed * 10 * (Time.time - time);
+            Assert.InRange(distance - ran, meters * 0.9f, meters + 1);
             Assert.Equal(2 * distance, PlayerStats.currentScore);
             Assert.True(PlayerStats.currentScore > 0);
             // Game.Update shows the figures on the HUD before the runner moves on in the same frame.

@@ -40,7 +40,7 @@ namespace Game.Tests
                     if (play.State().Contains(" board=")) board = play.State();
                 }
                 Assert.Equal(GameStatesEnum.Title, GameStates.state);
-                Assert.True(board != null && board.Contains(" board=[1:451 "), board);
+                Assert.True(board != null && board.Contains(" board=[1:903 "), board);
                 Assert.Equal("RUNNER1", SPPrefs.GetString("AndroidUserName"));
                 int coins = PlayerStats.totalCoins;
                 Assert.Equal(1001, coins);
