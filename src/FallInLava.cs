@@ -62,9 +62,8 @@ public class FallInLava : MonoBehaviour
 		float endtime = firelastime;
 		int deltaA = 0;
 		float Apha = 0f;
-		// DIE is set in OnEnable, so this condition is already false on entry and the fire loop
-		// may end at once.
-		while (time < endtime && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE)
+		// Burns while the runner stays dead (DIE is set in OnEnable before this runs).
+		while (time < endtime && PlayerStatusMachine.CurrentStatus == PlayerStatuEnums.DIE)
 		{
 			// Wrapping keeps the counter within 0..39 so it never overflows however long the loop
 			// runs.

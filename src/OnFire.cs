@@ -34,9 +34,8 @@ public class OnFire : MonoBehaviour
 		float endtime = firelastime;
 		int deltaA = 0;
 		float Apha = 0f;
-		// DIE is set in OnEnable before this runs, so the loop condition may already be false and
-		// the burn skipped.
-		while (time < endtime && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE)
+		// Burns while the runner stays dead (DIE is set in OnEnable before this runs).
+		while (time < endtime && PlayerStatusMachine.CurrentStatus == PlayerStatuEnums.DIE)
 		{
 			// Keeps the frame counter within 0..39 so it cannot overflow.
 			deltaA %= 40;//防止-2^32;

@@ -84,6 +84,19 @@ namespace Game.Tests
             Assert.True(Run.Until(play, () => GameStates.state == GameStatesEnum.Game_Revive, 5f), "no revive offer");
         }
 
+        // A fire that burns for a second (the scene leaves its time at 0).
+        [Fact]
+        public void AFireBurnsTheRunnerForItsTimeBeforeTheReviveOffer()
+        {
+            Play play = RunTests.Boot(() => { });
+            ((OnFire)PlayerManager.Instance.OnFire).firelastime = 1f;
+            Assert.Null(play.Touch("Fire"));
+            play.Wait(0.5f);
+            Assert.Equal(GameStatesEnum.Game, GameStates.state);
+            Assert.True(PlayerManager.Instance.CurrentPlayerinfo.transform.gameObject.activeSelf);
+            Assert.True(Run.Until(play, () => GameStates.state == GameStatesEnum.Game_Revive, 1f), "no revive offer");
+        }
+
         [Fact]
         public void ABladeKillsTheRunnerThroughTheCutHalfBehaviour()
         {
