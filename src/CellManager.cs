@@ -1649,6 +1649,11 @@ public class CellManager : MonoBehaviour
         targetGameObj.SetActive(false);
 
         Queue queue = cellDictionary[gameObjName];
+        // The coin road's head is also in its route queue, so it can come back twice.
+        if (queue.Contains(targetGameObj))
+        {
+            return;
+        }
 
         // The coin-road pool holds at most five instances per tile. Extra returns are destroyed at
         // once.

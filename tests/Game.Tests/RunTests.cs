@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -98,6 +101,24 @@ namespace Game.Tests
             Assert.Equal(CellManager.SceneType.FOREST, cells.currentSceneType);
             Assert.True(Drive(play, () => Tile().StartsWith("forest") || Tile().StartsWith("L") || Tile().StartsWith("T_"), 20f), "on " + Tile());
             Assert.Equal(GameStatesEnum.Game, GameStates.state);
+        }
+
+        // A new run clears the last wolf ride's coin road after 3 s of play, each tile back in its pool once.
+        [Fact]
+        public void ANewRunPutsEachCoinRoadTileBackInItsPoolOnce()
+        {
+            Play play = Boot(() => SPPrefs.SetString("AndroidUserName", "RUNNER1"));
+            CellManager cells = PlayerManager.Instance.mcellmgr;
+            Assert.True(Drive(play, () => cells.EnabledForesetCoinsSence, 200f), "no wolf ride");
+            Assert.True(Drive(play, () => !cells.EnabledForesetCoinsSence, 40f), "the ride did not end");
+            Assert.Null(play.Touch("Obstacle"));
+            Assert.True(Run.Until(play, () => UICommon.instance.g_arrayPages[3].activeSelf && PanelPost.instance.animationDone, 15f), "no post page");
+            Assert.Null(play.Tap("resumeQuest"));
+            Assert.Null(play.Tap("onPlayAgain"));
+            Drive(play, () => false, 5f);
+            Dictionary<string, Queue> pools = (Dictionary<string, Queue>)typeof(CellManager)
+                .GetField("dictionaryFrestCoin", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cells);
+            foreach (Queue pool in pools.Values) Assert.Equal(pool.Count, pool.ToArray().Distinct().Count());
         }
 
         [Fact]
