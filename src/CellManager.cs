@@ -2139,6 +2139,9 @@ public class CellManager : MonoBehaviour
                 case ToturialSenceType.NomoralSence:
                     switch (roadtype)
                     {
+                        case ToturialType.NONE:
+                            goobj = NomorlToturialRoad;
+                            break;
                         case ToturialType.TURNLEFT:
                             goobj = LLToturialRoad;
                             break;
