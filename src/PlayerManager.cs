@@ -243,6 +243,10 @@ public class PlayerManager : MonoBehaviour
 		// stored.
 		CurrentPlayer = (Characters)SPPrefs.GetInt("currentCharacter", 1);
 		PlayerOriPoint = LoadMgrTest.Instance.PlayerstartP;
+		// Character and StoredCharacter are static: a scene reload runs Awake again, and the
+		// entries for the last scene's clones, destroyed with it, go first.
+		Character.Clear();
+		StoredCharacter.Clear();
 		if (Players.Length > 0)
 		{
 			float y = DeathTrig.localScale.y;
@@ -280,9 +284,7 @@ public class PlayerManager : MonoBehaviour
 				// switches can restore it.
 				tempinfo.Pr.tempDeathTriggerHeight = y;
 				gameObject.SetActive(false);
-				// Character and StoredCharacter are static, so a second Awake (scene reload) skips
-				// ids that are already registered; those keep the instances cloned in the earlier
-				// Awake.
+				// An id listed twice keeps its first clone.
 				if (!Character.ContainsKey((Characters)info.Id))
 				{
 					Character.Add(tempinfo.ID, tempinfo);
@@ -826,10 +828,10 @@ public class PlayerManager : MonoBehaviour
 		{
 			LavaJumpSpeed = CurrentPlayerinfo.Pr.speed;
 			Vector3 vector = CurrentPlayerinfo.transform.right;
-			// The arguments are in (value, min, max) order, so the result is always the max bound:
-			// the distance still left to the lane edge. For example, with num 3, unit 2 and
-			// passeddis 4 the step is |6 - 4| = 2, and the following frame reaches 6 and snaps.
-			float num2 = Mathf.Clamp(0f, LavaJumpSpeed * Time.deltaTime, Mathf.Abs(num * unit - passeddis));
+			// The frame's step, capped by the distance still left to the lane edge. For example,
+			// with num 3, unit 2 and passeddis 4 the step is at most |6 - 4| = 2, and the frame
+			// that reaches 6 is followed by the snap.
+			float num2 = Mathf.Clamp(LavaJumpSpeed * Time.deltaTime, 0f, Mathf.Abs(num * unit - passeddis));
 			Vector3 translation = -vector * num2;
 			// Moves the player until passeddis reaches num * unit lanes wide, then snaps local x
 			// to the target lane and restores the saved jump height and gravity.
@@ -860,7 +862,7 @@ public class PlayerManager : MonoBehaviour
 		{
 			LavaJumpSpeed = CurrentPlayerinfo.Pr.speed;
 			Vector3 vector2 = CurrentPlayerinfo.transform.right;
-			float num3 = Mathf.Clamp(0f, LavaJumpSpeed * Time.deltaTime, Mathf.Abs(num * unit - passeddis));
+			float num3 = Mathf.Clamp(LavaJumpSpeed * Time.deltaTime, 0f, Mathf.Abs(num * unit - passeddis));
 			Vector3 translation2 = vector2 * num3;
 			if (passeddis < num * unit)
 			{
