@@ -49,6 +49,7 @@ public class PlayerSound : MonoBehaviour
 		bloodSound.Stop ();
 		chainsawSound.Stop ();
         powermeterSound.Stop();
+		powermeterSound_started = false;
 		waterSound.Stop ();
 	}
 

@@ -80,6 +80,7 @@ public class RandomItem : MonoBehaviour {
 			temp = transform.parent;
 			transform.parent = pt;
 			transform.localPosition = Vector3.zero;
+			Attach = true;
 			return true;
 		}
 		return false;

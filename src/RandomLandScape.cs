@@ -124,6 +124,7 @@ public class RandomLandScape : MonoBehaviour {
 			{
 				t.gameObject.layer = InVisibleLayer;
 			}
+			if(coinsNode2 != null)
 			foreach(Transform t in coinsNode2)
 			{
 				t.gameObject.layer = InVisibleLayer;
@@ -132,6 +133,7 @@ public class RandomLandScape : MonoBehaviour {
 					t2.gameObject.layer = InVisibleLayer;
 				}
 			}
+			if(coinsNode1 != null)
 			foreach(Transform t in coinsNode1)
 			{
 				t.gameObject.layer = CoinLayer;
@@ -153,6 +155,7 @@ public class RandomLandScape : MonoBehaviour {
 			{
 				t.gameObject.layer = InVisibleLayer;
 			}
+			if(coinsNode2 != null)
 			foreach(Transform t in coinsNode2)
 			{
 				t.gameObject.layer = CoinLayer;
@@ -162,6 +165,7 @@ public class RandomLandScape : MonoBehaviour {
 				}
 				t.rotation = StaticVars.CoinsRoation;
 			}
+			if(coinsNode1 != null)
 			foreach(Transform t in coinsNode1)
 			{
 				t.gameObject.layer = InVisibleLayer;

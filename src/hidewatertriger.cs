@@ -7,8 +7,9 @@ public class hidewatertriger : MonoBehaviour {
 	{
 		if (other.tag == "Player")
 		{
-			// Found by tag on each entry; the inspector value is overwritten.
-			water = GameObject.FindGameObjectWithTag("Water");
+			// Found by tag on each entry, over the inspector value; once hidden it is no longer
+			// found, and the one found before is kept.
+			water = GameObject.FindGameObjectWithTag("Water") ?? water;
 			water.SetActive(false);
 		}	
 	}

@@ -46,6 +46,7 @@ public class starttrigger : MonoBehaviour {
 			if(PreparePLayerFinished==false){
 			if(playerMgr.GetPlayerInfo(playerMgr.CurrentPlayer ,ref inf)){
 				player=inf.transform;
+				mTdCamera=inf.ThpCam;
 				PreparePLayerFinished=true;
 			}else{
 				Logger.logError("CellMgr|can not get New character's info!");
@@ -123,6 +124,7 @@ public class starttrigger : MonoBehaviour {
 	void CharacterChangedCallBack(){
 			if(playerMgr.GetPlayerInfo(playerMgr.CurrentPlayer ,ref inf)){
 				player=inf.transform;
+				mTdCamera=inf.ThpCam;
 				PreparePLayerFinished=true;
 			}else{
 				Logger.logError("CellMgr|can not get New character's info!");
