@@ -604,11 +604,10 @@ public class PlayerManager : MonoBehaviour
 		PreparePlayerFished = true;
 		CurrentPlayerinfo.ThpCam.enabled = false;
 		CurrentPlayerinfo.Pr.speed = 0f;
-		// DefaultPlayer2 gets a trigger half the current height; repeated calls keep halving it
-		// because it is scaled from the current value.
+		// DefaultPlayer2 gets a trigger half the full height, as revive gives it.
 		if (CurrentPlayer == Characters.DefaultPlayer2)
 		{
-			DeathTrig.localScale = new Vector3(DeathTrig.localScale.x, DeathTrig.localScale.y / 2f, DeathTrig.localScale.z);
+			DeathTrig.localScale = new Vector3(DeathTrig.localScale.x, CurrentPlayerinfo.Pr.tempDeathTriggerHeight / 2f, DeathTrig.localScale.z);
 		}
 		else
 		{
