@@ -25,8 +25,8 @@ public class WeeklyQuest
 	}
 
 	/// <summary>
-	/// weekindex reads entry weekindex+1 of the weekly list, so week 1 uses entry 2. There is no
-	/// wrap, and a week past the end throws.
+	/// weekindex reads entry weekindex+1 of the weekly list, so week 1 uses entry 2. Past the end
+	/// the list starts over at entry 0.
 	/// </summary>
 	private void SwitchWeeklyQuest(int weekindex)
     {
@@ -37,7 +37,7 @@ public class WeeklyQuest
 		save.baseline = new int[3];
 		QuestSet qs = new QuestSet();
 		List<object> season_quests = qs.loadJsonFile(quest_url, "weekly");
-		List<object> quests = (season_quests[weekindex+1] as Dictionary<string, object>)["quests"] as List<object>;
+		List<object> quests = (season_quests[(weekindex+1) % season_quests.Count] as Dictionary<string, object>)["quests"] as List<object>;
 
 		for(int i = 0 ;i < 3; ++i)
 		{

@@ -163,6 +163,17 @@ namespace Game.Tests
             Assert.Equal(new[] { 12, 13 }, new[] { QuestDataMgr.TotalMagnetNum, QuestDataMgr.TotalCrashedTimes });
         }
 
+        // The weekly list holds 54 sets, and week 52 plays its last. A week later the next start begins the
+        // list again.
+        [Fact]
+        public void AWeekAfterTheLastWeeklySetTheNextStartBeginsTheListAgain()
+        {
+            Run.Boot(true, () => SPPrefs.SetString("WeeklyQuest", "40#200#33#2#55#2#" + DateTime.Now.AddDays(-7).ToShortDateString() + "#52#0#0#0#0#0#0"));
+            Assert.Empty(Engine.Errors.FindAll(e => e.StartsWith("Exception")));
+            Assert.Equal(new[] { 0, 16, 42 }, new ArraySegment<int>(QuestData.instance.iCurIndex, 1, 3).ToArray());
+            Assert.Equal("53", SPPrefs.GetString("WeeklyQuest").Split('#')[7]);
+        }
+
         [Fact]
         public void EachWolfRideAddsOnlyItsOwnCoinsToTheWolfCoinTotal()
         {
