@@ -107,7 +107,7 @@ public class DailyQuest {
 		
 		packageQuest = iQuestSet.loadJsonFile(quest_url, strQuestTime);
 		
-		randomIndex = getRandomIndex(packageQuest.Count - 1);
+		randomIndex = getRandomIndex(packageQuest.Count);
 		
 		var selectedQuest = packageQuest[randomIndex] as Dictionary<string, object>;
 		

@@ -137,7 +137,7 @@ namespace Game.Tests
         public void TheNextStartHandsOutNewDailyAndWeeklyQuestsFromTheirOwnCountsAndKeepsTheOthers()
         {
             Run.Boot();
-            Assert.Equal(new[] { 42, 4, 18, 43 }, new ArraySegment<int>(QuestData.instance.iCurIndex, 0, 4).ToArray());
+            Assert.Equal(new[] { 49, 4, 18, 43 }, new ArraySegment<int>(QuestData.instance.iCurIndex, 0, 4).ToArray());
             QuestDataMgr.TotalJumpObsNum = 20;
             QuestDataMgr.CoinsOnWolfTotal = 21;
             QuestDataMgr.TotalDragonNum = 22;
@@ -157,7 +157,7 @@ namespace Game.Tests
             int[] slots = QuestData.instance.iCurIndex;
             string[] daily = SPPrefs.GetString("DailyQuest").Split('#'), weekly = SPPrefs.GetString("WeeklyQuest").Split('#');
             Assert.Equal("2", daily[3]);
-            Assert.Equal(slots[0] == 0 ? 7 : slots[0] == 17 ? 8 : 9, int.Parse(daily[5]));
+            Assert.Equal(slots[0] == 0 ? 7 : slots[0] == 17 ? 8 : slots[0] == 19 ? 12 : 9, int.Parse(daily[5]));
             Assert.Equal(new[] { 38, 19, 49 }, new ArraySegment<int>(slots, 1, 3).ToArray());
             Assert.Equal(new[] { "11", "12", "13" }, new ArraySegment<string>(weekly, 11, 3).ToArray());
             Assert.Equal(new[] { 12, 13 }, new[] { QuestDataMgr.TotalMagnetNum, QuestDataMgr.TotalCrashedTimes });

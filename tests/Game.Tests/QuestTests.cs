@@ -21,7 +21,8 @@ namespace Game.Tests
             Assert.Equal("CollectCoins", data.szAllQuests[0]);
             Assert.Equal("TotalBuyChestKeyNum", data.szAllQuests[39]);
             Assert.Equal("TotalUseBlackDragonTimes", data.szAllQuests[55]);
-            Assert.Equal(new[] { 42, 4, 18, 43, 11, 16, 0 }, data.iCurIndex);
+            // The daily is the last of day 1's four (crash 3 times), which the draw can give too.
+            Assert.Equal(new[] { 49, 4, 18, 43, 11, 16, 0 }, data.iCurIndex);
             // One checker per slot, of the catalogue entry's class.
             Transform checkers = QuestDataMgr.Instance.QuestObj;
             Assert.Equal(7, checkers.childCount);
@@ -29,8 +30,8 @@ namespace Game.Tests
                 Assert.NotNull(checkers.GetChild(i).GetComponent(Scene.QuestCheckers[data.iCurIndex[i]]));
 
             PanelQuestTabs page = PanelQuestTabs.instance;
-            Assert.Equal("JUMP OVER 20 OBSTACLES", page.DailyLabel.GetComponent<UILabel>().text);
-            Assert.Equal("0 / 20", Text(page.transform, "Panel/PanelBody/PanelDaily/PanelShow/LabelProgress"));
+            Assert.Equal("CRASH 3 TIMES", page.DailyLabel.GetComponent<UILabel>().text);
+            Assert.Equal("0 / 3", Text(page.transform, "Panel/PanelBody/PanelDaily/PanelShow/LabelProgress"));
             string[] weekly = { "COLLECT 500 COINS WHILE RIDING THE WOLF|0 / 500", "PICK UP 10 DRAGONS|0 / 10", "DODGE 100 OBSTACLES|0 / 100" };
             for (int i = 0; i < 3; i++)
                 Assert.Equal(weekly[i], Text(page.WeeklyCell[i].transform, "PanelUndone/Label5Content") + "|" + Text(page.WeeklyCell[i].transform, "LabelProgress"));
