@@ -238,12 +238,12 @@ public class Game : MonoBehaviour {
 				break;
 		case 1 :
 				playerRunner.StartFastForward(2500);
-				PlayerStats.useFastForward1();
+				PlayerStats.useFastForward2();
 				closeGameStartItems();
 				break;	
 		case 2 :
 				playerRunner.StartFastForward(5000);
-				PlayerStats.useFastForward1();
+				PlayerStats.useFastForward3();
 				closeGameStartItems();
 				break;
 		default :

@@ -191,10 +191,11 @@ public class _Data : MonoBehaviour {
 
 	public int GetUtilityLevelPrice(ability ab, int level)
 	{
-		// Level 6 passes this check but the price lists have only 6 entries, so indexing at 6
-		// throws.
 		if(ab == ability.DEFAULT || level < 0 || level > 6)
 			return 0;
+		// The price lists have only 6 entries: the top level 6 has no price, and no more can be bought.
+		if(level == 6)
+			return 999999;
 
 		// Fallback of 999999 makes an item effectively unaffordable when data is missing.
 		int x = 999999;
