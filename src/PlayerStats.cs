@@ -94,9 +94,9 @@ public class PlayerStats : MonoBehaviour {
 
     public static float getExpRatio()
     {
-		// Experience ratio against the next level threshold. With playerLevel 1 and pastleveldis 0
-		// the divisor is 500; pastleveldis only changes inside PlayerLevelUp, so before that runs
-		// the ratio uses 0 for it.
+		// Experience ratio against the next level threshold: playerLevel * 500 plus pastleveldis,
+		// which the load sets to the distance that reached the current level (0 at level 1, 500 at
+		// level 2) and PlayerLevelUp sets again.
 		return ((float)totalDistance)/(playerLevel * 500 + pastleveldis);
     }
 
@@ -230,12 +230,12 @@ public class PlayerStats : MonoBehaviour {
            difficultyLevel = 2;
            speedchanged = true;
        }
-       else if (currentDistance > 60 * 3 && currentDistance < (60 * 6))
+       else if (currentDistance >= 60 * 3 && currentDistance < (60 * 6))
        {
            difficultyLevel = 3;
            speedchanged = true;
        }
-       else if (currentDistance > (60 * 6))
+       else if (currentDistance >= (60 * 6))
        {
            difficultyLevel = 3;
            speedchanged = true;
@@ -370,12 +370,14 @@ public class PlayerStats : MonoBehaviour {
         currentCoins = 0;
         currentDistance = 0;
         currentScore = 0;
+        currentZombieKills = 0;
         difficultyLevel = 1;
         healthkitrquirednm = 1;
     }
 
    public void ResetAll()
    {
+        totalScore = 0;
         highestScore = 0;
         mostCoins = 0;
         longestRun = 0;
@@ -559,6 +561,7 @@ public class PlayerStats : MonoBehaviour {
         if (coinDoubler == 0)
             coinDoubler = 1;
         playerLevel = SPPrefs.GetInt("playerLevel", 1);//---------------Init 角色等级
+        pastleveldis = playerLevel * (playerLevel - 1) * 500 / 2;
 
         chainsawLevel = SPPrefs.GetInt("chainsawLevel", 0);
         adrenalineLevel = SPPrefs.GetInt("adrenalineLevel", 0);
