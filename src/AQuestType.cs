@@ -66,15 +66,14 @@ public class AQuestType
     }
 
     /// <summary>
-    /// Progress uses integer division, so the percentage is 0 until cur reaches goal, then 1 or
-    /// more. A goal of 0 throws. The check returns true only when cur is strictly greater than
-    /// goal.
+    /// Progress is the fraction cur / goal, and the check returns true once cur reaches goal, as
+    /// the quest is then marked done.
     /// </summary>
     public bool check(string keyword)
     {
         //分类统计 暂时不用keyword 来做分类统计
-        this.setPercentageComplished(cur / goal);
-        if (goal >= cur)
+        this.setPercentageComplished((double)cur / goal);
+        if (goal > cur)
         {
             return false;
         }

@@ -37,12 +37,10 @@ public class score_without_powerups_onerun : MonoBehaviour
 
         }
     }
-    /// <summary>
-    /// Unlike the other trackers, assigning a quest does not resume tracking here.
-    /// </summary>
     public void AssignQuestIndex(int ID)
     {
         this.AssignId = ID;
+        stopCalc = false;
 
     }
 
