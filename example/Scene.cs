@@ -58,6 +58,11 @@ namespace Example
         {
             "fbLogin", "fbLike", "ttFollow", "wVideo", "coin200", "coin1200", "coin13000", "coin28000", "heart5", "heart30",
             "heart65", "heart140", "goldMagic", "dragonBoots", "greenDragon", "blackDragon", "FiveMultiplier", "ChestKey",
+        };
+
+        /// <summary>The upgrades' buy handlers, in PanelStoreTabs.AbilityNumCell order.</summary>
+        static readonly string[] AbilityHandlers =
+        {
             "armor", "dragon", "magnet", "doubleCoin", "doubleScore", "powerMeterCharging", "instantCoin", "instantPoint",
         };
 
@@ -135,12 +140,13 @@ namespace Example
             return t;
         }
 
-        static void Button(Transform page, string handler, GameObject target)
+        static GameObject Button(Transform page, string handler, GameObject target)
         {
             GameObject b = Obj("Button_" + handler, page);
             UIButtonMessage msg = b.AddComponent<UIButtonMessage>();
             msg.target = target;
             msg.functionName = handler;
+            return b;
         }
 
         // ---- prefabs ----
@@ -255,7 +261,15 @@ namespace Example
                     break;
                 case 8:
                     PanelStoreTabs store = Add<PanelStoreTabs>(root);
-                    foreach (GameObject cell in store.AbilityNumCell) Add<UIaStageProcessBar>(cell);
+                    // Each upgrade's bar sits beside its S_Detail, whose buy label and button the top level hides.
+                    Transform abilities = t.Find("Panel/PanelBody/PanelContent/PanelAbility");
+                    for (int i = 0; i < store.AbilityNumCell.Length; i++)
+                    {
+                        Transform cell = Obj("Ability" + i, abilities).transform, detail = Obj("S_Detail", cell).transform;
+                        Add<UIaStageProcessBar>(store.AbilityNumCell[i]).transform.parent = cell;
+                        Obj("LabelBuy", detail);
+                        Button(detail, AbilityHandlers[i], root).name = "Button";
+                    }
                     Transform powerUps = t.Find("Panel/PanelBody/PanelContent/PanelPowerUp");
                     for (int i = 0; i < 5; i++) Obj("PowerUp" + i, powerUps);
                     foreach (string h in StoreHandlers) Button(t, h, root);

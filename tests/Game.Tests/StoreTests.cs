@@ -56,6 +56,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTopArmorLevelHidesItsBuyButtonAndTheStoreStillLoadsAtTheNextStart()
+        {
+            // Armor at level 5, with just the 16000 coins its last level costs.
+            Play play = Run.Boot(true, () => { SPPrefs.SetInt("ArmorLevel", 5); SPPrefs.SetInt("totalCoins", 16000); });
+            Assert.Null(play.Tap("toStore"));
+            Assert.Null(play.Tap("armor"));
+            Assert.Equal(6, PlayerStorePowerUpData.StoreArmorLevel);
+            Assert.Equal(0, PlayerStats.totalCoins);
+            Assert.Equal("no button armor is shown", play.Tap("armor"));
+
+            play = Run.Restart();
+            Assert.Null(play.Tap("toStore"));
+            Assert.Equal("YOU HAVE 3 ITEMS", PanelStoreTabs.instance.PowerUpNumLabel[4].GetComponent<UILabel>().text);
+            Assert.Equal("no button armor is shown", play.Tap("armor"));
+        }
+
+        [Fact]
         public void ACoinPackWithTooFewHeartsOpensTheNotEnoughHeartsPopup()
         {
             Play play = Run.Boot();
