@@ -27,6 +27,7 @@ public class BalckDragon : Dragon
 	
 	public Transform mLavaDragonBody;
 	public Transform mNormalDragonBody;
+	bool speedUp=false;
 
 	/// <summary>
 	/// Undoes every change a dragon run makes, from any point in its coroutines. StopAllCoroutines
@@ -48,12 +49,14 @@ public class BalckDragon : Dragon
 		GodAffectMaterial.color=new Color(GodAffectMaterial.color.r,
 		                                  GodAffectMaterial.color.g,
 		                                  GodAffectMaterial.color.b,1);
-		// The level speed is divided only while the component is still enabled. EnableBlackDragon
-		// already divides once it finishes and then leads on to disabling, so this check keeps one
-		// run from dividing twice.
+		// The level speed is divided only while the component is still enabled and the flight has
+		// not divided it yet (EnableBlackDragon divides once the distance is covered), so one run
+		// never divides twice.
 		if(enabled){
-			PlayerStats.Levelspeed/=1.5f;
-			PlayerStats.speedchanged=true;	
+			if(speedUp){
+				PlayerStats.Levelspeed/=1.5f;
+				PlayerStats.speedchanged=true;	
+			}
 			this.enabled=false;
 		}
 
@@ -75,9 +78,11 @@ public class BalckDragon : Dragon
 					StartCoroutine("DraGonMode");
 				}
 
-				// This path leaves the level speed, the calc pause and the UiKing object
-				// unchanged. The later divide by 1.5 still runs, so speed is only balanced when
-				// the non-locked path was taken.
+				PlayerMgr.UiKing.gameObject.SetActive(false);
+				StaticVars.Instance.PauseCalc();
+				PlayerStats.Levelspeed*=1.5f;
+				PlayerStats.speedchanged=true;
+				speedUp=true;
 				return;
 			}else{
 				Debug.LogError("DAMAGE ===== "+PlayerMgr.currentDamage);
@@ -98,6 +103,7 @@ public class BalckDragon : Dragon
 			// For example, 10 becomes 15 and then goes back to 10.
 			PlayerStats.Levelspeed*=1.5f;
 			PlayerStats.speedchanged=true;
+			speedUp=true;
 		}
 	}
 
@@ -217,6 +223,7 @@ public class BalckDragon : Dragon
 		// Restores the 1.5x speed raised in OnEnable, before the landing tween.
 		PlayerStats.Levelspeed/=1.5f;
 		PlayerStats.speedchanged=true;
+		speedUp=false;
 
 		dctr.OnPutClick(1);
 		SoundEffects.playSound("sfx_dragon_scream",false);
@@ -255,6 +262,7 @@ public class BalckDragon : Dragon
 		}
 		PlayerStats.Levelspeed/=1.5f;
 		PlayerStats.speedchanged=true;
+		speedUp=false;
 
 		dLavactr.OnPutClick(0.5f/Time.timeScale);
 		SoundEffects.playSound("sfx_dragon_scream",false);

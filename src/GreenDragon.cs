@@ -26,6 +26,7 @@ public class GreenDragon : Dragon
 
     public Transform mLavaDragonBody;
     public Transform mNormalDragonBody;
+    bool speedUp = false;
 
     /// <summary>
     /// The tweens are reset both before and after the coroutines stop, so a tween started in the
@@ -51,14 +52,17 @@ public class GreenDragon : Dragon
         GodAffectMaterial.color = new Color(GodAffectMaterial.color.r,
                                           GodAffectMaterial.color.g,
                                           GodAffectMaterial.color.b, 1);
-        // Guarded by enabled because EnableGreenDragon already divides the speed when the flight
-        // completes. ChestMgr disables the component before it calls this, so there the guard
-        // skips.
+        // Guarded by enabled, and by speedUp because EnableGreenDragon already divides the speed
+        // when the flight completes. ChestMgr disables the component before it calls this, so there
+        // the guard skips.
         if (enabled)
         {
             this.enabled = false;
-            PlayerStats.Levelspeed /= 1.5f;
-            PlayerStats.speedchanged = true;
+            if (speedUp)
+            {
+                PlayerStats.Levelspeed /= 1.5f;
+                PlayerStats.speedchanged = true;
+            }
         }
 
     }
@@ -85,8 +89,11 @@ public class GreenDragon : Dragon
                     StartCoroutine("DraGonMode");
                 }
 
-                // This branch does not raise the speed, yet the flight still divides it by 1.5
-                // when it ends.
+                PlayerMgr.UiKing.gameObject.SetActive(false);
+                StaticVars.Instance.PauseCalc();
+                PlayerStats.Levelspeed *= 1.5f;
+                PlayerStats.speedchanged = true;
+                speedUp = true;
                 return;
             }
             else
@@ -113,6 +120,7 @@ public class GreenDragon : Dragon
             // Paired with the divide by 1.5 in EnableGreenDragon or ResetDragon.
             PlayerStats.Levelspeed *= 1.5f;
             PlayerStats.speedchanged = true;
+            speedUp = true;
         }
     }
 
@@ -240,6 +248,7 @@ public class GreenDragon : Dragon
         dctr.OnPutClick(1);
         PlayerStats.Levelspeed /= 1.5f;
        PlayerStats.speedchanged = true;
+        speedUp = false;
         SoundEffects.playSound("sfx_dragon_scream", true);
     }
 
@@ -284,6 +293,7 @@ public class GreenDragon : Dragon
         dLavactr.OnPutClick(0.5f/Time.timeScale);
         PlayerStats.Levelspeed /= 1.5f;
         PlayerStats.speedchanged = true;
+        speedUp = false;
         SoundEffects.playSound("sfx_dragon_scream", true);
     }
 

@@ -191,5 +191,25 @@ namespace Game.Tests
             Assert.Equal(DeathLayer, PlayerManager.Instance.DeathTrig.gameObject.layer);
             Assert.Equal(3.2f, PlayerStats.Levelspeed, 3);
         }
+
+        [Theory]
+        [InlineData(ChestType.GREENDRAGON)]
+        [InlineData(ChestType.BLACKDRAGON)]
+        public void ADragonUsedWhileTheReviveProtectsRidesFasterAndLandsAtTheLevelSpeed(ChestType dragon)
+        {
+            // A crash in mid-jump hands the revive's god mode its damage lock.
+            Play play = RunTests.Boot(() => { });
+            Assert.Null(play.Swipe("up"));
+            Assert.Null(play.Do("touch Obstacle"));
+            Assert.Null(play.Tap("SaveLife"));
+            Assert.True(Run.Until(play, () => GameStates.state == GameStatesEnum.Game && PlayerStatusMachine.CurrentEquip == PlayerEquipMode.GOD_MODE, 5f));
+            Assert.True(PlayerManager.Instance.DamageLock);
+            ChestMgr.Instance.EnableBehavious(dragon);
+            MonoBehaviour ride = dragon == ChestType.GREENDRAGON ? ChestMgr.Instance.mGreenDragon : ChestMgr.Instance.mBlackDragon;
+            Assert.True(Run.Until(play, () => PlayerStatusMachine.CurrentEquip == PlayerEquipMode.DRAGON_MODE, 1f));
+            Assert.Equal(4.8f, PlayerStats.Levelspeed, 3);
+            Assert.True(RunTests.Drive(play, () => !ride.enabled, 90f), "the dragon did not land");
+            Assert.Equal(3.2f, PlayerStats.Levelspeed, 3);
+        }
     }
 }
