@@ -20,7 +20,7 @@ public class Immune_Fire : MonoBehaviour {
 		PlayerAbilityMgr.Immute_Fire_Factor = true;
 	}
 	
-	void Disable()
+	void OnDisable()
 	{
 		PlayerAbilityMgr.Immute_Fire_Factor = false;
 	}

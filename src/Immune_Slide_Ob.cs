@@ -20,7 +20,7 @@ public class Immune_Slide_Ob : MonoBehaviour {
 		PlayerAbilityMgr.Immute_Slide_Factor = true;
 	}
 	
-	void Disable()
+	void OnDisable()
 	{
 		PlayerAbilityMgr.Immute_Slide_Factor = false;
 	}
