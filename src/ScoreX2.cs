@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Doubles PlayerStats.scoreMultiplier for ScoreX2Duration and restores the saved value afterwards.
+/// Doubles PlayerStats.scoreMultiplier for ScoreX2Duration and takes the doubling off afterwards.
 /// </summary>
 public class ScoreX2 : MonoBehaviour {
 
@@ -20,7 +20,7 @@ public class ScoreX2 : MonoBehaviour {
 	public void DisableScoreX2()
 	{
 		StopAllCoroutines ();
-		PlayerStats.scoreMultiplier = temp;
+		PlayerStats.scoreMultiplier -= temp;
 		Effect.enabled = false;
 		enabled = false;
 	}
@@ -39,7 +39,7 @@ public class ScoreX2 : MonoBehaviour {
 			yield return 1*Time.timeScale;
 			startT+=Time.deltaTime;
 		}
-		PlayerStats.scoreMultiplier = temp;
+		PlayerStats.scoreMultiplier -= temp;
 		// The shared effect stays visible while the chest's ScoreX5 is still enabled.
 		if(!ChestMgr.Instance.mScoreX5.enabled)
 		Effect.enabled = false;

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Adds 5 to the score multiplier while enabled; for example, 1 becomes 6. It saves the old value
-/// so that it can restore it.
+/// Adds 5 to the score multiplier while enabled; for example, 1 becomes 6. It takes the 5 off
+/// again when it ends.
 /// </summary>
 public class ScoreX5 : MonoBehaviour
 {
@@ -16,13 +16,13 @@ public class ScoreX5 : MonoBehaviour
     }
 
    /// <summary>
-   /// The multiplier is restored from temp, so this must only run after EnableScoreX5 has stored
+   /// The 5 is taken off the multiplier, so this must only run after EnableScoreX5 has added
    /// it.
    /// </summary>
    public void DisableScoreX5()
    {
 	   StopAllCoroutines();
-	   PlayerStats.scoreMultiplier = temp;
+	   PlayerStats.scoreMultiplier -= 5;
 	   Effect.enabled=false;
 	   ChestMgr.Instance.CurrentEnableChest = ChestType.NONE;
 	   enabled=false;
@@ -37,10 +37,10 @@ public class ScoreX5 : MonoBehaviour
 
    public void ResetScoreX5()
    {
-	   // Only enabled instances restore the multiplier, so two resets cannot restore twice.
+	   // Only enabled instances take the 5 off, so two resets cannot take it off twice.
 	   if(enabled){
 		   StopAllCoroutines();
-	      PlayerStats.scoreMultiplier = temp;
+	      PlayerStats.scoreMultiplier -= 5;
 		   ChestMgr.Instance.CurrentEnableChest = ChestType.NONE;
 		   Effect.enabled=false;
 

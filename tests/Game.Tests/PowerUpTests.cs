@@ -175,6 +175,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFiveMultiplierOutlastsA2xScoreTakenBeforeIt()
+        {
+            Play play = RunTests.Boot(() => SPPrefs.SetInt("UtMutiplyX5", 1));
+            int multiplier = PlayerStats.scoreMultiplier;
+            PickUpMgr.Instance.EnableBehavious(PickUpType.SCOREX2);
+            play.Frame();
+            Assert.Null(play.Tap("onFiveMultiplier"));
+            Assert.Equal(2 * multiplier + 5, PlayerStats.scoreMultiplier);
+            Assert.True(Run.Until(play, () => !PickUpMgr.Instance.mScoreX2.enabled, 30f), "the 2x score did not end");
+            Assert.Equal(multiplier + 5, PlayerStats.scoreMultiplier);
+        }
+
+        [Fact]
         public void TheGreenDragonCarriesTheRunnerInvulnerableForItsDistance()
         {
             Play play = RunTests.Boot(() => SPPrefs.SetInt("UtGreenDragonNum", 2));
