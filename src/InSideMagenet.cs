@@ -10,8 +10,12 @@ public class InSideMagenet : MonoBehaviour {
 			// Ignores coins that the outer Magnet trigger has not queued.
 			if(!mMagenet.MagenetCoinObj.Contains(other.transform))
 				return;
-			// Removes the head of the queue, which is the earliest coin the magnet picked up.
-			mMagenet.MagenetCoinObj.Dequeue();
+			// Removes this coin from the queue, keeping the others in their order.
+			for(int i=mMagenet.MagenetCoinObj.Count; i>0; i--)
+			{
+				Transform t = mMagenet.MagenetCoinObj.Dequeue();
+				if(t!=other.transform) mMagenet.MagenetCoinObj.Enqueue(t);
+			}
 			other.gameObject.layer     = InvisibleLayer; 
 			foreach( Transform child in other.transform) 
 			{ 

@@ -28,7 +28,7 @@ public class Magnet : MonoBehaviour {
 				vb.Normalize();
 				// Step is 10 * timeScale * deltaTime. At timeScale 1 and 60 fps that is about 0.17
 				// units per frame.
-				t.Translate(vb*10*Time.timeScale*Time.deltaTime);
+				t.Translate(vb*10*Time.timeScale*Time.deltaTime, Space.World);
 
 			}
 		}

@@ -83,12 +83,7 @@ namespace Game.Tests
             pickUps.EnableBehavious(PickUpType.MAGNET);
             play.Frame();
             Transform runner = pm.CurrentPlayerinfo.transform;
-            GameObject coin = Engine.Blank("Coin", null);
-            coin.layer = 15;
-            coin.transform.position = runner.position + runner.right * 1.5f + runner.forward * 4f;
-            BoxCollider box = coin.AddComponent<BoxCollider>();
-            box.size = new Vector3(0.3f, 0.3f, 0.3f);
-            box.isTrigger = true;
+            GameObject coin = Coin(runner.position + runner.right * 1.5f + runner.forward * 4f);
             coins = PlayerStats.currentCoins;
             Assert.True(Run.Until(play, () => PlayerStats.currentCoins == coins + 1, 2f), "the magnet took no coin");
             Assert.True(Run.Until(play, () => coin.layer == 16, 2f), "the coin was not pulled in");
@@ -101,6 +96,34 @@ namespace Game.Tests
             Assert.Equal(4.8f, PlayerStats.Levelspeed, 3);
             Assert.Null(play.Do("touch Obstacle"));
             Assert.Equal(GameStatesEnum.Game, GameStates.state);
+        }
+
+        /// <summary>A coin on the road at the given place, as the magnet's triggers meet it.</summary>
+        static GameObject Coin(Vector3 at)
+        {
+            GameObject coin = Engine.Blank("Coin", null);
+            coin.layer = 15;
+            coin.transform.position = at;
+            BoxCollider box = coin.AddComponent<BoxCollider>();
+            box.size = new Vector3(0.3f, 0.3f, 0.3f);
+            box.isTrigger = true;
+            return coin;
+        }
+
+        [Fact]
+        public void TheMagnetPullsInEachCoinItTakesWhateverItsTurnAndOrder()
+        {
+            Play play = RunTests.Boot(() => { });
+            PickUpMgr.Instance.EnableBehavious(PickUpType.MAGNET);
+            play.Frame();
+            Transform runner = PlayerManager.Instance.CurrentPlayerinfo.transform;
+            // A far coin, turned about as the road's coins spin, then a near one that reaches the middle first.
+            GameObject far = Coin(runner.position + runner.right * 2f - runner.forward * 1.5f);
+            far.transform.Rotate(0f, 180f, 0f);
+            play.Frame();
+            GameObject near = Coin(runner.position + runner.forward * 1f);
+            Assert.True(Run.Until(play, () => far.layer == 16 && near.layer == 16, 2f), "a coin was not pulled in");
+            Assert.Empty(PlayerManager.Instance.Magnet.GetComponent<Magnet>().MagenetCoinObj);
         }
 
         static UISlider PowerMeter()
