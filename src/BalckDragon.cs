@@ -230,7 +230,7 @@ public class BalckDragon : Dragon
 	}
 
 	IEnumerator EnableLavaDragon(float dis){
-		LavaDragon.gameObject.GetComponent<SkinnedMeshRenderer>().material=mRedDragon;
+		LavaDragon.gameObject.GetComponent<SkinnedMeshRenderer>().material=mBlackDragon;
 		
 		// The tween duration is divided by timeScale. A timeScale of 0 here would give infinity.
 		dLavactr.OnCatchClick(1f/Time.timeScale);

@@ -256,7 +256,7 @@ public class GreenDragon : Dragon
 
     IEnumerator EnableLavaDragon(float dis)
     {
-        LavaDragon.gameObject.GetComponent<SkinnedMeshRenderer>().material = mRedDragon;
+        LavaDragon.gameObject.GetComponent<SkinnedMeshRenderer>().material = mGreenDragon;
 
         dLavactr.OnCatchClick(1f/Time.timeScale);
         SoundEffects.playSound("sfx_dragon_scream", false);

@@ -231,6 +231,27 @@ namespace Game.Tests
         [Theory]
         [InlineData(ChestType.GREENDRAGON)]
         [InlineData(ChestType.BLACKDRAGON)]
+        public void OnTheLavaRoadTheDragonFliesInItsOwnColour(ChestType dragon)
+        {
+            Play play = RunTests.Boot(() => { });
+            Assert.True(RunTests.Drive(play, () => PlayerManager.Instance.mcellmgr.LavaSenceEnabled, 90f), "no lava road");
+            ChestMgr.Instance.EnableBehavious(dragon);
+            Assert.True(Run.Until(play, () => PlayerStatusMachine.CurrentEquip == PlayerEquipMode.DRAGON_MODE, 1f));
+            if (dragon == ChestType.GREENDRAGON)
+            {
+                GreenDragon green = (GreenDragon)ChestMgr.Instance.mGreenDragon;
+                Assert.Same(green.mGreenDragon, green.LavaDragon.GetComponent<SkinnedMeshRenderer>().material);
+            }
+            else
+            {
+                BalckDragon black = (BalckDragon)ChestMgr.Instance.mBlackDragon;
+                Assert.Same(black.mBlackDragon, black.LavaDragon.GetComponent<SkinnedMeshRenderer>().material);
+            }
+        }
+
+        [Theory]
+        [InlineData(ChestType.GREENDRAGON)]
+        [InlineData(ChestType.BLACKDRAGON)]
         public void ADragonUsedWhileTheReviveProtectsRidesFasterAndLandsAtTheLevelSpeed(ChestType dragon)
         {
             // A crash in mid-jump hands the revive's god mode its damage lock.
