@@ -26,6 +26,9 @@ public class CoinsX2 : MonoBehaviour {
 		PlayerStats.coinDoubler = temp;
 		Effect.enabled = false;
 		PlayerStatusMachine.ChangePlayerEquip (PlayerEquipMode.NOMORAL_MODE);
+		foreach (UILabel muilable in AffactScoreLable) {
+			muilable.text="+1";
+		}
 		enabled = false;
 	}
 	IEnumerator EnableCoinsX2(float dur)

@@ -120,6 +120,7 @@ public class DragonTweenCtr : MonoBehaviour {
 	{
 		//reset player
 		Player.gameObject.SetActive(false);
+		ShortPlayer.gameObject.SetActive(false);
 		PlayerMgr.CurrentPlayerinfo.HSPlayer.ShowPlayer();
 		PlayerMgr.CurrentPlayerinfo.Thpctr.enabled = true;
 		PlayerMgr.CurrentPlayerinfo.Thpctr.gravity = tempgravity;

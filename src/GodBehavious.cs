@@ -41,6 +41,7 @@ public class GodBehavious : MonoBehaviour
 		PlayerMgr.DeathTrig.gameObject.layer = DeathLayer;
 		PlayerMgr.DamageLock = false;
 		GodAffectMaterial.color = new Color(GodAffectMaterial.color.r, GodAffectMaterial.color.g, GodAffectMaterial.color.b, 1);
+		GodAffectMaterialST.color = new Color(GodAffectMaterialST.color.r, GodAffectMaterialST.color.g, GodAffectMaterialST.color.b, 1);
 		this.enabled = false;
 	}
 

@@ -50,9 +50,6 @@ public class first_2_Revive_Free : MonoBehaviour {
 		PlayerAbilityMgr.PlayerDieCostFactor = 0;
 		
 		PlayerStats.healthkitrquirednm = tempHealthKitRuquire;
-		
-		
-		PlayerStats.healthkitrquirednm = 1;
 	}
 	
 	
