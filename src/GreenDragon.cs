@@ -43,6 +43,7 @@ public class GreenDragon : Dragon
         dctr.ResetDragon();
         ChestMgr.Instance.CurrentEnableChest = ChestType.NONE;
         TouchScreen.JumpLimit = false;
+        StaticVars.Instance.ContinueCalc();
         PlayerStatusMachine.ChangePlayerEquip(PlayerEquipMode.NOMORAL_MODE);
         PlayerMgr.DeathTrig.gameObject.layer = DeathLayer;
 

@@ -228,6 +228,18 @@ namespace Game.Tests
             Assert.Equal(3.2f, PlayerStats.Levelspeed, 3);
         }
 
+        [Fact]
+        public void ARoadDragonCutShortByTheWolfRideLetsThePlayTimeRunOn()
+        {
+            Play play = RunTests.Boot(() => { });
+            PickUpMgr.Instance.EnableBehavious(PickUpType.DRAGON);
+            Assert.True(RunTests.Drive(play, () => PlayerManager.Instance.mcellmgr.EnabledForesetCoinsSence, 30f), "no wolf ride");
+            Assert.False(PickUpMgr.Instance.mDragon.enabled);
+            float time = StaticVars.TotalGamePlayTimelength;
+            play.Wait(1f);
+            Assert.True(StaticVars.TotalGamePlayTimelength > time, "the play time stopped");
+        }
+
         [Theory]
         [InlineData(ChestType.GREENDRAGON)]
         [InlineData(ChestType.BLACKDRAGON)]
