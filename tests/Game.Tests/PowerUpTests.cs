@@ -83,12 +83,7 @@ namespace Game.Tests
             pickUps.EnableBehavious(PickUpType.MAGNET);
             play.Frame();
             Transform runner = pm.CurrentPlayerinfo.transform;
-            GameObject coin = Engine.Blank("Coin", null);
-            coin.layer = 15;
-            coin.transform.position = runner.position + runner.right * 1.5f + runner.forward * 4f;
-            BoxCollider box = coin.AddComponent<BoxCollider>();
-            box.size = new Vector3(0.3f, 0.3f, 0.3f);
-            box.isTrigger = true;
+            GameObject coin = Coin(runner.position + runner.right * 1.5f + runner.forward * 4f);
             coins = PlayerStats.currentCoins;
             Assert.True(Run.Until(play, () => PlayerStats.currentCoins == coins + 1, 2f), "the magnet took no coin");
             Assert.True(Run.Until(play, () => coin.layer == 16, 2f), "the coin was not pulled in");
@@ -101,6 +96,34 @@ namespace Game.Tests
             Assert.Equal(4.8f, PlayerStats.Levelspeed, 3);
             Assert.Null(play.Do("touch Obstacle"));
             Assert.Equal(GameStatesEnum.Game, GameStates.state);
+        }
+
+        /// <summary>A coin on the road at the given place, as the magnet's triggers meet it.</summary>
+        static GameObject Coin(Vector3 at)
+        {
+            GameObject coin = Engine.Blank("Coin", null);
+            coin.layer = 15;
+            coin.transform.position = at;
+            BoxCollider box = coin.AddComponent<BoxCollider>();
+            box.size = new Vector3(0.3f, 0.3f, 0.3f);
+            box.isTrigger = true;
+            return coin;
+        }
+
+        [Fact]
+        public void TheMagnetPullsInEachCoinItTakesWhateverItsTurnAndOrder()
+        {
+            Play play = RunTests.Boot(() => { });
+            PickUpMgr.Instance.EnableBehavious(PickUpType.MAGNET);
+            play.Frame();
+            Transform runner = PlayerManager.Instance.CurrentPlayerinfo.transform;
+            // A far coin, turned about as the road's coins spin, then a near one that reaches the middle first.
+            GameObject far = Coin(runner.position + runner.right * 2f - runner.forward * 1.5f);
+            far.transform.Rotate(0f, 180f, 0f);
+            play.Frame();
+            GameObject near = Coin(runner.position + runner.forward * 1f);
+            Assert.True(Run.Until(play, () => far.layer == 16 && near.layer == 16, 2f), "a coin was not pulled in");
+            Assert.Empty(PlayerManager.Instance.Magnet.GetComponent<Magnet>().MagenetCoinObj);
         }
 
         static UISlider PowerMeter()
@@ -175,6 +198,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFiveMultiplierOutlastsA2xScoreTakenBeforeIt()
+        {
+            Play play = RunTests.Boot(() => SPPrefs.SetInt("UtMutiplyX5", 1));
+            int multiplier = PlayerStats.scoreMultiplier;
+            PickUpMgr.Instance.EnableBehavious(PickUpType.SCOREX2);
+            play.Frame();
+            Assert.Null(play.Tap("onFiveMultiplier"));
+            Assert.Equal(2 * multiplier + 5, PlayerStats.scoreMultiplier);
+            Assert.True(Run.Until(play, () => !PickUpMgr.Instance.mScoreX2.enabled, 30f), "the 2x score did not end");
+            Assert.Equal(multiplier + 5, PlayerStats.scoreMultiplier);
+        }
+
+        [Fact]
         public void TheGreenDragonCarriesTheRunnerInvulnerableForItsDistance()
         {
             Play play = RunTests.Boot(() => SPPrefs.SetInt("UtGreenDragonNum", 2));
@@ -189,6 +225,59 @@ namespace Game.Tests
             Assert.True(PlayerStats.currentDistance - start >= ((Dragon)ChestMgr.Instance.mGreenDragon).Distance);
             Assert.Equal(PlayerEquipMode.NOMORAL_MODE, PlayerStatusMachine.CurrentEquip);
             Assert.Equal(DeathLayer, PlayerManager.Instance.DeathTrig.gameObject.layer);
+            Assert.Equal(3.2f, PlayerStats.Levelspeed, 3);
+        }
+
+        [Fact]
+        public void ARoadDragonCutShortByTheWolfRideLetsThePlayTimeRunOn()
+        {
+            Play play = RunTests.Boot(() => { });
+            PickUpMgr.Instance.EnableBehavious(PickUpType.DRAGON);
+            Assert.True(RunTests.Drive(play, () => PlayerManager.Instance.mcellmgr.EnabledForesetCoinsSence, 30f), "no wolf ride");
+            Assert.False(PickUpMgr.Instance.mDragon.enabled);
+            float time = StaticVars.TotalGamePlayTimelength;
+            play.Wait(1f);
+            Assert.True(StaticVars.TotalGamePlayTimelength > time, "the play time stopped");
+        }
+
+        [Theory]
+        [InlineData(ChestType.GREENDRAGON)]
+        [InlineData(ChestType.BLACKDRAGON)]
+        public void OnTheLavaRoadTheDragonFliesInItsOwnColour(ChestType dragon)
+        {
+            Play play = RunTests.Boot(() => { });
+            Assert.True(RunTests.Drive(play, () => PlayerManager.Instance.mcellmgr.LavaSenceEnabled, 90f), "no lava road");
+            ChestMgr.Instance.EnableBehavious(dragon);
+            Assert.True(Run.Until(play, () => PlayerStatusMachine.CurrentEquip == PlayerEquipMode.DRAGON_MODE, 1f));
+            if (dragon == ChestType.GREENDRAGON)
+            {
+                GreenDragon green = (GreenDragon)ChestMgr.Instance.mGreenDragon;
+                Assert.Same(green.mGreenDragon, green.LavaDragon.GetComponent<SkinnedMeshRenderer>().material);
+            }
+            else
+            {
+                BalckDragon black = (BalckDragon)ChestMgr.Instance.mBlackDragon;
+                Assert.Same(black.mBlackDragon, black.LavaDragon.GetComponent<SkinnedMeshRenderer>().material);
+            }
+        }
+
+        [Theory]
+        [InlineData(ChestType.GREENDRAGON)]
+        [InlineData(ChestType.BLACKDRAGON)]
+        public void ADragonUsedWhileTheReviveProtectsRidesFasterAndLandsAtTheLevelSpeed(ChestType dragon)
+        {
+            // A crash in mid-jump hands the revive's god mode its damage lock.
+            Play play = RunTests.Boot(() => { });
+            Assert.Null(play.Swipe("up"));
+            Assert.Null(play.Do("touch Obstacle"));
+            Assert.Null(play.Tap("SaveLife"));
+            Assert.True(Run.Until(play, () => GameStates.state == GameStatesEnum.Game && PlayerStatusMachine.CurrentEquip == PlayerEquipMode.GOD_MODE, 5f));
+            Assert.True(PlayerManager.Instance.DamageLock);
+            ChestMgr.Instance.EnableBehavious(dragon);
+            MonoBehaviour ride = dragon == ChestType.GREENDRAGON ? ChestMgr.Instance.mGreenDragon : ChestMgr.Instance.mBlackDragon;
+            Assert.True(Run.Until(play, () => PlayerStatusMachine.CurrentEquip == PlayerEquipMode.DRAGON_MODE, 1f));
+            Assert.Equal(4.8f, PlayerStats.Levelspeed, 3);
+            Assert.True(RunTests.Drive(play, () => !ride.enabled, 90f), "the dragon did not land");
             Assert.Equal(3.2f, PlayerStats.Levelspeed, 3);
         }
     }
