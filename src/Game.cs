@@ -420,11 +420,11 @@ public class Game : MonoBehaviour {
 	/// </summary>
 	public void ResetfGameOverStartTime()
 	{
-		fGameOverStartTime = Time.time - remainingTime;
+		fGameOverStartTime = Time.time - elapsedReviveTime;
 
 		isInStore = false;
 	}
-	float remainingTime;
+	float elapsedReviveTime;
 	public static bool isInStore;
 	/// <summary>
 	/// The timer is frozen while the store is open. In the tutorial, revive is automatic after 2
@@ -433,17 +433,17 @@ public class Game : MonoBehaviour {
 	private void updateWaitRevive() {
 		if(isInStore)
 			return;
-		remainingTime = Time.time - fGameOverStartTime;
+		elapsedReviveTime = Time.time - fGameOverStartTime;
 		if (ToturialMgr.IsInToturial) {
-			if(remainingTime >=2.0f*Time.timeScale){
+			if(elapsedReviveTime >=2.0f*Time.timeScale){
 				saveLife ();
 			}
 		} else {
 			ui.SetUISaveInfo (PlayerStats.healthkitrquirednm);
-			if (remainingTime >= SAVE_LIFE_TIME) {
+			if (elapsedReviveTime >= SAVE_LIFE_TIME) {
 				
 				ui.EndSave ();
-				remainingTime = 0.0f;
+				elapsedReviveTime = 0.0f;
 				// Both branches go to Menu_Challenges.
 				if (questManager.completedQuests.Count > 0) {
 					changeGameState (GameStatesEnum.Menu_Challenges);
@@ -451,7 +451,7 @@ public class Game : MonoBehaviour {
 					changeGameState (GameStatesEnum.Menu_Challenges);
 				}
 			} else {
-				ui.SetSaveSliderValue ((SAVE_LIFE_TIME - remainingTime) / SAVE_LIFE_TIME);
+				ui.SetSaveSliderValue ((SAVE_LIFE_TIME - elapsedReviveTime) / SAVE_LIFE_TIME);
 			}
 		}
 
