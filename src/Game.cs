@@ -347,10 +347,6 @@ public class Game : MonoBehaviour {
 		// 左下角初始抢救
 		switchBoost(Game.BOOST_CHAINSAW);
 
-		if (!bIsTutorial)
-		{
-		}
-		
 		string appId = "YOUR_APP_ID";
 		string hardWareId = "YOUR_HARDWARE_ID";
 	}
@@ -576,10 +572,6 @@ public class Game : MonoBehaviour {
 				break;
 			default:
                 break;
-		}
-		
-		if (newState != GameStatesEnum.Game && newState != GameStatesEnum.Game_Resume) {
-			
 		}
 	}
 	

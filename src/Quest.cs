@@ -27,7 +27,6 @@ public class Quest
         goals = arr;
 
         this.type = type;
-        this.isComplete = isComplete;
         level = SPPrefs.GetInt(type.ToString(), 0);
 
         // Past the last listed goal, each level adds 500 more to it. For example, goals
