@@ -116,22 +116,22 @@ public class QuestData : MonoBehaviour {
 
     public void CheckQuests( bool shouldCheck = true)
     {
-        int[] temp = QuestDataMgr.Instance.GetDataFromAssignArray();
+        int[] questValues = QuestDataMgr.Instance.GetDataFromAssignArray();
         string logdata = string.Empty;
         // Slots map as follows: 0 is daily, 1–3 are weekly, and 4–6 are regular. Negative progress
         // is stored as 0, but the daily, weekly and regular objects are refreshed on every pass of
         // the loop. An iCurIndex entry still at -1 makes SetValue throw.
         for (int i = 0; i < 7; i++)
         {
-            logdata +=  temp[i] + "\t\t";
-            if (temp[i] < 0)
+            logdata +=  questValues[i] + "\t\t";
+            if (questValues[i] < 0)
             {
-                temp[i] = 0;
+                questValues[i] = 0;
             }
-            SetValue(iCurIndex[i], temp[i]);
-            DQuest.SetCurrentData(temp[0]);
-            WQuest.SetCurrentData(new int[3] { temp[1], temp[2], temp[3] });
-            RQuest.SetCurrentData(new int[3] { temp[4], temp[5], temp[6] });
+            SetValue(iCurIndex[i], questValues[i]);
+            DQuest.SetCurrentData(questValues[0]);
+            WQuest.SetCurrentData(new int[3] { questValues[1], questValues[2], questValues[3] });
+            RQuest.SetCurrentData(new int[3] { questValues[4], questValues[5], questValues[6] });
         }
         Logger.logError(logdata);
         if (shouldCheck)
@@ -144,25 +144,25 @@ public class QuestData : MonoBehaviour {
 
     public void CheckRegularQuests()
     {
-        int[] temp = QuestDataMgr.Instance.GetDataFromAssignArray();
+        int[] questValues = QuestDataMgr.Instance.GetDataFromAssignArray();
         for (int i = 4; i < 7; i++)
         {
-            Transform temptra = UIDataMgr.instance.UIPost.PostQuestCell[i - 4].transform.FindChild("OFF");
-            if (temptra.gameObject.activeSelf)
+            Transform offCell = UIDataMgr.instance.UIPost.PostQuestCell[i - 4].transform.FindChild("OFF");
+            if (offCell.gameObject.activeSelf)
             {
-                if (temp[i] < 0)
+                if (questValues[i] < 0)
                 {
-                    temp[i] = 0;
+                    questValues[i] = 0;
                 }
-                string str = temptra.FindChild("PanelBar/LabelProgress").GetComponent<UILabel>().text;
-                // The label reads "cur / goal". After splitting on spaces and slashes, value[1] is
+                string str = offCell.FindChild("PanelBar/LabelProgress").GetComponent<UILabel>().text;
+                // The label reads "cur / goal". After splitting on spaces and slashes, parts[1] is
                 // the goal.
-                string[] value = str.Split(new char[] { ' ', '/' }, System.StringSplitOptions.RemoveEmptyEntries);
-                int temple = int.Parse(value[1]);
+                string[] parts = str.Split(new char[] { ' ', '/' }, System.StringSplitOptions.RemoveEmptyEntries);
+                int goal = int.Parse(parts[1]);
 
-                temptra.FindChild("PanelBar/SpriteBar").GetComponent<UIaProgessBar>().SetValue((double)temp[i] / temple);
+                offCell.FindChild("PanelBar/SpriteBar").GetComponent<UIaProgessBar>().SetValue((double)questValues[i] / goal);
                 // The label value is clamped to 0..goal, but the bar receives the raw ratio.
-                temptra.FindChild("PanelBar/LabelProgress").GetComponent<UILabel>().text = Mathf.Clamp(temp[i], 0, temple) + " / " + temple;
+                offCell.FindChild("PanelBar/LabelProgress").GetComponent<UILabel>().text = Mathf.Clamp(questValues[i], 0, goal) + " / " + goal;
 
             }
         }
