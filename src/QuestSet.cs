@@ -6,7 +6,7 @@ public class QuestSet
     /// Holds one more slot than the 56 quests loaded elsewhere. A JSON file with more than 57
     /// entries overflows it.
     /// </summary>
-    JsonQuest[] cc = new JsonQuest[57];
+    JsonQuest[] jsonQuests = new JsonQuest[57];
     
     public QuestSet()
 	{
@@ -32,9 +32,9 @@ public class QuestSet
         for (i = 0; i < quest_list.Count; i++)
         {
             System.Collections.Generic.Dictionary<string, object> quest = quest_list[i] as System.Collections.Generic.Dictionary<string, object>;
-            cc[i].index = int.Parse(quest["index"].ToString());
-            cc[i].sentence = quest["sentence"].ToString();
-            cc[i].keyword = quest["keyword"].ToString();
+            jsonQuests[i].index = int.Parse(quest["index"].ToString());
+            jsonQuests[i].sentence = quest["sentence"].ToString();
+            jsonQuests[i].keyword = quest["keyword"].ToString();
         }
 
 
@@ -42,8 +42,8 @@ public class QuestSet
 		
 		data.index = index;
 		
-		data.keyword = cc[index].keyword;
-        string str = cc[index].sentence;
+		data.keyword = jsonQuests[index].keyword;
+        string str = jsonQuests[index].sentence;
         // The level stands in for #num. "#alter(:s)" becomes "s" for any level other than 1,
         // giving the plural form. The text is then uppercased.
         str = str.Replace("#num", level.ToString());
