@@ -240,15 +240,15 @@ public class QuestDataMgr : MonoBehaviour {
 
 			for (int i = 0; i < ActiveQuests.Length; i++) {
 				index = ActiveQuests[i];
-				MonoBehaviour temp = Instantiate(QuestCheckLogicBody[index]) as MonoBehaviour;
-				temp.enabled = true;
-				temp.gameObject.transform.parent = QuestObj;
+				MonoBehaviour checker = Instantiate(QuestCheckLogicBody[index]) as MonoBehaviour;
+				checker.enabled = true;
+				checker.gameObject.transform.parent = QuestObj;
 				// Child name "Quest" plus the quest id is what ResetQuestData looks up.
-				temp.name = "Quest" + index.ToString();
-				temp.transform.localPosition = Vector3.zero;
+				checker.name = "Quest" + index.ToString();
+				checker.transform.localPosition = Vector3.zero;
 				// Each checker learns its slot number, which it later uses to write into
 				// AssiginQuestData.
-				temp.SendMessage("AssignQuestIndex",i,SendMessageOptions.DontRequireReceiver);
+				checker.SendMessage("AssignQuestIndex",i,SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}
@@ -256,13 +256,13 @@ public class QuestDataMgr : MonoBehaviour {
 	/// <summary>
 	/// Sends a reset to the checker of each listed quest id, then clears per-round counters.
 	/// </summary>
-	public void ResetQuestData(int[] m_quest)
+	public void ResetQuestData(int[] questIds)
 	{
-		for (int i=0;i<m_quest.Length;i++) {
-			string name = "Quest" + m_quest[i].ToString();
-			Transform temp = QuestObj.FindChild(name);
-			if(temp != null)
-				temp.gameObject.SendMessage("ResetQuestData",1,SendMessageOptions.DontRequireReceiver);
+		for (int i=0;i<questIds.Length;i++) {
+			string name = "Quest" + questIds[i].ToString();
+			Transform checker = QuestObj.FindChild(name);
+			if(checker != null)
+				checker.gameObject.SendMessage("ResetQuestData",1,SendMessageOptions.DontRequireReceiver);
 		}
 		RestDataWhichNeeded();
 	}
@@ -298,11 +298,11 @@ public class QuestDataMgr : MonoBehaviour {
 	/// </summary>
 	public int GetQuestValue(int quest)
 	{
-		MonoBehaviour temp = Instantiate(QuestCheckLogicBody[quest]) as MonoBehaviour;
-		temp.SendMessage("AssignQuestIndex", 0, SendMessageOptions.DontRequireReceiver);
+		MonoBehaviour checker = Instantiate(QuestCheckLogicBody[quest]) as MonoBehaviour;
+		checker.SendMessage("AssignQuestIndex", 0, SendMessageOptions.DontRequireReceiver);
 		AssiginQuestData[0] = 0;
-		temp.SendMessage("GetQuestData");
-		Destroy(temp.gameObject);
+		checker.SendMessage("GetQuestData");
+		Destroy(checker.gameObject);
 		return AssiginQuestData[0];
 	}
 	public void RestDataWhichNeeded()
