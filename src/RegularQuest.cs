@@ -40,8 +40,8 @@ public class RegularQuest
 
 		QuestData.instance.isRegularQuestDone = false;
 		QuestData.instance.isRegularRewarded = false;
-		QuestSet qs = new QuestSet();
-		List<object> season_quests = qs.loadJsonFile(quest_url, "regular");
+		QuestSet questSet = new QuestSet();
+		List<object> season_quests = questSet.loadJsonFile(quest_url, "regular");
 		List<object> quests = (season_quests[idx - 1] as Dictionary<string, object>)["quests"] as List<object>;
 
 		// Exactly three quests are read, so every set in the file needs at least three entries.
@@ -50,7 +50,7 @@ public class RegularQuest
 			Dictionary<string, object> each_quest_dict = quests[i] as Dictionary<string, object>;
 			save.index[i] = int.Parse (each_quest_dict ["index"].ToString ());
 			save.level[i] = int.Parse(each_quest_dict["level"].ToString());
-			ARegularQuest [i] = qs.getQuest(save.index[i], save.level[i]);
+			ARegularQuest [i] = questSet.getQuest(save.index[i], save.level[i]);
 			ARegularQuest [i].quest.setPercentageComplished (0f);
 		}
 
@@ -94,23 +94,23 @@ public class RegularQuest
 		else
 		{
 			string data = SPPrefs.GetString ("RegularQuest");
-			string[] ss = data.Split ("#".ToCharArray ());
-			save.index [0] = int.Parse (ss [0]);
-			save.level [0] = int.Parse (ss [1]);
-			save.index [1] = int.Parse (ss [2]);
-			save.level [1] = int.Parse (ss [3]);
-			save.index [2] = int.Parse (ss [4]);
-			save.level [2] = int.Parse (ss [5]);
-			save.quest_index = int.Parse (ss [6]);
+			string[] fields = data.Split ("#".ToCharArray ());
+			save.index [0] = int.Parse (fields [0]);
+			save.level [0] = int.Parse (fields [1]);
+			save.index [1] = int.Parse (fields [2]);
+			save.level [1] = int.Parse (fields [3]);
+			save.index [2] = int.Parse (fields [4]);
+			save.level [2] = int.Parse (fields [5]);
+			save.quest_index = int.Parse (fields [6]);
 			PlayerStats.scoreMultiplier = save.quest_index;
 			multiplier = save.quest_index;
 
-			int[] prev_status = {int.Parse (ss [7]), int.Parse (ss [8]), int.Parse (ss [9])};
+			int[] prev_status = {int.Parse (fields [7]), int.Parse (fields [8]), int.Parse (fields [9])};
 
-			QuestSet qs = new QuestSet ();
-			ARegularQuest [0] = qs.getQuest (save.index [0], save.level [0]);
-			ARegularQuest [1] = qs.getQuest (save.index [1], save.level [1]);
-			ARegularQuest [2] = qs.getQuest (save.index [2], save.level [2]);
+			QuestSet questSet = new QuestSet ();
+			ARegularQuest [0] = questSet.getQuest (save.index [0], save.level [0]);
+			ARegularQuest [1] = questSet.getQuest (save.index [1], save.level [1]);
+			ARegularQuest [2] = questSet.getQuest (save.index [2], save.level [2]);
 
 			// Regular progress is measured against the global totals with no baseline, so earlier
 			// play counts toward it.
@@ -154,7 +154,7 @@ public class RegularQuest
 
 	public void CheckQuestDone()
 	{
-		int cnt = 0;
+		int doneCount = 0;
 		for (int i = 0; i < 3; ++i) {
 			if (!ARegularQuest [i].quest.isQuestDone ())
 			{
@@ -165,11 +165,11 @@ public class RegularQuest
 			}
 			// Quests that are already complete are counted without another save or UI update.
 			if (!ARegularQuest [i].active) {
-				cnt++;
+				doneCount++;
 			} else 
 			{
 				if (ARegularQuest [i].quest.percentageComplished () >= 1) {
-					cnt++;
+					doneCount++;
 					ARegularQuest [i].active = false;
 
 
@@ -186,7 +186,7 @@ public class RegularQuest
 				UIDataMgr.instance.UIQuest.setQuestDone (i, ARegularQuest [i].quest.GetValue (), ARegularQuest [i].quest.getGoal ());
 			}
 		}
-		if (cnt == 3)
+		if (doneCount == 3)
 		{
 			QuestData.instance.isRegularQuestDone = true;
 			// The reward and the next set happen only in the menu. During a run the flag stays set

@@ -35,8 +35,8 @@ public class WeeklyQuest
 		int[] index = new int[3];
 		int[] level = new int[3];
 		save.baseline = new int[3];
-		QuestSet qs = new QuestSet();
-		List<object> season_quests = qs.loadJsonFile(quest_url, "weekly");
+		QuestSet questSet = new QuestSet();
+		List<object> season_quests = questSet.loadJsonFile(quest_url, "weekly");
 		List<object> quests = (season_quests[(weekindex+1) % season_quests.Count] as Dictionary<string, object>)["quests"] as List<object>;
 
 		for(int i = 0 ;i < 3; ++i)
@@ -49,7 +49,7 @@ public class WeeklyQuest
 			save.date = DateTime.Now.ToShortDateString ();
 			save.week_index = weekindex;
 			save.baseline [i] = QuestDataMgr.Instance.GetQuestValue (index[i]);
-			AWeeklyQuest [i] = qs.getQuest (index[i], level[i]);
+			AWeeklyQuest [i] = questSet.getQuest (index[i], level[i]);
 			// For example, a total of 130 with baseline 100 and goal 60 gives 0.5.
 			AWeeklyQuest [i].quest.setPercentageComplished ((double)(QuestData.instance.iAllQuests [save.index [i]]
 				- save.baseline [i]) / AWeeklyQuest [i].quest.getGoal ());
@@ -80,10 +80,10 @@ public class WeeklyQuest
 	private bool isSameWeek(string savedate, string curdate)
 	{
 
-		DateTime scdt = Convert.ToDateTime (savedate);
-		DateTime ccdt = Convert.ToDateTime (curdate);
+		DateTime saveDateTime = Convert.ToDateTime (savedate);
+		DateTime curDateTime = Convert.ToDateTime (curdate);
 
-		TimeSpan ts = ccdt.Subtract (scdt);
+		TimeSpan ts = curDateTime.Subtract (saveDateTime);
 		int days = ts.Days;
 		if (days >= 7 || days < 0) {
 			return false;
@@ -94,7 +94,7 @@ public class WeeklyQuest
 			{
 				// DayOfWeek names are the English enum names whatever the culture, which matches
 				// weekname.
-				if (ccdt.DayOfWeek.ToString ().Equals (weekname [cur_week_idx - 1]))
+				if (curDateTime.DayOfWeek.ToString ().Equals (weekname [cur_week_idx - 1]))
 					break;
 			}
 			if (days >= cur_week_idx)
@@ -114,29 +114,29 @@ public class WeeklyQuest
 		} else 
 		{
 			string data = SPPrefs.GetString (savekey);
-			string[] ss = data.Split ("#".ToCharArray ());
+			string[] fields = data.Split ("#".ToCharArray ());
 			save.index = new int[3];
 			save.level = new int[3];
-			save.index [0] = int.Parse (ss [0]);
-			save.index [1] = int.Parse (ss [2]);
-			save.index [2] = int.Parse (ss [4]);
-			save.level [0] = int.Parse (ss [1]);
-			save.level [1] = int.Parse (ss [3]);
-			save.level [2] = int.Parse (ss [5]);
-			save.date = ss [6];
-			save.week_index = int.Parse(ss[7]);
-			int[] prev_status = {int.Parse (ss [8]), int.Parse (ss [9]), int.Parse (ss [10])};
-			save.baseline [0] = int.Parse (ss [11]);
-			save.baseline [1] = int.Parse (ss [12]);
-			save.baseline [2] = int.Parse (ss [13]);
+			save.index [0] = int.Parse (fields [0]);
+			save.index [1] = int.Parse (fields [2]);
+			save.index [2] = int.Parse (fields [4]);
+			save.level [0] = int.Parse (fields [1]);
+			save.level [1] = int.Parse (fields [3]);
+			save.level [2] = int.Parse (fields [5]);
+			save.date = fields [6];
+			save.week_index = int.Parse(fields[7]);
+			int[] prev_status = {int.Parse (fields [8]), int.Parse (fields [9]), int.Parse (fields [10])};
+			save.baseline [0] = int.Parse (fields [11]);
+			save.baseline [1] = int.Parse (fields [12]);
+			save.baseline [2] = int.Parse (fields [13]);
 
 			if (isSameWeek (save.date, DateTime.Now.ToShortDateString ())) 
 			{
-				QuestSet qs = new QuestSet ();
+				QuestSet questSet = new QuestSet ();
 
-				AWeeklyQuest [0] = qs.getQuest (save.index [0], save.level [0]);
-				AWeeklyQuest [1] = qs.getQuest (save.index [1], save.level [1]);
-				AWeeklyQuest [2] = qs.getQuest (save.index [2], save.level [2]);
+				AWeeklyQuest [0] = questSet.getQuest (save.index [0], save.level [0]);
+				AWeeklyQuest [1] = questSet.getQuest (save.index [1], save.level [1]);
+				AWeeklyQuest [2] = questSet.getQuest (save.index [2], save.level [2]);
 
 				AWeeklyQuest [0].quest.setPercentageComplished ((double)(QuestData.instance.iAllQuests [save.index [0]]
 					- save.baseline [0]) / AWeeklyQuest [0].quest.getGoal ());
@@ -182,17 +182,17 @@ public class WeeklyQuest
 	{
 		if (!AWeeklyQuest [0].active && !AWeeklyQuest [1].active && !AWeeklyQuest [2].active)
 			return;
-		UIDataMgr ins = UIDataMgr.instance;
-		double cnt = 0;
+		UIDataMgr uidatamgr = UIDataMgr.instance;
+		double doneCount = 0;
 		for (int i = 0; i < 3; ++i) {
 			AWeeklyQuest [i].quest.setPercentageComplished ((double)(AWeeklyQuest [i].quest.GetValue ()
 				- save.baseline [i]) / AWeeklyQuest [i].quest.getGoal ());
 
 			if (!AWeeklyQuest [i].active) {
-				cnt = cnt + 1;
+				doneCount = doneCount + 1;
 			} else {
 				if (AWeeklyQuest [i].quest.percentageComplished () >= 1) {
-					cnt = cnt + 1;
+					doneCount = doneCount + 1;
 					AWeeklyQuest [i].active = false;
 					string data = save.index [0] + "#" + save.level [0] + "#" + save.index [1] + "#" + save.level [1] + "#" + save.index [2] + "#" + save.level [2] + "#" +
 						DateTime.Now.ToShortDateString () + "#" + save.week_index + "#" + (AWeeklyQuest [0].active ? "0" : "1");
@@ -203,10 +203,10 @@ public class WeeklyQuest
 					SPPrefs.Save ();
 				}
 				// The UI receives progress net of the baseline, matching the percentage above.
-				ins.UIQuest.setWeeklyProcess (i, AWeeklyQuest [i].quest.GetValue () - save.baseline [i], AWeeklyQuest [i].quest.getGoal ());	// get quest progress
+				uidatamgr.UIQuest.setWeeklyProcess (i, AWeeklyQuest [i].quest.GetValue () - save.baseline [i], AWeeklyQuest [i].quest.getGoal ());	// get quest progress
 			}
 		}
-		if (cnt == 3)
+		if (doneCount == 3)
 		{
 			QuestData.instance.isWeeklyQuestDone = true;
 		}
