@@ -34,8 +34,7 @@ public class DailyQuest {
 
 	private int getRandomIndex(int max){
 		// With int arguments, Random.Range leaves out max, so the result lies in 0..max-1.
-		int result = UnityEngine.Random.Range(0, max);
-		return result;
+		return UnityEngine.Random.Range(0, max);
 	}
 
 	private void resetDailyQuest(){

@@ -18,10 +18,6 @@ public static class SPPrefs
     /// </summary>
     private static bool Check(string key, string val)
     {
-        string one = s_version;
-        string two = val;
-        string three = s_timestamp;
-
         string verify = PlayerPrefs.GetString("_" + key);
         if (verify == null)
         {
@@ -29,7 +25,7 @@ public static class SPPrefs
         }
 
         UTF8Encoding utf8 = new UTF8Encoding();
-        byte[] encodedBytes = utf8.GetBytes(one + two + three);
+        byte[] encodedBytes = utf8.GetBytes(s_version + val + s_timestamp);
         SHA1 sha1 = new SHA1CryptoServiceProvider();
         byte[] hashBytes = sha1.ComputeHash(encodedBytes);
         // Lowercase hex with no dashes, 40 characters, to match what CreateS stores.
@@ -55,12 +51,8 @@ public static class SPPrefs
             return;
         }
 
-        string one = s_version;
-        string two = val;
-        string three = s_timestamp;
-
         UTF8Encoding utf8 = new UTF8Encoding();
-        byte[] encodedBytes = utf8.GetBytes(one + two + three);
+        byte[] encodedBytes = utf8.GetBytes(s_version + val + s_timestamp);
         SHA1 sha1 = new SHA1CryptoServiceProvider();
         byte[] hashBytes = sha1.ComputeHash(encodedBytes);
         string checksum = BitConverter.ToString(hashBytes).Replace("-", string.Empty).ToLower();

@@ -83,8 +83,7 @@ public class WeeklyQuest
 		DateTime saveDateTime = Convert.ToDateTime (savedate);
 		DateTime curDateTime = Convert.ToDateTime (curdate);
 
-		TimeSpan ts = curDateTime.Subtract (saveDateTime);
-		int days = ts.Days;
+		int days = curDateTime.Subtract (saveDateTime).Days;
 		if (days >= 7 || days < 0) {
 			return false;
 		} else 

@@ -134,9 +134,7 @@ public class _Data : MonoBehaviour {
 		List<object> tips = dict ["tips"] as List<object>;
 		// Random.Range with ints excludes the upper bound, so any tip index is valid; an empty
 		// list would throw.
-		string s = tips [UnityEngine.Random.Range (0, tips.Count)].ToString ();
-
-		return s;
+		return tips [UnityEngine.Random.Range (0, tips.Count)].ToString ();
 	}
 
 
