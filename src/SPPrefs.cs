@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class SPPrefs
 {
-    private static string s_timestamp = @"YOUR_PREFS_CHECKSUM_SALT";
+    private static string s_salt = @"YOUR_PREFS_CHECKSUM_SALT";
     private static string s_version = @"v1.0.3";
 
     /// <summary>
@@ -25,7 +25,7 @@ public static class SPPrefs
         }
 
         UTF8Encoding utf8 = new UTF8Encoding();
-        byte[] encodedBytes = utf8.GetBytes(s_version + val + s_timestamp);
+        byte[] encodedBytes = utf8.GetBytes(s_version + val + s_salt);
         SHA1 sha1 = new SHA1CryptoServiceProvider();
         byte[] hashBytes = sha1.ComputeHash(encodedBytes);
         // Lowercase hex with no dashes, 40 characters, to match what CreateS stores.
@@ -42,23 +42,23 @@ public static class SPPrefs
 
     private static void CreateS(string key, string val)
     {
-        string k = "_" + key;
+        string checksumKey = "_" + key;
 
         // A null value removes the checksum, so a later read of that key fails the check.
         if (val == null)
         {
-            PlayerPrefs.DeleteKey(k);
+            PlayerPrefs.DeleteKey(checksumKey);
             return;
         }
 
         UTF8Encoding utf8 = new UTF8Encoding();
-        byte[] encodedBytes = utf8.GetBytes(s_version + val + s_timestamp);
+        byte[] encodedBytes = utf8.GetBytes(s_version + val + s_salt);
         SHA1 sha1 = new SHA1CryptoServiceProvider();
         byte[] hashBytes = sha1.ComputeHash(encodedBytes);
         string checksum = BitConverter.ToString(hashBytes).Replace("-", string.Empty).ToLower();
 
 
-        PlayerPrefs.SetString(k, checksum);
+        PlayerPrefs.SetString(checksumKey, checksum);
     }
 
     public static float GetFloat(string key)
