@@ -57,8 +57,8 @@ public class StaticVars : MonoBehaviour
 				WolfLastShowTime += Time.deltaTime;
 			}
 			
-			Vector3 t = CoinRotateObj.InverseTransformDirection(Vector3.up);
-			CoinRotateObj.Rotate(t*Time.deltaTime*100);
+			Vector3 localUp = CoinRotateObj.InverseTransformDirection(Vector3.up);
+			CoinRotateObj.Rotate(localUp*Time.deltaTime*100);
 			CoinsRoation = CoinRotateObj.rotation;
 			#endregion
 
@@ -92,22 +92,22 @@ public class StaticVars : MonoBehaviour
 
 	public int GetStaticVars(StaticVarType type)
 	{
-		int temp=0;
+		int value=0;
 		switch(type)
 		{
 		case StaticVarType.HIGHEST_DIS_ONELIFE:
 			DisEnd = PlayerStats.currentDistance;
 			HighestDisOneLife = Mathf.Max(DisEnd - DisStart,HighestDisOneLife);
-			temp = HighestDisOneLife;
+			value = HighestDisOneLife;
 			break;
 		case StaticVarType.USE_HEALKIT_TIMES_ONERUN:
-			temp = UseHealKitTimesOneRun;
+			value = UseHealKitTimesOneRun;
 			break;
 		case StaticVarType.TOTAL_GAMEPLAY_TIMELENGTH:
-			temp = (int)TotalGamePlayTimelength;
+			value = (int)TotalGamePlayTimelength;
 			break;
 		}
-		return temp;
+		return value;
 
 	}
 
