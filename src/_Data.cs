@@ -144,35 +144,35 @@ public class _Data : MonoBehaviour {
 		if(ab == ability.DEFAULT || level < 0 || level > 6)
 			return 0;
 
-		int x = 0;
+		int value = 0;
 
 		if(isInitialized)
 		{
 			switch (ab)
 			{
 				case ability.ARMOR:
-					x = Utility_Duration_Armor[level];
+					value = Utility_Duration_Armor[level];
 					break;
 				case ability.DRAGON:
-					x = Utility_Duration_Dragon[level];
+					value = Utility_Duration_Dragon[level];
 					break;
 				case ability.MAGNET:
-					x = Utility_Duration_Magnet[level];
+					value = Utility_Duration_Magnet[level];
 					break;
 				case ability.COINX2:
-					x = Utility_Duration_2XCoin[level];
+					value = Utility_Duration_2XCoin[level];
 					break;
 				case ability.SCOREX2:
-					x = Utility_Duration_2XScore[level];
+					value = Utility_Duration_2XScore[level];
 					break;
 				case ability.INSTANTCOIN:
-					x = Utility_Amount_InstantCoin[level];
+					value = Utility_Amount_InstantCoin[level];
 					break;
 				case ability.INSTANTSCORE:
-					x = Utility_Amount_InstantScore[level];
+					value = Utility_Amount_InstantScore[level];
 					break;
 				case ability.POWERMETERCHARGING:
-					x = Utility_CoinsToFill_PowerMeterCharging[level];
+					value = Utility_CoinsToFill_PowerMeterCharging[level];
 					break;
 				default:
 					break;
@@ -184,7 +184,7 @@ public class _Data : MonoBehaviour {
 			Logger.log("Failed to load Utility Data from json at " + DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString());
 		}
 
-		return x;
+		return value;
 	}
 
 	public int GetUtilityLevelPrice(ability ab, int level)
@@ -196,35 +196,35 @@ public class _Data : MonoBehaviour {
 			return 999999;
 
 		// Fallback of 999999 makes an item effectively unaffordable when data is missing.
-		int x = 999999;
+		int price = 999999;
 
 		if(isInitialized)
 		{
 			switch (ab)
 			{
 				case ability.ARMOR:
-					x = price_Utility_Armor[level];
+					price = price_Utility_Armor[level];
 					break;
 				case ability.DRAGON:
-					x = price_Utility_Dragon[level];
+					price = price_Utility_Dragon[level];
 					break;
 				case ability.MAGNET:
-					x = price_Utility_Magnet[level];
+					price = price_Utility_Magnet[level];
 					break;
 				case ability.COINX2:
-					x = price_Utility_2XCoin[level];
+					price = price_Utility_2XCoin[level];
 					break;
 				case ability.SCOREX2:
-					x = price_Utility_2XScore[level];
+					price = price_Utility_2XScore[level];
 					break;
 				case ability.INSTANTCOIN:
-					x = price_Utility_InstantCoin[level];
+					price = price_Utility_InstantCoin[level];
 					break;
 				case ability.INSTANTSCORE:
-					x = price_Utility_InstantScore[level];
+					price = price_Utility_InstantScore[level];
 					break;
 				case ability.POWERMETERCHARGING:
-					x = price_Utility_PowerMeterCharging[level];
+					price = price_Utility_PowerMeterCharging[level];
 					break;
 				default:
 					break;
@@ -235,7 +235,7 @@ public class _Data : MonoBehaviour {
 			Logger.logError("Failed to load Utility Price from json");
 		}
 
-		return x;
+		return price;
 	}
 
 	public int GetPowerUpPrice(power_ups pu)
@@ -244,18 +244,18 @@ public class _Data : MonoBehaviour {
 		if(pu == power_ups.Default)
 			return 999999;
 
-		int x = 0;
+		int price = 0;
 
 		if(isInitialized)
 		{
-			x = Power_Ups_Price[pu];
+			price = Power_Ups_Price[pu];
 		}
 		else
 		{
 			Logger.logError("Failed to load Power-ups Price from json");
 		}
 
-		return x;
+		return price;
 	}
 
 	public void SaveCollectibles()
