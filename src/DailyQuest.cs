@@ -66,7 +66,7 @@ public class DailyQuest {
 		return iCurDateTime.Subtract(iSaveDateTime).Days;		
 	}
 	
-	private AData getNewDailyQuest(int QuestTime){
+	private AData getNewDailyQuest(int day){
 		
 		var result_quest = new AData();
 		
@@ -74,37 +74,37 @@ public class DailyQuest {
 		int newQuestIndex = 0;
 		int newQuestLevel = 0;
 		
-		string strQuestTime = "daily1";
+		string dayListKey = "daily1";
 		
 		var packageQuest = new List<object>();
 		
 		var iQuestSet = new QuestSet();
 		
-		switch(QuestTime){
+		switch(day){
 		
 		case 1:
-			strQuestTime = "daily1";
+			dayListKey = "daily1";
 			break;
 		case 2:
-			strQuestTime = "daily2";
+			dayListKey = "daily2";
 			break;
 		case 3:
-			strQuestTime = "daily3";
+			dayListKey = "daily3";
 			break;
 		case 4:
-			strQuestTime = "daily4";
+			dayListKey = "daily4";
 			break;
 		case 5:
-			strQuestTime = "daily5";
+			dayListKey = "daily5";
 			break;
 		// An unknown day number is logged and falls back to the day 1 list.
 		default:
-			Logger.logError("Unknown day number in Daily Quest : " + QuestTime);
-			strQuestTime = "daily1";
+			Logger.logError("Unknown day number in Daily Quest : " + day);
+			dayListKey = "daily1";
 			break;
 		}
 		
-		packageQuest = iQuestSet.loadJsonFile(quest_url, strQuestTime);
+		packageQuest = iQuestSet.loadJsonFile(quest_url, dayListKey);
 		
 		randomIndex = getRandomIndex(packageQuest.Count);
 		
@@ -121,7 +121,7 @@ public class DailyQuest {
 		save.index = newQuestIndex;
 		save.level = newQuestLevel;
 		save.date = DateTime.Now.ToShortDateString();
-		save.day = QuestTime;
+		save.day = day;
 		// The baseline is the counter's value when the quest is handed out, so only later gains
 		// count. With counter 130, baseline 100 and goal 50, progress is 30/50 = 0.6.
 		save.baseline = QuestDataMgr.Instance.GetQuestValue(newQuestIndex);
