@@ -145,9 +145,9 @@ public class QuestData : MonoBehaviour {
     public void CheckRegularQuests()
     {
         int[] questValues = QuestDataMgr.Instance.GetDataFromAssignArray();
-        for (int i = 4; i < 7; i++)
+        for (int i = (int)QuestType.RegulerQuest_1; i < 7; i++)
         {
-            Transform offCell = UIDataMgr.instance.UIPost.PostQuestCell[i - 4].transform.FindChild("OFF");
+            Transform offCell = UIDataMgr.instance.UIPost.PostQuestCell[i - (int)QuestType.RegulerQuest_1].transform.FindChild("OFF");
             if (offCell.gameObject.activeSelf)
             {
                 if (questValues[i] < 0)
