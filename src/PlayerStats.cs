@@ -128,9 +128,9 @@ public class PlayerStats : MonoBehaviour {
 
     }
 
-    public static void SetTimeScale(float mScale)
+    public static void SetTimeScale(float scale)
     {
-        Time.timeScale = mScale;
+        Time.timeScale = scale;
     }
     public void DisNotifyUpdate()
     {
