@@ -8,7 +8,7 @@ using UnityEngine;
 public class meter_without_collectcoin_onerun : MonoBehaviour
 {
     public int MeterWithoutCollectCoinsOneRun;
-    private int lastMeter;
+    private int bestMeter;
     private int start;
     private int end;
     private bool stopCalc = false;
@@ -33,9 +33,9 @@ public class meter_without_collectcoin_onerun : MonoBehaviour
             
             end = PlayerStats.currentDistance;
             // Example: stretch from 120 to 300 with a best of 150 gives max(180, 150) = 180.
-            MeterWithoutCollectCoinsOneRun = Mathf.Max(end - start,lastMeter);
+            MeterWithoutCollectCoinsOneRun = Mathf.Max(end - start,bestMeter);
             
-            lastMeter = MeterWithoutCollectCoinsOneRun;
+            bestMeter = MeterWithoutCollectCoinsOneRun;
             start =PlayerStats.currentDistance;
             // Clearing the flag makes each signal count once.
             QuestDataMgr.mCollectCoin2 = false;
@@ -57,7 +57,7 @@ public class meter_without_collectcoin_onerun : MonoBehaviour
         QuestDataMgr.mCollectCoin = false; 
         start = PlayerStats.currentDistance;
         stopCalc = false;
-        lastMeter = 0;
+        bestMeter = 0;
         MeterWithoutCollectCoinsOneRun = 0;
 
     }
@@ -68,7 +68,7 @@ public class meter_without_collectcoin_onerun : MonoBehaviour
         // The stretch still open at report time counts too, so a run with no signal reports its
         // whole distance.
         end =PlayerStats.currentDistance;
-        MeterWithoutCollectCoinsOneRun = Mathf.Max(end - start,lastMeter);
+        MeterWithoutCollectCoinsOneRun = Mathf.Max(end - start,bestMeter);
         // Stops Update so later signals cannot change the reported value.
         stopCalc = true;
         QuestDataMgr.Instance.WriteDatatoAssignArray(AssignId, MeterWithoutCollectCoinsOneRun);
@@ -92,7 +92,7 @@ public class meter_without_collectcoin_onerun : MonoBehaviour
         
         end = PlayerStats.currentDistance;
         
-        MeterWithoutCollectCoinsOneRun = Mathf.Max(end - start, lastMeter);
+        MeterWithoutCollectCoinsOneRun = Mathf.Max(end - start, bestMeter);
 
     }
 
@@ -108,7 +108,7 @@ public class meter_without_collectcoin_onerun : MonoBehaviour
         
         start = PlayerStats.currentDistance;
         stopCalc = false;
-        lastMeter = 0;
+        bestMeter = 0;
         MeterWithoutCollectCoinsOneRun = 0;
     }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 public class meter_without_trpping_onerun : MonoBehaviour
 {
     public int MeterWithoutTrippingOneRun;
-    private int lastMeter;
+    private int bestMeter;
     private int start;
     private int end;
     private bool stopCalc = false;
@@ -27,7 +27,7 @@ public class meter_without_trpping_onerun : MonoBehaviour
         QuestDataMgr.Tripping = false;
         start = PlayerStats.currentDistance;
         stopCalc = false;
-        lastMeter = 0;
+        bestMeter = 0;
         MeterWithoutTrippingOneRun = 0;
 
     }
@@ -42,9 +42,9 @@ public class meter_without_trpping_onerun : MonoBehaviour
         {
             
             end = PlayerStats.currentDistance;
-            MeterWithoutTrippingOneRun = Mathf.Max(end - start, lastMeter);
+            MeterWithoutTrippingOneRun = Mathf.Max(end - start, bestMeter);
 
-            lastMeter = MeterWithoutTrippingOneRun;
+            bestMeter = MeterWithoutTrippingOneRun;
             start = PlayerStats.currentDistance;
             // Clearing the flag means one trip is counted once.
             QuestDataMgr.Tripping = false;
@@ -64,7 +64,7 @@ public class meter_without_trpping_onerun : MonoBehaviour
     {
         // Includes the stretch still open, e.g. start 400, now 650, best 200 reports 250.
         end = PlayerStats.currentDistance;
-        MeterWithoutTrippingOneRun = Mathf.Max(end - start, lastMeter);
+        MeterWithoutTrippingOneRun = Mathf.Max(end - start, bestMeter);
         QuestDataMgr.Instance.WriteDatatoAssignArray(AssignId, MeterWithoutTrippingOneRun);
         MeterWithoutTrippingOneRun = 0;
         // Freezes tracking until reset, reassignment or re-enable.
@@ -77,7 +77,7 @@ public class meter_without_trpping_onerun : MonoBehaviour
         QuestDataMgr.Tripping = false;
         start = PlayerStats.currentDistance;
         stopCalc = false;
-        lastMeter = 0;
+        bestMeter = 0;
         MeterWithoutTrippingOneRun = 0;
     }
 

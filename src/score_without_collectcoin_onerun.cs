@@ -6,7 +6,7 @@ using UnityEngine;
 public class score_without_collectcoin_onerun : MonoBehaviour
 {
     public int ScoreWithoutCollectCoinOneRun;
-    private int lastScore;
+    private int bestScore;
     private int start;
     private int end;
     private bool stopCalc = false;
@@ -30,9 +30,9 @@ public class score_without_collectcoin_onerun : MonoBehaviour
         {
 
             end = PlayerStats.currentScore;
-            ScoreWithoutCollectCoinOneRun = Mathf.Max(end - start, lastScore);
+            ScoreWithoutCollectCoinOneRun = Mathf.Max(end - start, bestScore);
 
-            lastScore = ScoreWithoutCollectCoinOneRun;
+            bestScore = ScoreWithoutCollectCoinOneRun;
             start = PlayerStats.currentScore;
             // Clearing the flag counts each signal once.
             QuestDataMgr.mCollectCoin = false;
@@ -52,7 +52,7 @@ public class score_without_collectcoin_onerun : MonoBehaviour
     {
         // Includes the stretch still open, e.g. start 800, now 2000, best 900 reports 1200.
         end = PlayerStats.currentScore;
-        ScoreWithoutCollectCoinOneRun = Mathf.Max(end - start, lastScore);
+        ScoreWithoutCollectCoinOneRun = Mathf.Max(end - start, bestScore);
         stopCalc = true;
         QuestDataMgr.Instance.WriteDatatoAssignArray(AssignId, ScoreWithoutCollectCoinOneRun);
         
@@ -64,7 +64,7 @@ public class score_without_collectcoin_onerun : MonoBehaviour
     public void ResetQuestData(int mID=-1)
     {
         start = PlayerStats.currentScore;
-        lastScore = 0;
+        bestScore = 0;
 
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 public class score_without_dying_onerun : MonoBehaviour
 {
     public int ScoreWithoutDyingOneRun;
-    private int LastScore =0;
+    private int bestScore =0;
     private int start;
     private int end;
     private bool stopCalc = false;
@@ -28,7 +28,7 @@ public class score_without_dying_onerun : MonoBehaviour
 
         start = PlayerStats.currentScore;
         stopCalc = false;
-        LastScore = 0;
+        bestScore = 0;
 
     }
 	
@@ -41,8 +41,8 @@ public class score_without_dying_onerun : MonoBehaviour
         {
 
             end = PlayerStats.currentScore;
-            ScoreWithoutDyingOneRun = Mathf.Max(end - start, LastScore);
-            LastScore = ScoreWithoutDyingOneRun;
+            ScoreWithoutDyingOneRun = Mathf.Max(end - start, bestScore);
+            bestScore = ScoreWithoutDyingOneRun;
             start = PlayerStats.currentScore;
             QuestDataMgr.Dying = false;
         }
@@ -62,7 +62,7 @@ public class score_without_dying_onerun : MonoBehaviour
     public void GetQuestData()
     {
         end =PlayerStats.currentScore;
-        ScoreWithoutDyingOneRun = Mathf.Max(end - start,LastScore);
+        ScoreWithoutDyingOneRun = Mathf.Max(end - start,bestScore);
         QuestDataMgr.Instance.WriteDatatoAssignArray(AssignId, ScoreWithoutDyingOneRun);
         ScoreWithoutDyingOneRun = 0;
         stopCalc = true;

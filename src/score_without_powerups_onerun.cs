@@ -5,7 +5,7 @@ using UnityEngine;
 public class score_without_powerups_onerun : MonoBehaviour
 {
     public int ScoreWithoutPowerUpOneRun;
-    private int lastScore;
+    private int bestScore;
     private int start;
     private int end;
     private bool stopCalc = false;
@@ -29,9 +29,9 @@ public class score_without_powerups_onerun : MonoBehaviour
         {
 
             end = PlayerStats.currentScore;
-            ScoreWithoutPowerUpOneRun = Mathf.Max(end - start, lastScore);
+            ScoreWithoutPowerUpOneRun = Mathf.Max(end - start, bestScore);
 
-            lastScore = ScoreWithoutPowerUpOneRun;
+            bestScore = ScoreWithoutPowerUpOneRun;
             start = PlayerStats.currentScore;
             QuestDataMgr.mCollectPowerUp = false;
 
@@ -51,7 +51,7 @@ public class score_without_powerups_onerun : MonoBehaviour
     public void GetQuestData()
     {
         end =PlayerStats.currentScore;
-        ScoreWithoutPowerUpOneRun = Mathf.Max(end - start, lastScore);
+        ScoreWithoutPowerUpOneRun = Mathf.Max(end - start, bestScore);
         stopCalc = true;
         QuestDataMgr.Instance.WriteDatatoAssignArray(AssignId, ScoreWithoutPowerUpOneRun);
         ScoreWithoutPowerUpOneRun = 0;

@@ -6,7 +6,7 @@ using UnityEngine;
 public class score_without_tripping_onerun : MonoBehaviour
 {
     public int ScoreWithoutTrippingOneRun;
-    private int LastScore = 0;
+    private int bestScore = 0;
     private int start;
     private int end;
     private bool stopCalc = false;
@@ -31,7 +31,7 @@ public class score_without_tripping_onerun : MonoBehaviour
 
         start = PlayerStats.currentScore;
         stopCalc = false;
-        LastScore = 0;
+        bestScore = 0;
 
     }
 
@@ -44,8 +44,8 @@ public class score_without_tripping_onerun : MonoBehaviour
         {
 
             end = PlayerStats.currentScore;
-            ScoreWithoutTrippingOneRun = Mathf.Max(end - start, LastScore);
-            LastScore = ScoreWithoutTrippingOneRun;
+            ScoreWithoutTrippingOneRun = Mathf.Max(end - start, bestScore);
+            bestScore = ScoreWithoutTrippingOneRun;
             start = PlayerStats.currentScore;
             QuestDataMgr.Tripping = false;
         }
@@ -65,7 +65,7 @@ public class score_without_tripping_onerun : MonoBehaviour
     public void GetQuestData()
     {
         end =PlayerStats.currentScore;
-        ScoreWithoutTrippingOneRun = Mathf.Max(end - start, LastScore);
+        ScoreWithoutTrippingOneRun = Mathf.Max(end - start, bestScore);
         QuestDataMgr.Instance.WriteDatatoAssignArray(AssignId, ScoreWithoutTrippingOneRun);
         ScoreWithoutTrippingOneRun = 0;
         stopCalc = true;
