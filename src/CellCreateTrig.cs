@@ -30,15 +30,15 @@ public class CellCreateTrig : MonoBehaviour
 			// flag on this trigger.
 			if(WolfIn)
 			{
-				((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.mGenerateCell = true;
-				((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.WolfIn = WolfIn;
+				PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.mGenerateCell = true;
+				PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.WolfIn = WolfIn;
 				return;
 			}
             if (IsLavaIn)
             {
-                ((PlayerManager)PlayerMgr).gameObject.GetComponent<SkyBoxMgr>().changeskyBox(SkyType.LAVASKY);
-                ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.InOuthidecell = true;
-                ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.LavaSenceEnabled = true;
+                PlayerMgr.gameObject.GetComponent<SkyBoxMgr>().changeskyBox(SkyType.LAVASKY);
+                PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.InOuthidecell = true;
+                PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.LavaSenceEnabled = true;
                 // During the lava tutorial, generation is left to ToturialMgr's step roads, so no
                 // normal cells are generated here.
                 if (ToturialMgr.IsInToturial && (ToturialMgr.Instance.mCurrentToturialSence == ToturialSenceType.LavaSence))
@@ -46,7 +46,7 @@ public class CellCreateTrig : MonoBehaviour
                 }
                 else
                 {
-                    ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.mGenerateCell = true;
+                    PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.mGenerateCell = true;
                 }
                 if (!ToturialMgr.IsInToturial)
                 {
@@ -59,17 +59,17 @@ public class CellCreateTrig : MonoBehaviour
             // CellManager is told it has left lava.
             if (IsLavaOut)
             {
-                ((PlayerManager)PlayerMgr).gameObject.GetComponent<SkyBoxMgr>().changeskyBox(SkyType.DEFAULTSKY);
-                ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.LavaSenceEnabled = false;
+                PlayerMgr.gameObject.GetComponent<SkyBoxMgr>().changeskyBox(SkyType.DEFAULTSKY);
+                PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.LavaSenceEnabled = false;
                 PlayerMgr.Tctr.ActiveNotify(NotifyType.Tilt);
                 PlayerMgr.CurrentPlayerinfo.ThpCam.reset(0);
             }
             if (IsInOrOut)
             {
-                ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.InOuthidecell = true;
+                PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.InOuthidecell = true;
                 if (IsLavaOut)
                 {
-                    ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.IsLavaOut = true;
+                    PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.IsLavaOut = true;
                 }
                 return;
             }
@@ -80,19 +80,19 @@ public class CellCreateTrig : MonoBehaviour
                 switch (TriggrSide)
                 {
                     case -1:
-                        ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.CurrentChooseType = ChildRoadType.LEFT;
+                        PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.CurrentChooseType = ChildRoadType.LEFT;
                         PlayerMgr.CurrentPlayerinfo.Pr.cellManager.m_isT = false;
                         break;
                     case 0:
-                        ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.CurrentChooseType = ChildRoadType.NONE;
+                        PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.CurrentChooseType = ChildRoadType.NONE;
                         break;
                     case 1:
-                        ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.CurrentChooseType = ChildRoadType.RIGHT;
+                        PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.CurrentChooseType = ChildRoadType.RIGHT;
                         PlayerMgr.CurrentPlayerinfo.Pr.cellManager.m_isT = false;
                         break;
                 }
             }
-            ((PlayerManager)PlayerMgr).gameObject.GetComponent<PlayerRunner>().cellManager.mGenerateCell = true;
+            PlayerMgr.gameObject.GetComponent<PlayerRunner>().cellManager.mGenerateCell = true;
         }
     }
     void OnTriggerExit(Collider other)

@@ -14,23 +14,23 @@ public class SoundEffects : MonoBehaviour {
 		// The source fields are static, so every static call uses the sources of the last instance
 		// to wake.
 		Instance = this;
-		asSound1 = gameObject.AddComponent<AudioSource>() as AudioSource;
+		asSound1 = gameObject.AddComponent<AudioSource>();
 		asSound1.playOnAwake = false;
 		asSound1.loop = false;
 		
-		asSound2 = gameObject.AddComponent<AudioSource>() as AudioSource;
+		asSound2 = gameObject.AddComponent<AudioSource>();
 		asSound2.playOnAwake = false;
 		asSound2.loop = false;
 
-		asSoundCoins = gameObject.AddComponent<AudioSource>() as AudioSource;
+		asSoundCoins = gameObject.AddComponent<AudioSource>();
 		asSoundCoins.playOnAwake = false;
 		asSoundCoins.loop = false;
 		
-		asMusicSlow = gameObject.AddComponent<AudioSource>() as AudioSource;
+		asMusicSlow = gameObject.AddComponent<AudioSource>();
 		asMusicSlow.playOnAwake = false;
 		asMusicSlow.loop = true;
 		
-		asMusicFast = gameObject.AddComponent<AudioSource>() as AudioSource;
+		asMusicFast = gameObject.AddComponent<AudioSource>();
 		asMusicFast.playOnAwake = false;
 		asMusicFast.loop = true;
   
