@@ -1635,7 +1635,7 @@ public class CellManager : MonoBehaviour
             return;
         }
 
-        Dictionary<string, Queue> cellDictionary = null; ;
+        Dictionary<string, Queue> cellDictionary = null;
         cellDictionary = dictionaryFrestCoin;
 
         GameObject targetGameObj = cellData.goCell;
@@ -1669,7 +1669,7 @@ public class CellManager : MonoBehaviour
 
     void recycleToturialCell(CellData cellData)
     {
-        Dictionary<string, Queue> cellDictionary = null; ;
+        Dictionary<string, Queue> cellDictionary = null;
         cellDictionary = dictionaryToturialRoad;
 
         GameObject targetGameObj = cellData.goCell;
@@ -1700,7 +1700,7 @@ public class CellManager : MonoBehaviour
 
     void recycleCell(CellData cellData, bool forceRecycle = false)
     {
-        Dictionary<string, Queue> cellDictionary = null; ;
+        Dictionary<string, Queue> cellDictionary = null;
         switch (cellData.sceneType)
         {
             case SceneType.FOREST:

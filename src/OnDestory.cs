@@ -9,7 +9,7 @@ public class OnDestory : MonoBehaviour {
 	}
 	void OnEnable()
 	{
-		PanelProfile.instance.GetSelectedCharacter().onSelect(); ;
+		PanelProfile.instance.GetSelectedCharacter().onSelect();
 	}
 
 }

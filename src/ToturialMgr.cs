@@ -133,9 +133,6 @@ public class ToturialMgr : MonoBehaviour
 			}
 
 		}
-		else if (StepStatus == ToturialStepStatus.STOP)
-		{
-		}
 	}
 	private void UpdateStepMachine()
 	{

@@ -29,9 +29,6 @@ public class ToturialRoad : MonoBehaviour
 				LavaR.gameObject.SetActive(false);
 			}
 		}
-		if (Toturialtrig != null)
-		{
-		}
 		if (DoubleTap != null)
 		{
 			DoubleTap.gameObject.SetActive(false);

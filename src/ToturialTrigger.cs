@@ -77,10 +77,6 @@ public class ToturialTrigger : MonoBehaviour
 				// Only text triggers hide on exit; arrows stay until DisAllArrow.
 				ToturialMgr.Instance.mMtf.hideNtf = true;
 			}
-			else
-			{
-
-			}
 
 		}
 	}
