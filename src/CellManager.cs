@@ -67,7 +67,6 @@ public class CellManager : MonoBehaviour
         {
             if (GameStates.state == GameStatesEnum.Game )
             {
-                float beforTime = Time.realtimeSinceStartup;
                 // The timer advances with scaled time only in the Game state and outside the
                 // tutorial. A switch waits while CannotChangeScene is set, and changeSceneType
                 // itself returns while the head is not a straight tile.

@@ -39,7 +39,6 @@ public class Crashed : MonoBehaviour
 		{
 			PlayerStatusMachine.ChangePlayerStatus(PlayerStatuEnums.DIE);
 			
-			float tempspeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
 			PlayerMgr.CurrentPlayerinfo.Pr.speed = 0f;
 			GameObject obj = (GameObject)Instantiate(Blood.gameObject);
 			obj.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
@@ -68,7 +67,6 @@ public class Crashed : MonoBehaviour
 
 	IEnumerator WaitForJump()
 	{
-		float tempspeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
 		PlayerMgr.CurrentPlayerinfo.Pr.speed = 0f;
 
 		while (PlayerMgr.CurrentPlayerinfo.Thpctr.IsJumping())

@@ -35,7 +35,6 @@ public class CrashedWolftree : MonoBehaviour
 
 	IEnumerator WaitForJump()
 	{
-		float tempspeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
 		PlayerMgr.CurrentPlayerinfo.Pr.speed = 0f;
 
 		// The runner is already hidden here, so this only delays the blood and revive screen until

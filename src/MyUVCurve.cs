@@ -46,8 +46,6 @@ public class MyUVCurve : MonoBehaviour {
 		m_fOffsetX += Time.deltaTime * m_fScrollSpeedX;
 		m_fOffsetY += Time.deltaTime * m_fScrollSpeedY;
 		
-		bool bForceUpdate = false;
-		
 		m_Renderer.material.mainTextureOffset = new Vector2(m_fOffsetX, m_fOffsetY);
 	}
 }
