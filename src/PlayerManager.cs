@@ -254,7 +254,7 @@ public class PlayerManager : MonoBehaviour
 			{
 				// The check runs before an add, so up to six characters can be registered before
 				// the loop stops.
-				if (Character.Count > 5)
+				if (Character.Count > MaxPlayerNum)
 				{
 					UnityEngine.Debug.LogError("too many Players");
 					break;
