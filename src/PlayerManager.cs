@@ -249,7 +249,7 @@ public class PlayerManager : MonoBehaviour
 		StoredCharacter.Clear();
 		if (Players.Length > 0)
 		{
-			float y = DeathTrig.localScale.y;
+			float deathTriggerHeight = DeathTrig.localScale.y;
 			for (int i = 0; i < Players.Length; i++)
 			{
 				// The check runs before an add, so up to six characters can be registered before
@@ -262,28 +262,28 @@ public class PlayerManager : MonoBehaviour
 				info = Players[i].gameObject.GetComponent<PlayerInfo>();
 				// Each character prefab is cloned once and kept inactive; EnablePlayer later
 				// activates and reparents the clone stored in Character.
-				GameObject gameObject = UnityEngine.Object.Instantiate(Players[i].gameObject) as GameObject;
+				GameObject clone = UnityEngine.Object.Instantiate(Players[i].gameObject) as GameObject;
 				// tempinfo is a shared static struct reused for every character; each iteration
 				// overwrites all of its fields before it is added.
 				tempinfo.ID = (Characters)info.Id;
-				tempinfo.Name = gameObject.transform.name;
-				tempinfo.transform = gameObject.transform;
+				tempinfo.Name = clone.transform.name;
+				tempinfo.transform = clone.transform;
 				tempinfo.Pr = Playerctrl;
-				tempinfo.Pr.anim = gameObject.GetComponent<Animation>();
-				tempinfo.anim = gameObject.GetComponent<Animation>();
+				tempinfo.Pr.anim = clone.GetComponent<Animation>();
+				tempinfo.anim = clone.GetComponent<Animation>();
 				tempinfo.Pr.runAnim = runAnimName;
 				tempinfo.Pr.lookAnim = lookRunAnimName;
 				tempinfo.PU = base.gameObject.GetComponent<PowerUpMgr>();
 				tempinfo.Pr.pickupmgr = tempinfo.PU;
 				tempinfo.Pr.cellManager = mcellmgr;
-				tempinfo.Thpctr = gameObject.GetComponent<ThirdPersonController>();
-				tempinfo.ThpCam = gameObject.GetComponent<ThirdPersonCamera>();
-				tempinfo.HSPlayer = gameObject.GetComponent<HideAndSHowPlayer>();
+				tempinfo.Thpctr = clone.GetComponent<ThirdPersonController>();
+				tempinfo.ThpCam = clone.GetComponent<ThirdPersonCamera>();
+				tempinfo.HSPlayer = clone.GetComponent<HideAndSHowPlayer>();
 				tempinfo.Pr.DeathTrigger = DeathTrig;
 				// The DeathTrig height captured before any per-character scaling, so later
 				// switches can restore it.
-				tempinfo.Pr.tempDeathTriggerHeight = y;
-				gameObject.SetActive(false);
+				tempinfo.Pr.tempDeathTriggerHeight = deathTriggerHeight;
+				clone.SetActive(false);
 				// An id listed twice keeps its first clone.
 				if (!Character.ContainsKey((Characters)info.Id))
 				{
