@@ -774,31 +774,31 @@ public class PlayerManager : MonoBehaviour
 		// Tilt steering runs only on normal roads, when tilting is allowed and play has started.
 		if (!mcellmgr.LavaSenceEnabled && !mcellmgr.StopTilting && TouchScreen.startCtr && GameStates.state == GameStatesEnum.Game)
 		{
-			float num2 = Input.acceleration.x;
+			float tilt = Input.acceleration.x;
 			// Tilt is clamped to ±0.3 with a ±0.1 dead zone. For example, 0.05 becomes 0 and 0.5
 			// becomes 0.3.
-			if (num2 > 0.3f)
+			if (tilt > 0.3f)
 			{
-				num2 = 0.3f;
+				tilt = 0.3f;
 			}
-			else if (num2 < -0.3f)
+			else if (tilt < -0.3f)
 			{
-				num2 = -0.3f;
+				tilt = -0.3f;
 			}
-			else if (Mathf.Abs(num2) < 0.1f)
+			else if (Mathf.Abs(tilt) < 0.1f)
 			{
-				num2 = 0f;
+				tilt = 0f;
 			}
 			float smooth = 0.95f;
-			Vector3 to = CurrentPlayerinfo.transform.InverseTransformDirection(CurrentPlayerinfo.transform.right) * num2;
+			Vector3 to = CurrentPlayerinfo.transform.InverseTransformDirection(CurrentPlayerinfo.transform.right) * tilt;
 			Vector3 localPosition = CurrentPlayerinfo.transform.localPosition;
 			to.y = localPosition.y;
 			float duration = 0.1f;
-			float num3 = 0f;
-			// num3 starts at 0 each frame, so the lerp factor is fixedDeltaTime / 0.1 * 0.95; with
+			float progress = 0f;
+			// progress starts at 0 each frame, so the lerp factor is fixedDeltaTime / 0.1 * 0.95; with
 			// a 0.02 fixed step that gives about 0.19 per frame.
-			num3 += Time.fixedDeltaTime / duration;
-			CurrentPlayerinfo.transform.localPosition = Vector3.Lerp(localPosition, to, num3 * smooth);
+			progress += Time.fixedDeltaTime / duration;
+			CurrentPlayerinfo.transform.localPosition = Vector3.Lerp(localPosition, to, progress * smooth);
 		}
 	}
 
