@@ -814,30 +814,30 @@ public class PlayerManager : MonoBehaviour
 		}
 		// Lane width in units: 3 lanes' worth on lava, 2 on forest coin stages, and 0 elsewhere,
 		// which makes a hop finish at once.
-		float num = 0f;
+		float hopUnits = 0f;
 		if (mcellmgr.LavaSenceEnabled)
 		{
-			num = 3f;
+			hopUnits = 3f;
 		}
 		else if (mcellmgr.EnabledForesetCoinsSence)
 		{
-			num = 2f;
+			hopUnits = 2f;
 		}
 		if (lerpLeft)
 		{
 			LavaJumpSpeed = CurrentPlayerinfo.Pr.speed;
-			Vector3 vector = CurrentPlayerinfo.transform.right;
+			Vector3 right = CurrentPlayerinfo.transform.right;
 			// The frame's step, capped by the distance still left to the lane edge. For example,
-			// with num 3, unit 2 and passeddis 4 the step is at most |6 - 4| = 2, and the frame
+			// with hopUnits 3, unit 2 and passeddis 4 the step is at most |6 - 4| = 2, and the frame
 			// that reaches 6 is followed by the snap.
-			float num2 = Mathf.Clamp(LavaJumpSpeed * Time.deltaTime, 0f, Mathf.Abs(num * unit - passeddis));
-			Vector3 translation = -vector * num2;
-			// Moves the player until passeddis reaches num * unit lanes wide, then snaps local x
+			float step = Mathf.Clamp(LavaJumpSpeed * Time.deltaTime, 0f, Mathf.Abs(hopUnits * unit - passeddis));
+			Vector3 translation = -right * step;
+			// Moves the player until passeddis reaches hopUnits * unit lanes wide, then snaps local x
 			// to the target lane and restores the saved jump height and gravity.
-			if (passeddis < num * unit)
+			if (passeddis < hopUnits * unit)
 			{
 				CurrentPlayerinfo.transform.Translate(translation, Space.World);
-				passeddis += Mathf.Abs(num2);
+				passeddis += Mathf.Abs(step);
 				return;
 			}
 			Vector3 localPosition = CurrentPlayerinfo.transform.localPosition;
@@ -848,7 +848,7 @@ public class PlayerManager : MonoBehaviour
 			}
 			else if (PlayerLavaPos == PlayerPos.LEFT)
 			{
-				localPosition.x = (0f - num) * unit;
+				localPosition.x = (0f - hopUnits) * unit;
 				CurrentPlayerinfo.transform.localPosition = localPosition;
 			}
 			lerpLeft = false;
@@ -860,25 +860,25 @@ public class PlayerManager : MonoBehaviour
 		if (lerpRight)
 		{
 			LavaJumpSpeed = CurrentPlayerinfo.Pr.speed;
-			Vector3 vector2 = CurrentPlayerinfo.transform.right;
-			float num3 = Mathf.Clamp(LavaJumpSpeed * Time.deltaTime, 0f, Mathf.Abs(num * unit - passeddis));
-			Vector3 translation2 = vector2 * num3;
-			if (passeddis < num * unit)
+			Vector3 right = CurrentPlayerinfo.transform.right;
+			float step = Mathf.Clamp(LavaJumpSpeed * Time.deltaTime, 0f, Mathf.Abs(hopUnits * unit - passeddis));
+			Vector3 translation = right * step;
+			if (passeddis < hopUnits * unit)
 			{
-				CurrentPlayerinfo.transform.Translate(translation2, Space.World);
-				passeddis += Mathf.Abs(num3);
+				CurrentPlayerinfo.transform.Translate(translation, Space.World);
+				passeddis += Mathf.Abs(step);
 				return;
 			}
-			Vector3 localPosition2 = CurrentPlayerinfo.transform.localPosition;
+			Vector3 localPosition = CurrentPlayerinfo.transform.localPosition;
 			if (PlayerLavaPos == PlayerPos.MID)
 			{
-				localPosition2.x = 0f;
-				CurrentPlayerinfo.transform.localPosition = localPosition2;
+				localPosition.x = 0f;
+				CurrentPlayerinfo.transform.localPosition = localPosition;
 			}
 			else if (PlayerLavaPos == PlayerPos.RIGHT)
 			{
-				localPosition2.x = num * unit;
-				CurrentPlayerinfo.transform.localPosition = localPosition2;
+				localPosition.x = hopUnits * unit;
+				CurrentPlayerinfo.transform.localPosition = localPosition;
 			}
 			lerpRight = false;
 			passeddis = 0f;
