@@ -919,16 +919,16 @@ public class PlayerManager : MonoBehaviour
 		{
 			return true;
 		}
-		Transform transform = mcellmgr.GetNextWaypoint();
-		while (transform != null)
+		Transform waypoint = mcellmgr.GetNextWaypoint();
+		while (waypoint != null)
 		{
-			if (transform.GetInstanceID() == rebonPt.GetInstanceID() && transform.name == rebonPt.name)
+			if (waypoint.GetInstanceID() == rebonPt.GetInstanceID() && waypoint.name == rebonPt.name)
 			{
-				currentWayPoint = transform;
+				currentWayPoint = waypoint;
 				CurrentPlayerinfo.Pr.getNextWayPoint();
 				return true;
 			}
-			transform = mcellmgr.GetNextWaypoint();
+			waypoint = mcellmgr.GetNextWaypoint();
 		}
 		return false;
 	}
