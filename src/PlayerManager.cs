@@ -634,10 +634,9 @@ public class PlayerManager : MonoBehaviour
 			break;
 		case PlayerPos.MID:
 		{
-			TURNLIMMIT turnLimit = CurrentTurnLimmit;
 			// With a turn limit that matches this move, the hop is only allowed while already
 			// jumping and while ForbidLimiteChoose is off.
-			if (turnLimit == TURNLIMMIT.LEFT)
+			if (CurrentTurnLimmit == TURNLIMMIT.LEFT)
 			{
 				if (ForbidLimiteChoose)
 				{
@@ -666,8 +665,7 @@ public class PlayerManager : MonoBehaviour
 		}
 		case PlayerPos.RIGHT:
 		{
-			TURNLIMMIT turnLimit = CurrentTurnLimmit;
-			if (turnLimit == TURNLIMMIT.MIDLE)
+			if (CurrentTurnLimmit == TURNLIMMIT.MIDLE)
 			{
 				if (ForbidLimiteChoose)
 				{
@@ -708,8 +706,7 @@ public class PlayerManager : MonoBehaviour
 		{
 		case PlayerPos.LEFT:
 		{
-			TURNLIMMIT turnLimit = CurrentTurnLimmit;
-			if (turnLimit == TURNLIMMIT.MIDLE)
+			if (CurrentTurnLimmit == TURNLIMMIT.MIDLE)
 			{
 				if (ForbidLimiteChoose)
 				{
@@ -735,8 +732,7 @@ public class PlayerManager : MonoBehaviour
 		}
 		case PlayerPos.MID:
 		{
-			TURNLIMMIT turnLimit = CurrentTurnLimmit;
-			if (turnLimit == TURNLIMMIT.RIGHT)
+			if (CurrentTurnLimmit == TURNLIMMIT.RIGHT)
 			{
 				if (ForbidLimiteChoose)
 				{
