@@ -23,7 +23,7 @@ public class FallDown : MonoBehaviour
 		PlayerStatusMachine.ChangePlayerStatus(PlayerStatuEnums.DIE);
 		PlayerStats.SetTimeScale(1);
 		PlayerMgr.currentDamage = DAMAGETYPE.FALLDOWN;
-		float tempspeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
+		float savedSpeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
 		PlayerMgr.CurrentPlayerinfo.Pr.speed = 0f;
 		PlayerMgr.CurrentPlayerinfo.Pr.ForceSpeed0 = true;
 		PlayerMgr.DamageLock = true;
@@ -34,7 +34,7 @@ public class FallDown : MonoBehaviour
 		PlayerMgr.DamageLock = false;
 		// The speed saved before zeroing is put back immediately, since no coroutine is started to
 		// restore it later.
-		PlayerMgr.CurrentPlayerinfo.Pr.speed = tempspeed;
+		PlayerMgr.CurrentPlayerinfo.Pr.speed = savedSpeed;
 		PlayerMgr.currentDamage = DAMAGETYPE.NONE;
 		PlayerMgr.CurrentPlayerinfo.Pr.ForceSpeed0 = false;
 		PlayerMgr.CurrentPlayerinfo.transform.gameObject.GetComponent<CharacterController>().stepOffset = 0.2f;

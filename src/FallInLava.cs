@@ -21,7 +21,7 @@ public class FallInLava : MonoBehaviour
 		// Called before any other step so the lava is repositioned before the death plays out.
 		PlayerMgr.resetLavaPos();
 		PlayerMgr.currentDamage = DAMAGETYPE.FALLINLAVA;
-		float tempspeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
+		float savedSpeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
 		PlayerMgr.CurrentPlayerinfo.Pr.speed = 0f;
 		PlayerMgr.CurrentPlayerinfo.Pr.ForceSpeed0 = true;
 		PlayerMgr.DamageLock = true;
@@ -29,7 +29,7 @@ public class FallInLava : MonoBehaviour
 		PlayerMgr.CurrentPlayerinfo.anim.Play(FallInLavaAnimName);
 		// The pre-death speed is passed in so the coroutine can restore it after the revive state
 		// is set.
-		StartCoroutine("FallInLavaAnim", tempspeed);
+		StartCoroutine("FallInLavaAnim", savedSpeed);
 	}
 	IEnumerator FallInLavaAnim(float Speed)
 	{	

@@ -15,7 +15,7 @@ public class FallInToWater : MonoBehaviour
 		PlayerStats.SetTimeScale(1);
 
 		PlayerMgr.currentDamage = DAMAGETYPE.FALLINTOWATER;
-		float tempspeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
+		float savedSpeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
 		PlayerMgr.CurrentPlayerinfo.Pr.speed = 0f;
 
 		PlayerMgr.DamageLock = true;
@@ -28,7 +28,7 @@ public class FallInToWater : MonoBehaviour
 		// MonoBehaviour keeps its coroutines.
 		StartCoroutine("WaitForClickRevive");
 		PlayerMgr.DamageLock = false;
-		PlayerMgr.CurrentPlayerinfo.Pr.speed = tempspeed;
+		PlayerMgr.CurrentPlayerinfo.Pr.speed = savedSpeed;
 		PlayerMgr.currentDamage = DAMAGETYPE.NONE;
 		this.enabled = false;
 	}

@@ -62,7 +62,7 @@ public class OnFire : MonoBehaviour
 		mFire.parent = PlayerMger.CurrentPlayerinfo.transform;
 		mFire.localPosition = Vector3.zero + Vector3.up * 0.32f;
 		mFire.gameObject.SetActive(true);
-		float tempspeed = PlayerMger.CurrentPlayerinfo.Pr.speed;
+		float savedSpeed = PlayerMger.CurrentPlayerinfo.Pr.speed;
 		PlayerMger.CurrentPlayerinfo.Pr.speed = 0f;
 
 		yield return StartCoroutine("OnWarnning");
@@ -77,7 +77,7 @@ public class OnFire : MonoBehaviour
 		PlayerMger.DamageLock = false;
 		Game.getInstance().changeGameState(GameStatesEnum.Game_Revive);
 		PlayerMger.currentDamage = DAMAGETYPE.NONE;
-		PlayerMger.CurrentPlayerinfo.Pr.speed = tempspeed;
+		PlayerMger.CurrentPlayerinfo.Pr.speed = savedSpeed;
 		this.enabled = false;
 	}
 }

@@ -610,7 +610,7 @@ public class PlayerRunner : MonoBehaviour {
 	public IEnumerator StartIngView()
 	{
 		float time=0;
-		float tempspeed=PlayerStats.Levelspeed;
+		float savedSpeed=PlayerStats.Levelspeed;
 		speed=0;
 		GodMode=false;
 		while(time<StartingTime)
@@ -621,7 +621,7 @@ public class PlayerRunner : MonoBehaviour {
 			
 			
 		}
-		speed=tempspeed;
+		speed=savedSpeed;
 		
 		PlayerStatusMachine.ResetStatusAndEquip();
 		StopCoroutine("StartIngView");

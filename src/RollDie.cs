@@ -42,7 +42,7 @@ public class RollDie : MonoBehaviour
 	}
 	IEnumerator RollAndDie()
 	{
-		float tempspeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
+		float savedSpeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
 		PlayerMgr.DamageLock = true;
 		// Touch input is cut for the whole sequence and restored only after revive.
 		TouchScreen.startCtr = false;
@@ -78,7 +78,7 @@ public class RollDie : MonoBehaviour
 		King.parent = PlayerMgr.transform.parent;
 		PlayerMgr.currentDamage = DAMAGETYPE.NONE;
 		PlayerMgr.CurrentPlayerinfo.Thpctr.isControllable = true;
-		PlayerMgr.CurrentPlayerinfo.Pr.speed = tempspeed;
+		PlayerMgr.CurrentPlayerinfo.Pr.speed = savedSpeed;
 		PlayerMgr.CurrentPlayerinfo.Pr.ForceSpeed0 = false;
 		TouchScreen.startCtr = true;
 		this.enabled = false;
