@@ -40,14 +40,14 @@ public class Crashed : MonoBehaviour
 			PlayerStatusMachine.ChangePlayerStatus(PlayerStatuEnums.DIE);
 			
 			PlayerMgr.CurrentPlayerinfo.Pr.speed = 0f;
-			GameObject obj = (GameObject)Instantiate(Blood.gameObject);
-			obj.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
-			obj.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
-			obj.transform.localEulerAngles = Vector3.zero;
+			GameObject bloodCopy = (GameObject)Instantiate(Blood.gameObject);
+			bloodCopy.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
+			bloodCopy.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
+			bloodCopy.transform.localEulerAngles = Vector3.zero;
 			// The blood is placed relative to the runner, then moved under PlayerMgr so it stays
 			// visible after the runner object is deactivated below.
-			obj.transform.parent = PlayerMgr.transform;
-			obj.SetActive(true);
+			bloodCopy.transform.parent = PlayerMgr.transform;
+			bloodCopy.SetActive(true);
 			PlayerMgr.CurrentPlayerinfo.transform.gameObject.SetActive(false);
 			// On this path the lock and speed are restored before the revive state, with no wait
 			// for the revive click.
@@ -77,11 +77,11 @@ public class Crashed : MonoBehaviour
 		}
 		PlayerMgr.CurrentPlayerinfo.anim.Play(CrashedAnimName);
 		PlayerMgr.CurrentPlayerinfo.anim[CrashedAnimName].speed = 1.5f;
-		GameObject obj = (GameObject)Instantiate(Blood.gameObject);
-		obj.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
-		obj.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
-		obj.transform.localEulerAngles = Vector3.zero;
-		obj.SetActive(true);
+		GameObject bloodCopy = (GameObject)Instantiate(Blood.gameObject);
+		bloodCopy.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
+		bloodCopy.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
+		bloodCopy.transform.localEulerAngles = Vector3.zero;
+		bloodCopy.SetActive(true);
 		Game.getInstance().changeGameState(GameStatesEnum.Game_Revive);
 		// Resumes only after GameStates.state leaves Game_Revive; until then the runner stays at
 		// zero speed.

@@ -43,11 +43,11 @@ public class CrashedWolftree : MonoBehaviour
 		{
 			yield return 1;
 		}
-		GameObject obj = (GameObject)Instantiate(Blood.gameObject);
-		obj.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
-		obj.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
-		obj.transform.localEulerAngles = Vector3.zero;
-		obj.SetActive(true);
+		GameObject bloodCopy = (GameObject)Instantiate(Blood.gameObject);
+		bloodCopy.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
+		bloodCopy.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
+		bloodCopy.transform.localEulerAngles = Vector3.zero;
+		bloodCopy.SetActive(true);
 		Game.getInstance().changeGameState(GameStatesEnum.Game_Revive);
 		yield return StartCoroutine("WaitForClickRevive");
 		PlayerMgr.DamageLock = false;

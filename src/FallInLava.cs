@@ -39,13 +39,13 @@ public class FallInLava : MonoBehaviour
 		mFire.gameObject.SetActive(true);
 		yield return StartCoroutine("OnWarnning");
 		mFire.gameObject.SetActive(false);
-		GameObject obj = (GameObject)Instantiate(BrokenEffect.gameObject);
-		obj.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
-		obj.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
+		GameObject brokenCopy = (GameObject)Instantiate(BrokenEffect.gameObject);
+		brokenCopy.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
+		brokenCopy.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
 		// The effect is reparented to the runner's parent so it stays when the runner object is
 		// deactivated.
-		obj.transform.parent = PlayerMgr.CurrentPlayerinfo.transform.parent;
-		obj.SetActive(true);
+		brokenCopy.transform.parent = PlayerMgr.CurrentPlayerinfo.transform.parent;
+		brokenCopy.SetActive(true);
 		PlayerMgr.CurrentPlayerinfo.transform.gameObject.SetActive(false);
 		Game.getInstance().changeGameState(GameStatesEnum.Game_Revive);
 		PlayerMgr.currentDamage = DAMAGETYPE.NONE;

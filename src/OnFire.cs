@@ -67,12 +67,12 @@ public class OnFire : MonoBehaviour
 
 		yield return StartCoroutine("OnWarnning");
 		mFire.gameObject.SetActive(false);
-		GameObject obj = (GameObject)Instantiate(BrokenEffect.gameObject);
-		obj.transform.parent = PlayerMger.CurrentPlayerinfo.transform;
-		obj.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
+		GameObject brokenCopy = (GameObject)Instantiate(BrokenEffect.gameObject);
+		brokenCopy.transform.parent = PlayerMger.CurrentPlayerinfo.transform;
+		brokenCopy.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
 		// Detached from the runner so the break effect survives the runner being deactivated next.
-		obj.transform.parent = PlayerMger.CurrentPlayerinfo.transform.parent;
-		obj.SetActive(true);
+		brokenCopy.transform.parent = PlayerMger.CurrentPlayerinfo.transform.parent;
+		brokenCopy.SetActive(true);
 		PlayerMger.CurrentPlayerinfo.transform.gameObject.SetActive(false);
 		PlayerMger.DamageLock = false;
 		Game.getInstance().changeGameState(GameStatesEnum.Game_Revive);

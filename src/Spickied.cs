@@ -29,12 +29,12 @@ public class Spickied : MonoBehaviour {
 		PlayerStats.SetTimeScale (1);
 
 		PlayerMgr.UiKing.gameObject.SetActive (false);
-		GameObject bloodtxt = Instantiate (blood.gameObject) as GameObject;
-		bloodtxt.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
+		GameObject bloodCopy = Instantiate (blood.gameObject) as GameObject;
+		bloodCopy.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
 		// Blood sits 0.2 units above the player's origin and follows the player.
-		bloodtxt.transform.localPosition = Vector3.zero+Vector3.up*0.2f;
-		bloodtxt.transform.localEulerAngles = Vector3.zero;
-		bloodtxt.SetActive (true);
+		bloodCopy.transform.localPosition = Vector3.zero+Vector3.up*0.2f;
+		bloodCopy.transform.localEulerAngles = Vector3.zero;
+		bloodCopy.SetActive (true);
 
 		PlayerMgr.currentDamage = DAMAGETYPE.SPIKY;
 		PlayerMgr.DamageLock = true;
