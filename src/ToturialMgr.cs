@@ -122,9 +122,9 @@ public class ToturialMgr : MonoBehaviour
 			{
 				// Relies on the enum values being consecutive. Advancing past the last step runs
 				// into whatever value comes next.
-				ToturialStep temp = mCurrStep + 1;
-				mCurrStep = temp;
-				EnterIntoStepN(temp);
+				ToturialStep nextStep = mCurrStep + 1;
+				mCurrStep = nextStep;
+				EnterIntoStepN(nextStep);
 				ChangeStepStatus(ToturialStepStatus.PREPARE);
 			}
 			else
