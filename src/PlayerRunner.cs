@@ -332,10 +332,10 @@ public class PlayerRunner : MonoBehaviour {
 			return;
 		
 		// Keeps only yaw so the runner never tilts on x or z.
-		Vector3 tempEu=transform.eulerAngles;
-		tempEu.x=0;
-		tempEu.z=0;
-		transform.eulerAngles=tempEu;
+		Vector3 euler=transform.eulerAngles;
+		euler.x=0;
+		euler.z=0;
+		transform.eulerAngles=euler;
 		if(PlayerStats.speedchanged&&PlayerStatusMachine.CurrentEquip!=PlayerEquipMode.DRAGON_MODE)
 		{
 			speed=PlayerStats.Levelspeed;
@@ -484,7 +484,7 @@ public class PlayerRunner : MonoBehaviour {
 			forward=transform.TransformDirection(Vector3.forward);
 			toOther=m_currWaypoint.position-transform.position;
 
-			float temp=0;
+			float turnAngle=0;
 			// A negative dot means the current waypoint is now behind the runner, so it counts as
 			// passed and the route advances to the next one.
 			if(Vector3.Dot (forward, toOther) < 0)
@@ -496,12 +496,12 @@ public class PlayerRunner : MonoBehaviour {
 			{
 			// Signed yaw from the parent's heading to the new segment direction, applied once as
 			// the corner turn.
-			temp=AngleAroundAxis(parentObject.transform.forward,dir,Vector3.up);
+			turnAngle=AngleAroundAxis(parentObject.transform.forward,dir,Vector3.up);
 			}
 			
 				testvar=true;
 				
-				 parentObject.transform.Rotate(Vector3.up,temp);
+				 parentObject.transform.Rotate(Vector3.up,turnAngle);
 			
 				adjustfactorU=transform.InverseTransformDirection(dir);
 				adjustfactorU=Vector3.Normalize(adjustfactorU);
@@ -646,7 +646,7 @@ public class PlayerRunner : MonoBehaviour {
 	private IEnumerator PlayerFastForward(float distance)
 	{
 		// The game state is captured at the start and written back at the end.
-		GameStatesEnum GameStateTemp=GameStates.state;
+		GameStatesEnum savedState=GameStates.state;
 		PlayerStatusMachine.ChangePlayerEquip(PlayerEquipMode.GOD_MODE);
 		int Passeddistance=0;
 		
@@ -663,7 +663,7 @@ public class PlayerRunner : MonoBehaviour {
 			Passeddistance=PlayerStats.currentDistance-StartPosition;
 			yield return 1/Time.timeScale;
 		}
-		GameStates.state=GameStateTemp;
+		GameStates.state=savedState;
 		
 		speed=PlayerStats.Levelspeed;
 		if(fastfrd!=null)
