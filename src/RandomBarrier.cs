@@ -7,8 +7,8 @@ using UnityEngine;
 public class RandomBarrier : MonoBehaviour {
 
     public Transform[] RandomObjs;
-    private int Grand = -1;
-    private int[] index = new int[20];
+    private int basePicks = -1;
+    private int[] chosen = new int[20];
     void OnEnable() {
         // In the tutorial the children keep whatever active state they had.
         if (Game.bIsTutorial)
@@ -18,42 +18,42 @@ public class RandomBarrier : MonoBehaviour {
         }
 
         // Difficulty 0 still enables one object.
-        Grand = PlayerStats.difficultyLevel + 1;
+        basePicks = PlayerStats.difficultyLevel + 1;
 
         // Only lists of 1 to 9 objects are used; any other size leaves every object as it is.
         if (RandomObjs.Length >0 && RandomObjs.Length <10)
         {
             for (int i = 0; i < 20;i++ )
             {
-                index[i] = 0;
+                chosen[i] = 0;
             }
 
-            int res0 = 0;
+            int extraPicks = 0;
             // Lists longer than five add extra picks, e.g. 7 objects give 2 extra, so difficulty 1
             // picks 2 + 2 = 4.
             if (RandomObjs.Length > 5)
             {
-                res0 = RandomObjs.Length % 5;
+                extraPicks = RandomObjs.Length % 5;
             }
 
            
             int count = 0;
-            int num = RandomObjs.Length;
+            int total = RandomObjs.Length;
 
-            // Each round picks the iTemp-th unchosen slot, so no slot is chosen twice.
-            for (int i = 0; i < (res0 + Grand); i++)
+            // Each round picks the pick-th unchosen slot, so no slot is chosen twice.
+            for (int i = 0; i < (extraPicks + basePicks); i++)
             {
-                int iTemp = Random.Range(1, num - count + 1);
-                int kTemp = 0;
+                int pick = Random.Range(1, total - count + 1);
+                int freeSeen = 0;
 
-                for (int k = 0; k < num; k++)
+                for (int k = 0; k < total; k++)
                 {
-                    if (index[k] == 0)
+                    if (chosen[k] == 0)
                     {
-                        kTemp++;
-                        if (kTemp == iTemp)
+                        freeSeen++;
+                        if (freeSeen == pick)
                         {
-                            index[k] = 1;
+                            chosen[k] = 1;
                             count++;
                             break;
                         }
@@ -70,7 +70,7 @@ public class RandomBarrier : MonoBehaviour {
             // Null entries are skipped, but they still take up a pick.
             for (int k = 0; k < RandomObjs.Length; k++)
             {
-                if (index[k] == 1 && RandomObjs[k] != null)
+                if (chosen[k] == 1 && RandomObjs[k] != null)
                 {
 
                     RandomObjs[k].gameObject.SetActive(true);
