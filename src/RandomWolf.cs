@@ -26,13 +26,13 @@ public class RandomWolf : MonoBehaviour {
 			PlayerMgr.WolfSenceEnable = false;
 			return;
 		 }
-		 int i = 1;
+		 int wolfAllowed = 1;
 		 if(ToturialMgr.IsInToturial)
 		 {
-		 	i = 0;
+		 	wolfAllowed = 0;
 		 }
 		 
-		 if(i ==1)
+		 if(wolfAllowed ==1)
 		 {
 		 	// The wolf shows when at least 60 has built up on WolfLastShowTime outside dragon
 		 	// mode, or at any time while the dragon pickup is enabled. Both branches reset that
