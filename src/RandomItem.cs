@@ -20,7 +20,7 @@ public class RandomItem : MonoBehaviour {
 	[HideInInspector]
 	public PickUpType ActivePickUp;
 
-	Transform temp;
+	Transform previousParent;
 	bool Attach;
 
 	public void RandomPowerBox()
@@ -77,7 +77,7 @@ public class RandomItem : MonoBehaviour {
 			if(Attach)
 				return false;
 			RandomPowerBox();
-			temp = transform.parent;
+			previousParent = transform.parent;
 			transform.parent = pt;
 			transform.localPosition = Vector3.zero;
 			Attach = true;
@@ -88,7 +88,7 @@ public class RandomItem : MonoBehaviour {
 
 	public void DeatchPt()
 	{
-		transform.parent = temp;
+		transform.parent = previousParent;
 		DisActivePowerBox();
 		Attach = false;
 	}
