@@ -17,7 +17,7 @@ public class starttrigger : MonoBehaviour {
         bool mvfront = false;
         bool mvleft = false;
         float timePos;
-        private Transform temp;
+        private Transform savedCameraParent;
         private ThirdPersonCamera mTdCamera;
         bool lookat = true;
         float startangle;
@@ -92,7 +92,7 @@ public class starttrigger : MonoBehaviour {
 				lookat=false;
                 // Restores the parent saved on entry, then gives control and the pause button
                 // back.
-                mCamera.transform.parent = temp;
+                mCamera.transform.parent = savedCameraParent;
 				mTdCamera.enabled=true;
 					TouchScreen.startCtr=false;
 					goUiAnchorButtonPause.gameObject.SetActive(true);
@@ -106,7 +106,7 @@ public class starttrigger : MonoBehaviour {
 		if(other.gameObject.layer==starttrigger.PlayerLayer){
 			lookat=true;
             // Saved so the parent can be restored when the sweep ends.
-            temp = mCamera.transform.parent;
+            savedCameraParent = mCamera.transform.parent;
             mCamera.transform.parent = player;
             mvfront = true;
         }
