@@ -195,11 +195,11 @@ public class RandomLavaRoad : MonoBehaviour {
 	{
 		if(Road.Length>0&&length>0){
 			int index=Random.Range(0,Road.Length);
-			Transform temp;
-			temp=(Instantiate(Road[index].gameObject,startPostion,Quaternion.identity)as GameObject).transform;
+			Transform piece;
+			piece=(Instantiate(Road[index].gameObject,startPostion,Quaternion.identity)as GameObject).transform;
 			// Kept in the list so the next enable can destroy it.
-			Roadlist.Add(temp);
-			temp.parent=transform;
+			Roadlist.Add(piece);
+			piece.parent=transform;
 			Vector3 Delta=new Vector3(0,0,deltaLen);
 			RandonLavaRoad(length-1,Delta+startPostion,dir);
 		}
