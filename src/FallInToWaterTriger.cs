@@ -54,9 +54,9 @@ public class FallInToWaterTriger : MonoBehaviour {
 		yield return new WaitForEndOfFrame();
 		float timed =0;
 		// The wave keeps its own height and takes only the runner's x and z.
-		Vector3 temp= PlayerMgr.transform.position;
-		temp.y = WaterWave.position.y;
-		WaterWave.position = temp;
+		Vector3 wavePosition= PlayerMgr.transform.position;
+		wavePosition.y = WaterWave.position.y;
+		WaterWave.position = wavePosition;
 		WaterWave.gameObject.SetActive(true);
 		// Keeps the wave visible for about 2 seconds of scaled time, then hides it.
 		while(timed<2f)
