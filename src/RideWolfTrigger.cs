@@ -41,10 +41,10 @@ void Start () {
 				// value get picked up.
 				PlayerStats.Levelspeed = 3.5f;
 				PlayerStats.speedchanged = true;
-				Vector3 pp = PlayerMgr.CurrentPlayerinfo.transform.localPosition;
+				Vector3 localPosition = PlayerMgr.CurrentPlayerinfo.transform.localPosition;
 				// Centres the runner in its lane at x = 0 for the ride.
-				pp.x = 0;
-				PlayerMgr.CurrentPlayerinfo.transform.localPosition = pp;
+				localPosition.x = 0;
+				PlayerMgr.CurrentPlayerinfo.transform.localPosition = localPosition;
 				PlayerMgr.mcellmgr.ClearNormalRoads();
 
 			}else 
