@@ -40,10 +40,10 @@ public class RoadAnimTrg : MonoBehaviour {
     /// </summary>
     IEnumerator IncreaseShadow(float m_time)
 	{
-		Material mr = Shadow.gameObject.GetComponent<MeshRenderer>().material;
+		Material shadowMaterial = Shadow.gameObject.GetComponent<MeshRenderer>().material;
 		
-		Color temp = mr.color;
-		temp.a = 0;
+		Color shadowColor = shadowMaterial.color;
+		shadowColor.a = 0;
 		Shadow.gameObject.SetActive(true);
 		
 		float l_time = 0f ;
@@ -53,12 +53,12 @@ public class RoadAnimTrg : MonoBehaviour {
 			yield return 1f / Time.timeScale;
 			l_time += Time.deltaTime;
 			// The factor 2 makes the alpha reach 0.75 at m_time / 2, when the loop ends.
-			temp.a = (l_time / m_time) * 0.75f * 2f ;
-			mr.color = temp;
+			shadowColor.a = (l_time / m_time) * 0.75f * 2f ;
+			shadowMaterial.color = shadowColor;
 		}
 		// Pins the final alpha because the last step can overshoot or stop short.
-		temp.a = 0.75f;
-		mr.color = temp;
+		shadowColor.a = 0.75f;
+		shadowMaterial.color = shadowColor;
 	}
 	void OnTriggerEnter(Collider other) {
 		if(other.gameObject.layer == Playerlayer)
