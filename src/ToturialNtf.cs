@@ -20,9 +20,9 @@ public class ToturialNtf : MonoBehaviour
 	public bool hideNtf = false;
 	bool Animend = false;
 
-	Vector3 tempStart;
-	Vector3 tempEnd;
-	bool TempStartPos = false;
+	Vector3 savedFrom;
+	Vector3 savedTo;
+	bool tweenEndsSaved = false;
 
 	void Start()
 	{
@@ -100,16 +100,16 @@ public class ToturialNtf : MonoBehaviour
 		ToturalNotifyTw.gameObject.SetActive(true);
 		// Caches the tween's from and to on first use and restores them on later calls, so later
 		// changes to them do not change where the notice animates.
-		if (!TempStartPos)
+		if (!tweenEndsSaved)
 		{
-			tempStart = ToturalNotifyTw.from;
-			tempEnd = ToturalNotifyTw.to;
-			TempStartPos = true;
+			savedFrom = ToturalNotifyTw.from;
+			savedTo = ToturalNotifyTw.to;
+			tweenEndsSaved = true;
 		}
 		else
 		{
-			ToturalNotifyTw.from = tempStart;
-			ToturalNotifyTw.to = tempEnd;
+			ToturalNotifyTw.from = savedFrom;
+			ToturalNotifyTw.to = savedTo;
 		}
 		if (mIsTitleDevice)
 		{
