@@ -2229,26 +2229,26 @@ public class CellManager : MonoBehaviour
         SceneType oldSceneType = currentSceneType;//初始值是0
         if (currentSceneType == SceneType.FOREST)//初始值是0
         {
-            int m=0;
+            int nextScene=0;
             // lastSceneType starts at -1, so on the first switch the loop accepts any of 0..2.
             // After that, the same target scene is never chosen twice in a row.
             int len = UnityEngine.Random.Range(0, 3)+lastSceneType;
             do
             {
-                m = (UnityEngine.Random.Range(0, 11)+ len)%3;
-            } while (m == lastSceneType);
+                nextScene = (UnityEngine.Random.Range(0, 11)+ len)%3;
+            } while (nextScene == lastSceneType);
             // While either dragon is active, lava (0) is replaced by sky or castle. Range(1,3)
             // gives 1 or 2. This happens after the repeat check, so the replacement can equal the
             // previous target.
             if (ChestMgr.Instance.mGreenDragon.enabled || ChestMgr.Instance.mBlackDragon.enabled)
             {
-                if (m == 0)
+                if (nextScene == 0)
                 {
-                    m = UnityEngine.Random.Range(1, 3);
+                    nextScene = UnityEngine.Random.Range(1, 3);
                 }
             }
-            lastSceneType = m;
-            switch (m)
+            lastSceneType = nextScene;
+            switch (nextScene)
             {
                 case 0:
                     currentSceneType = SceneType.LAVA;
