@@ -1999,8 +1999,8 @@ public class CellManager : MonoBehaviour
                 cell = Lava_534;
                 break;
             case 3:
-                int temp = UnityEngine.Random.Range(0, 2);
-                if (temp == 1)
+                int side = UnityEngine.Random.Range(0, 2);
+                if (side == 1)
                 {
                     cell = Lava_Long_OneSide_L;
                 }
