@@ -90,11 +90,11 @@ public class CellManager : MonoBehaviour
         QuestDataMgr.Instance.StartWolfTimeCalc();
         QuestDataMgr.Instance.StartWolfCoinCalc();
 
-        tempPostion = playerMgr.transform.position;
-        tempPlayerRotation = playerMgr.CurrentPlayerinfo.transform.localRotation;
-        tempRotation = playerMgr.transform.rotation;
-        tempSenceType = currentSceneType;
-        tempSenceDuration = fCurrentSceneDuration;
+        savedPosition = playerMgr.transform.position;
+        savedPlayerRotation = playerMgr.CurrentPlayerinfo.transform.localRotation;
+        savedRotation = playerMgr.transform.rotation;
+        savedSceneType = currentSceneType;
+        savedSceneDuration = fCurrentSceneDuration;
          
             // The type is set before the duration is drawn, so the coin range of 20-30 s is used.
             // The saved forest duration is restored on exit.
@@ -104,7 +104,7 @@ public class CellManager : MonoBehaviour
         
         // The main scene dictionary is saved and the coin pool becomes current, so getCell looks
         // in the coin tiles first.
-        tempSceneDictionary = currentSceneDictionary;
+        savedSceneDictionary = currentSceneDictionary;
         currentSceneDictionary = dictionaryFrestCoin;
 
         // The coin road starts from scratch at TileCoinstartPosMarker. It has its own waypoint
@@ -169,8 +169,8 @@ public class CellManager : MonoBehaviour
         // This always returns to forest, whatever scene was saved on entry. Only the duration and
         // dictionary are restored.
         currentSceneType = SceneType.FOREST;
-        fCurrentSceneDuration = tempSenceDuration;
-        currentSceneDictionary = tempSceneDictionary; 
+        fCurrentSceneDuration = savedSceneDuration;
+        currentSceneDictionary = savedSceneDictionary; 
     }
 
     public void ClearNormalRoads()
@@ -2717,12 +2717,12 @@ public class CellManager : MonoBehaviour
     CellData m_InventorycellHead = null;
     #endregion
 
-    Vector3 tempPostion = Vector3.zero;
-    Quaternion tempRotation;
-    Quaternion tempPlayerRotation;
-    SceneType tempSenceType;
-    float tempSenceDuration;
-    Dictionary<string, Queue> tempSceneDictionary;
+    Vector3 savedPosition = Vector3.zero;
+    Quaternion savedRotation;
+    Quaternion savedPlayerRotation;
+    SceneType savedSceneType;
+    float savedSceneDuration;
+    Dictionary<string, Queue> savedSceneDictionary;
 
 
     #endregion
