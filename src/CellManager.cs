@@ -1368,16 +1368,16 @@ public class CellManager : MonoBehaviour
             }
             Queue queue = new Queue();
 
-            GameObject tempGameObj = null;
+            GameObject clone = null;
             for (int i = 0; i < count; i++)
             {
-                tempGameObj = (GameObject)Instantiate(gameObj, Vector3.zero, Quaternion.identity);
-                tempGameObj.transform.parent = this.transform;
+                clone = (GameObject)Instantiate(gameObj, Vector3.zero, Quaternion.identity);
+                clone.transform.parent = this.transform;
 
-                tempGameObj.SetActive(false);
-                queue.Enqueue(tempGameObj);
+                clone.SetActive(false);
+                queue.Enqueue(clone);
             }
-            targetDictionary.Add(tempGameObj.name, queue);
+            targetDictionary.Add(clone.name, queue);
         }
     }
 
