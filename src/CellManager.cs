@@ -250,8 +250,7 @@ public class CellManager : MonoBehaviour
     {
         if (m_InventoryqueueWaypoints.Count > 0)
         {
-            Transform wp = m_InventoryqueueWaypoints.Dequeue();
-            return wp;
+            return m_InventoryqueueWaypoints.Dequeue();
         }
         return null;
     }
@@ -319,8 +318,7 @@ public class CellManager : MonoBehaviour
         // Main-route waypoints are used only while no branch is chosen.
         if (m_queueWaypoints.Count > 0 && PlayerchoseType == ChildRoadType.NONE)
         { 
-            Transform wp0 = m_queueWaypoints.Dequeue();           
-            return wp0;
+            return m_queueWaypoints.Dequeue();
         }
 
         if (PlayerchoseType != ChildRoadType.NONE)
