@@ -6,7 +6,7 @@ using UnityEngine;
 public class FireUVAnim : MonoBehaviour
 {
     public Texture2D[] mtexture;
-    int ID;
+    int pictureCount;
 	// Use this for initialization
 	void Start ()
     {
@@ -29,8 +29,8 @@ public class FireUVAnim : MonoBehaviour
     }
     void changePicture()
     {
-        // ID keeps counting across enables, so the cycle continues where it stopped.
-        int ID1 = ID++ % 4;
+        // pictureCount keeps counting across enables, so the cycle continues where it stopped.
+        int ID1 = pictureCount++ % 4;
         transform.renderer.material.mainTexture = mtexture[ID1];
 
     }
