@@ -30,8 +30,7 @@ public class FireUVAnim : MonoBehaviour
     void changePicture()
     {
         // pictureCount keeps counting across enables, so the cycle continues where it stopped.
-        int ID1 = pictureCount++ % 4;
-        transform.renderer.material.mainTexture = mtexture[ID1];
+        transform.renderer.material.mainTexture = mtexture[pictureCount++ % 4];
 
     }
 	// Update is called once per frame
