@@ -15,9 +15,9 @@ public class UVanimation : MonoBehaviour {
 	void Update() {		
 		// Frame index over a countX by countY sheet. With countX and countY 4, frame 5 gives
 		// offset 1.25 and -0.25, which is row 1.
-		float currTime=Mathf.Floor(Time.time*scrollSpeed);
- 		offsetX=currTime/countX;
-		offsetY=-(currTime-currTime%countX)/countY/countX;
+		float frame=Mathf.Floor(Time.time*scrollSpeed);
+ 		offsetX=frame/countX;
+		offsetY=-(frame-frame%countX)/countY/countX;
 	    renderer.material.SetTextureOffset("_MainTex", new Vector2(offsetX,offsetY));
 	}
 }
