@@ -97,14 +97,14 @@ public class CombineTwoLava : MonoBehaviour {
 		 Road1.transform.localPosition = Vector3.zero;
 		 Road1.transform.localEulerAngles = Vector3.zero;
 		 
-		 Combine3Roads(ref Road1,ref Road2);
+		 CombineTwoRoads(ref Road1,ref Road2);
   }
   
-  void Combine3Roads(ref GameObject obj , ref GameObject obj2)
+  void CombineTwoRoads(ref GameObject first , ref GameObject second)
   { 
-    TileMarker tm1 =  obj.GetComponent<TileMarker>();
+    TileMarker tm1 =  first.GetComponent<TileMarker>();
 	
-	TileMarker tm2 = obj2.GetComponent<TileMarker>();
+	TileMarker tm2 = second.GetComponent<TileMarker>();
 	 
 	int Counter = tm1.waypoints.Length + tm2.waypoints.Length;
 	
