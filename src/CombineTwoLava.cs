@@ -106,9 +106,7 @@ public class CombineTwoLava : MonoBehaviour {
 	
 	TileMarker tm2 = second.GetComponent<TileMarker>();
 	 
-	int Counter = tm1.waypoints.Length + tm2.waypoints.Length;
-	
-	tm.waypoints = new Transform[Counter];
+	tm.waypoints = new Transform[tm1.waypoints.Length + tm2.waypoints.Length];
 	  
     // Turns the second piece so its start marker faces the same way as the first piece's end, then
     // moves it so the two markers meet; rotation must happen before the offset is measured.
