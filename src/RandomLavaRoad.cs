@@ -168,7 +168,7 @@ public class RandomLavaRoad : MonoBehaviour {
 		case RoadType.RIGHT:
 			ActiveBrokenPiece();
 			ActiveLavaPiece(RoadType.RIGHT,false);
-			BrokenPiece.localPosition=BrokenPiece.localPosition=new Vector3(LavaPieceRight.localPosition.x,BrokenPiece.localPosition.y,BrokenPiece.localPosition.z);
+			BrokenPiece.localPosition=new Vector3(LavaPieceRight.localPosition.x,BrokenPiece.localPosition.y,BrokenPiece.localPosition.z);
 			RightObs.gameObject.SetActive(true);
 			if(StartTurnLimmit){
 			StartTurnLimmit.limmitType=TURNLIMMIT.RIGHT;
