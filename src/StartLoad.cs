@@ -21,14 +21,14 @@ public class StartLoad : MonoBehaviour {
 	public void Loadintriduce()
 	{
     	
-		GameObject obj = Instantiate(Resources.Load("Prefabs/LoadMgr")) as GameObject;
+		GameObject loadMgrObject = Instantiate(Resources.Load("Prefabs/LoadMgr")) as GameObject;
 		try{
-		obj.SetActive(true);
+		loadMgrObject.SetActive(true);
 		}catch(UnityException e)
 		{			     
 			Debug.LogException(e);
 		}
-		Lmgr = obj.GetComponent<LoadMgrTest>();
+		Lmgr = loadMgrObject.GetComponent<LoadMgrTest>();
 		if(Lmgr != null)
 		{
 			Lmgr.ForestCoinStart = CoinsStart;
