@@ -64,38 +64,38 @@ public class SoundEffects : MonoBehaviour {
 	/// </summary>
 	public static void playSound(string soundName, bool isOverlapped = false, bool needStop = false, bool loop = false)
 	{
-		AudioSource asTemp = null;
+		AudioSource source = null;
 		if(isOverlapped)
-			asTemp = asSound2;
+			source = asSound2;
 		else
-			asTemp = asSound1;
+			source = asSound1;
 		if (soundName == "sfx_coin_pickup") {
-			asTemp = asSoundCoins;
+			source = asSoundCoins;
 			// This fixed level replaces the sound volume setting for coins.
-			asTemp.volume = 0.7f;
+			source.volume = 0.7f;
 			// Quick pickups raise the pitch by 0.1 each up to about 3.5, then by 0.01, then it
 			// wraps to 1. A gap of 0.4 s or more also resets it to 1.
 			if (Time.time - LasttimeGetCoin < 0.4f) {
-				if (asTemp.pitch < 3.5f)
-					asTemp.pitch += 0.1f;
-				else if (asTemp.pitch < 3.55f)
-					asTemp.pitch += 0.01f;
+				if (source.pitch < 3.5f)
+					source.pitch += 0.1f;
+				else if (source.pitch < 3.55f)
+					source.pitch += 0.01f;
 				else
-					asTemp.pitch = 1.0f;
+					source.pitch = 1.0f;
 			} else {
-				asTemp.pitch = 1.0f;
+				source.pitch = 1.0f;
 			}
 			LasttimeGetCoin = Time.time;
 		} else {
-			asTemp.pitch = 1.0f;
+			source.pitch = 1.0f;
 		}
-		asTemp.loop = loop;
+		source.loop = loop;
 		if(needStop) {
-			asTemp.clip = dictionarySounds[soundName];
-			asTemp.Play();
+			source.clip = dictionarySounds[soundName];
+			source.Play();
 		}
 		else
-			asTemp.PlayOneShot(dictionarySounds[soundName]);
+			source.PlayOneShot(dictionarySounds[soundName]);
 	}
 
 	public static void StopSound()
