@@ -1879,12 +1879,12 @@ public class CellManager : MonoBehaviour
                     // Range(0,20) gives 0..19. Modulo 3 gives 0 seven times, 1 seven times and 2
                     // six times. So the right turn comes up 7/20 of the time, the left turn 7/20
                     // and the T-branch 6/20.
-                    int t = UnityEngine.Random.Range(0, MaxQueueSize) % 3;
-                    if (t == 1)
+                    int turn = UnityEngine.Random.Range(0, MaxQueueSize) % 3;
+                    if (turn == 1)
                     {
                         cell = forestTileTurn_LFH;
                     }
-                    else if (t == 2)
+                    else if (turn == 2)
                     {
                         cell = forestTileTurn_TB;
                     }
