@@ -67,7 +67,6 @@ public class CellManager : MonoBehaviour
         {
             if (GameStates.state == GameStatesEnum.Game )
             {
-                float beforTime = Time.realtimeSinceStartup;
                 // The timer advances with scaled time only in the Game state and outside the
                 // tutorial. A switch waits while CannotChangeScene is set, and changeSceneType
                 // itself returns while the head is not a straight tile.
@@ -91,11 +90,11 @@ public class CellManager : MonoBehaviour
         QuestDataMgr.Instance.StartWolfTimeCalc();
         QuestDataMgr.Instance.StartWolfCoinCalc();
 
-        tempPostion = playerMgr.transform.position;
-        tempPlayerRotation = playerMgr.CurrentPlayerinfo.transform.localRotation;
-        tempRotation = playerMgr.transform.rotation;
-        tempSenceType = currentSceneType;
-        tempSenceDuration = fCurrentSceneDuration;
+        savedPosition = playerMgr.transform.position;
+        savedPlayerRotation = playerMgr.CurrentPlayerinfo.transform.localRotation;
+        savedRotation = playerMgr.transform.rotation;
+        savedSceneType = currentSceneType;
+        savedSceneDuration = fCurrentSceneDuration;
          
             // The type is set before the duration is drawn, so the coin range of 20-30 s is used.
             // The saved forest duration is restored on exit.
@@ -105,7 +104,7 @@ public class CellManager : MonoBehaviour
         
         // The main scene dictionary is saved and the coin pool becomes current, so getCell looks
         // in the coin tiles first.
-        tempSceneDictionary = currentSceneDictionary;
+        savedSceneDictionary = currentSceneDictionary;
         currentSceneDictionary = dictionaryFrestCoin;
 
         // The coin road starts from scratch at TileCoinstartPosMarker. It has its own waypoint
@@ -170,8 +169,8 @@ public class CellManager : MonoBehaviour
         // This always returns to forest, whatever scene was saved on entry. Only the duration and
         // dictionary are restored.
         currentSceneType = SceneType.FOREST;
-        fCurrentSceneDuration = tempSenceDuration;
-        currentSceneDictionary = tempSceneDictionary; 
+        fCurrentSceneDuration = savedSceneDuration;
+        currentSceneDictionary = savedSceneDictionary; 
     }
 
     public void ClearNormalRoads()
@@ -251,8 +250,7 @@ public class CellManager : MonoBehaviour
     {
         if (m_InventoryqueueWaypoints.Count > 0)
         {
-            Transform wp = m_InventoryqueueWaypoints.Dequeue();
-            return wp;
+            return m_InventoryqueueWaypoints.Dequeue();
         }
         return null;
     }
@@ -320,8 +318,7 @@ public class CellManager : MonoBehaviour
         // Main-route waypoints are used only while no branch is chosen.
         if (m_queueWaypoints.Count > 0 && PlayerchoseType == ChildRoadType.NONE)
         { 
-            Transform wp0 = m_queueWaypoints.Dequeue();           
-            return wp0;
+            return m_queueWaypoints.Dequeue();
         }
 
         if (PlayerchoseType != ChildRoadType.NONE)
@@ -1369,16 +1366,16 @@ public class CellManager : MonoBehaviour
             }
             Queue queue = new Queue();
 
-            GameObject tempGameObj = null;
+            GameObject clone = null;
             for (int i = 0; i < count; i++)
             {
-                tempGameObj = (GameObject)Instantiate(gameObj, Vector3.zero, Quaternion.identity);
-                tempGameObj.transform.parent = this.transform;
+                clone = (GameObject)Instantiate(gameObj, Vector3.zero, Quaternion.identity);
+                clone.transform.parent = this.transform;
 
-                tempGameObj.SetActive(false);
-                queue.Enqueue(tempGameObj);
+                clone.SetActive(false);
+                queue.Enqueue(clone);
             }
-            targetDictionary.Add(tempGameObj.name, queue);
+            targetDictionary.Add(clone.name, queue);
         }
     }
 
@@ -1635,7 +1632,7 @@ public class CellManager : MonoBehaviour
             return;
         }
 
-        Dictionary<string, Queue> cellDictionary = null; ;
+        Dictionary<string, Queue> cellDictionary = null;
         cellDictionary = dictionaryFrestCoin;
 
         GameObject targetGameObj = cellData.goCell;
@@ -1669,7 +1666,7 @@ public class CellManager : MonoBehaviour
 
     void recycleToturialCell(CellData cellData)
     {
-        Dictionary<string, Queue> cellDictionary = null; ;
+        Dictionary<string, Queue> cellDictionary = null;
         cellDictionary = dictionaryToturialRoad;
 
         GameObject targetGameObj = cellData.goCell;
@@ -1700,7 +1697,7 @@ public class CellManager : MonoBehaviour
 
     void recycleCell(CellData cellData, bool forceRecycle = false)
     {
-        Dictionary<string, Queue> cellDictionary = null; ;
+        Dictionary<string, Queue> cellDictionary = null;
         switch (cellData.sceneType)
         {
             case SceneType.FOREST:
@@ -1882,12 +1879,12 @@ public class CellManager : MonoBehaviour
                     // Range(0,20) gives 0..19. Modulo 3 gives 0 seven times, 1 seven times and 2
                     // six times. So the right turn comes up 7/20 of the time, the left turn 7/20
                     // and the T-branch 6/20.
-                    int t = UnityEngine.Random.Range(0, MaxQueueSize) % 3;
-                    if (t == 1)
+                    int turn = UnityEngine.Random.Range(0, MaxQueueSize) % 3;
+                    if (turn == 1)
                     {
                         cell = forestTileTurn_LFH;
                     }
-                    else if (t == 2)
+                    else if (turn == 2)
                     {
                         cell = forestTileTurn_TB;
                     }
@@ -2000,8 +1997,8 @@ public class CellManager : MonoBehaviour
                 cell = Lava_534;
                 break;
             case 3:
-                int temp = UnityEngine.Random.Range(0, 2);
-                if (temp == 1)
+                int side = UnityEngine.Random.Range(0, 2);
+                if (side == 1)
                 {
                     cell = Lava_Long_OneSide_L;
                 }
@@ -2230,26 +2227,26 @@ public class CellManager : MonoBehaviour
         SceneType oldSceneType = currentSceneType;//初始值是0
         if (currentSceneType == SceneType.FOREST)//初始值是0
         {
-            int m=0;
+            int nextScene=0;
             // lastSceneType starts at -1, so on the first switch the loop accepts any of 0..2.
             // After that, the same target scene is never chosen twice in a row.
             int len = UnityEngine.Random.Range(0, 3)+lastSceneType;
             do
             {
-                m = (UnityEngine.Random.Range(0, 11)+ len)%3;
-            } while (m == lastSceneType);
+                nextScene = (UnityEngine.Random.Range(0, 11)+ len)%3;
+            } while (nextScene == lastSceneType);
             // While either dragon is active, lava (0) is replaced by sky or castle. Range(1,3)
             // gives 1 or 2. This happens after the repeat check, so the replacement can equal the
             // previous target.
             if (ChestMgr.Instance.mGreenDragon.enabled || ChestMgr.Instance.mBlackDragon.enabled)
             {
-                if (m == 0)
+                if (nextScene == 0)
                 {
-                    m = UnityEngine.Random.Range(1, 3);
+                    nextScene = UnityEngine.Random.Range(1, 3);
                 }
             }
-            lastSceneType = m;
-            switch (m)
+            lastSceneType = nextScene;
+            switch (nextScene)
             {
                 case 0:
                     currentSceneType = SceneType.LAVA;
@@ -2718,12 +2715,12 @@ public class CellManager : MonoBehaviour
     CellData m_InventorycellHead = null;
     #endregion
 
-    Vector3 tempPostion = Vector3.zero;
-    Quaternion tempRotation;
-    Quaternion tempPlayerRotation;
-    SceneType tempSenceType;
-    float tempSenceDuration;
-    Dictionary<string, Queue> tempSceneDictionary;
+    Vector3 savedPosition = Vector3.zero;
+    Quaternion savedRotation;
+    Quaternion savedPlayerRotation;
+    SceneType savedSceneType;
+    float savedSceneDuration;
+    Dictionary<string, Queue> savedSceneDictionary;
 
 
     #endregion

@@ -21,7 +21,7 @@ public class FallInLava : MonoBehaviour
 		// Called before any other step so the lava is repositioned before the death plays out.
 		PlayerMgr.resetLavaPos();
 		PlayerMgr.currentDamage = DAMAGETYPE.FALLINLAVA;
-		float tempspeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
+		float savedSpeed = PlayerMgr.CurrentPlayerinfo.Pr.speed;
 		PlayerMgr.CurrentPlayerinfo.Pr.speed = 0f;
 		PlayerMgr.CurrentPlayerinfo.Pr.ForceSpeed0 = true;
 		PlayerMgr.DamageLock = true;
@@ -29,7 +29,7 @@ public class FallInLava : MonoBehaviour
 		PlayerMgr.CurrentPlayerinfo.anim.Play(FallInLavaAnimName);
 		// The pre-death speed is passed in so the coroutine can restore it after the revive state
 		// is set.
-		StartCoroutine("FallInLavaAnim", tempspeed);
+		StartCoroutine("FallInLavaAnim", savedSpeed);
 	}
 	IEnumerator FallInLavaAnim(float Speed)
 	{	
@@ -39,13 +39,13 @@ public class FallInLava : MonoBehaviour
 		mFire.gameObject.SetActive(true);
 		yield return StartCoroutine("OnWarnning");
 		mFire.gameObject.SetActive(false);
-		GameObject obj = (GameObject)Instantiate(BrokenEffect.gameObject);
-		obj.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
-		obj.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
+		GameObject brokenCopy = (GameObject)Instantiate(BrokenEffect.gameObject);
+		brokenCopy.transform.parent = PlayerMgr.CurrentPlayerinfo.transform;
+		brokenCopy.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
 		// The effect is reparented to the runner's parent so it stays when the runner object is
 		// deactivated.
-		obj.transform.parent = PlayerMgr.CurrentPlayerinfo.transform.parent;
-		obj.SetActive(true);
+		brokenCopy.transform.parent = PlayerMgr.CurrentPlayerinfo.transform.parent;
+		brokenCopy.SetActive(true);
 		PlayerMgr.CurrentPlayerinfo.transform.gameObject.SetActive(false);
 		Game.getInstance().changeGameState(GameStatesEnum.Game_Revive);
 		PlayerMgr.currentDamage = DAMAGETYPE.NONE;

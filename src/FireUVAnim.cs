@@ -6,7 +6,7 @@ using UnityEngine;
 public class FireUVAnim : MonoBehaviour
 {
     public Texture2D[] mtexture;
-    int ID;
+    int pictureCount;
 	// Use this for initialization
 	void Start ()
     {
@@ -29,9 +29,8 @@ public class FireUVAnim : MonoBehaviour
     }
     void changePicture()
     {
-        // ID keeps counting across enables, so the cycle continues where it stopped.
-        int ID1 = ID++ % 4;
-        transform.renderer.material.mainTexture = mtexture[ID1];
+        // pictureCount keeps counting across enables, so the cycle continues where it stopped.
+        transform.renderer.material.mainTexture = mtexture[pictureCount++ % 4];
 
     }
 	// Update is called once per frame

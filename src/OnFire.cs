@@ -62,22 +62,22 @@ public class OnFire : MonoBehaviour
 		mFire.parent = PlayerMger.CurrentPlayerinfo.transform;
 		mFire.localPosition = Vector3.zero + Vector3.up * 0.32f;
 		mFire.gameObject.SetActive(true);
-		float tempspeed = PlayerMger.CurrentPlayerinfo.Pr.speed;
+		float savedSpeed = PlayerMger.CurrentPlayerinfo.Pr.speed;
 		PlayerMger.CurrentPlayerinfo.Pr.speed = 0f;
 
 		yield return StartCoroutine("OnWarnning");
 		mFire.gameObject.SetActive(false);
-		GameObject obj = (GameObject)Instantiate(BrokenEffect.gameObject);
-		obj.transform.parent = PlayerMger.CurrentPlayerinfo.transform;
-		obj.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
+		GameObject brokenCopy = (GameObject)Instantiate(BrokenEffect.gameObject);
+		brokenCopy.transform.parent = PlayerMger.CurrentPlayerinfo.transform;
+		brokenCopy.transform.localPosition = Vector3.zero + Vector3.up * 0.2f;
 		// Detached from the runner so the break effect survives the runner being deactivated next.
-		obj.transform.parent = PlayerMger.CurrentPlayerinfo.transform.parent;
-		obj.SetActive(true);
+		brokenCopy.transform.parent = PlayerMger.CurrentPlayerinfo.transform.parent;
+		brokenCopy.SetActive(true);
 		PlayerMger.CurrentPlayerinfo.transform.gameObject.SetActive(false);
 		PlayerMger.DamageLock = false;
 		Game.getInstance().changeGameState(GameStatesEnum.Game_Revive);
 		PlayerMger.currentDamage = DAMAGETYPE.NONE;
-		PlayerMger.CurrentPlayerinfo.Pr.speed = tempspeed;
+		PlayerMger.CurrentPlayerinfo.Pr.speed = savedSpeed;
 		this.enabled = false;
 	}
 }

@@ -249,12 +249,12 @@ public class PlayerManager : MonoBehaviour
 		StoredCharacter.Clear();
 		if (Players.Length > 0)
 		{
-			float y = DeathTrig.localScale.y;
+			float deathTriggerHeight = DeathTrig.localScale.y;
 			for (int i = 0; i < Players.Length; i++)
 			{
 				// The check runs before an add, so up to six characters can be registered before
 				// the loop stops.
-				if (Character.Count > 5)
+				if (Character.Count > MaxPlayerNum)
 				{
 					UnityEngine.Debug.LogError("too many Players");
 					break;
@@ -262,28 +262,28 @@ public class PlayerManager : MonoBehaviour
 				info = Players[i].gameObject.GetComponent<PlayerInfo>();
 				// Each character prefab is cloned once and kept inactive; EnablePlayer later
 				// activates and reparents the clone stored in Character.
-				GameObject gameObject = UnityEngine.Object.Instantiate(Players[i].gameObject) as GameObject;
+				GameObject clone = UnityEngine.Object.Instantiate(Players[i].gameObject) as GameObject;
 				// tempinfo is a shared static struct reused for every character; each iteration
 				// overwrites all of its fields before it is added.
 				tempinfo.ID = (Characters)info.Id;
-				tempinfo.Name = gameObject.transform.name;
-				tempinfo.transform = gameObject.transform;
+				tempinfo.Name = clone.transform.name;
+				tempinfo.transform = clone.transform;
 				tempinfo.Pr = Playerctrl;
-				tempinfo.Pr.anim = gameObject.GetComponent<Animation>();
-				tempinfo.anim = gameObject.GetComponent<Animation>();
+				tempinfo.Pr.anim = clone.GetComponent<Animation>();
+				tempinfo.anim = clone.GetComponent<Animation>();
 				tempinfo.Pr.runAnim = runAnimName;
 				tempinfo.Pr.lookAnim = lookRunAnimName;
 				tempinfo.PU = base.gameObject.GetComponent<PowerUpMgr>();
 				tempinfo.Pr.pickupmgr = tempinfo.PU;
 				tempinfo.Pr.cellManager = mcellmgr;
-				tempinfo.Thpctr = gameObject.GetComponent<ThirdPersonController>();
-				tempinfo.ThpCam = gameObject.GetComponent<ThirdPersonCamera>();
-				tempinfo.HSPlayer = gameObject.GetComponent<HideAndSHowPlayer>();
+				tempinfo.Thpctr = clone.GetComponent<ThirdPersonController>();
+				tempinfo.ThpCam = clone.GetComponent<ThirdPersonCamera>();
+				tempinfo.HSPlayer = clone.GetComponent<HideAndSHowPlayer>();
 				tempinfo.Pr.DeathTrigger = DeathTrig;
 				// The DeathTrig height captured before any per-character scaling, so later
 				// switches can restore it.
-				tempinfo.Pr.tempDeathTriggerHeight = y;
-				gameObject.SetActive(false);
+				tempinfo.Pr.tempDeathTriggerHeight = deathTriggerHeight;
+				clone.SetActive(false);
 				// An id listed twice keeps its first clone.
 				if (!Character.ContainsKey((Characters)info.Id))
 				{
@@ -634,10 +634,9 @@ public class PlayerManager : MonoBehaviour
 			break;
 		case PlayerPos.MID:
 		{
-			TURNLIMMIT turnLimit = CurrentTurnLimmit;
 			// With a turn limit that matches this move, the hop is only allowed while already
 			// jumping and while ForbidLimiteChoose is off.
-			if (turnLimit == TURNLIMMIT.LEFT)
+			if (CurrentTurnLimmit == TURNLIMMIT.LEFT)
 			{
 				if (ForbidLimiteChoose)
 				{
@@ -666,8 +665,7 @@ public class PlayerManager : MonoBehaviour
 		}
 		case PlayerPos.RIGHT:
 		{
-			TURNLIMMIT turnLimit = CurrentTurnLimmit;
-			if (turnLimit == TURNLIMMIT.MIDLE)
+			if (CurrentTurnLimmit == TURNLIMMIT.MIDLE)
 			{
 				if (ForbidLimiteChoose)
 				{
@@ -708,8 +706,7 @@ public class PlayerManager : MonoBehaviour
 		{
 		case PlayerPos.LEFT:
 		{
-			TURNLIMMIT turnLimit = CurrentTurnLimmit;
-			if (turnLimit == TURNLIMMIT.MIDLE)
+			if (CurrentTurnLimmit == TURNLIMMIT.MIDLE)
 			{
 				if (ForbidLimiteChoose)
 				{
@@ -735,8 +732,7 @@ public class PlayerManager : MonoBehaviour
 		}
 		case PlayerPos.MID:
 		{
-			TURNLIMMIT turnLimit = CurrentTurnLimmit;
-			if (turnLimit == TURNLIMMIT.RIGHT)
+			if (CurrentTurnLimmit == TURNLIMMIT.RIGHT)
 			{
 				if (ForbidLimiteChoose)
 				{
@@ -774,31 +770,31 @@ public class PlayerManager : MonoBehaviour
 		// Tilt steering runs only on normal roads, when tilting is allowed and play has started.
 		if (!mcellmgr.LavaSenceEnabled && !mcellmgr.StopTilting && TouchScreen.startCtr && GameStates.state == GameStatesEnum.Game)
 		{
-			float num2 = Input.acceleration.x;
+			float tilt = Input.acceleration.x;
 			// Tilt is clamped to ±0.3 with a ±0.1 dead zone. For example, 0.05 becomes 0 and 0.5
 			// becomes 0.3.
-			if (num2 > 0.3f)
+			if (tilt > 0.3f)
 			{
-				num2 = 0.3f;
+				tilt = 0.3f;
 			}
-			else if (num2 < -0.3f)
+			else if (tilt < -0.3f)
 			{
-				num2 = -0.3f;
+				tilt = -0.3f;
 			}
-			else if (Mathf.Abs(num2) < 0.1f)
+			else if (Mathf.Abs(tilt) < 0.1f)
 			{
-				num2 = 0f;
+				tilt = 0f;
 			}
 			float smooth = 0.95f;
-			Vector3 to = CurrentPlayerinfo.transform.InverseTransformDirection(CurrentPlayerinfo.transform.right) * num2;
+			Vector3 to = CurrentPlayerinfo.transform.InverseTransformDirection(CurrentPlayerinfo.transform.right) * tilt;
 			Vector3 localPosition = CurrentPlayerinfo.transform.localPosition;
 			to.y = localPosition.y;
 			float duration = 0.1f;
-			float num3 = 0f;
-			// num3 starts at 0 each frame, so the lerp factor is fixedDeltaTime / 0.1 * 0.95; with
+			float progress = 0f;
+			// progress starts at 0 each frame, so the lerp factor is fixedDeltaTime / 0.1 * 0.95; with
 			// a 0.02 fixed step that gives about 0.19 per frame.
-			num3 += Time.fixedDeltaTime / duration;
-			CurrentPlayerinfo.transform.localPosition = Vector3.Lerp(localPosition, to, num3 * smooth);
+			progress += Time.fixedDeltaTime / duration;
+			CurrentPlayerinfo.transform.localPosition = Vector3.Lerp(localPosition, to, progress * smooth);
 		}
 	}
 
@@ -814,30 +810,30 @@ public class PlayerManager : MonoBehaviour
 		}
 		// Lane width in units: 3 lanes' worth on lava, 2 on forest coin stages, and 0 elsewhere,
 		// which makes a hop finish at once.
-		float num = 0f;
+		float hopUnits = 0f;
 		if (mcellmgr.LavaSenceEnabled)
 		{
-			num = 3f;
+			hopUnits = 3f;
 		}
 		else if (mcellmgr.EnabledForesetCoinsSence)
 		{
-			num = 2f;
+			hopUnits = 2f;
 		}
 		if (lerpLeft)
 		{
 			LavaJumpSpeed = CurrentPlayerinfo.Pr.speed;
-			Vector3 vector = CurrentPlayerinfo.transform.right;
+			Vector3 right = CurrentPlayerinfo.transform.right;
 			// The frame's step, capped by the distance still left to the lane edge. For example,
-			// with num 3, unit 2 and passeddis 4 the step is at most |6 - 4| = 2, and the frame
+			// with hopUnits 3, unit 2 and passeddis 4 the step is at most |6 - 4| = 2, and the frame
 			// that reaches 6 is followed by the snap.
-			float num2 = Mathf.Clamp(LavaJumpSpeed * Time.deltaTime, 0f, Mathf.Abs(num * unit - passeddis));
-			Vector3 translation = -vector * num2;
-			// Moves the player until passeddis reaches num * unit lanes wide, then snaps local x
+			float step = Mathf.Clamp(LavaJumpSpeed * Time.deltaTime, 0f, Mathf.Abs(hopUnits * unit - passeddis));
+			Vector3 translation = -right * step;
+			// Moves the player until passeddis reaches hopUnits * unit lanes wide, then snaps local x
 			// to the target lane and restores the saved jump height and gravity.
-			if (passeddis < num * unit)
+			if (passeddis < hopUnits * unit)
 			{
 				CurrentPlayerinfo.transform.Translate(translation, Space.World);
-				passeddis += Mathf.Abs(num2);
+				passeddis += Mathf.Abs(step);
 				return;
 			}
 			Vector3 localPosition = CurrentPlayerinfo.transform.localPosition;
@@ -848,7 +844,7 @@ public class PlayerManager : MonoBehaviour
 			}
 			else if (PlayerLavaPos == PlayerPos.LEFT)
 			{
-				localPosition.x = (0f - num) * unit;
+				localPosition.x = (0f - hopUnits) * unit;
 				CurrentPlayerinfo.transform.localPosition = localPosition;
 			}
 			lerpLeft = false;
@@ -860,25 +856,25 @@ public class PlayerManager : MonoBehaviour
 		if (lerpRight)
 		{
 			LavaJumpSpeed = CurrentPlayerinfo.Pr.speed;
-			Vector3 vector2 = CurrentPlayerinfo.transform.right;
-			float num3 = Mathf.Clamp(LavaJumpSpeed * Time.deltaTime, 0f, Mathf.Abs(num * unit - passeddis));
-			Vector3 translation2 = vector2 * num3;
-			if (passeddis < num * unit)
+			Vector3 right = CurrentPlayerinfo.transform.right;
+			float step = Mathf.Clamp(LavaJumpSpeed * Time.deltaTime, 0f, Mathf.Abs(hopUnits * unit - passeddis));
+			Vector3 translation = right * step;
+			if (passeddis < hopUnits * unit)
 			{
-				CurrentPlayerinfo.transform.Translate(translation2, Space.World);
-				passeddis += Mathf.Abs(num3);
+				CurrentPlayerinfo.transform.Translate(translation, Space.World);
+				passeddis += Mathf.Abs(step);
 				return;
 			}
-			Vector3 localPosition2 = CurrentPlayerinfo.transform.localPosition;
+			Vector3 localPosition = CurrentPlayerinfo.transform.localPosition;
 			if (PlayerLavaPos == PlayerPos.MID)
 			{
-				localPosition2.x = 0f;
-				CurrentPlayerinfo.transform.localPosition = localPosition2;
+				localPosition.x = 0f;
+				CurrentPlayerinfo.transform.localPosition = localPosition;
 			}
 			else if (PlayerLavaPos == PlayerPos.RIGHT)
 			{
-				localPosition2.x = num * unit;
-				CurrentPlayerinfo.transform.localPosition = localPosition2;
+				localPosition.x = hopUnits * unit;
+				CurrentPlayerinfo.transform.localPosition = localPosition;
 			}
 			lerpRight = false;
 			passeddis = 0f;
@@ -919,16 +915,16 @@ public class PlayerManager : MonoBehaviour
 		{
 			return true;
 		}
-		Transform transform = mcellmgr.GetNextWaypoint();
-		while (transform != null)
+		Transform waypoint = mcellmgr.GetNextWaypoint();
+		while (waypoint != null)
 		{
-			if (transform.GetInstanceID() == rebonPt.GetInstanceID() && transform.name == rebonPt.name)
+			if (waypoint.GetInstanceID() == rebonPt.GetInstanceID() && waypoint.name == rebonPt.name)
 			{
-				currentWayPoint = transform;
+				currentWayPoint = waypoint;
 				CurrentPlayerinfo.Pr.getNextWayPoint();
 				return true;
 			}
-			transform = mcellmgr.GetNextWaypoint();
+			waypoint = mcellmgr.GetNextWaypoint();
 		}
 		return false;
 	}

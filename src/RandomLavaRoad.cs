@@ -168,7 +168,7 @@ public class RandomLavaRoad : MonoBehaviour {
 		case RoadType.RIGHT:
 			ActiveBrokenPiece();
 			ActiveLavaPiece(RoadType.RIGHT,false);
-			BrokenPiece.localPosition=BrokenPiece.localPosition=new Vector3(LavaPieceRight.localPosition.x,BrokenPiece.localPosition.y,BrokenPiece.localPosition.z);
+			BrokenPiece.localPosition=new Vector3(LavaPieceRight.localPosition.x,BrokenPiece.localPosition.y,BrokenPiece.localPosition.z);
 			RightObs.gameObject.SetActive(true);
 			if(StartTurnLimmit){
 			StartTurnLimmit.limmitType=TURNLIMMIT.RIGHT;
@@ -195,11 +195,11 @@ public class RandomLavaRoad : MonoBehaviour {
 	{
 		if(Road.Length>0&&length>0){
 			int index=Random.Range(0,Road.Length);
-			Transform temp;
-			temp=(Instantiate(Road[index].gameObject,startPostion,Quaternion.identity)as GameObject).transform;
+			Transform piece;
+			piece=(Instantiate(Road[index].gameObject,startPostion,Quaternion.identity)as GameObject).transform;
 			// Kept in the list so the next enable can destroy it.
-			Roadlist.Add(temp);
-			temp.parent=transform;
+			Roadlist.Add(piece);
+			piece.parent=transform;
 			Vector3 Delta=new Vector3(0,0,deltaLen);
 			RandonLavaRoad(length-1,Delta+startPostion,dir);
 		}
