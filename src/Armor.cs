@@ -42,8 +42,6 @@ public class Armor : MonoBehaviour
 						GodArmor = false;
 						PlayerMgr.P_GodAmdArmor = false;
 		}
-		if (Time.timeScale != 0) {
-		}
 		StartCoroutine ("ShowArMor", Duration);
 	}
 

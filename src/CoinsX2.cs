@@ -15,9 +15,6 @@ public class CoinsX2 : MonoBehaviour {
 
 	void OnEnable()
 	{
-		if (Time.timeScale != 0) {
-			
-		}
 		StartCoroutine ("EnableCoinsX2",CoinsX2Duration);
 	}
 	public void DisableCoinX2()

@@ -12,9 +12,6 @@ public class ScoreX2 : MonoBehaviour {
 	public PlayerManager PlayerMgr;
 	void OnEnable()
 	{
-		if (Time.timeScale != 0) {
-			
-		}
 		StartCoroutine ("EnableScoreX2",ScoreX2Duration);
 	}
 	public void DisableScoreX2()

@@ -26,9 +26,6 @@ public class magnet : MonoBehaviour
 
     void OnEnable()
     {
-        if (Time.timeScale != 0)
-        {
-        }
         StartCoroutine("EnableMagnet", Magneturation);
     }
     public void DisableMagnet()
