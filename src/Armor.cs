@@ -53,7 +53,7 @@ public class Armor : MonoBehaviour
 	{
 		StopAllCoroutines ();
 		DetachArmor();
-		DeathTrigger.gameObject.layer = (int)DeathLayer;
+		DeathTrigger.gameObject.layer = DeathLayer;
 		enabled = false;
 	}
 	
@@ -61,11 +61,11 @@ public class Armor : MonoBehaviour
 	{
 
 		float time = 0;
-		DeathTrigger.gameObject.layer = (int)ArmorLayer;
+		DeathTrigger.gameObject.layer = ArmorLayer;
 		AttachArmor ();
 		// Ends on timeout, when the trigger leaves the armor layer (unless god armor), in the
 		// forest-coins scene, or on death.
-		while (time < Duration && ((DeathTrigger.gameObject.layer == (int)ArmorLayer ||GodArmor)&& !PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE)) {
+		while (time < Duration && ((DeathTrigger.gameObject.layer == ArmorLayer ||GodArmor)&& !PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE)) {
 			// Time only accumulates in the Game state, so pauses and menus do not use up the
 			// shield.
 			if (GameStates.state == GameStatesEnum.Game) {
@@ -77,7 +77,7 @@ public class Armor : MonoBehaviour
 			}
 		}
 		DetachArmor ();
-		DeathTrigger.gameObject.layer = (int)DeathLayer;
+		DeathTrigger.gameObject.layer = DeathLayer;
 		enabled = false;
 	}
 
@@ -94,7 +94,7 @@ public class Armor : MonoBehaviour
 			mArmor.localPosition = Vector3.zero + Vector3.up * 0.2f;
 		}
 		mArmor.localEulerAngles = Vector3.zero;
-		(mArmor.gameObject as GameObject).SetActive (true);
+		mArmor.gameObject.SetActive (true);
 		PlayerStatusMachine.ChangePlayerEquip (PlayerEquipMode.ARMOR_MODE);
 	}
 
@@ -104,7 +104,7 @@ public class Armor : MonoBehaviour
 		PlayerMgr.P_GodAmdArmor = false;
 		mArmor.parent = tem;
 		mArmor.localPosition = Vector3.zero;		
-		(mArmor.gameObject as GameObject).SetActive (false);
+		mArmor.gameObject.SetActive (false);
 		PlayerStatusMachine.ChangePlayerEquip (PlayerEquipMode.NOMORAL_MODE);
 	}
 }
