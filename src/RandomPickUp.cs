@@ -23,7 +23,6 @@ public class RandomPickUp : MonoBehaviour {
 			return;
 
 		int mRdm = Random.Range(0,100);
-		int level = mRdm / 20;
 
 		// Weights from 0..99: armor 18%, dragon 16%, double coins 22%, magnet 22%, double score
 		// 22%.

@@ -78,16 +78,14 @@ public class placeCoin : MonoBehaviour {
 		
 		foreach(Transform t in RL.coinsNode1)
 		{
-			GameObject go = RL.Coinspfb.gameObject;
-			GameObject go1 = Instantiate(go) as  GameObject;				
+			GameObject go1 = Instantiate(RL.Coinspfb.gameObject) as  GameObject;				
 			go1.transform.position = t.position;
 			go1.transform.parent = childgo1.transform;
 			
 		}  
 		foreach(Transform t in RL.coinsNode2)
 		{
-			GameObject go = RL.Coinspfb.gameObject;
-			GameObject go1 = Instantiate(go) as  GameObject;				
+			GameObject go1 = Instantiate(RL.Coinspfb.gameObject) as  GameObject;				
 			go1.transform.position = t.position;
 			go1.transform.parent = childgo2.transform;
 		}  
@@ -134,8 +132,7 @@ public class placeCoin : MonoBehaviour {
 				// For example, densityn 1 gives offsets 0 and 1/2.
 				for (int i = 0; i <= densityn;i++)
 				{
-					GameObject go = tm.Coinpfb;
-					GameObject go1 = Instantiate(go) as  GameObject;				
+					GameObject go1 = Instantiate(tm.Coinpfb) as  GameObject;				
 					go1.transform.position = route.CPoints[k-1].transform.position+(route.CPoints[k-2].transform.position-route.CPoints[k-1].transform.position)*i/(densityn+1);
 					go1.transform.parent = childgo.transform;	
 				}
