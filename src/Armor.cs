@@ -17,14 +17,14 @@ public class Armor : MonoBehaviour
 	public PlayerManager PlayerMgr;
 	[HideInInspector]
 	public bool GodArmor = false ;
-	Vector3 tempScale = Vector3.zero;
-	Transform tem;
+	Vector3 prefabScale = Vector3.zero;
+	Transform originalParent;
 	/// <summary>
 	/// Cache the prefab scale so AttachArmor can halve it for DefaultPlayer2 without compounding
 	/// across activations.
 	/// </summary>
 	void Awake() {
-		tempScale = mArmor.localScale;
+		prefabScale = mArmor.localScale;
 	}
 	
 
@@ -84,13 +84,13 @@ public class Armor : MonoBehaviour
 	void AttachArmor ()
 	{
 		// Remember the original parent so DetachArmor can return the shield to it.
-		tem = mArmor.parent;
+		originalParent = mArmor.parent;
 		mArmor.parent = mPlayerMgr.CurrentPlayerinfo.transform;
 		if (PlayerMgr.CurrentPlayer == Characters.DefaultPlayer2) {
-						mArmor.localScale = tempScale / 2f;
+						mArmor.localScale = prefabScale / 2f;
 						mArmor.localPosition = Vector3.zero + Vector3.up * 0.1f;
 		} else {
-			mArmor.localScale = tempScale;
+			mArmor.localScale = prefabScale;
 			mArmor.localPosition = Vector3.zero + Vector3.up * 0.2f;
 		}
 		mArmor.localEulerAngles = Vector3.zero;
@@ -102,7 +102,7 @@ public class Armor : MonoBehaviour
 	{
 		GodArmor = false;
 		PlayerMgr.P_GodAmdArmor = false;
-		mArmor.parent = tem;
+		mArmor.parent = originalParent;
 		mArmor.localPosition = Vector3.zero;		
 		mArmor.gameObject.SetActive (false);
 		PlayerStatusMachine.ChangePlayerEquip (PlayerEquipMode.NOMORAL_MODE);

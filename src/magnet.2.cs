@@ -12,8 +12,8 @@ public class magnet : MonoBehaviour
     public Transform NormalCoinCollect;
     public PlayerManager PlayerMgr;
     public Transform MagnetEffect;
-    Vector3 tempScale = Vector3.zero;
-    Transform temp;
+    Vector3 baseScale = Vector3.zero;
+    Transform originalParent;
 
     /// <summary>
     /// Cache the base scale so the half-size DefaultPlayer2 variant does not shrink further on
@@ -21,7 +21,7 @@ public class magnet : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        tempScale = MagnetEffect.localScale;
+        baseScale = MagnetEffect.localScale;
     }
 
     void OnEnable()
@@ -65,7 +65,7 @@ public class magnet : MonoBehaviour
         MagnetEffect.gameObject.SetActive(true);
         // The magnet's original parent is saved once and used to re-parent both the magnet and
         // MagnetEffect on detach.
-        temp = mMagent.parent;
+        originalParent = mMagent.parent;
         mMagent.parent = PlayerMgr.CurrentPlayerinfo.transform;
         mMagent.localPosition = Vector3.up * 0.1f;
         mMagent.gameObject.SetActive(true);
@@ -74,12 +74,12 @@ public class magnet : MonoBehaviour
         if (PlayerMgr.CurrentPlayer == Characters.DefaultPlayer2)
         {
             MagnetEffect.localPosition = Vector3.zero + Vector3.up * 0.1f;
-            MagnetEffect.localScale = tempScale / 2;
+            MagnetEffect.localScale = baseScale / 2;
         }
         else
         {
             MagnetEffect.localPosition = Vector3.zero + Vector3.up * 0.2f;
-            MagnetEffect.localScale = tempScale;
+            MagnetEffect.localScale = baseScale;
         }
         // The normal collector is off while the magnet is active, so coins are gathered by only
         // one collider at a time.
@@ -87,11 +87,11 @@ public class magnet : MonoBehaviour
     }
     void DetachMagnet()
     {
-        mMagent.parent = temp;
+        mMagent.parent = originalParent;
         mMagent.gameObject.SetActive(false);
         NormalCoinCollect.gameObject.SetActive(true);
         MagnetEffect.gameObject.SetActive(false);
-        MagnetEffect.parent = temp;
+        MagnetEffect.parent = originalParent;
         PlayerStatusMachine.ChangePlayerEquip(PlayerEquipMode.NOMORAL_MODE);
     }
 }
