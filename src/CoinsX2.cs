@@ -39,12 +39,12 @@ public class CoinsX2 : MonoBehaviour {
 		// becomes 2 and goes back to 1.
 		temp = PlayerStats.coinDoubler;
 		PlayerStats.coinDoubler = temp * 2;
-		float startT = 0;
-		while (startT<CoinsX2Duration && (!PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE))
+		float elapsedTime = 0;
+		while (elapsedTime<CoinsX2Duration && (!PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE))
 		{
 			if (GameStates.state == GameStatesEnum.Game) {
 			    yield return 1*Time.timeScale;
-				startT+=Time.deltaTime;
+				elapsedTime+=Time.deltaTime;
 			}
 			else
 			{

@@ -26,15 +26,15 @@ public class ScoreX2 : MonoBehaviour {
 		Effect.enabled = true;
 		temp = PlayerStats.scoreMultiplier;
 		PlayerStats.scoreMultiplier = temp * 2;
-		float startT = 0;
-		while (startT<ScoreX2Duration && (!PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE))
+		float elapsedTime = 0;
+		while (elapsedTime<ScoreX2Duration && (!PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE))
 		{
 			if (GameStates.state != GameStatesEnum.Game) {
 				yield return 1;
 				continue;
 			}
 			yield return 1*Time.timeScale;
-			startT+=Time.deltaTime;
+			elapsedTime+=Time.deltaTime;
 		}
 		PlayerStats.scoreMultiplier -= temp;
 		// The shared effect stays visible while the chest's ScoreX5 is still enabled.

@@ -37,12 +37,12 @@ public class magnet : MonoBehaviour
     }
     IEnumerator EnableMagnet(float dur)
     {
-        float StartTime = 0;
+        float elapsedTime = 0;
         PlayerMgr.CurrentPlayerinfo.transform.GetComponent<PlayerToolKit>().HideAndShowMagnetBag(true);
         AttachMagnet();
         // The forest-coins scene is read through mcellmgr here, whereas the other effects read it
         // through CurrentPlayerinfo.Pr.cellManager.
-        while (StartTime < Magneturation && (!PlayerMgr.mcellmgr.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE))
+        while (elapsedTime < Magneturation && (!PlayerMgr.mcellmgr.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE))
         {
             // Non-Game states do not advance the timer, so pausing keeps the remaining magnet
             // time.
@@ -52,7 +52,7 @@ public class magnet : MonoBehaviour
                 continue;
             }
             yield return 1 * Time.timeScale;
-            StartTime += Time.deltaTime;
+            elapsedTime += Time.deltaTime;
         }
         DetachMagnet();
         PlayerMgr.CurrentPlayerinfo.transform.GetComponent<PlayerToolKit>().HideAndShowMagnetBag(false);
