@@ -10,7 +10,7 @@ public class CoinsX2 : MonoBehaviour {
 	public DoubleCoinEffect Effect;
 	public UILabel[] AffactScoreLable;
 	public float CoinsX2Duration = 6;
-	int temp = 0;
+	int savedCoinDoubler = 0;
 	public PlayerManager PlayerMgr;
 
 	void OnEnable()
@@ -20,7 +20,7 @@ public class CoinsX2 : MonoBehaviour {
 	public void DisableCoinX2()
 	{
 		StopAllCoroutines ();
-		PlayerStats.coinDoubler = temp;
+		PlayerStats.coinDoubler = savedCoinDoubler;
 		Effect.enabled = false;
 		PlayerStatusMachine.ChangePlayerEquip (PlayerEquipMode.NOMORAL_MODE);
 		foreach (UILabel muilable in AffactScoreLable) {
@@ -37,8 +37,8 @@ public class CoinsX2 : MonoBehaviour {
 		Effect.enabled = true;
 		// The saved value is what gets restored, so it must be read before doubling; e.g. 1
 		// becomes 2 and goes back to 1.
-		temp = PlayerStats.coinDoubler;
-		PlayerStats.coinDoubler = temp * 2;
+		savedCoinDoubler = PlayerStats.coinDoubler;
+		PlayerStats.coinDoubler = savedCoinDoubler * 2;
 		float elapsedTime = 0;
 		while (elapsedTime<CoinsX2Duration && (!PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE))
 		{
@@ -53,7 +53,7 @@ public class CoinsX2 : MonoBehaviour {
 		}
 		// Restores the value saved at start, which discards any change made to coinDoubler while
 		// the effect was running.
-		PlayerStats.coinDoubler = temp;
+		PlayerStats.coinDoubler = savedCoinDoubler;
 		Effect.enabled = false;
 		PlayerStatusMachine.ChangePlayerEquip (PlayerEquipMode.NOMORAL_MODE);
 	   foreach (UILabel muilable in AffactScoreLable) {

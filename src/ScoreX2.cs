@@ -8,7 +8,7 @@ public class ScoreX2 : MonoBehaviour {
 
 	public DoubleScoreEffect Effect;
 	public float ScoreX2Duration = 6;
-	int temp = 0;
+	int savedMultiplier = 0;
 	public PlayerManager PlayerMgr;
 	void OnEnable()
 	{
@@ -17,15 +17,15 @@ public class ScoreX2 : MonoBehaviour {
 	public void DisableScoreX2()
 	{
 		StopAllCoroutines ();
-		PlayerStats.scoreMultiplier -= temp;
+		PlayerStats.scoreMultiplier -= savedMultiplier;
 		Effect.enabled = false;
 		enabled = false;
 	}
 	IEnumerator EnableScoreX2(float dur)
 	{
 		Effect.enabled = true;
-		temp = PlayerStats.scoreMultiplier;
-		PlayerStats.scoreMultiplier = temp * 2;
+		savedMultiplier = PlayerStats.scoreMultiplier;
+		PlayerStats.scoreMultiplier = savedMultiplier * 2;
 		float elapsedTime = 0;
 		while (elapsedTime<ScoreX2Duration && (!PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE))
 		{
@@ -36,7 +36,7 @@ public class ScoreX2 : MonoBehaviour {
 			yield return 1*Time.timeScale;
 			elapsedTime+=Time.deltaTime;
 		}
-		PlayerStats.scoreMultiplier -= temp;
+		PlayerStats.scoreMultiplier -= savedMultiplier;
 		// The shared effect stays visible while the chest's ScoreX5 is still enabled.
 		if(!ChestMgr.Instance.mScoreX5.enabled)
 		Effect.enabled = false;

@@ -9,7 +9,7 @@ public class ScoreX5 : MonoBehaviour
 {
 	public DoubleScoreEffect Effect;
     public int Distance = 100;
-    private int temp;
+    private int savedMultiplier;
     void OnEnable()
     {
        StartCoroutine("EnableScoreX5");
@@ -30,8 +30,8 @@ public class ScoreX5 : MonoBehaviour
    IEnumerator EnableScoreX5()
     {
 		Effect.enabled=true;
-		temp = PlayerStats.scoreMultiplier;
-		PlayerStats.scoreMultiplier = temp + 5;
+		savedMultiplier = PlayerStats.scoreMultiplier;
+		PlayerStats.scoreMultiplier = savedMultiplier + 5;
 		yield return 1;
     }
 
