@@ -20,8 +20,8 @@ public class DragonTweenCtr : MonoBehaviour {
 	public string dragonAnimName;
 	private Animation anim;
 	private Animation DragonAnim;
-	private float tempgravity = 10;
-	private Vector3 tempScale;
+	private float savedGravity = 10;
+	private Vector3 originalCollectorScale;
 	
 	public string CatchPlayerAnimName;
 	public string PutDownPlayerAnimaName;
@@ -33,7 +33,7 @@ public class DragonTweenCtr : MonoBehaviour {
 		// The dragon's own clip runs 25% faster than authored.
 		DragonAnim[dragonAnimName].speed =1.25f;
 		// Original collector scale, restored in full by ResetDragon.
-		tempScale = PlayerMgr.NormalCoinCollect.transform.localScale;
+		originalCollectorScale = PlayerMgr.NormalCoinCollect.transform.localScale;
 	}
 	
 	public void OnCatchClick(float speed=1)
@@ -88,10 +88,10 @@ public class DragonTweenCtr : MonoBehaviour {
 		PlayerMgr.CurrentPlayerinfo.HSPlayer.HidePlayer();
 		
 		// Saved for ResetDragon to restore.
-		tempgravity = PlayerMgr.tempGravity;
-		Vector3 temp = PlayerMgr.NormalCoinCollect.transform.localScale;
-		temp.y *= 2;
-		PlayerMgr.NormalCoinCollect.transform.localScale = temp;
+		savedGravity = PlayerMgr.tempGravity;
+		Vector3 collectorScale = PlayerMgr.NormalCoinCollect.transform.localScale;
+		collectorScale.y *= 2;
+		PlayerMgr.NormalCoinCollect.transform.localScale = collectorScale;
 		// A tiny height lag makes the camera follow height almost at once. PutDownPlayr restores
 		// 0.3.
 		PlayerMgr.CurrentPlayerinfo.ThpCam.heightSmoothLag = 0.001f;
@@ -104,9 +104,9 @@ public class DragonTweenCtr : MonoBehaviour {
 		PlayerMgr.CurrentPlayerinfo.HSPlayer.ShowPlayer();
 		PlayerMgr.CurrentPlayerinfo.Thpctr.enabled = true;
 		TouchScreen.JumpLimit = false;
-		Vector3 temp = PlayerMgr.NormalCoinCollect.transform.localScale;
-		temp.y /= 2;
-		PlayerMgr.NormalCoinCollect.transform.localScale = temp;
+		Vector3 collectorScale = PlayerMgr.NormalCoinCollect.transform.localScale;
+		collectorScale.y /= 2;
+		PlayerMgr.NormalCoinCollect.transform.localScale = collectorScale;
 		PlayerMgr.CurrentPlayerinfo.ThpCam.heightSmoothLag = 0.3f;
 		TouchScreen.startCtr = true;
 
@@ -123,10 +123,10 @@ public class DragonTweenCtr : MonoBehaviour {
 		ShortPlayer.gameObject.SetActive(false);
 		PlayerMgr.CurrentPlayerinfo.HSPlayer.ShowPlayer();
 		PlayerMgr.CurrentPlayerinfo.Thpctr.enabled = true;
-		PlayerMgr.CurrentPlayerinfo.Thpctr.gravity = tempgravity;
+		PlayerMgr.CurrentPlayerinfo.Thpctr.gravity = savedGravity;
 		// Restores the saved scale rather than halving it, so the result holds after any number of
 		// catches.
-		PlayerMgr.NormalCoinCollect.transform.localScale = tempScale;
+		PlayerMgr.NormalCoinCollect.transform.localScale = originalCollectorScale;
 		HideDragon();
 	}
 	public void PutDownPlayrAnim()
