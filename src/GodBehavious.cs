@@ -72,10 +72,10 @@ public class GodBehavious : MonoBehaviour
 
 	IEnumerator chaneColor(float dur)
 	{
-		Material tempMaterial = GodAffectMaterial;
+		Material blinkMaterial = GodAffectMaterial;
 		if (PlayerMgr.CurrentPlayer == Characters.DefaultPlayer2)
 		{
-			tempMaterial = GodAffectMaterialST;
+			blinkMaterial = GodAffectMaterialST;
 		}
 		float time = 0f;
 		int deltaA = 0;
@@ -93,7 +93,7 @@ public class GodBehavious : MonoBehaviour
 			{
 				Apha = 1f;
 			}
-			tempMaterial.color = new Color(tempMaterial.color.r, tempMaterial.color.g, tempMaterial.color.b, Apha);
+			blinkMaterial.color = new Color(blinkMaterial.color.r, blinkMaterial.color.g, blinkMaterial.color.b, Apha);
 			deltaA++;
 			// Layer and equip mode are written again each frame so other code switching them back
 			// cannot end invincibility early.
@@ -103,6 +103,6 @@ public class GodBehavious : MonoBehaviour
 			yield return 1;
 		}
 		// Alpha is reset to 1 so the character is fully opaque once the blinking ends.
-		tempMaterial.color = new Color(tempMaterial.color.r, tempMaterial.color.g, tempMaterial.color.b, 1);
+		blinkMaterial.color = new Color(blinkMaterial.color.r, blinkMaterial.color.g, blinkMaterial.color.b, 1);
 	}
 }
