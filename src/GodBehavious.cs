@@ -78,14 +78,14 @@ public class GodBehavious : MonoBehaviour
 			blinkMaterial = GodAffectMaterialST;
 		}
 		float time = 0f;
-		int deltaA = 0;
+		int blinkFrame = 0;
 		float Apha = 0f;
 		while (time < dur)
 		{
 			// Alpha alternates every 20 frames: frames 0..19 at 0.15, 20..39 at 1, giving one
 			// blink per 40 frames.
-			deltaA %= 40;//防止-2^32;
-			if (deltaA < 20)
+			blinkFrame %= 40;//防止-2^32;
+			if (blinkFrame < 20)
 			{
 				Apha = 0.15f;
 			}
@@ -94,7 +94,7 @@ public class GodBehavious : MonoBehaviour
 				Apha = 1f;
 			}
 			blinkMaterial.color = new Color(blinkMaterial.color.r, blinkMaterial.color.g, blinkMaterial.color.b, Apha);
-			deltaA++;
+			blinkFrame++;
 			// Layer and equip mode are written again each frame so other code switching them back
 			// cannot end invincibility early.
 			PlayerMgr.DeathTrig.gameObject.layer = GodLayer;

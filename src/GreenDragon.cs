@@ -305,15 +305,15 @@ public class GreenDragon : Dragon
     IEnumerator chaneColor(float dur)
     {
         float time = 0f;
-        int deltaA = 0;
+        int blinkFrame = 0;
         float Apha = 0;
         while (time < dur)
         {
 			if(GameStates.state==GameStatesEnum.Game_Pause){
 				yield return 1;
 			}else{
-	            deltaA %= 40;
-	            if (deltaA < 20)
+	            blinkFrame %= 40;
+	            if (blinkFrame < 20)
 	            {
 	                Apha = 0.2f;
 	            }
@@ -325,7 +325,7 @@ public class GreenDragon : Dragon
 	                                              GodAffectMaterial.color.g,
 	                                              GodAffectMaterial.color.b,
 	                                              Apha);
-	            deltaA++;
+	            blinkFrame++;
 	            PlayerMgr.DeathTrig.gameObject.layer = GodLayer;
 	            PlayerStatusMachine.ChangePlayerEquip(PlayerEquipMode.GOD_MODE);
 	            time += Time.deltaTime;
