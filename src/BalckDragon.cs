@@ -193,14 +193,14 @@ public class BalckDragon : Dragon
 		mDragon.gameObject.GetComponent<SkinnedMeshRenderer>().material=mBlackDragon;
 		dctr.OnCatchClick(2f);
 		SoundEffects.playSound("sfx_dragon_scream",false);
-		int startP= PlayerStats.currentDistance;
+		int startDistance= PlayerStats.currentDistance;
 		string SoundName="sfx_dragon_wing_flap_";
 		// Picks a wing flap clip suffix from 1 to 3, once for each flight.
 		int Id=(UnityEngine.Random.Range(1,4)+UnityEngine.Random.Range(0,100))%3+1;
 		SoundName+=Id.ToString();
 		float swingTime=0;
 		float screamTime=0;
-		while(PlayerStats.currentDistance-startP<dis){
+		while(PlayerStats.currentDistance-startDistance<dis){
 			if(GameStates.state==GameStatesEnum.Game_Pause){
 				yield return 1;
 			}else{
@@ -241,8 +241,8 @@ public class BalckDragon : Dragon
 		SoundName+=Id.ToString();
 		float swingTime=0;
 		float screamTime=0;
-		int startP=PlayerStats.currentDistance;
-		while(PlayerStats.currentDistance-startP<dis){
+		int startDistance=PlayerStats.currentDistance;
+		while(PlayerStats.currentDistance-startDistance<dis){
 			if(GameStates.state==GameStatesEnum.Game_Pause){
 				yield return 1;
 			}else{

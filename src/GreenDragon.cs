@@ -220,8 +220,8 @@ public class GreenDragon : Dragon
         SoundName += Id.ToString();
         float swingTime = 0;
         float screamTime = 0;
-        int startP = PlayerStats.currentDistance;
-        while (PlayerStats.currentDistance - startP < dis)
+        int startDistance = PlayerStats.currentDistance;
+        while (PlayerStats.currentDistance - startDistance < dis)
         {
 			if(GameStates.state==GameStatesEnum.Game_Pause){
 				yield return 1;
@@ -267,8 +267,8 @@ public class GreenDragon : Dragon
         SoundName += Id.ToString();
         float swingTime = 0;
         float screamTime = 0;
-        int startP = PlayerStats.currentDistance;
-        while (PlayerStats.currentDistance - startP < dis)
+        int startDistance = PlayerStats.currentDistance;
+        while (PlayerStats.currentDistance - startDistance < dis)
         {
 			if(GameStates.state==GameStatesEnum.Game_Pause){
 				yield return 1;
