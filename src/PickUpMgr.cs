@@ -27,26 +27,26 @@ public class PickUpMgr : MonoBehaviour {
 	{
 		switch (type) {
 		case PickUpType.ARMOR:
-			float a = _Data.instance.GetUtilityLevelData(ability.ARMOR,PlayerStorePowerUpData.StoreArmorLevel);
+			float armorDuration = _Data.instance.GetUtilityLevelData(ability.ARMOR,PlayerStorePowerUpData.StoreArmorLevel);
 			// Extending while enabled works because each coroutine re-reads its Duration field
 			// every frame; e.g. 4s left of 10 plus 10 gives 14s more.
 			if (mArmor.enabled) {
-				mArmor.GetComponent<Armor>().Duration+=a;	
+				mArmor.GetComponent<Armor>().Duration+=armorDuration;	
 			}
 			else
 			{
-				mArmor.GetComponent<Armor>().Duration = a;
+				mArmor.GetComponent<Armor>().Duration = armorDuration;
 				mArmor.enabled = true;
 			}
 			break;
 		case PickUpType.COINSX2:
-			 float b = _Data.instance.GetUtilityLevelData(ability.COINX2,PlayerStorePowerUpData.StoreCoinsX2Level);
+			 float coinsX2Duration = _Data.instance.GetUtilityLevelData(ability.COINX2,PlayerStorePowerUpData.StoreCoinsX2Level);
 			if (mCoinsX2.enabled) {
-				mCoinsX2.gameObject.GetComponent<CoinsX2>().CoinsX2Duration+=b;
+				mCoinsX2.gameObject.GetComponent<CoinsX2>().CoinsX2Duration+=coinsX2Duration;
 			}
 			else
 			{
-				mCoinsX2.gameObject.GetComponent<CoinsX2>().CoinsX2Duration = b;
+				mCoinsX2.gameObject.GetComponent<CoinsX2>().CoinsX2Duration = coinsX2Duration;
 				mCoinsX2.enabled = true;
 			}
 			break;
@@ -55,8 +55,8 @@ public class PickUpMgr : MonoBehaviour {
 			// forces OnEnable to run again with the new duration.
 			if (PlayerStatusMachine.CurrentEquip != PlayerEquipMode.DRAGON_MODE) 
 			{
-				float c = _Data.instance.GetUtilityLevelData(ability.DRAGON, PlayerStorePowerUpData.StoreDragonLevel);
-				mDragon.gameObject.GetComponent<Dragon>().Duration = c;
+				float dragonDuration = _Data.instance.GetUtilityLevelData(ability.DRAGON, PlayerStorePowerUpData.StoreDragonLevel);
+				mDragon.gameObject.GetComponent<Dragon>().Duration = dragonDuration;
 				if (mDragon.enabled) {
 					mDragon.enabled = false;
 				}
@@ -64,28 +64,28 @@ public class PickUpMgr : MonoBehaviour {
 			}
 			else
 			{
-				float c = _Data.instance.GetUtilityLevelData(ability.DRAGON, PlayerStorePowerUpData.StoreDragonLevel);
-				Debug.LogError("durDRAGON"+c);
-				mDragon.gameObject.GetComponent<Dragon>().Duration += c;
+				float dragonDuration = _Data.instance.GetUtilityLevelData(ability.DRAGON, PlayerStorePowerUpData.StoreDragonLevel);
+				Debug.LogError("durDRAGON"+dragonDuration);
+				mDragon.gameObject.GetComponent<Dragon>().Duration += dragonDuration;
 			}
 			break;
 		case PickUpType.MAGNET:
-			float d = _Data.instance.GetUtilityLevelData(ability.MAGNET, PlayerStorePowerUpData.StoreMagnetLevel);
+			float magnetDuration = _Data.instance.GetUtilityLevelData(ability.MAGNET, PlayerStorePowerUpData.StoreMagnetLevel);
 			if (mMagnet.enabled) {
-				mMagnet.gameObject.GetComponent<magnet>().Magneturation += d;
+				mMagnet.gameObject.GetComponent<magnet>().Magneturation += magnetDuration;
 			} else {
-				mMagnet.gameObject.GetComponent<magnet>().Magneturation = d;
+				mMagnet.gameObject.GetComponent<magnet>().Magneturation = magnetDuration;
 				mMagnet.enabled = true;
 			}
 			break;
 		case PickUpType.SCOREX2:
-			float e = _Data.instance.GetUtilityLevelData(ability.SCOREX2, PlayerStorePowerUpData.StoreScoreX2Level);
+			float scoreX2Duration = _Data.instance.GetUtilityLevelData(ability.SCOREX2, PlayerStorePowerUpData.StoreScoreX2Level);
 			if (mScoreX2.enabled) {
-				mScoreX2.gameObject.GetComponent<ScoreX2>().ScoreX2Duration+=e;
+				mScoreX2.gameObject.GetComponent<ScoreX2>().ScoreX2Duration+=scoreX2Duration;
 			}
 			else
 			{
-				mScoreX2.gameObject.GetComponent<ScoreX2>().ScoreX2Duration = e;
+				mScoreX2.gameObject.GetComponent<ScoreX2>().ScoreX2Duration = scoreX2Duration;
 				mScoreX2.enabled = true;
 			}
 			break;
@@ -100,20 +100,20 @@ public class PickUpMgr : MonoBehaviour {
 		case InstantRewardType.INSTANTCOINS :
 			InstantCoinPs.gameObject.SetActive(true);
 			InstantCoinPs.Play();
-			int i = _Data.instance.GetUtilityLevelData(ability.INSTANTCOIN, PlayerStorePowerUpData.StoreInstantCoinsLevel);
-			PlayerStats.currentCoins+=i;
-			InstantCoinsLable.text = "+"+i.ToString()+" COINS";
+			int coins = _Data.instance.GetUtilityLevelData(ability.INSTANTCOIN, PlayerStorePowerUpData.StoreInstantCoinsLevel);
+			PlayerStats.currentCoins+=coins;
+			InstantCoinsLable.text = "+"+coins.ToString()+" COINS";
 			StartCoroutine("WaitForParticleICoinFinished");
 			break;
 		case  InstantRewardType.INSTANTSCORE :
 			InstantScorePs.gameObject.SetActive(true);
 			InstantScorePs.Play();
-			int b = _Data.instance.GetUtilityLevelData(ability.INSTANTSCORE, PlayerStorePowerUpData.StoreInstantScoreLevel);
+			int score = _Data.instance.GetUtilityLevelData(ability.INSTANTSCORE, PlayerStorePowerUpData.StoreInstantScoreLevel);
 			// The instant score is scaled by the current multiplier, so with ScoreX2 active a
 			// level value of 500 adds 1000.
-			b*=PlayerStats.scoreMultiplier;
-			PlayerStats.currentScore+=b;
-			InstantScoreLable.text = "+"+b.ToString()+" POINTS";
+			score*=PlayerStats.scoreMultiplier;
+			PlayerStats.currentScore+=score;
+			InstantScoreLable.text = "+"+score.ToString()+" POINTS";
 			StartCoroutine("WaitForParticleIScoreFinished");
 			break;
 		}
