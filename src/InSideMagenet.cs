@@ -13,8 +13,8 @@ public class InSideMagenet : MonoBehaviour {
 			// Removes this coin from the queue, keeping the others in their order.
 			for(int i=mMagenet.MagenetCoinObj.Count; i>0; i--)
 			{
-				Transform t = mMagenet.MagenetCoinObj.Dequeue();
-				if(t!=other.transform) mMagenet.MagenetCoinObj.Enqueue(t);
+				Transform coin = mMagenet.MagenetCoinObj.Dequeue();
+				if(coin!=other.transform) mMagenet.MagenetCoinObj.Enqueue(coin);
 			}
 			other.gameObject.layer     = InvisibleLayer; 
 			foreach( Transform child in other.transform) 

@@ -19,16 +19,16 @@ public class Magnet : MonoBehaviour {
 		if(!EnableMagnet)return;
 		if(MagenetCoinObj.Count>0)
 		{
-		 	foreach(Transform t in MagenetCoinObj)
+		 	foreach(Transform coin in MagenetCoinObj)
 			{
 				// A null target or a destroyed coin ends the pull for the whole frame, not just
 				// for that coin.
-				if(dist==null||t==null)return;
-				Vector3 vb = dist.position - t.position;
-				vb.Normalize();
+				if(dist==null||coin==null)return;
+				Vector3 direction = dist.position - coin.position;
+				direction.Normalize();
 				// Step is 10 * timeScale * deltaTime. At timeScale 1 and 60 fps that is about 0.17
 				// units per frame.
-				t.Translate(vb*10*Time.timeScale*Time.deltaTime, Space.World);
+				coin.Translate(direction*10*Time.timeScale*Time.deltaTime, Space.World);
 
 			}
 		}
