@@ -20,9 +20,9 @@ public class RandomChest : MonoBehaviour {
 	{
 		// Random.Range with ints excludes the max, so 0..99 divided by 10 gives ten equal buckets
 		// of 10% each, e.g. 37 maps to case 3.
-		int mRdm = Random.Range(0,100);
-		int level = mRdm / 10;
-		switch(level)
+		int roll = Random.Range(0,100);
+		int bucket = roll / 10;
+		switch(bucket)
 		{
 		case 0:
 			ActiveChest = ChestType.HEART;

@@ -22,23 +22,23 @@ public class RandomPickUp : MonoBehaviour {
 		if(Item == null || !Item.enabled)
 			return;
 
-		int mRdm = Random.Range(0,100);
+		int roll = Random.Range(0,100);
 
 		// Weights from 0..99: armor 18%, dragon 16%, double coins 22%, magnet 22%, double score
 		// 22%.
-		if(mRdm < 18)
+		if(roll < 18)
 		{
 			ActivePickUp = PickUpType.ARMOR;
-		}else if(mRdm >= 18 && mRdm < 34)
+		}else if(roll >= 18 && roll < 34)
 		{
 			ActivePickUp = PickUpType.DRAGON;
-		}else if(mRdm >= 34 && mRdm < 56)
+		}else if(roll >= 34 && roll < 56)
 		{
 			ActivePickUp = PickUpType.COINSX2;
-		}else if(mRdm >= 56 && mRdm < 78)
+		}else if(roll >= 56 && roll < 78)
 		{
 			ActivePickUp = PickUpType.MAGNET;
-		}else if(mRdm >= 78 && mRdm < 100)
+		}else if(roll >= 78 && roll < 100)
 		{
 			ActivePickUp = PickUpType.SCOREX2;
 		}
