@@ -15,8 +15,8 @@ public class GodShow : MonoBehaviour {
 	}
 	void OnEnable(){
 		shows = false;
-		foreach(GameObject i in GodPlan){		
-			i.SetActive(false);
+		foreach(GameObject overlay in GodPlan){		
+			overlay.SetActive(false);
 		}
 	}
 	public bool JustGodShow;
@@ -40,13 +40,13 @@ public class GodShow : MonoBehaviour {
 					// overlay together.
 					if(affectobj[0].gameObject.layer == InvisbleLayer)
 					{
-						foreach(GameObject i in GodPlan){		
-							i.SetActive(false);
+						foreach(GameObject overlay in GodPlan){		
+							overlay.SetActive(false);
 						}
 					}else
 					{
-						foreach(GameObject i in GodPlan){		
-							i.SetActive(true);
+						foreach(GameObject overlay in GodPlan){		
+							overlay.SetActive(true);
 						}
 					}
 				}
@@ -71,8 +71,8 @@ public class GodShow : MonoBehaviour {
 				GodPlan[0].gameObject.SetActive(false);
 				return;
 			}
-			foreach(GameObject i in GodPlan){		
-				i.SetActive(false);
+			foreach(GameObject overlay in GodPlan){		
+				overlay.SetActive(false);
 			}
 
 		}
