@@ -6,14 +6,14 @@ public class ScoreEffect : MonoBehaviour {
 	private float targX;
 	public float Point=1;
 	private UILabel mLable;
-	private float GetHitEffect;
-	private Vector3 pt = Vector3.zero;
+	private float elapsedTicks;
+	private Vector3 startPosition = Vector3.zero;
 	private bool start=false;
 	void Awake()
 	{
 		mLable = gameObject.GetComponent<UILabel>();
-		pt.y = 0;
-		transform.localPosition = pt;
+		startPosition.y = 0;
+		transform.localPosition = startPosition;
 	}
 	
 	void Update()
@@ -22,9 +22,9 @@ public class ScoreEffect : MonoBehaviour {
 			return;
 		// Counts 60ths of a second. Alpha stays at 1 or above until 50, then reaches 0 at 57,
 		// about 0.95 s after StartAnim.
-		GetHitEffect+=Time.deltaTime*60;
+		elapsedTicks+=Time.deltaTime*60;
 		Color c = mLable.color;
-		mLable.color = new Color(c.r,c.g,c.b,(1-((GetHitEffect-50)/7)));			
+		mLable.color = new Color(c.r,c.g,c.b,(1-((elapsedTicks-50)/7)));			
 		transform.Translate(	Vector3.up*Time.deltaTime*0.75f);
 	}
 	
@@ -33,11 +33,11 @@ public class ScoreEffect : MonoBehaviour {
 	/// </summary>
 	public void StartAnim()
 	{
-		transform.localPosition = pt;
+		transform.localPosition = startPosition;
 		Color c = mLable.color;
 		c.a = 1;
 		mLable.color =c;
-		GetHitEffect = 0;
+		elapsedTicks = 0;
 		start = true;
 	}
 }
