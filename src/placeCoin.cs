@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class placeCoin : MonoBehaviour {
 	public bool readWaypt = false;
-	GameObject go1;
+	GameObject routeNode;
 	AutoPlaceCoinRoute route;
 	TileMarker tm;
 	RandomLandScape RL;
@@ -16,15 +16,15 @@ public class placeCoin : MonoBehaviour {
 	/// </summary>
 	public void readWP ()
 	{
-		go1 = new GameObject("CoinsNodeP", typeof(AutoPlaceCoinRoute));
-		go1.transform.parent = transform;
+		routeNode = new GameObject("CoinsNodeP", typeof(AutoPlaceCoinRoute));
+		routeNode.transform.parent = transform;
 		tm = transform.gameObject.GetComponent<TileMarker>();
-		route = go1.GetComponent<AutoPlaceCoinRoute>();
+		route = routeNode.GetComponent<AutoPlaceCoinRoute>();
 		route.CPoints.Clear();
 		if(tm)
 		{
 			
-			go1.transform.localPosition = tm.waypoints[0].localPosition;
+			routeNode.transform.localPosition = tm.waypoints[0].localPosition;
 			for (int s = 0; s < tm.waypoints.Length; s++)
 			{
 				route.InsertCPointAt (s);
@@ -38,15 +38,15 @@ public class placeCoin : MonoBehaviour {
 	/// </summary>
 	public void readCoinsPt()
 	{
-		go1 = new GameObject("CoinsNodeP", typeof(AutoPlaceCoinRoute));
-		go1.transform.parent = transform;
+		routeNode = new GameObject("CoinsNodeP", typeof(AutoPlaceCoinRoute));
+		routeNode.transform.parent = transform;
 		RL = transform.gameObject.GetComponent<RandomLandScape>();
-		route = go1.GetComponent<AutoPlaceCoinRoute>();
+		route = routeNode.GetComponent<AutoPlaceCoinRoute>();
 		route.CPoints.Clear();
 		
 		if(RL)
 		{ 
-			go1.transform.localPosition = Vector3.zero; 
+			routeNode.transform.localPosition = Vector3.zero; 
 			int n=0;
 			foreach(Transform t in RL.coinsNode1)
 			{
@@ -78,16 +78,16 @@ public class placeCoin : MonoBehaviour {
 		
 		foreach(Transform t in RL.coinsNode1)
 		{
-			GameObject go1 = Instantiate(RL.Coinspfb.gameObject) as  GameObject;				
-			go1.transform.position = t.position;
-			go1.transform.parent = childgo1.transform;
+			GameObject coin = Instantiate(RL.Coinspfb.gameObject) as  GameObject;				
+			coin.transform.position = t.position;
+			coin.transform.parent = childgo1.transform;
 			
 		}  
 		foreach(Transform t in RL.coinsNode2)
 		{
-			GameObject go1 = Instantiate(RL.Coinspfb.gameObject) as  GameObject;				
-			go1.transform.position = t.position;
-			go1.transform.parent = childgo2.transform;
+			GameObject coin = Instantiate(RL.Coinspfb.gameObject) as  GameObject;				
+			coin.transform.position = t.position;
+			coin.transform.parent = childgo2.transform;
 		}  
 		return true;
 	} 
@@ -132,9 +132,9 @@ public class placeCoin : MonoBehaviour {
 				// For example, densityn 1 gives offsets 0 and 1/2.
 				for (int i = 0; i <= densityn;i++)
 				{
-					GameObject go1 = Instantiate(tm.Coinpfb) as  GameObject;				
-					go1.transform.position = route.CPoints[k-1].transform.position+(route.CPoints[k-2].transform.position-route.CPoints[k-1].transform.position)*i/(densityn+1);
-					go1.transform.parent = childgo.transform;	
+					GameObject coin = Instantiate(tm.Coinpfb) as  GameObject;				
+					coin.transform.position = route.CPoints[k-1].transform.position+(route.CPoints[k-2].transform.position-route.CPoints[k-1].transform.position)*i/(densityn+1);
+					coin.transform.parent = childgo.transform;	
 				}
 			} 
 		}
