@@ -4,8 +4,8 @@ public class placeCoin : MonoBehaviour {
 	public bool readWaypt = false;
 	GameObject routeNode;
 	AutoPlaceCoinRoute route;
-	TileMarker tm;
-	RandomLandScape RL;
+	TileMarker tileMarker;
+	RandomLandScape landScape;
 	public int densityn = 1;	
 	public float startPercent = 0.1f;
 	public float endPercent = 0.46f;
@@ -18,42 +18,42 @@ public class placeCoin : MonoBehaviour {
 	{
 		routeNode = new GameObject("CoinsNodeP", typeof(AutoPlaceCoinRoute));
 		routeNode.transform.parent = transform;
-		tm = transform.gameObject.GetComponent<TileMarker>();
+		tileMarker = transform.gameObject.GetComponent<TileMarker>();
 		route = routeNode.GetComponent<AutoPlaceCoinRoute>();
 		route.CPoints.Clear();
-		if(tm)
+		if(tileMarker)
 		{
 			
-			routeNode.transform.localPosition = tm.waypoints[0].localPosition;
-			for (int s = 0; s < tm.waypoints.Length; s++)
+			routeNode.transform.localPosition = tileMarker.waypoints[0].localPosition;
+			for (int s = 0; s < tileMarker.waypoints.Length; s++)
 			{
 				route.InsertCPointAt (s);
-				route.CPoints[s].transform.position = tm.waypoints[s].position;
+				route.CPoints[s].transform.position = tileMarker.waypoints[s].position;
 			}
 		}
 	}
 	/// <summary>
-	/// Builds a route from coinsNode1 and then coinsNode2, in that order. RL is set only here, so
+	/// Builds a route from coinsNode1 and then coinsNode2, in that order. landScape is set only here, so
 	/// PlaceCoinsbyCoinsNode needs this call first.
 	/// </summary>
 	public void readCoinsPt()
 	{
 		routeNode = new GameObject("CoinsNodeP", typeof(AutoPlaceCoinRoute));
 		routeNode.transform.parent = transform;
-		RL = transform.gameObject.GetComponent<RandomLandScape>();
+		landScape = transform.gameObject.GetComponent<RandomLandScape>();
 		route = routeNode.GetComponent<AutoPlaceCoinRoute>();
 		route.CPoints.Clear();
 		
-		if(RL)
+		if(landScape)
 		{ 
 			routeNode.transform.localPosition = Vector3.zero; 
 			int n=0;
-			foreach(Transform t in RL.coinsNode1)
+			foreach(Transform t in landScape.coinsNode1)
 			{
 				route.InsertCPointAt (n++);
 				route.CPoints[n - 1].transform.position = t.position;				
 			}  
-			foreach(Transform t in RL.coinsNode2)
+			foreach(Transform t in landScape.coinsNode2)
 			{
 				route.InsertCPointAt (n++);
 				route.CPoints[n - 1].transform.position = t.position;				
@@ -66,7 +66,7 @@ public class placeCoin : MonoBehaviour {
 	/// </summary>
 	public bool PlaceCoinsbyCoinsNode()
 	{
-		if(RL==null||RL.Coinspfb==null)
+		if(landScape==null||landScape.Coinspfb==null)
 			return false;
 		//set child Node
 		GameObject childgo1 =new GameObject("ChildCoinsNode1");
@@ -76,29 +76,29 @@ public class placeCoin : MonoBehaviour {
 		childgo2.transform.parent = transform;
 		childgo2.transform.localPosition = Vector3.zero;
 		
-		foreach(Transform t in RL.coinsNode1)
+		foreach(Transform t in landScape.coinsNode1)
 		{
-			GameObject coin = Instantiate(RL.Coinspfb.gameObject) as  GameObject;				
+			GameObject coin = Instantiate(landScape.Coinspfb.gameObject) as  GameObject;				
 			coin.transform.position = t.position;
 			coin.transform.parent = childgo1.transform;
 			
 		}  
-		foreach(Transform t in RL.coinsNode2)
+		foreach(Transform t in landScape.coinsNode2)
 		{
-			GameObject coin = Instantiate(RL.Coinspfb.gameObject) as  GameObject;				
+			GameObject coin = Instantiate(landScape.Coinspfb.gameObject) as  GameObject;				
 			coin.transform.position = t.position;
 			coin.transform.parent = childgo2.transform;
 		}  
 		return true;
 	} 
 	/// <summary>
-	/// Needs readWP first, because tm and route are set there.
+	/// Needs readWP first, because tileMarker and route are set there.
 	/// </summary>
 	public bool PlaceCoinsbyWp()
 	{
-		if(tm==null||route==null||tm.Coinpfb==null)
+		if(tileMarker==null||route==null||tileMarker.Coinpfb==null)
 			return false;
-		int k = tm.waypoints.Length;
+		int k = tileMarker.waypoints.Length;
 		if(k<2)
 			return false;
 		// The first true entry of density sets densityn to 1, 2 or 3. If none is true, densityn
@@ -112,8 +112,8 @@ public class placeCoin : MonoBehaviour {
 			}
 		}
 		
-		startPercent = tm.AutoPlaceCoinsStartPercent;
-		endPercent = tm.AutoPlaceCoinsEndPercent;		
+		startPercent = tileMarker.AutoPlaceCoinsStartPercent;
+		endPercent = tileMarker.AutoPlaceCoinsEndPercent;		
 		
 		// Percents become waypoint indices. For example, k 20 with 0.1 and 0.46 gives m 2 and n 9.
 		int m=(int)(startPercent*k),n=(int)(endPercent*k);
@@ -132,7 +132,7 @@ public class placeCoin : MonoBehaviour {
 				// For example, densityn 1 gives offsets 0 and 1/2.
 				for (int i = 0; i <= densityn;i++)
 				{
-					GameObject coin = Instantiate(tm.Coinpfb) as  GameObject;				
+					GameObject coin = Instantiate(tileMarker.Coinpfb) as  GameObject;				
 					coin.transform.position = route.CPoints[k-1].transform.position+(route.CPoints[k-2].transform.position-route.CPoints[k-1].transform.position)*i/(densityn+1);
 					coin.transform.parent = childgo.transform;	
 				}
