@@ -115,18 +115,18 @@ public class placeCoin : MonoBehaviour {
 		startPercent = tileMarker.AutoPlaceCoinsStartPercent;
 		endPercent = tileMarker.AutoPlaceCoinsEndPercent;		
 		
-		// Percents become waypoint indices. For example, k 20 with 0.1 and 0.46 gives m 2 and n 9.
-		int m=(int)(startPercent*k),n=(int)(endPercent*k);
+		// Percents become waypoint indices; e.g. k 20 with 0.1 and 0.46 gives startIndex 2 and endIndex 9.
+		int startIndex=(int)(startPercent*k),endIndex=(int)(endPercent*k);
 		//set child Node
 		GameObject childgo =new GameObject("CoinsNode");
 		childgo.transform.parent = transform;
 		childgo.transform.position = route.CPoints[0].transform.position;			
 		// Walks segments backward from the last waypoint. The segment from point k-1 to point k-2
-		// is filled when m <= k <= n.
+		// is filled when startIndex <= k <= endIndex.
 		for(;k>1;k--)
 		{
 			
-			if(k>=m&&k<=n)
+			if(k>=startIndex&&k<=endIndex)
 			{	 
 				// Places densityn+1 coins from point k-1 toward point k-2, stopping short of k-2.
 				// For example, densityn 1 gives offsets 0 and 1/2.
