@@ -17,14 +17,14 @@ public class Armor : MonoBehaviour
 	public PlayerManager PlayerMgr;
 	[HideInInspector]
 	public bool GodArmor = false ;
-	Vector3 tempScale = Vector3.zero;
-	Transform tem;
+	Vector3 prefabScale = Vector3.zero;
+	Transform originalParent;
 	/// <summary>
 	/// Cache the prefab scale so AttachArmor can halve it for DefaultPlayer2 without compounding
 	/// across activations.
 	/// </summary>
 	void Awake() {
-		tempScale = mArmor.localScale;
+		prefabScale = mArmor.localScale;
 	}
 	
 
@@ -42,8 +42,6 @@ public class Armor : MonoBehaviour
 						GodArmor = false;
 						PlayerMgr.P_GodAmdArmor = false;
 		}
-		if (Time.timeScale != 0) {
-		}
 		StartCoroutine ("ShowArMor", Duration);
 	}
 
@@ -55,7 +53,7 @@ public class Armor : MonoBehaviour
 	{
 		StopAllCoroutines ();
 		DetachArmor();
-		DeathTrigger.gameObject.layer = (int)DeathLayer;
+		DeathTrigger.gameObject.layer = DeathLayer;
 		enabled = false;
 	}
 	
@@ -63,11 +61,11 @@ public class Armor : MonoBehaviour
 	{
 
 		float time = 0;
-		DeathTrigger.gameObject.layer = (int)ArmorLayer;
+		DeathTrigger.gameObject.layer = ArmorLayer;
 		AttachArmor ();
 		// Ends on timeout, when the trigger leaves the armor layer (unless god armor), in the
 		// forest-coins scene, or on death.
-		while (time < Duration && ((DeathTrigger.gameObject.layer == (int)ArmorLayer ||GodArmor)&& !PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE)) {
+		while (time < Duration && ((DeathTrigger.gameObject.layer == ArmorLayer ||GodArmor)&& !PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE)) {
 			// Time only accumulates in the Game state, so pauses and menus do not use up the
 			// shield.
 			if (GameStates.state == GameStatesEnum.Game) {
@@ -79,24 +77,24 @@ public class Armor : MonoBehaviour
 			}
 		}
 		DetachArmor ();
-		DeathTrigger.gameObject.layer = (int)DeathLayer;
+		DeathTrigger.gameObject.layer = DeathLayer;
 		enabled = false;
 	}
 
 	void AttachArmor ()
 	{
 		// Remember the original parent so DetachArmor can return the shield to it.
-		tem = mArmor.parent;
+		originalParent = mArmor.parent;
 		mArmor.parent = mPlayerMgr.CurrentPlayerinfo.transform;
 		if (PlayerMgr.CurrentPlayer == Characters.DefaultPlayer2) {
-						mArmor.localScale = tempScale / 2f;
+						mArmor.localScale = prefabScale / 2f;
 						mArmor.localPosition = Vector3.zero + Vector3.up * 0.1f;
 		} else {
-			mArmor.localScale = tempScale;
+			mArmor.localScale = prefabScale;
 			mArmor.localPosition = Vector3.zero + Vector3.up * 0.2f;
 		}
 		mArmor.localEulerAngles = Vector3.zero;
-		(mArmor.gameObject as GameObject).SetActive (true);
+		mArmor.gameObject.SetActive (true);
 		PlayerStatusMachine.ChangePlayerEquip (PlayerEquipMode.ARMOR_MODE);
 	}
 
@@ -104,9 +102,9 @@ public class Armor : MonoBehaviour
 	{
 		GodArmor = false;
 		PlayerMgr.P_GodAmdArmor = false;
-		mArmor.parent = tem;
+		mArmor.parent = originalParent;
 		mArmor.localPosition = Vector3.zero;		
-		(mArmor.gameObject as GameObject).SetActive (false);
+		mArmor.gameObject.SetActive (false);
 		PlayerStatusMachine.ChangePlayerEquip (PlayerEquipMode.NOMORAL_MODE);
 	}
 }

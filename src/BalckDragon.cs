@@ -193,14 +193,14 @@ public class BalckDragon : Dragon
 		mDragon.gameObject.GetComponent<SkinnedMeshRenderer>().material=mBlackDragon;
 		dctr.OnCatchClick(2f);
 		SoundEffects.playSound("sfx_dragon_scream",false);
-		int startP= PlayerStats.currentDistance;
+		int startDistance= PlayerStats.currentDistance;
 		string SoundName="sfx_dragon_wing_flap_";
 		// Picks a wing flap clip suffix from 1 to 3, once for each flight.
 		int Id=(UnityEngine.Random.Range(1,4)+UnityEngine.Random.Range(0,100))%3+1;
 		SoundName+=Id.ToString();
 		float swingTime=0;
 		float screamTime=0;
-		while(PlayerStats.currentDistance-startP<dis){
+		while(PlayerStats.currentDistance-startDistance<dis){
 			if(GameStates.state==GameStatesEnum.Game_Pause){
 				yield return 1;
 			}else{
@@ -241,8 +241,8 @@ public class BalckDragon : Dragon
 		SoundName+=Id.ToString();
 		float swingTime=0;
 		float screamTime=0;
-		int startP=PlayerStats.currentDistance;
-		while(PlayerStats.currentDistance-startP<dis){
+		int startDistance=PlayerStats.currentDistance;
+		while(PlayerStats.currentDistance-startDistance<dis){
 			if(GameStates.state==GameStatesEnum.Game_Pause){
 				yield return 1;
 			}else{
@@ -275,14 +275,14 @@ public class BalckDragon : Dragon
 	/// </summary>
 	IEnumerator chaneColor(float dur){
 		float time = 0f;
-		int deltaA=0;
+		int blinkFrame=0;
 		float Apha=0;
 		while(time<dur) {
 			if(GameStates.state==GameStatesEnum.Game_Pause){
 				yield return 1;
 			}else{
-				deltaA%=40;
-				if(deltaA<20){
+				blinkFrame%=40;
+				if(blinkFrame<20){
 					Apha=0.2f;
 				}else{
 					Apha=1f;
@@ -291,7 +291,7 @@ public class BalckDragon : Dragon
 				                                  GodAffectMaterial.color.g,
 				                                  GodAffectMaterial.color.b,
 				                                  Apha);
-				deltaA++;
+				blinkFrame++;
 				PlayerMgr.DeathTrig.gameObject.layer = GodLayer;
 				PlayerStatusMachine.ChangePlayerEquip(PlayerEquipMode.GOD_MODE);
 				time+=Time.deltaTime;

@@ -10,20 +10,17 @@ public class CoinsX2 : MonoBehaviour {
 	public DoubleCoinEffect Effect;
 	public UILabel[] AffactScoreLable;
 	public float CoinsX2Duration = 6;
-	int temp = 0;
+	int savedCoinDoubler = 0;
 	public PlayerManager PlayerMgr;
 
 	void OnEnable()
 	{
-		if (Time.timeScale != 0) {
-			
-		}
 		StartCoroutine ("EnableCoinsX2",CoinsX2Duration);
 	}
 	public void DisableCoinX2()
 	{
 		StopAllCoroutines ();
-		PlayerStats.coinDoubler = temp;
+		PlayerStats.coinDoubler = savedCoinDoubler;
 		Effect.enabled = false;
 		PlayerStatusMachine.ChangePlayerEquip (PlayerEquipMode.NOMORAL_MODE);
 		foreach (UILabel muilable in AffactScoreLable) {
@@ -40,14 +37,14 @@ public class CoinsX2 : MonoBehaviour {
 		Effect.enabled = true;
 		// The saved value is what gets restored, so it must be read before doubling; e.g. 1
 		// becomes 2 and goes back to 1.
-		temp = PlayerStats.coinDoubler;
-		PlayerStats.coinDoubler = temp * 2;
-		float startT = 0;
-		while (startT<CoinsX2Duration && (!PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE))
+		savedCoinDoubler = PlayerStats.coinDoubler;
+		PlayerStats.coinDoubler = savedCoinDoubler * 2;
+		float elapsedTime = 0;
+		while (elapsedTime<CoinsX2Duration && (!PlayerMgr.CurrentPlayerinfo.Pr.cellManager.EnabledForesetCoinsSence && PlayerStatusMachine.CurrentStatus != PlayerStatuEnums.DIE))
 		{
 			if (GameStates.state == GameStatesEnum.Game) {
 			    yield return 1*Time.timeScale;
-				startT+=Time.deltaTime;
+				elapsedTime+=Time.deltaTime;
 			}
 			else
 			{
@@ -56,7 +53,7 @@ public class CoinsX2 : MonoBehaviour {
 		}
 		// Restores the value saved at start, which discards any change made to coinDoubler while
 		// the effect was running.
-		PlayerStats.coinDoubler = temp;
+		PlayerStats.coinDoubler = savedCoinDoubler;
 		Effect.enabled = false;
 		PlayerStatusMachine.ChangePlayerEquip (PlayerEquipMode.NOMORAL_MODE);
 	   foreach (UILabel muilable in AffactScoreLable) {

@@ -72,20 +72,20 @@ public class GodBehavious : MonoBehaviour
 
 	IEnumerator chaneColor(float dur)
 	{
-		Material tempMaterial = GodAffectMaterial;
+		Material blinkMaterial = GodAffectMaterial;
 		if (PlayerMgr.CurrentPlayer == Characters.DefaultPlayer2)
 		{
-			tempMaterial = GodAffectMaterialST;
+			blinkMaterial = GodAffectMaterialST;
 		}
 		float time = 0f;
-		int deltaA = 0;
+		int blinkFrame = 0;
 		float Apha = 0f;
 		while (time < dur)
 		{
 			// Alpha alternates every 20 frames: frames 0..19 at 0.15, 20..39 at 1, giving one
 			// blink per 40 frames.
-			deltaA %= 40;//防止-2^32;
-			if (deltaA < 20)
+			blinkFrame %= 40;//防止-2^32;
+			if (blinkFrame < 20)
 			{
 				Apha = 0.15f;
 			}
@@ -93,8 +93,8 @@ public class GodBehavious : MonoBehaviour
 			{
 				Apha = 1f;
 			}
-			tempMaterial.color = new Color(tempMaterial.color.r, tempMaterial.color.g, tempMaterial.color.b, Apha);
-			deltaA++;
+			blinkMaterial.color = new Color(blinkMaterial.color.r, blinkMaterial.color.g, blinkMaterial.color.b, Apha);
+			blinkFrame++;
 			// Layer and equip mode are written again each frame so other code switching them back
 			// cannot end invincibility early.
 			PlayerMgr.DeathTrig.gameObject.layer = GodLayer;
@@ -103,6 +103,6 @@ public class GodBehavious : MonoBehaviour
 			yield return 1;
 		}
 		// Alpha is reset to 1 so the character is fully opaque once the blinking ends.
-		tempMaterial.color = new Color(tempMaterial.color.r, tempMaterial.color.g, tempMaterial.color.b, 1);
+		blinkMaterial.color = new Color(blinkMaterial.color.r, blinkMaterial.color.g, blinkMaterial.color.b, 1);
 	}
 }
