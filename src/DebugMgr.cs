@@ -34,13 +34,13 @@ public class DebugMgr : MonoBehaviour {
 	public void OpenDebug()
 	{
 		// The page at index 7 is hidden while the debug panel is open and restored on close.
-		UICommon.instance.g_arrayPages[7].SetActive(false);
+		UICommon.instance.g_arrayPages[(int)pices.SET].SetActive(false);
 		debugPanel.gameObject.SetActive(true);
 	}
 	
 	public void CloseDebug()
 	{
-		UICommon.instance.g_arrayPages[7].SetActive(true);
+		UICommon.instance.g_arrayPages[(int)pices.SET].SetActive(true);
 		debugPanel.gameObject.SetActive(false);	
 	}
 	

@@ -832,7 +832,7 @@ public class NetworkManager  : MonoBehaviour {
 		
 		// Hides the waiting panel on both success and failure, but not when the request threw,
 		// where the method has already returned.
-		UICommon.instance.g_arrayPages[5].transform.FindChild("Panel/PanelBody/PanelWaiting").gameObject.SetActive(false);
+		UICommon.instance.g_arrayPages[(int)pices.PRIZE].transform.FindChild("Panel/PanelBody/PanelWaiting").gameObject.SetActive(false);
 	}
 	
 	public static bool IsNetworkON()

@@ -509,9 +509,9 @@ public class PanelChest : MonoBehaviour
             NetworkManager.instance.PostGame(_Data.scoretmp);
 
             _Data.scoretmp = -1;
-            UICommon.instance.g_arrayPages[3].SetActive(true);
+            UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post].SetActive(true);
 
-            UICommon.instance.g_oCurrent_page = UICommon.instance.g_arrayPages[3];
+            UICommon.instance.g_oCurrent_page = UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post];
 
             isPageAtHeart = false;
         }

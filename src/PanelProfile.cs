@@ -58,12 +58,12 @@ public class PanelProfile : MonoBehaviour {
             UICommon.instance.g_arrayPages[4].transform.FindChild("Panel/AnchorMiddle/Offset/PanelRank/Label").gameObject.SetActive(!isNetWrokConnnected);
             UICommon.instance.g_arrayPages[4].transform.FindChild("Panel/AnchorMiddle/Offset/PanelRank/Panel_1").gameObject.SetActive(isNetWrokConnnected);
 
-            UILabel profileRank = UICommon.instance.g_arrayPages[5].transform.FindChild("Panel/PanelBody/PanelRank/LabelRank").GetComponent<UILabel>();
+            UILabel profileRank = UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuLeaderBoard].transform.FindChild("Panel/PanelBody/PanelRank/LabelRank").GetComponent<UILabel>();
             profileRank.text = strContent;
-            UICommon.instance.g_arrayPages[5].transform.FindChild("Panel/PanelBody/PanelRank/LabelRank").gameObject.SetActive(!isNetWrokConnnected);
-            UICommon.instance.g_arrayPages[5].transform.FindChild("Panel/PanelBody/PanelRank/PanelContentAllTime/PanelMe").gameObject.SetActive(isNetWrokConnnected);
-            UICommon.instance.g_arrayPages[5].transform.FindChild("Panel/PanelBody/PanelRank/PanelContentWeeklyCur/PanelMe").gameObject.SetActive(isNetWrokConnnected);
-            UICommon.instance.g_arrayPages[5].transform.FindChild("Panel/PanelBody/PanelRank/PanelContentWeeklyPrev/PanelMe").gameObject.SetActive(isNetWrokConnnected);
+            UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuLeaderBoard].transform.FindChild("Panel/PanelBody/PanelRank/LabelRank").gameObject.SetActive(!isNetWrokConnnected);
+            UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuLeaderBoard].transform.FindChild("Panel/PanelBody/PanelRank/PanelContentAllTime/PanelMe").gameObject.SetActive(isNetWrokConnnected);
+            UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuLeaderBoard].transform.FindChild("Panel/PanelBody/PanelRank/PanelContentWeeklyCur/PanelMe").gameObject.SetActive(isNetWrokConnnected);
+            UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuLeaderBoard].transform.FindChild("Panel/PanelBody/PanelRank/PanelContentWeeklyPrev/PanelMe").gameObject.SetActive(isNetWrokConnnected);
 
            
         }

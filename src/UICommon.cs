@@ -43,23 +43,23 @@ public class UICommon : MonoBehaviour {
 			
 		// The scale is captured before Pop and written back in doneSetting1 once closing ends, so
 		// every opening starts from the original size.
-		settingPanelScale = g_arrayPages[7].transform.localScale;
+		settingPanelScale = g_arrayPages[(int)pices.SET].transform.localScale;
 		g_arrayPages[10].SetActive(false);
-		UIaPopupPanel.Pop(g_arrayPages[7]);
+		UIaPopupPanel.Pop(g_arrayPages[(int)pices.SET]);
 
 	}
 	
 	private void doneSetting(){
 		// The callback is named by string and called on this object, so renaming doneSetting1
 		// breaks closing.
-		UIaPopupPanel.Close(g_arrayPages[7], this.gameObject,"doneSetting1");		
+		UIaPopupPanel.Close(g_arrayPages[(int)pices.SET], this.gameObject,"doneSetting1");		
 	}
 	
 	void  doneSetting1()
 	{
-		g_arrayPages[7].SetActive(false);
+		g_arrayPages[(int)pices.SET].SetActive(false);
 		g_arrayPages[10].SetActive(true);
-		g_arrayPages[7].transform.localScale = settingPanelScale;
+		g_arrayPages[(int)pices.SET].transform.localScale = settingPanelScale;
 	}
 	
 	private void onChestInfo()
@@ -162,14 +162,14 @@ public class UICommon : MonoBehaviour {
 			
 			if(GameStates.state.Equals(GameStatesEnum.Game_Pause))
 			{
-				g_arrayPages[3].SetActive(false);
+				g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post].SetActive(false);
 				g_arrayPages[1].SetActive(true);	
 				Game.getInstance().changeGameState(GameStatesEnum.Game_Resume);
 				PanelMainGame.instance.ContinueAbilityFlash();
 			}
 			else
 			{	
-				g_arrayPages[3].SetActive(false);
+				g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post].SetActive(false);
 				g_arrayPages[4].SetActive(true);
 				Game.getInstance().changeGameState(GameStatesEnum.Post_Game);
 				instance.g_oCurrent_page = instance.g_arrayPages[4];
@@ -341,13 +341,13 @@ public class UICommon : MonoBehaviour {
 		g_arrayPages[6].SetActive(false);
 		g_arrayPages[10].SetActive(false);
 		
-		g_arrayPages[8].SetActive(true);
-		g_arrayPages[8].transform.Find("Panel/PanelBody/PanelTabs").transform.GetComponent<UIaToggleTab>().switchTab1();
+		g_arrayPages[(int)pices.MAG].SetActive(true);
+		g_arrayPages[(int)pices.MAG].transform.Find("Panel/PanelBody/PanelTabs").transform.GetComponent<UIaToggleTab>().switchTab1();
 		
 		// The current page is kept while in game (1) or on page 11, so leaving the store returns
 		// there.
 		if(g_oCurrent_page!=g_arrayPages[11]&&g_oCurrent_page!=g_arrayPages[1]){
-			g_oCurrent_page = g_arrayPages[8];
+			g_oCurrent_page = g_arrayPages[(int)pices.MAG];
 		}
 
 		// The not-enough popup may have been closed through NEStore, so its scale is restored here

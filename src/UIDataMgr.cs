@@ -53,7 +53,7 @@ public class UIDataMgr : MonoBehaviour
         // Page 10 is not checked above, yet AssignStatu reads it through setUICoins below.
         UILoading = com.g_arrayPages[9].GetComponent<PanelTips>();
         UIQuest = com.g_arrayPages[6].GetComponent<PanelQuestTabs>();
-        UIStore = com.g_arrayPages[8].GetComponent<PanelStoreTabs>();
+        UIStore = com.g_arrayPages[(int)pices.MAG].GetComponent<PanelStoreTabs>();
         UIProfile = com.g_arrayPages[5].GetComponent<PanelProfile>();        
         UIPost = PanelPost.instance;
 
@@ -189,8 +189,8 @@ public class UIDataMgr : MonoBehaviour
         else if(PlayerMgr.GetChestDict().Count == 0)      
         {
             NetworkManager.instance.PostGame(-1);
-            com.g_arrayPages[3].SetActive(true);
-            com.g_oCurrent_page = com.g_arrayPages[3];
+            com.g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post].SetActive(true);
+            com.g_oCurrent_page = com.g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post];
         }
         else
         {
@@ -233,31 +233,31 @@ public class UIDataMgr : MonoBehaviour
     {
         // Page 3 doubles as the pause and post-game screen. onPausePost and onEndPost set the
         // title, button text and Home visibility so the two states don't leak into each other.
-        Transform panel = com.g_arrayPages[3].transform;
+        Transform panel = com.g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post].transform;
         panel.FindChild("Panel/AnchorTop/Offset/PanelTitle/LabelTitle").gameObject.GetComponent<UILabel>().text = "PAUSE";
-        com.g_arrayPages[3].transform.FindChild("Panel/AnchorBottom/Offset/PanelResume/Button/Label").gameObject.GetComponent<UILabel>().text = "RESUME";
+        com.g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post].transform.FindChild("Panel/AnchorBottom/Offset/PanelResume/Button/Label").gameObject.GetComponent<UILabel>().text = "RESUME";
         panel.FindChild("Panel/AnchorBottom/Offset/PanelHome").gameObject.SetActive(true);
         panel.gameObject.SetActive(true);
     }
 
     public void onEndPost()
     {
-        Transform panel = com.g_arrayPages[3].transform;
+        Transform panel = com.g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post].transform;
         panel.FindChild("Panel/AnchorTop/Offset/PanelTitle/LabelTitle").gameObject.GetComponent<UILabel>().text = "POST GAME";
-        com.g_arrayPages[3].transform.FindChild("Panel/AnchorBottom/Offset/PanelResume/Button/Label").gameObject.GetComponent<UILabel>().text = "NEXT";
+        com.g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post].transform.FindChild("Panel/AnchorBottom/Offset/PanelResume/Button/Label").gameObject.GetComponent<UILabel>().text = "NEXT";
         panel.FindChild("Panel/AnchorBottom/Offset/PanelHome").gameObject.SetActive(false);
 
     }
 
     public void SetSupportID(string sid)
     {
-        UICommon.instance.g_arrayPages[7].transform.FindChild("Panel/Anchor/Offset/PanelSetting/LabelSupportId").
+        UICommon.instance.g_arrayPages[(int)pices.SET].transform.FindChild("Panel/Anchor/Offset/PanelSetting/LabelSupportId").
             GetComponent<UILabel>().text = sid;
     }
 
     public void SetVersion()
     {
-        UICommon.instance.g_arrayPages[7].transform.FindChild("Panel/Anchor/Offset/PanelSetting/LabelVersion").
+        UICommon.instance.g_arrayPages[(int)pices.SET].transform.FindChild("Panel/Anchor/Offset/PanelSetting/LabelVersion").
             GetComponent<UILabel>().text = DebugCfg.BundleVersion;
     }
 

@@ -38,8 +38,8 @@ public class UIPanelTitleSwitch : MonoBehaviour {
     public void toStore()
     {
         UICommon.instance.g_arrayPages[10].SetActive(false);
-        UICommon.instance.g_oCurrent_page = UICommon.instance.g_arrayPages[8];
-        UICommon.instance.g_arrayPages[8].SetActive(true);
+        UICommon.instance.g_oCurrent_page = UICommon.instance.g_arrayPages[(int)pices.MAG];
+        UICommon.instance.g_arrayPages[(int)pices.MAG].SetActive(true);
     }
 
     /// <summary>
