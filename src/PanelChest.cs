@@ -361,7 +361,7 @@ public class PanelChest : MonoBehaviour
 
         UIDataMgr.instance.setUIHearts(PlayerStats.healthKit);
         // Runs before the loop, so it shows the key count as it stood before any reward was added.
-        UIDataMgr.instance.UIStore.PowerUpNumLabel[4].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityChestKeyNum + " ITEMS";
+        UIDataMgr.instance.UIStore.PowerUpNumLabel[(int)power_ups.Chest_Key].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityChestKeyNum + " ITEMS";
 
         for (int i = 0; i < ItemList.Length; i++)
         {

@@ -384,7 +384,7 @@ public class UICommon : MonoBehaviour {
 		PanelMainGame.instance.DisactiveAbilityUI();
 		// PowerUpNumLabel is indexed as 0 boots, 1 green, 2 black, 3 x5; these indexes must match
 		// that array.
-		UIDataMgr.instance.UIStore.PowerUpNumLabel[1].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityGreenDragonNum + " ITEMS";
+		UIDataMgr.instance.UIStore.PowerUpNumLabel[(int)power_ups.Green_Dragon].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityGreenDragonNum + " ITEMS";
 	}
 
 	private void onBlackDragon(){
@@ -392,21 +392,21 @@ public class UICommon : MonoBehaviour {
 		ChestMgr.Instance.EnableBehavious(ChestType.BLACKDRAGON);
 		Logger.logError("use black dragon!");
 		PanelMainGame.instance.DisactiveAbilityUI();
-		UIDataMgr.instance.UIStore.PowerUpNumLabel[2].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityBlackDragonNum + " ITEMS";
+		UIDataMgr.instance.UIStore.PowerUpNumLabel[(int)power_ups.Black_Dragon].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityBlackDragonNum + " ITEMS";
 	}
 	
 	private void onDragonBoots(){
 		ChestMgr.Instance.EnableBehavious(ChestType.DRAGONBOOTS);
 		Logger.logError("use dragon boots!");
 		PanelMainGame.instance.DisactiveAbilityUI();
-		UIDataMgr.instance.UIStore.PowerUpNumLabel[0].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityDragonBootsNum + " ITEMS";
+		UIDataMgr.instance.UIStore.PowerUpNumLabel[(int)power_ups.Dragon_Boots].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityDragonBootsNum + " ITEMS";
 	}
 
 	private void onFiveMultiplier(){
 		ChestMgr.Instance.EnableBehavious(ChestType.SCOREX5);
 		Logger.logError("use +x5 multiplier!");
 		PanelMainGame.instance.DisactiveAbilityUI();
-		UIDataMgr.instance.UIStore.PowerUpNumLabel[3].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityMutiplyX5Num + " ITEMS";
+		UIDataMgr.instance.UIStore.PowerUpNumLabel[(int)power_ups.PX5Multiplier].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityMutiplyX5Num + " ITEMS";
 	}
 	
 	private void onPause()

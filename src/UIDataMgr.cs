@@ -176,7 +176,7 @@ public class UIDataMgr : MonoBehaviour
             int which = Random.Range(0,9);
             PlayerManager.Instance.CollectChest((ChestType)which);
             PlayerUtilityData.PlayerUtilityChestKeyNum++;
-			UIStore.PowerUpNumLabel[4].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityChestKeyNum + " ITEMS";
+			UIStore.PowerUpNumLabel[(int)power_ups.Chest_Key].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityChestKeyNum + " ITEMS";
             // This flag makes the weekly reward pay out only once, even over later game overs.
             QuestData.instance.isWeeklyRewarded = true;
             _Data.scoretmp = PlayerStats.currentScore;
