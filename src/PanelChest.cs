@@ -116,52 +116,52 @@ public class PanelChest : MonoBehaviour
         
         if (items.ContainsKey(ChestType.HEART))
         {
-            CurrentItems[idx] = 0;
+            CurrentItems[idx] = (int)ChestType.HEART;
             Rewards[idx++] = items[ChestType.HEART];
         }
         if (items.ContainsKey(ChestType.MEGACOIN))
         {
-            CurrentItems[idx] = 1;
+            CurrentItems[idx] = (int)ChestType.MEGACOIN;
             Rewards[idx++] = items[ChestType.MEGACOIN];
         }
         if (items.ContainsKey(ChestType.DRAGONBOOTS))
         {
-            CurrentItems[idx] = 2;
+            CurrentItems[idx] = (int)ChestType.DRAGONBOOTS;
             Rewards[idx++] = items[ChestType.DRAGONBOOTS];
         }
         if (items.ContainsKey(ChestType.GREENDRAGON))
         {
-            CurrentItems[idx] = 3;
+            CurrentItems[idx] = (int)ChestType.GREENDRAGON;
             Rewards[idx++] = items[ChestType.GREENDRAGON];
         }
         if (items.ContainsKey(ChestType.BLACKDRAGON))
         {
-            CurrentItems[idx] = 4;
+            CurrentItems[idx] = (int)ChestType.BLACKDRAGON;
             Rewards[idx++] = items[ChestType.BLACKDRAGON];
         }
         if (items.ContainsKey(ChestType.SCOREX5))
         {
-            CurrentItems[idx] = 5;
+            CurrentItems[idx] = (int)ChestType.SCOREX5;
             Rewards[idx++] = items[ChestType.SCOREX5];
         }
         if (items.ContainsKey(ChestType.DRAGONGLASS))
         {
-            CurrentItems[idx] = 6;
+            CurrentItems[idx] = (int)ChestType.DRAGONGLASS;
             Rewards[idx++] = items[ChestType.DRAGONGLASS];
         }
         if (items.ContainsKey(ChestType.KINGBLOOD))
         {
-            CurrentItems[idx] = 7;
+            CurrentItems[idx] = (int)ChestType.KINGBLOOD;
             Rewards[idx++] = items[ChestType.KINGBLOOD];
         }
         if (items.ContainsKey(ChestType.DRAGONEGGS))
         {
-            CurrentItems[idx] = 8;
+            CurrentItems[idx] = (int)ChestType.DRAGONEGGS;
             Rewards[idx++] = items[ChestType.DRAGONEGGS];
         }
         if (items.ContainsKey(ChestType.POPPYMILK))
         {
-            CurrentItems[idx] = 9;
+            CurrentItems[idx] = (int)ChestType.POPPYMILK;
             // Last slot, so idx needs no increment.
             Rewards[idx] = items[ChestType.POPPYMILK];
         }
