@@ -91,13 +91,13 @@ public class LoadUI : MonoBehaviour {
 					obj.GetComponent<InitUiData>().AssiginButtomMessage(MyUIMgr.Instance.transform);
 				}else if(UiNotPaged[i] == "PanelDisNotify")
 				{
-					PlayerStats.Instance.DNotify = obj.GetComponent<DisNotify>() as DisNotify;
+					PlayerStats.Instance.DNotify = obj.GetComponent<DisNotify>();
 				}else if(UiNotPaged[i] == "PanellevelNotify")
 				{
-					PlayerStats.Instance.mLevelNtf = obj.GetComponent<LevelNtf>() as LevelNtf;
+					PlayerStats.Instance.mLevelNtf = obj.GetComponent<LevelNtf>();
 				}else if(UiNotPaged[i] == "PanelTiltNotify")
 				{
-					PlayerManager.Instance.Tctr = obj.GetComponent<TiltNotifyCtr>() as TiltNotifyCtr;
+					PlayerManager.Instance.Tctr = obj.GetComponent<TiltNotifyCtr>();
 				}
 				
 				yield return 1;
