@@ -460,7 +460,7 @@ using ZHMiniJSON;
 				apiReq.readBuffer = new byte[ResponseBufferSize];
 				apiReq.responseData = new StringBuilder();
 				
-				IAsyncResult asyncResult = streamResponse.BeginRead(apiReq.readBuffer, 0, ResponseBufferSize, ReadCallBack, apiReq);
+				streamResponse.BeginRead(apiReq.readBuffer, 0, ResponseBufferSize, ReadCallBack, apiReq);
 			} 
 			catch (System.Net.WebException we)
 			{
@@ -490,7 +490,7 @@ using ZHMiniJSON;
 				if (read > 0)
 				{ 
 					apiReq.responseData.Append(Encoding.UTF8.GetString(apiReq.readBuffer, 0, read));
-					IAsyncResult asynchronousInputRead = streamResponse.BeginRead(apiReq.readBuffer, 0, ResponseBufferSize, ReadCallBack, apiReq);
+					streamResponse.BeginRead(apiReq.readBuffer, 0, ResponseBufferSize, ReadCallBack, apiReq);
 					return;
 				}
 				else
