@@ -248,13 +248,13 @@ using ZHMiniJSON;
 			UTF8Encoding encoding = new UTF8Encoding();
 			Logger.log("Encrypt");
 			Logger.log("builtSentBuffer: "+builtSentBuffer);
-			byte[] receiveBuffer = encoding.GetBytes(builtSentBuffer);
+			byte[] signedBytes = encoding.GetBytes(builtSentBuffer);
 			// A request sent before any api key was issued is signed with an empty key, and the
 			// server refuses it, instead of throwing on the worker thread.
 			HMACSHA1 hmacsha1 = new HMACSHA1(Encoding.ASCII.GetBytes(key ?? string.Empty));
 			
 			CryptoStream cs = new CryptoStream(Stream.Null, hmacsha1, CryptoStreamMode.Write);
-			cs.Write(receiveBuffer, 0, receiveBuffer.Length);
+			cs.Write(signedBytes, 0, signedBytes.Length);
 			cs.Close();
 			
 			byte[] outBuffer = hmacsha1.Hash;
