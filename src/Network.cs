@@ -350,15 +350,15 @@ using ZHMiniJSON;
 		// sends the request at the head of the queue, returns right away if the queue is empty
 		private void processQueueHead()
 		{
-			ApiRequestData rd;
+			ApiRequestData reqData;
 
 			lock (queueApiRequestData)
 			{
 				if (queueApiRequestData.Count == 0)
 				return;
 
-				rd = queueApiRequestData.Peek();
-				if (rd.isLowPriority) {
+				reqData = queueApiRequestData.Peek();
+				if (reqData.isLowPriority) {
 					// if low priority we don't bother retrying if they fail so we dequeue and continue
 					queueApiRequestData.Dequeue();
 					if (queueApiRequestData.Count > 0) {
@@ -367,7 +367,7 @@ using ZHMiniJSON;
 				}
 			}
 
-			ApiRequest apiReq = createNewRequest(rd);
+			ApiRequest apiReq = createNewRequest(reqData);
 
 			try
 			{
@@ -407,10 +407,10 @@ using ZHMiniJSON;
 				ApiResult res = new ApiResult();
 				res.status = we.Status;
 				res.exception = we;
-				rd.result = res;
+				reqData.result = res;
 				lock (queueCompleted)
 				{
-					queueCompleted.Enqueue(rd);
+					queueCompleted.Enqueue(reqData);
 				}
 			}
 			catch (Exception e)
@@ -421,10 +421,10 @@ using ZHMiniJSON;
 				Logger.logError("processQueueHead Exception raised: "+e.Message+" "+e.ToString());
 				ApiResult res = new ApiResult();
 				res.exception = e;
-				rd.result = res;
+				reqData.result = res;
 				lock (queueCompleted)
 				{
-					queueCompleted.Enqueue(rd);
+					queueCompleted.Enqueue(reqData);
 				}
 			} finally {
 				lock (queueWorkerThreads) {
