@@ -107,16 +107,16 @@ public class NetworkManager  : MonoBehaviour {
 	
 	void StartCheckUser()
 	{
-		if(cu == null)
+		if(checkUserRoutine == null)
 		{
 			Logger.logError("NetworkManager Awake!!!!11111");
 			// The coroutine handle is kept until CheckUser has run, so a call while it waits
 			// starts no second one; each resume from pause after that checks the user again.
-			cu = StartCoroutine("WaitForLoadFnished");
+			checkUserRoutine = StartCoroutine("WaitForLoadFnished");
 		}
 	}
 	
-	Coroutine cu ;
+	Coroutine checkUserRoutine ;
 	IEnumerator WaitForLoadFnished()
 	{
 		// Waits one frame at a time until loading is finished, because CheckUser can hand rank
@@ -127,7 +127,7 @@ public class NetworkManager  : MonoBehaviour {
 		}
 		
 		CheckUser();
-		cu = null;
+		checkUserRoutine = null;
 	}
 	
 	void OnApplicationQuit()
