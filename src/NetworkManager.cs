@@ -200,23 +200,23 @@ public class NetworkManager  : MonoBehaviour {
 			isLoginToServer = true;
 			// Credentials are written to SPPrefs only after a result code of 1, so a failed create
 			// leaves no stored keys and the next CheckUser tries to create again.
-			Dictionary<string, object> u = result.jsonData["u"] as Dictionary<string, object>;
-			userId = u["uid"].ToString();
-			apikey = u["ak"].ToString();
+			Dictionary<string, object> user = result.jsonData["u"] as Dictionary<string, object>;
+			userId = user["uid"].ToString();
+			apikey = user["ak"].ToString();
 			SPPrefs.SetString(UserIdKey, userId);
 			SPPrefs.SetString(ApikeyKey, apikey);
 			
-			if(u.ContainsKey("sid"))
+			if(user.ContainsKey("sid"))
 			{
-				string socialId = u["sid"].ToString();
+				string socialId = user["sid"].ToString();
 				_Data.SetSupportID(socialId);
 			}
 			
-			if(u.ContainsKey("sad") && u["sad"] != null)
+			if(user.ContainsKey("sad") && user["sad"] != null)
 			{
 				// A "sad" value of 1 turns ads on; any other number turns them off, and text that
 				// is not a number throws out of int.Parse.
-				MyChartBoostMgr.instance.ShouldShowAds( int.Parse(u["sad"].ToString()) == 1 ? true : false ); 
+				MyChartBoostMgr.instance.ShouldShowAds( int.Parse(user["sad"].ToString()) == 1 ? true : false ); 
 			}
 			
 			if(result.jsonData.ContainsKey("scd"))
