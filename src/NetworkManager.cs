@@ -288,20 +288,20 @@ public class NetworkManager  : MonoBehaviour {
 			{
 				List<object> prizes = result.jsonData["tp"] as List<object>;
 				  
-	            AwardPrize[] ampPrize = new AwardPrize[prizes.Count];
-	            for(int i = 0;i < ampPrize.Length; ++i)
+	            AwardPrize[] awardPrizes = new AwardPrize[prizes.Count];
+	            for(int i = 0;i < awardPrizes.Length; ++i)
 	            {
 	                Dictionary<string, object> prize = prizes[i] as Dictionary<string, object>;
-	                ampPrize[i].rank = int.Parse (prize["r"].ToString ());
-	                ampPrize[i].score = int.Parse (prize["sc"].ToString ());
-	                ampPrize[i].awardAmount = int.Parse(prize["pr"].ToString ());
+	                awardPrizes[i].rank = int.Parse (prize["r"].ToString ());
+	                awardPrizes[i].score = int.Parse (prize["sc"].ToString ());
+	                awardPrizes[i].awardAmount = int.Parse(prize["pr"].ToString ());
 	                // The server's "prt" value is mapped as 1 minus it, so prt 0 becomes
 	                // CurrencyType 1 and prt 1 becomes CurrencyType 0; the enum order must match
 	                // this flip.
-	                ampPrize[i].rewardType = (CurrencyType)(1 - int.Parse(prize["prt"].ToString ()));
-	                ampPrize[i].tournamentId = prize["lb"].ToString ();
-	                ampPrize[i].state = int.Parse (prize["st"].ToString ());
-	                PrizeAward.instance.Push(ampPrize[i]);
+	                awardPrizes[i].rewardType = (CurrencyType)(1 - int.Parse(prize["prt"].ToString ()));
+	                awardPrizes[i].tournamentId = prize["lb"].ToString ();
+	                awardPrizes[i].state = int.Parse (prize["st"].ToString ());
+	                PrizeAward.instance.Push(awardPrizes[i]);
 	            }
 			} 
 			
