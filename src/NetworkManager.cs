@@ -493,7 +493,7 @@ public class NetworkManager  : MonoBehaviour {
 		List<object> previousLBD = scd ["prevSc"] as List<object>; 
 
 		PLAYER_RANK[] playerRanks = new PLAYER_RANK[currentLBD.Count];
-		PLAYER_RANK[] playerRanks2 = new PLAYER_RANK[previousLBD.Count];
+		PLAYER_RANK[] previousPlayerRanks = new PLAYER_RANK[previousLBD.Count];
 		
 		PLAYER_RANK currentPlayerRank = new PLAYER_RANK();
 		PLAYER_RANK previousPlayerRank = new PLAYER_RANK();
@@ -508,9 +508,9 @@ public class NetworkManager  : MonoBehaviour {
 		
 		for(int i = 0; i < previousLBD.Count; ++i)
 		{
-			Dictionary<String, object> todayPlayerRankData = previousLBD[i] as Dictionary<string, object>;
-			playerRanks2[i].score = todayPlayerRankData["sc"].ToString();
-			playerRanks2[i].name = todayPlayerRankData["un"].ToString();
+			Dictionary<String, object> previousPlayerRankData = previousLBD[i] as Dictionary<string, object>;
+			previousPlayerRanks[i].score = previousPlayerRankData["sc"].ToString();
+			previousPlayerRanks[i].name = previousPlayerRankData["un"].ToString();
 		}
        
 
@@ -535,7 +535,7 @@ public class NetworkManager  : MonoBehaviour {
 			}
 		}
 		
-		UIDataMgr.instance.UIProfile.initRank(playerRanks, playerRanks2, currentPlayerRank, previousPlayerRank);
+		UIDataMgr.instance.UIProfile.initRank(playerRanks, previousPlayerRanks, currentPlayerRank, previousPlayerRank);
 		UIDataMgr.instance.UIPost.SetRank(currentPlayerRank,playerRanks); 
 	}
 
@@ -687,7 +687,7 @@ public class NetworkManager  : MonoBehaviour {
 		List<object> previousLBD = scd ["prevSc"] as List<object>; 
 		
 		PLAYER_RANK[] playerRanks = new PLAYER_RANK[currentLBD.Count];
-		PLAYER_RANK[] playerRanks2 = new PLAYER_RANK[previousLBD.Count];
+		PLAYER_RANK[] previousPlayerRanks = new PLAYER_RANK[previousLBD.Count];
 		
 		PLAYER_RANK currentPlayerRank = new PLAYER_RANK();
 		PLAYER_RANK previousPlayerRank = new PLAYER_RANK();
@@ -702,9 +702,9 @@ public class NetworkManager  : MonoBehaviour {
 		
 		for(int i = 0; i < previousLBD.Count; ++i)
 		{
-			Dictionary<String, object> todayPlayerRankData = previousLBD[i] as Dictionary<string, object>;
-			playerRanks2[i].score = todayPlayerRankData["sc"].ToString();
-			playerRanks2[i].name = todayPlayerRankData["un"].ToString();
+			Dictionary<String, object> previousPlayerRankData = previousLBD[i] as Dictionary<string, object>;
+			previousPlayerRanks[i].score = previousPlayerRankData["sc"].ToString();
+			previousPlayerRanks[i].name = previousPlayerRankData["un"].ToString();
 		}
         
 		// Every player rank field starts as "-" and is replaced only by a value that is present
@@ -741,7 +741,7 @@ public class NetworkManager  : MonoBehaviour {
 			}
 		}
 		
-		UIDataMgr.instance.UIProfile.initRank(playerRanks, playerRanks2, currentPlayerRank, previousPlayerRank);
+		UIDataMgr.instance.UIProfile.initRank(playerRanks, previousPlayerRanks, currentPlayerRank, previousPlayerRank);
 	}
 	
 	public void RestoreTransactions()
