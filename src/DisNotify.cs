@@ -6,8 +6,8 @@ public class DisNotify : MonoBehaviour {
 	public TweenPosition DisNotifyTw;
 	public UILabel DisLable;
 	bool Animend;
-	Vector3 tempStart;
-	Vector3 tempEnd;
+	Vector3 savedFrom;
+	Vector3 savedTo;
 	// Use this for initialization
 	void Start () 
 	{
@@ -28,8 +28,8 @@ public class DisNotify : MonoBehaviour {
 		DisLable.text = Dis.ToString()+" M";
 		DisNotifyTw.gameObject.SetActive(true);
 		DisNotifyTw.Reset();
-		tempStart = DisNotifyTw.from;
-		tempEnd = DisNotifyTw.to;
+		savedFrom = DisNotifyTw.from;
+		savedTo = DisNotifyTw.to;
 		DisNotifyTw.duration /= 1.1f;
 		DisNotifyTw.Play(true);
 	}
@@ -39,8 +39,8 @@ public class DisNotify : MonoBehaviour {
 		{
 			DisNotifyTw.gameObject.SetActive(false);
 			DisNotifyTw.Reset();
-			DisNotifyTw.from = tempStart;
-			DisNotifyTw.to = tempEnd;
+			DisNotifyTw.from = savedFrom;
+			DisNotifyTw.to = savedTo;
 			return;
 		}
 		StartCoroutine("WaitforSecends");
@@ -52,8 +52,8 @@ public class DisNotify : MonoBehaviour {
 		// gives infinity.
 		yield return new WaitForSeconds(2f/Time.timeScale);
 		DisNotifyTw.Reset();
-		DisNotifyTw.from = tempEnd;
-		DisNotifyTw.to = tempStart;
+		DisNotifyTw.from = savedTo;
+		DisNotifyTw.to = savedFrom;
 		DisNotifyTw.Play(true);
 		// After this, the next DisableNotify hides the panel and restores the original tween
 		// direction.

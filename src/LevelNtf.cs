@@ -5,7 +5,7 @@ public class LevelNtf : MonoBehaviour {
     public TweenPosition LevelNotifyTw;
     public UILabel LevelLable;
 	private bool Animend = false;
-	Vector3 tempStart,tempEnd;
+	Vector3 savedFrom,savedTo;
 	// Use this for initialization
 	
 	void Start () {
@@ -23,8 +23,8 @@ public class LevelNtf : MonoBehaviour {
 		LevelLable.text = "LEVEL: "+Dis.ToString();
 		LevelNotifyTw.gameObject.SetActive(true);
 		LevelNotifyTw.Reset();
-		tempStart = LevelNotifyTw.from;
-		tempEnd = LevelNotifyTw.to;
+		savedFrom = LevelNotifyTw.from;
+		savedTo = LevelNotifyTw.to;
 		LevelNotifyTw.Play(true);
 	}
 	
@@ -38,8 +38,8 @@ public class LevelNtf : MonoBehaviour {
 		{
 			LevelNotifyTw.gameObject.SetActive(false);
 			LevelNotifyTw.Reset();	
-			LevelNotifyTw.from = tempStart;	
-			LevelNotifyTw.to = tempEnd;	
+			LevelNotifyTw.from = savedFrom;	
+			LevelNotifyTw.to = savedTo;	
 		}		
 		else
 			StartCoroutine("WaitforSecends");
@@ -51,8 +51,8 @@ public class LevelNtf : MonoBehaviour {
         // timeScale 0 the wait never ends.
         yield return new WaitForSeconds(3/Time.timeScale);  
 		LevelNotifyTw.Reset();			
-		LevelNotifyTw.from = tempEnd;	
-		LevelNotifyTw.to = tempStart;	
+		LevelNotifyTw.from = savedTo;	
+		LevelNotifyTw.to = savedFrom;	
 		LevelNotifyTw.Play(true);
 		Animend = true;
 	}

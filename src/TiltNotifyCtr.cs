@@ -4,8 +4,8 @@ using System.Collections;
 public class TiltNotifyCtr : MonoBehaviour {
 	public TweenPosition TiltNotifyTw;
 	public TweenPosition SwapNotifyTw;
-	Vector3 tempStart;
-	Vector3 tempEnd;
+	Vector3 savedFrom;
+	Vector3 savedTo;
 	bool Animend;
 	NotifyType CurrentType;
 	float TiltDuration;
@@ -31,8 +31,8 @@ public class TiltNotifyCtr : MonoBehaviour {
 		{
 			SwapNotifyTw.gameObject.SetActive(true);
 			SwapNotifyTw.Reset();
-			tempStart = SwapNotifyTw.from;
-			tempEnd = SwapNotifyTw.to;
+			savedFrom = SwapNotifyTw.from;
+			savedTo = SwapNotifyTw.to;
 			// Swap always gets a fixed 1.5 s, while Tilt gets its own duration divided by 1.5.
 			SwapNotifyTw.duration = 1.5f;
 			SwapNotifyTw.Play(true);
@@ -41,8 +41,8 @@ public class TiltNotifyCtr : MonoBehaviour {
 		{
 			TiltNotifyTw.gameObject.SetActive(true);
 			TiltNotifyTw.Reset();
-			tempStart = TiltNotifyTw.from;
-			tempEnd = TiltNotifyTw.to;
+			savedFrom = TiltNotifyTw.from;
+			savedTo = TiltNotifyTw.to;
 			TiltNotifyTw.duration = TiltDuration / 1.5f;
 			TiltNotifyTw.Play(true);
 		}
@@ -60,12 +60,12 @@ public class TiltNotifyCtr : MonoBehaviour {
 			// restored from it.
 			if(CurrentType == NotifyType.Swap)
 			{
-				SwapNotifyTw.from = tempStart;
-				SwapNotifyTw.to = tempEnd;
+				SwapNotifyTw.from = savedFrom;
+				SwapNotifyTw.to = savedTo;
 			}else if(CurrentType == NotifyType.Tilt)
 			{
-				TiltNotifyTw.from = tempStart;
-				TiltNotifyTw.to = tempEnd;
+				TiltNotifyTw.from = savedFrom;
+				TiltNotifyTw.to = savedTo;
 			}
 			return;
 		}
@@ -81,14 +81,14 @@ public class TiltNotifyCtr : MonoBehaviour {
 		if(type == NotifyType.Swap)
 		{
 			SwapNotifyTw.Reset();
-			SwapNotifyTw.from = tempEnd;
-			SwapNotifyTw.to = tempStart;
+			SwapNotifyTw.from = savedTo;
+			SwapNotifyTw.to = savedFrom;
 			SwapNotifyTw.Play(true);	
 		}else if(type == NotifyType.Tilt)
 		{
 			TiltNotifyTw.Reset();
-			TiltNotifyTw.from = tempEnd;
-			TiltNotifyTw.to = tempStart;	
+			TiltNotifyTw.from = savedTo;
+			TiltNotifyTw.to = savedFrom;	
 			TiltNotifyTw.Play(true);	
 		}
 		Animend = true;
