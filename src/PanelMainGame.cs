@@ -157,12 +157,12 @@ public class PanelMainGame : MonoBehaviour
         PowerMeter.GetComponent<UISlider>().sliderValue = 0f;
         SoundEffects.PlayGameMusic();
 
-        UIaCharCell CD_UI = UICommon.instance.g_arrayPages[5].GetComponent<PanelProfile>().GetSelectedCharacter();
-        ability AB_CD = CD_UI.GetAbility();
-        buff BF_CD = CD_UI.GetBuff();
+        UIaCharCell selectedCharacter = UICommon.instance.g_arrayPages[5].GetComponent<PanelProfile>().GetSelectedCharacter();
+        ability characterAbility = selectedCharacter.GetAbility();
+        buff characterBuff = selectedCharacter.GetBuff();
 
         // ability power
-        ShowUIPowerAbility(AB_CD);
+        ShowUIPowerAbility(characterAbility);
         TouchScreen.startCtr = false;
         
         //score multiply
@@ -170,7 +170,7 @@ public class PanelMainGame : MonoBehaviour
 
         // start
         #region magnet & armor
-        EnablePlayerbuf(BF_CD);
+        EnablePlayerbuf(characterBuff);
         #endregion
         #region pre power up
         Abilities[0].transform.parent.gameObject.SetActive(false);
