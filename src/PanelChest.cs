@@ -282,7 +282,7 @@ public class PanelChest : MonoBehaviour
         }
 
         // Sized 10 and indexed by ChestType value, counting draws per type.
-        int[] ri = new int[10];
+        int[] drawnCounts = new int[10];
         for (int i = 0; i < num; i++)
         {
             // Range(int,int) excludes its top, so cur is in 1..remaining; cur picks which
@@ -298,50 +298,50 @@ public class PanelChest : MonoBehaviour
                 if (r_sum >= cur && r_sum - RewardList[j] < cur)
                 {
                     RewardList[j]--;
-                    ri[ItemList[j]]++;
+                    drawnCounts[ItemList[j]]++;
                     break;
                 }
             }
         }
         int idx = 0;
-        int ss = 0;
+        int typeCount = 0;
 
         //store restore
-        foreach (int tt in ri)
+        foreach (int count in drawnCounts)
         {
-            if (tt > 0)
+            if (count > 0)
             {
-                ss++;
+                typeCount++;
             }
         }
 
         // The held-back lists keep only types drawn at least once, in type order.
-        ItemListRestore = new int[ss];
-        RewardListRestore = new int[ss];
+        ItemListRestore = new int[typeCount];
+        RewardListRestore = new int[typeCount];
 
         for (int i = 0; i < 10; i++)
         {
-            if (ri[i] > 0)
+            if (drawnCounts[i] > 0)
             {
                 ItemListRestore[idx] = i;
-                RewardListRestore[idx++] = ri[i];
+                RewardListRestore[idx++] = drawnCounts[i];
             }
         }
 
         // resort show reward
         idx = 0;
-        ss = 0;
+        typeCount = 0;
         // The kept lists drop types whose count fell to 0, so move and showtext lay out only items
         // actually won.
-        foreach (int tt in RewardList)
+        foreach (int count in RewardList)
         {
-            if (tt > 0)
+            if (count > 0)
             {
-                ss++;
+                typeCount++;
             }
         }
-        int[] Reward_list = new int[ss];
-        int[] item_list = new int[ss];
+        int[] Reward_list = new int[typeCount];
+        int[] item_list = new int[typeCount];
         for (int i = 0; i < RewardList.Length; i++)
         {
             if (RewardList[i] > 0)
