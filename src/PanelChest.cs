@@ -60,10 +60,10 @@ public class PanelChest : MonoBehaviour
     void Update()
     {
         // Copies x onto all axes, so a scale set on x alone still gives a uniform chest.
-        float oriScale1 = this.transform.localScale.x;
-        if (oriScale1 != this.transform.localScale.z)
+        float scaleX = this.transform.localScale.x;
+        if (scaleX != this.transform.localScale.z)
         {
-            this.transform.localScale = new Vector3(oriScale1, oriScale1, oriScale1);
+            this.transform.localScale = new Vector3(scaleX, scaleX, scaleX);
         }
     }
 
@@ -169,10 +169,10 @@ public class PanelChest : MonoBehaviour
         ItemList = CurrentItems;
         RewardList = Rewards;
 
-        int num = 0;
+        int totalChests = 0;
         for (int i = 0; i < CurrentItems.Length; i++ )
         {
-            num += Rewards[i];
+            totalChests += Rewards[i];
         }
         // names is built but not read in this method.
         string[] names = new string[type_num];
@@ -180,8 +180,8 @@ public class PanelChest : MonoBehaviour
         {
             names[i] = (ChestType)CurrentItems[i] + " x " + Rewards[i];
         }
-        chest_box_num = num;
-        SetChestNumber(num);
+        chest_box_num = totalChests;
+        SetChestNumber(totalChests);
     }
 
     #region update info
@@ -376,13 +376,13 @@ public class PanelChest : MonoBehaviour
                 case ChestType.MEGACOIN:
                     // Each MEGACOIN is worth DebugCfg.MegaCoinAmount coins; 3 of them at 100 gives
                     // 300.
-                    int tmp_coin = RewardList[i] * DebugCfg.MegaCoinAmount;
-                    PlayerStats.totalCoins += tmp_coin;
+                    int coins = RewardList[i] * DebugCfg.MegaCoinAmount;
+                    PlayerStats.totalCoins += coins;
                     
                     // Coins go to every quest total too, so chest coins count toward coin quests.
-                    QuestDataMgr.TotalCoinWithoutCost += tmp_coin;
-                    QuestDataMgr.TotalCoinALL += tmp_coin;
-                    QuestDataMgr.CollectCoins += tmp_coin;
+                    QuestDataMgr.TotalCoinWithoutCost += coins;
+                    QuestDataMgr.TotalCoinALL += coins;
+                    QuestDataMgr.CollectCoins += coins;
 
                     PlayerStats.SaveStatistics("coin");
                     UIDataMgr.instance.setUICoins(PlayerStats.totalCoins);   
