@@ -84,14 +84,14 @@ public class PanelPost : MonoBehaviour {
         Logger.logError(tickCheck[0] + " || " + tickCheck[1] + " || " + tickCheck[2]);
 
 		int[] idx = new int[tarList.Count];
-		string temp = string.Empty;
+		string queuedNames = string.Empty;
 		for(int i = 0; i < tarList.Count; i++) {
 			// Cell names are expected to be a six-character prefix followed by a 1-based number,
 			// e.g. "Panel_2" gives index 1; any other name makes int.Parse throw.
 			idx[i] = int.Parse(tarList[i].name.ToString().Substring(6)) - 1;
-			temp += idx[i] + "\t\t" + tarList[i].name + "\n";
+			queuedNames += idx[i] + "\t\t" + tarList[i].name + "\n";
 		}
-		Logger.logError(temp);
+		Logger.logError(queuedNames);
 
 		// A cell whose quest needs a tick is skipped when it is queued, since hideOFF will animate
 		// it; otherwise it is snapped straight to the finished ON state.
@@ -112,16 +112,16 @@ public class PanelPost : MonoBehaviour {
 
 			Logger.logError("Quest not ticked!");
 
-			GameObject Panel_x = PostQuestCell[i];
-			Panel_x.transform.FindChild("ON").transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
-			Panel_x.transform.FindChild("ON").gameObject.SetActive(true);
-			Panel_x.transform.FindChild("ON/Label_ON").gameObject.SetActive(true);
-			Panel_x.transform.FindChild("ON/Sprite_ON").gameObject.SetActive(true);
+			GameObject cell = PostQuestCell[i];
+			cell.transform.FindChild("ON").transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+			cell.transform.FindChild("ON").gameObject.SetActive(true);
+			cell.transform.FindChild("ON/Label_ON").gameObject.SetActive(true);
+			cell.transform.FindChild("ON/Sprite_ON").gameObject.SetActive(true);
 
-			Panel_x.transform.FindChild("OFF").transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
-			Panel_x.transform.FindChild("OFF").gameObject.SetActive(false);
+			cell.transform.FindChild("OFF").transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+			cell.transform.FindChild("OFF").gameObject.SetActive(false);
 
-			Panel_x.transform.FindChild("SpriteCheck").gameObject.SetActive(true);
+			cell.transform.FindChild("SpriteCheck").gameObject.SetActive(true);
 
 		}
 		
@@ -135,28 +135,28 @@ public class PanelPost : MonoBehaviour {
 
 		//close leader borad?
 		if(!NetworkManager.IsNetworkON()) {
-			// With b false, the notice labels are shown and the player's own rows are hidden on
-			// both the post page and the leaderboard page.
-			string s = "Need Internet Connection\nfor Leaderboard".ToUpper();
-            bool b = false;
+			// With showRanks false, the notice labels are shown and the player's own rows are hidden
+			// on both the post page and the leaderboard page.
+			string notice = "Need Internet Connection\nfor Leaderboard".ToUpper();
+            bool showRanks = false;
 
             UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuQuest].transform
-                    .FindChild("Panel/AnchorMiddle/Offset/PanelRank/Label").GetComponent<UILabel>().text = s;
+                    .FindChild("Panel/AnchorMiddle/Offset/PanelRank/Label").GetComponent<UILabel>().text = notice;
             UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuQuest].transform
-                    .FindChild("Panel/AnchorMiddle/Offset/PanelRank/Label").gameObject.SetActive(!b);
+                    .FindChild("Panel/AnchorMiddle/Offset/PanelRank/Label").gameObject.SetActive(!showRanks);
             UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuQuest].transform
-                    .FindChild("Panel/AnchorMiddle/Offset/PanelRank/Panel_1").gameObject.SetActive(b);
+                    .FindChild("Panel/AnchorMiddle/Offset/PanelRank/Panel_1").gameObject.SetActive(showRanks);
 
             UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuLeaderBoard].transform
-                    .FindChild("Panel/PanelBody/PanelRank/LabelRank").GetComponent<UILabel>().text = s;
+                    .FindChild("Panel/PanelBody/PanelRank/LabelRank").GetComponent<UILabel>().text = notice;
             UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuLeaderBoard].transform
-                    .FindChild("Panel/PanelBody/PanelRank/LabelRank").gameObject.SetActive(!b);
+                    .FindChild("Panel/PanelBody/PanelRank/LabelRank").gameObject.SetActive(!showRanks);
             UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuLeaderBoard].transform
-                    .FindChild("Panel/PanelBody/PanelRank/PanelContentAllTime/PanelMe").gameObject.SetActive(b);
+                    .FindChild("Panel/PanelBody/PanelRank/PanelContentAllTime/PanelMe").gameObject.SetActive(showRanks);
             UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuLeaderBoard].transform
-                    .FindChild("Panel/PanelBody/PanelRank/PanelContentWeeklyCur/PanelMe").gameObject.SetActive(b);
+                    .FindChild("Panel/PanelBody/PanelRank/PanelContentWeeklyCur/PanelMe").gameObject.SetActive(showRanks);
             UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.MenuLeaderBoard].transform
-                    .FindChild("Panel/PanelBody/PanelRank/PanelContentWeeklyPrev/PanelMe").gameObject.SetActive(b);
+                    .FindChild("Panel/PanelBody/PanelRank/PanelContentWeeklyPrev/PanelMe").gameObject.SetActive(showRanks);
 		}
 	}
 
@@ -292,9 +292,9 @@ public class PanelPost : MonoBehaviour {
 
             EnableNextBtn(false);
 
-            GameObject Panel_x = tarList[0].transform.FindChild("OFF").gameObject;
-            Panel_x.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
-            TweenRotation tr = Panel_x.GetComponent<TweenRotation>();
+            GameObject offFace = tarList[0].transform.FindChild("OFF").gameObject;
+            offFace.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+            TweenRotation tr = offFace.GetComponent<TweenRotation>();
             if (tr != null)
             {
                 tr.Play(true);
@@ -315,23 +315,23 @@ public class PanelPost : MonoBehaviour {
         Logger.logError("showon " + tarList.Count + "||" + tarList[0].name);
         tarList[0].transform.FindChild("OFF").gameObject.SetActive(false);
 
-		GameObject Panel_x = tarList[0].transform.FindChild("ON").gameObject;
+		GameObject onFace = tarList[0].transform.FindChild("ON").gameObject;
 		tarList[0].transform.FindChild("ON/Label_ON").gameObject.SetActive(true);
 		tarList[0].transform.FindChild("ON/Sprite_ON").gameObject.SetActive(true);
 
 		// ON starts rotated -270 on x, so its tween turns it into view after OFF has turned away.
-		Panel_x.transform.localRotation = Quaternion.Euler(new Vector3(-270, 0, 0));
-		Panel_x.SetActive(true);
-		Panel_x.GetComponent<TweenRotation>().Play(true);
+		onFace.transform.localRotation = Quaternion.Euler(new Vector3(-270, 0, 0));
+		onFace.SetActive(true);
+		onFace.GetComponent<TweenRotation>().Play(true);
 
 
 	}
 
 	void showCheck() {
         Logger.logError("showcheck "+tarList.Count + "||" + tarList[0].name);
-        GameObject Panel_x = tarList[0].transform.FindChild("SpriteCheck").gameObject;
-		Panel_x.SetActive(true);
-		Panel_x.GetComponent<TweenAlpha>().Play(true);
+        GameObject checkSprite = tarList[0].transform.FindChild("SpriteCheck").gameObject;
+		checkSprite.SetActive(true);
+		checkSprite.GetComponent<TweenAlpha>().Play(true);
 		// Removing the head here is what moves the chain on to the next cell.
 		tarList.Remove(tarList[0]);
 	}
