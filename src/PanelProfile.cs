@@ -37,10 +37,10 @@ public class PanelProfile : MonoBehaviour {
 	{
 		// Keeps scale uniform by copying x into y and z whenever z differs; y alone differing is
 		// not corrected.
-		float fStoreValue = transform.localScale.x;
-		if(fStoreValue != transform.localScale.z)
+		float scaleX = transform.localScale.x;
+		if(scaleX != transform.localScale.z)
 		{
-			transform.localScale = new Vector3(fStoreValue, fStoreValue, fStoreValue);
+			transform.localScale = new Vector3(scaleX, scaleX, scaleX);
 		}
 	}
 
@@ -141,42 +141,42 @@ public class PanelProfile : MonoBehaviour {
 	/// </summary>
 	void onUnlock()
 	{	
-		UIaCharCell cont = transform.FindChild ("Panel/PanelBody/PanelChar/PanelSelect/ClipPanel/Grid").GetChild (characterIndex).gameObject.GetComponent<UIaCharCell> ();
+		UIaCharCell cell = transform.FindChild ("Panel/PanelBody/PanelChar/PanelSelect/ClipPanel/Grid").GetChild (characterIndex).gameObject.GetComponent<UIaCharCell> ();
 
-		string price = cont.GetPrice();
+		string price = cell.GetPrice();
 		Logger.log( "Trying to Unlock character " + characterIndex + "with " + price + "!");
-		bool state = cont.GetState();
+		bool state = cell.GetState();
         if (state)
         {
             //enquip
             transform.FindChild("Panel/PanelBody/PanelChar/PanelSelect/ClipPanel/Grid").GetChild(characterSelected).gameObject.GetComponent<UIaCharCell>().SetCharacterSelected(false);
             characterSelected = characterIndex;
             SPPrefs.SetInt("CharacterSelected", characterIndex);
-            cont.SetCharacterSelected(true);
+            cell.SetCharacterSelected(true);
             return;
        }
 
 		// button of unlock character is clicked while state is false.
 		if (unlock_price_check(price))
 		{
-			cont.SetState(true);
+			cell.SetState(true);
             int iState = SPPrefs.GetInt("CharacterList");
 			// CharacterList is a bitmask with bit i meaning character i is unlocked. Adding 2^i
 			// assumes the bit is clear, which holds because this path only runs when the state is
 			// false; index 3 adds 8.
 			iState += (int)Math.Pow(2, characterIndex);
 			SPPrefs.SetInt("CharacterList", iState);
-			cont.transform.FindChild("SpriteLock").gameObject.SetActive(false);
+			cell.transform.FindChild("SpriteLock").gameObject.SetActive(false);
 
             //made animation
-            cont.onSelect();
+            cell.onSelect();
 
             transform.FindChild("Panel/PanelBody/PanelChar/PanelSelect/ClipPanel/Grid").GetChild(characterSelected).gameObject.GetComponent<UIaCharCell>().SetCharacterSelected(false);
 			characterSelected = characterIndex;
 			SPPrefs.SetInt("CharacterSelected", characterIndex);
 			// Saved explicitly after a purchase so the paid unlock persists.
 			SPPrefs.Save();
-			cont.SetCharacterSelected(true);
+			cell.SetCharacterSelected(true);
 			// Counts only purchases, not re-equipping.
 			QuestDataMgr.TotalUnLockCharactersTimes++;
 		}
@@ -227,15 +227,15 @@ public class PanelProfile : MonoBehaviour {
             if (isState[24-i].Equals('1'))
                 state = true;
 
-            UIaCharCell iClass = transform.FindChild("Panel/PanelBody/PanelChar/PanelSelect/ClipPanel/Grid").GetChild(i).GetComponent<UIaCharCell>();
-            iClass.SetName(row["name"].ToString());
-            iClass.SetDescription(row["description"].ToString());
-            iClass.SetState(state);
-            iClass.SetPrice(row["price"].ToString());
+            UIaCharCell cell = transform.FindChild("Panel/PanelBody/PanelChar/PanelSelect/ClipPanel/Grid").GetChild(i).GetComponent<UIaCharCell>();
+            cell.SetName(row["name"].ToString());
+            cell.SetDescription(row["description"].ToString());
+            cell.SetState(state);
+            cell.SetPrice(row["price"].ToString());
             if (state)
-                iClass.transform.FindChild("SpriteLock").gameObject.SetActive(false);
+                cell.transform.FindChild("SpriteLock").gameObject.SetActive(false);
             else
-                iClass.transform.FindChild("SpriteLock").gameObject.SetActive(true);		
+                cell.transform.FindChild("SpriteLock").gameObject.SetActive(true);		
 		}
 
 		// No default value is passed here, unlike GetSelectedCharacter which passes 0.
