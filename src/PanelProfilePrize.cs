@@ -13,16 +13,16 @@ public class PanelProfilePrize : MonoBehaviour {
         DateTime CurTime = DateTime.Now;
         // DayOfWeek gives Sunday 0, so Monday (1) shows 6 and Sunday is shown as 0 days. The
         // hh:mm:ss part counts down to midnight, e.g. 14:20:05 gives 09:39:54.
-        int dayOfWeek = 7 - (int)CurTime.DayOfWeek;
-        string dayLabel = dayOfWeek.ToString() + " DAYS AND ";
-        if (dayOfWeek == 7)
+        int daysLeft = 7 - (int)CurTime.DayOfWeek;
+        string dayLabel = daysLeft.ToString() + " DAYS AND ";
+        if (daysLeft == 7)
         {
-            dayOfWeek = 0;
-            dayLabel = dayOfWeek.ToString() + " DAY AND ";
+            daysLeft = 0;
+            dayLabel = daysLeft.ToString() + " DAY AND ";
         }
-        else if (dayOfWeek == 1)
+        else if (daysLeft == 1)
         {
-            dayLabel = dayOfWeek.ToString() + " DAY AND ";
+            dayLabel = daysLeft.ToString() + " DAY AND ";
         }
         string timeLeftText = dayLabel + (23 - CurTime.Hour).ToString().PadLeft(2, '0') + ":" + (59 - CurTime.Minute).ToString().PadLeft(2, '0') + ":" + (59 - CurTime.Second).ToString().PadLeft(2, '0') + " REMAINS!";
         transform.FindChild("Panel/PanelBody/PanelItem/A_Desc").GetComponent<UILabel>().text = timeLeftText;
@@ -39,11 +39,11 @@ public class PanelProfilePrize : MonoBehaviour {
         else
         {
             DateTime CurTime = DateTime.Now;
-            int dayOfWeek = 7 - (int)CurTime.DayOfWeek;
+            int daysLeft = 7 - (int)CurTime.DayOfWeek;
             // The deadline is the coming Sunday, or today if it is Sunday, at 00:00:00; it keeps
             // the sub-second part of Now.
-            dayOfWeek = dayOfWeek == 7 ? 0 : dayOfWeek;
-            DateTime CurDeadline = CurTime.AddDays(dayOfWeek);
+            daysLeft = daysLeft == 7 ? 0 : daysLeft;
+            DateTime CurDeadline = CurTime.AddDays(daysLeft);
             CurDeadline = CurDeadline.AddHours(-CurDeadline.Hour);
             CurDeadline = CurDeadline.AddMinutes(-CurDeadline.Minute);
             CurDeadline = CurDeadline.AddSeconds(-CurDeadline.Second);

@@ -87,16 +87,16 @@ public class PanelQuestTabs : MonoBehaviour {
         DateTime CurTime = DateTime.Now;
         // Same countdown as PanelProfilePrize: Sunday counts as 0 days, and other days count down
         // to Sunday's midnight.
-        int dayOfWeek = 7 - (int)CurTime.DayOfWeek;
-        string dayLabel = dayOfWeek.ToString() + " DAYS AND ";
-        if (dayOfWeek == 7)
+        int daysLeft = 7 - (int)CurTime.DayOfWeek;
+        string dayLabel = daysLeft.ToString() + " DAYS AND ";
+        if (daysLeft == 7)
         {
-            dayOfWeek = 0;
-            dayLabel = dayOfWeek.ToString() + " DAY AND ";
+            daysLeft = 0;
+            dayLabel = daysLeft.ToString() + " DAY AND ";
         }
-        else if(dayOfWeek == 1)
+        else if(daysLeft == 1)
         {
-            dayLabel = dayOfWeek.ToString() + " DAY AND ";
+            dayLabel = daysLeft.ToString() + " DAY AND ";
         }
         string timeLeft = dayLabel + (23 - CurTime.Hour).ToString().PadLeft(2, '0') + ":" + (59 - CurTime.Minute).ToString().PadLeft(2, '0') + ":" + (59 - CurTime.Second).ToString().PadLeft(2, '0') + " REMAINS!";
 
