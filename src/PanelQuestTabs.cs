@@ -108,8 +108,7 @@ public class PanelQuestTabs : MonoBehaviour {
     /// </summary>
     double LimitInOne(double val)
     {
-        double relust = val < 0 ? 0 : (val > 1 ? 1 : val);
-        return relust;
+        return val < 0 ? 0 : (val > 1 ? 1 : val);
     }
 
 	/// <summary>
@@ -193,8 +192,7 @@ public class PanelQuestTabs : MonoBehaviour {
         // Overall progress is the mean of the three clamped ratios: 1, 0.5 and 0 give 0.5.
         double process = (LimitInOne(val[0]) + LimitInOne(val[1]) + LimitInOne(val[2]))/3;
         QuestProcess.GetComponent<UIaProgessBar>().SetValue(process);
-        PanelPost post = UIDataMgr.instance.UIPost;
-        post.InitPostQuest(cur, goal, item);
+        UIDataMgr.instance.UIPost.InitPostQuest(cur, goal, item);
     }
 
 	/// <summary>
