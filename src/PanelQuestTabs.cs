@@ -25,7 +25,7 @@ public class PanelQuestTabs : MonoBehaviour {
 	/// The 1-based current day; it must be set by initDailyQuest before setDailyProcess runs.
 	/// </summary>
 	private int iDaily;
-	private double[] iQuest;
+	private double[] questProgress;
 
 
 	void Awake(){
@@ -150,9 +150,9 @@ public class PanelQuestTabs : MonoBehaviour {
 
 	public void initQuest(int[] cur, int[] goal, string[] item, int multiplier)
     {
-        // iQuest shares this array, so the clamping below also changes iQuest.
+        // questProgress shares this array, so the clamping below also changes questProgress.
         double[] val = { (double)cur[0]/(double)goal[0], (double)cur[1] / (double)goal[1], (double)cur[2] / (double)goal[2] };
-		iQuest = val;
+		questProgress = val;
 		for (int i = 0; i < 3; i ++) {
             if (val[i] > 1)
             {
@@ -196,13 +196,13 @@ public class PanelQuestTabs : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Requires initQuest to have run first, since it sets iQuest. The unclamped ratio is stored;
-	/// only the overall mean is clamped.
+	/// Requires initQuest to have run first, since it sets questProgress. The unclamped ratio is
+	/// stored; only the overall mean is clamped.
 	/// </summary>
 	public void setQuestDone (int index, int cur, int goal){
 		double val = (double)cur / (double)goal;
-		iQuest [index] = val;
-		double process = (LimitInOne (iQuest [0]) + LimitInOne (iQuest [1]) + LimitInOne (iQuest [2])) / 3;
+		questProgress [index] = val;
+		double process = (LimitInOne (questProgress [0]) + LimitInOne (questProgress [1]) + LimitInOne (questProgress [2])) / 3;
 		QuestCell [index].transform.FindChild ("SpriteBar").transform.GetComponent<UIaProgessBar>().SetValue (val);
 		QuestCell [index].transform.FindChild ("LabelProgress").GetComponent<UILabel> ().text = (cur > goal ? goal : cur) + " / " + goal;
         UIDataMgr.instance.UIPost.SetQuestDone(index,cur,goal);
