@@ -129,31 +129,31 @@ public class UIaCharCell : MonoBehaviour {
                 UnlockButton.FindChild("ButtonCollect/Panel2/SpriteBG").gameObject.SetActive(false);
                 UnlockButton.FindChild("ButtonCollect/Panel3/SpriteBG").gameObject.SetActive(false);
                 UnlockButton.FindChild("ButtonCollect/Panel4/SpriteBG").gameObject.SetActive(false);
-                // This local state shadows the field and counts how many of the four collectible
-                // needs are met. Only 4 out of 4 lights the label.
-                int state = 0;
+                // Counts how many of the four collectible needs are met. Only 4 out of 4 lights
+                // the label.
+                int needsMet = 0;
                 if (_Data.DragonGlass >= Int32.Parse(pc[0]))
                 {
                     UnlockButton.FindChild("ButtonCollect/Panel1/SpriteBG").gameObject.SetActive(true);
-                    state++;
+                    needsMet++;
                 }
                 if (_Data.KingsBlood >= Int32.Parse(pc[1]))
                 {
                     UnlockButton.FindChild("ButtonCollect/Panel2/SpriteBG").gameObject.SetActive(true);
-                    state++;
+                    needsMet++;
                 }
                 if (_Data.DragonEggs >= Int32.Parse(pc[2]))
                 {
                     UnlockButton.FindChild("ButtonCollect/Panel3/SpriteBG").gameObject.SetActive(true);
-                    state++;
+                    needsMet++;
                 }
                 if (_Data.Milk >= Int32.Parse(pc[3]))
                 {
                     UnlockButton.FindChild("ButtonCollect/Panel4/SpriteBG").gameObject.SetActive(true);
-                    state++;
+                    needsMet++;
                 }
 
-                if (state < 4)
+                if (needsMet < 4)
                 {
                     UnlockButton.FindChild("ButtonCollect/LabelUnlock").GetComponent<UILabel>().color = new Color(0.29f, 0.12f, 0.12f);
                 }
