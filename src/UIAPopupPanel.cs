@@ -91,8 +91,8 @@ public class UIaPopupPanel : MonoBehaviour
         go_from.SetActive(false);
         go_to.SetActive(true);
         // Forces a uniform scale from x before tweening up from 0.1.
-        float u = go_to.transform.localScale.x;
-        go_to.transform.localScale = new Vector3(u, u, u);
+        float scaleX = go_to.transform.localScale.x;
+        go_to.transform.localScale = new Vector3(scaleX, scaleX, scaleX);
 
         TweenScale tst = go_to.GetComponent<TweenScale>();
         if (tst == null)

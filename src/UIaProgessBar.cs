@@ -110,15 +110,15 @@ public class UIaProgessBar : MonoBehaviour {
 	{
 
 		Vector3 pos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z);
-		Vector3 v = Camera.main.ScreenToViewportPoint(pos);
+		Vector3 viewportPoint = Camera.main.ScreenToViewportPoint(pos);
 
 		// Maps viewport x onto a 768-unit wide space centred on 0, matching the local units of
 		// handlerStart and handlerEnd.
-		var p = (v.x - 0.5f) * 768f;
+		var pointerX = (viewportPoint.x - 0.5f) * 768f;
 
 		// May fall outside 0..1 past the handle range; SetValue clamps the display, but percent
 		// keeps the unclamped value that is sent out.
-		double per = (p - (double)handlerStart ) /( (double)handlerEnd - (double)handlerStart) ;
+		double per = (pointerX - (double)handlerStart ) /( (double)handlerEnd - (double)handlerStart) ;
 
 		percent = per;
 

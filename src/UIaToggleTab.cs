@@ -12,7 +12,7 @@ public class UIaToggleTab : MonoBehaviour
     public Color OnColor;
     public Color OffColor;
 
-    int num;
+    int tabCount;
 
     Color onColor = new Color(0.36f, 0.15f, 0.11f);
     Color offColor = new Color(0.4f, 0.26f, 0.18f);
@@ -20,7 +20,7 @@ public class UIaToggleTab : MonoBehaviour
     void Awake()
     {
         // Tab count is fixed at Awake; Panels must hold at least as many entries as Tabs.
-        num = Tabs.Length;
+        tabCount = Tabs.Length;
     }
     /// <summary>
     /// Parameterless wrappers so each tab button can call a method with no argument.
@@ -54,7 +54,7 @@ public class UIaToggleTab : MonoBehaviour
         Transform tBack;
         // Every tab is reset to the off look first, then the chosen index is set on, so exactly
         // one ends up on.
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < tabCount; i++)
         {
 
             tBack = Tabs[i].transform.FindChild("SpriteTab_OFF/SpriteBack").transform;
@@ -63,7 +63,7 @@ public class UIaToggleTab : MonoBehaviour
             Tabs[i].transform.FindChild("Label").GetComponent<UILabel>().color = new Color(0.73f, 0.41f, 0.06f);
             Panels[i].SetActive(false);
         }
-        // index must be below num or this throws.
+        // index must be below tabCount or this throws.
         tBack = Tabs[index].transform.FindChild("SpriteTab_OFF/SpriteBack").transform;
         tBack.localScale = new Vector3(tBack.localScale.x, to, 1);
         tBack.GetComponent<UISprite>().color = OnColor;
