@@ -142,8 +142,7 @@ public class TwitterMgr : MonoBehaviour
 	{
 		// A missing key reads as 0, meaning not followed; any non-zero value counts as followed.
 		int dataValue = SPPrefs.GetInt(HasFollow, 0);
-		bool hasFollowed = (dataValue == 0 ? false : true); 
-		return hasFollowed;
+		return (dataValue == 0 ? false : true);
 	}
 	
 	public void SetFollowed()

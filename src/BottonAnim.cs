@@ -21,10 +21,9 @@ public class BottonAnim : MonoBehaviour {
 	}
 	public void OnClick()
 	{
-		int i =index%2;
 		// A click whose label does not match the expected state returns without advancing the
 		// index.
-		if(i==0)
+		if(index%2==0)
 		{
 			if(lable.text!="ON")
 				return ;

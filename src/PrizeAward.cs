@@ -61,8 +61,7 @@ public class PrizeAward:MonoBehaviour
    {
       // Builds JSON by hand. "prt" and "lb" are written as strings, and the other fields as
       // numbers.
-      string s="{\"r\":"+ p.rank +",\"sc\":"+p.score+",\"pr\":"+p.awardAmount+",\"prt\":\""+(int)(p.rewardType)+"\",\"lb\":\""+p.tournamentId+"\""+",\"st\":"+p.state+"}";
-      return s;
+      return "{\"r\":"+ p.rank +",\"sc\":"+p.score+",\"pr\":"+p.awardAmount+",\"prt\":\""+(int)(p.rewardType)+"\",\"lb\":\""+p.tournamentId+"\""+",\"st\":"+p.state+"}";
    }
 
 	string EncodeList(List<AwardPrize> l)
