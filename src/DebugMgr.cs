@@ -22,9 +22,6 @@ public class DebugMgr : MonoBehaviour {
 	
 	void Start()
 	{
-		if(DebugCfg.FPSON)
-		{
-		}
 	}
 
 	void Update()
