@@ -64,10 +64,10 @@ public class PrizeAward:MonoBehaviour
       return "{\"r\":"+ p.rank +",\"sc\":"+p.score+",\"pr\":"+p.awardAmount+",\"prt\":\""+(int)(p.rewardType)+"\",\"lb\":\""+p.tournamentId+"\""+",\"st\":"+p.state+"}";
    }
 
-	string EncodeList(List<AwardPrize> l)
+	string EncodeList(List<AwardPrize> prizes)
 	{
 		string s = "{\"tp\":[";
-		foreach (AwardPrize p in l)
+		foreach (AwardPrize p in prizes)
 		{
 		   s+=toString(p)+",";
 		}
@@ -85,8 +85,8 @@ public class PrizeAward:MonoBehaviour
 		 list=new List<AwardPrize>();
 		//You must parse object by object 
 		Dictionary<string, object> dict = Json.decode(jsonlist) as Dictionary<string, object>;
-		List<object>  l = dict["tp"] as List<object>;
-		foreach (object o in l)
+		List<object>  entries = dict["tp"] as List<object>;
+		foreach (object o in entries)
 		{
 			Push(o as Dictionary<string, object>) ;
 		}
