@@ -99,14 +99,14 @@ public class PanelSubmitName : MonoBehaviour {
         char[] values = text.ToCharArray();
         foreach (char letter in values)
         {
-            int word = letter;
+            int charCode = letter;
             //是否是数字和字母
-            if (!IsNumOrLetter(word))
+            if (!IsNumOrLetter(charCode))
             {
                 NotifyText(ErrorTextType.INVALID_CHARACTER);
                 return false;
             }
-            if (!IsUpperCase(word))
+            if (!IsUpperCase(charCode))
             {
                 NotifyText(ErrorTextType.LOW_CASE);
                 return false;
@@ -116,7 +116,7 @@ public class PanelSubmitName : MonoBehaviour {
     }
     private bool IsNumOrLetter(int i)
     {
-        bool isOrIsnt = false;
+        bool matches = false;
 
         // ASCII ranges '0'-'9', 'a'-'z' and 'A'-'Z'. Anything else, including non-ASCII letters,
         // is rejected.
@@ -124,9 +124,9 @@ public class PanelSubmitName : MonoBehaviour {
             (i > 96 && i < 123) ||
             (i > 64 && i < 91))
         {
-            isOrIsnt = true;
+            matches = true;
         }
-        return isOrIsnt;
+        return matches;
     }
     /// <summary>
     /// Only meaningful after IsNumOrLetter: it just rejects 'a'-'z'.
