@@ -61,14 +61,14 @@ public class LoadUI : MonoBehaviour {
 					mUICommon.g_arrayPages[i] = Page10.gameObject;
 				}else{
 					string Name = "Prefabs/UI/"+UISection[i];
-					GameObject obj = Instantiate(Resources.Load("UI/"+UISection[i])) as GameObject;
-					obj.transform.parent = mUICommon.transform;
-					obj.transform.localPosition = Vector3.zero;
-					obj.transform.localRotation = Quaternion.identity;
-					obj.transform.localScale = new Vector3(1, 1, 1);
-					obj.name = UISection[i];
-					obj.SetActive(false);
-					mUICommon.g_arrayPages[i] = obj;                                                                                                                                                                                                                                                                                   
+					GameObject page = Instantiate(Resources.Load("UI/"+UISection[i])) as GameObject;
+					page.transform.parent = mUICommon.transform;
+					page.transform.localPosition = Vector3.zero;
+					page.transform.localRotation = Quaternion.identity;
+					page.transform.localScale = new Vector3(1, 1, 1);
+					page.name = UISection[i];
+					page.SetActive(false);
+					mUICommon.g_arrayPages[i] = page;                                                                                                                                                                                                                                                                                   
 				// Yields one frame after each page so the loading does not stall a single frame.
 				yield return 1;
 				}
@@ -79,25 +79,25 @@ public class LoadUI : MonoBehaviour {
 			// silently drops that wiring.
 			for(int i = 0;i < UiNotPaged.Length;i++)
 			{
-				GameObject obj = Instantiate(Resources.Load("UI/"+UiNotPaged[i])) as GameObject;
-				obj.transform.parent = mUICommon.transform;
-				obj.transform.localPosition = Vector3.zero;
-				obj.transform.localRotation = Quaternion.identity;
-				obj.transform.localScale = new Vector3(1, 1, 1);
-				obj.name = UiNotPaged[i];
+				GameObject panel = Instantiate(Resources.Load("UI/"+UiNotPaged[i])) as GameObject;
+				panel.transform.parent = mUICommon.transform;
+				panel.transform.localPosition = Vector3.zero;
+				panel.transform.localRotation = Quaternion.identity;
+				panel.transform.localScale = new Vector3(1, 1, 1);
+				panel.name = UiNotPaged[i];
 				
 				if(UiNotPaged[i] == "PanelSaveMe")
 				{
-					obj.GetComponent<InitUiData>().AssiginButtomMessage(MyUIMgr.Instance.transform);
+					panel.GetComponent<InitUiData>().AssiginButtomMessage(MyUIMgr.Instance.transform);
 				}else if(UiNotPaged[i] == "PanelDisNotify")
 				{
-					PlayerStats.Instance.DNotify = obj.GetComponent<DisNotify>();
+					PlayerStats.Instance.DNotify = panel.GetComponent<DisNotify>();
 				}else if(UiNotPaged[i] == "PanellevelNotify")
 				{
-					PlayerStats.Instance.mLevelNtf = obj.GetComponent<LevelNtf>();
+					PlayerStats.Instance.mLevelNtf = panel.GetComponent<LevelNtf>();
 				}else if(UiNotPaged[i] == "PanelTiltNotify")
 				{
-					PlayerManager.Instance.Tctr = obj.GetComponent<TiltNotifyCtr>();
+					PlayerManager.Instance.Tctr = panel.GetComponent<TiltNotifyCtr>();
 				}
 				
 				yield return 1;
