@@ -55,8 +55,8 @@ public class PanelPost : MonoBehaviour {
 	void Update() {
 		float z = transform.localScale.z;
 		if(z != transform.localScale.x) {
-			float s = transform.localScale.x;
-			transform.localScale = new Vector3(s, s, s);
+			float scaleX = transform.localScale.x;
+			transform.localScale = new Vector3(scaleX, scaleX, scaleX);
 		}
 	}
 
