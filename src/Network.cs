@@ -248,13 +248,13 @@ using ZHMiniJSON;
 			UTF8Encoding encoding = new UTF8Encoding();
 			Logger.log("Encrypt");
 			Logger.log("builtSentBuffer: "+builtSentBuffer);
-			byte[] receiveBuffer = encoding.GetBytes(builtSentBuffer);
+			byte[] signedBytes = encoding.GetBytes(builtSentBuffer);
 			// A request sent before any api key was issued is signed with an empty key, and the
 			// server refuses it, instead of throwing on the worker thread.
 			HMACSHA1 hmacsha1 = new HMACSHA1(Encoding.ASCII.GetBytes(key ?? string.Empty));
 			
 			CryptoStream cs = new CryptoStream(Stream.Null, hmacsha1, CryptoStreamMode.Write);
-			cs.Write(receiveBuffer, 0, receiveBuffer.Length);
+			cs.Write(signedBytes, 0, signedBytes.Length);
 			cs.Close();
 			
 			byte[] outBuffer = hmacsha1.Hash;
@@ -350,15 +350,15 @@ using ZHMiniJSON;
 		// sends the request at the head of the queue, returns right away if the queue is empty
 		private void processQueueHead()
 		{
-			ApiRequestData rd;
+			ApiRequestData reqData;
 
 			lock (queueApiRequestData)
 			{
 				if (queueApiRequestData.Count == 0)
 				return;
 
-				rd = queueApiRequestData.Peek();
-				if (rd.isLowPriority) {
+				reqData = queueApiRequestData.Peek();
+				if (reqData.isLowPriority) {
 					// if low priority we don't bother retrying if they fail so we dequeue and continue
 					queueApiRequestData.Dequeue();
 					if (queueApiRequestData.Count > 0) {
@@ -367,7 +367,7 @@ using ZHMiniJSON;
 				}
 			}
 
-			ApiRequest apiReq = createNewRequest(rd);
+			ApiRequest apiReq = createNewRequest(reqData);
 
 			try
 			{
@@ -407,10 +407,10 @@ using ZHMiniJSON;
 				ApiResult res = new ApiResult();
 				res.status = we.Status;
 				res.exception = we;
-				rd.result = res;
+				reqData.result = res;
 				lock (queueCompleted)
 				{
-					queueCompleted.Enqueue(rd);
+					queueCompleted.Enqueue(reqData);
 				}
 			}
 			catch (Exception e)
@@ -421,10 +421,10 @@ using ZHMiniJSON;
 				Logger.logError("processQueueHead Exception raised: "+e.Message+" "+e.ToString());
 				ApiResult res = new ApiResult();
 				res.exception = e;
-				rd.result = res;
+				reqData.result = res;
 				lock (queueCompleted)
 				{
-					queueCompleted.Enqueue(rd);
+					queueCompleted.Enqueue(reqData);
 				}
 			} finally {
 				lock (queueWorkerThreads) {
@@ -460,7 +460,7 @@ using ZHMiniJSON;
 				apiReq.readBuffer = new byte[ResponseBufferSize];
 				apiReq.responseData = new StringBuilder();
 				
-				IAsyncResult asyncResult = streamResponse.BeginRead(apiReq.readBuffer, 0, ResponseBufferSize, ReadCallBack, apiReq);
+				streamResponse.BeginRead(apiReq.readBuffer, 0, ResponseBufferSize, ReadCallBack, apiReq);
 			} 
 			catch (System.Net.WebException we)
 			{
@@ -490,7 +490,7 @@ using ZHMiniJSON;
 				if (read > 0)
 				{ 
 					apiReq.responseData.Append(Encoding.UTF8.GetString(apiReq.readBuffer, 0, read));
-					IAsyncResult asynchronousInputRead = streamResponse.BeginRead(apiReq.readBuffer, 0, ResponseBufferSize, ReadCallBack, apiReq);
+					streamResponse.BeginRead(apiReq.readBuffer, 0, ResponseBufferSize, ReadCallBack, apiReq);
 					return;
 				}
 				else

@@ -107,16 +107,16 @@ public class NetworkManager  : MonoBehaviour {
 	
 	void StartCheckUser()
 	{
-		if(cu == null)
+		if(checkUserRoutine == null)
 		{
 			Logger.logError("NetworkManager Awake!!!!11111");
 			// The coroutine handle is kept until CheckUser has run, so a call while it waits
 			// starts no second one; each resume from pause after that checks the user again.
-			cu = StartCoroutine("WaitForLoadFnished");
+			checkUserRoutine = StartCoroutine("WaitForLoadFnished");
 		}
 	}
 	
-	Coroutine cu ;
+	Coroutine checkUserRoutine ;
 	IEnumerator WaitForLoadFnished()
 	{
 		// Waits one frame at a time until loading is finished, because CheckUser can hand rank
@@ -127,7 +127,7 @@ public class NetworkManager  : MonoBehaviour {
 		}
 		
 		CheckUser();
-		cu = null;
+		checkUserRoutine = null;
 	}
 	
 	void OnApplicationQuit()
@@ -200,23 +200,23 @@ public class NetworkManager  : MonoBehaviour {
 			isLoginToServer = true;
 			// Credentials are written to SPPrefs only after a result code of 1, so a failed create
 			// leaves no stored keys and the next CheckUser tries to create again.
-			Dictionary<string, object> u = result.jsonData["u"] as Dictionary<string, object>;
-			userId = u["uid"].ToString();
-			apikey = u["ak"].ToString();
+			Dictionary<string, object> user = result.jsonData["u"] as Dictionary<string, object>;
+			userId = user["uid"].ToString();
+			apikey = user["ak"].ToString();
 			SPPrefs.SetString(UserIdKey, userId);
 			SPPrefs.SetString(ApikeyKey, apikey);
 			
-			if(u.ContainsKey("sid"))
+			if(user.ContainsKey("sid"))
 			{
-				string socialId = u["sid"].ToString();
+				string socialId = user["sid"].ToString();
 				_Data.SetSupportID(socialId);
 			}
 			
-			if(u.ContainsKey("sad") && u["sad"] != null)
+			if(user.ContainsKey("sad") && user["sad"] != null)
 			{
 				// A "sad" value of 1 turns ads on; any other number turns them off, and text that
 				// is not a number throws out of int.Parse.
-				MyChartBoostMgr.instance.ShouldShowAds( int.Parse(u["sad"].ToString()) == 1 ? true : false ); 
+				MyChartBoostMgr.instance.ShouldShowAds( int.Parse(user["sad"].ToString()) == 1 ? true : false ); 
 			}
 			
 			if(result.jsonData.ContainsKey("scd"))
@@ -288,20 +288,20 @@ public class NetworkManager  : MonoBehaviour {
 			{
 				List<object> prizes = result.jsonData["tp"] as List<object>;
 				  
-	            AwardPrize[] ampPrize = new AwardPrize[prizes.Count];
-	            for(int i = 0;i < ampPrize.Length; ++i)
+	            AwardPrize[] awardPrizes = new AwardPrize[prizes.Count];
+	            for(int i = 0;i < awardPrizes.Length; ++i)
 	            {
 	                Dictionary<string, object> prize = prizes[i] as Dictionary<string, object>;
-	                ampPrize[i].rank = int.Parse (prize["r"].ToString ());
-	                ampPrize[i].score = int.Parse (prize["sc"].ToString ());
-	                ampPrize[i].awardAmount = int.Parse(prize["pr"].ToString ());
+	                awardPrizes[i].rank = int.Parse (prize["r"].ToString ());
+	                awardPrizes[i].score = int.Parse (prize["sc"].ToString ());
+	                awardPrizes[i].awardAmount = int.Parse(prize["pr"].ToString ());
 	                // The server's "prt" value is mapped as 1 minus it, so prt 0 becomes
 	                // CurrencyType 1 and prt 1 becomes CurrencyType 0; the enum order must match
 	                // this flip.
-	                ampPrize[i].rewardType = (CurrencyType)(1 - int.Parse(prize["prt"].ToString ()));
-	                ampPrize[i].tournamentId = prize["lb"].ToString ();
-	                ampPrize[i].state = int.Parse (prize["st"].ToString ());
-	                PrizeAward.instance.Push(ampPrize[i]);
+	                awardPrizes[i].rewardType = (CurrencyType)(1 - int.Parse(prize["prt"].ToString ()));
+	                awardPrizes[i].tournamentId = prize["lb"].ToString ();
+	                awardPrizes[i].state = int.Parse (prize["st"].ToString ());
+	                PrizeAward.instance.Push(awardPrizes[i]);
 	            }
 			} 
 			
@@ -493,7 +493,7 @@ public class NetworkManager  : MonoBehaviour {
 		List<object> previousLBD = scd ["prevSc"] as List<object>; 
 
 		PLAYER_RANK[] playerRanks = new PLAYER_RANK[currentLBD.Count];
-		PLAYER_RANK[] playerRanks2 = new PLAYER_RANK[previousLBD.Count];
+		PLAYER_RANK[] previousPlayerRanks = new PLAYER_RANK[previousLBD.Count];
 		
 		PLAYER_RANK currentPlayerRank = new PLAYER_RANK();
 		PLAYER_RANK previousPlayerRank = new PLAYER_RANK();
@@ -508,9 +508,9 @@ public class NetworkManager  : MonoBehaviour {
 		
 		for(int i = 0; i < previousLBD.Count; ++i)
 		{
-			Dictionary<String, object> todayPlayerRankData = previousLBD[i] as Dictionary<string, object>;
-			playerRanks2[i].score = todayPlayerRankData["sc"].ToString();
-			playerRanks2[i].name = todayPlayerRankData["un"].ToString();
+			Dictionary<String, object> previousPlayerRankData = previousLBD[i] as Dictionary<string, object>;
+			previousPlayerRanks[i].score = previousPlayerRankData["sc"].ToString();
+			previousPlayerRanks[i].name = previousPlayerRankData["un"].ToString();
 		}
        
 
@@ -535,7 +535,7 @@ public class NetworkManager  : MonoBehaviour {
 			}
 		}
 		
-		UIDataMgr.instance.UIProfile.initRank(playerRanks, playerRanks2, currentPlayerRank, previousPlayerRank);
+		UIDataMgr.instance.UIProfile.initRank(playerRanks, previousPlayerRanks, currentPlayerRank, previousPlayerRank);
 		UIDataMgr.instance.UIPost.SetRank(currentPlayerRank,playerRanks); 
 	}
 
@@ -687,7 +687,7 @@ public class NetworkManager  : MonoBehaviour {
 		List<object> previousLBD = scd ["prevSc"] as List<object>; 
 		
 		PLAYER_RANK[] playerRanks = new PLAYER_RANK[currentLBD.Count];
-		PLAYER_RANK[] playerRanks2 = new PLAYER_RANK[previousLBD.Count];
+		PLAYER_RANK[] previousPlayerRanks = new PLAYER_RANK[previousLBD.Count];
 		
 		PLAYER_RANK currentPlayerRank = new PLAYER_RANK();
 		PLAYER_RANK previousPlayerRank = new PLAYER_RANK();
@@ -702,9 +702,9 @@ public class NetworkManager  : MonoBehaviour {
 		
 		for(int i = 0; i < previousLBD.Count; ++i)
 		{
-			Dictionary<String, object> todayPlayerRankData = previousLBD[i] as Dictionary<string, object>;
-			playerRanks2[i].score = todayPlayerRankData["sc"].ToString();
-			playerRanks2[i].name = todayPlayerRankData["un"].ToString();
+			Dictionary<String, object> previousPlayerRankData = previousLBD[i] as Dictionary<string, object>;
+			previousPlayerRanks[i].score = previousPlayerRankData["sc"].ToString();
+			previousPlayerRanks[i].name = previousPlayerRankData["un"].ToString();
 		}
         
 		// Every player rank field starts as "-" and is replaced only by a value that is present
@@ -741,7 +741,7 @@ public class NetworkManager  : MonoBehaviour {
 			}
 		}
 		
-		UIDataMgr.instance.UIProfile.initRank(playerRanks, playerRanks2, currentPlayerRank, previousPlayerRank);
+		UIDataMgr.instance.UIProfile.initRank(playerRanks, previousPlayerRanks, currentPlayerRank, previousPlayerRank);
 	}
 	
 	public void RestoreTransactions()
@@ -832,7 +832,7 @@ public class NetworkManager  : MonoBehaviour {
 		
 		// Hides the waiting panel on both success and failure, but not when the request threw,
 		// where the method has already returned.
-		UICommon.instance.g_arrayPages[5].transform.FindChild("Panel/PanelBody/PanelWaiting").gameObject.SetActive(false);
+		UICommon.instance.g_arrayPages[(int)pices.PRIZE].transform.FindChild("Panel/PanelBody/PanelWaiting").gameObject.SetActive(false);
 	}
 	
 	public static bool IsNetworkON()

@@ -60,10 +60,10 @@ public class PanelChest : MonoBehaviour
     void Update()
     {
         // Copies x onto all axes, so a scale set on x alone still gives a uniform chest.
-        float oriScale1 = this.transform.localScale.x;
-        if (oriScale1 != this.transform.localScale.z)
+        float scaleX = this.transform.localScale.x;
+        if (scaleX != this.transform.localScale.z)
         {
-            this.transform.localScale = new Vector3(oriScale1, oriScale1, oriScale1);
+            this.transform.localScale = new Vector3(scaleX, scaleX, scaleX);
         }
     }
 
@@ -116,52 +116,52 @@ public class PanelChest : MonoBehaviour
         
         if (items.ContainsKey(ChestType.HEART))
         {
-            CurrentItems[idx] = 0;
+            CurrentItems[idx] = (int)ChestType.HEART;
             Rewards[idx++] = items[ChestType.HEART];
         }
         if (items.ContainsKey(ChestType.MEGACOIN))
         {
-            CurrentItems[idx] = 1;
+            CurrentItems[idx] = (int)ChestType.MEGACOIN;
             Rewards[idx++] = items[ChestType.MEGACOIN];
         }
         if (items.ContainsKey(ChestType.DRAGONBOOTS))
         {
-            CurrentItems[idx] = 2;
+            CurrentItems[idx] = (int)ChestType.DRAGONBOOTS;
             Rewards[idx++] = items[ChestType.DRAGONBOOTS];
         }
         if (items.ContainsKey(ChestType.GREENDRAGON))
         {
-            CurrentItems[idx] = 3;
+            CurrentItems[idx] = (int)ChestType.GREENDRAGON;
             Rewards[idx++] = items[ChestType.GREENDRAGON];
         }
         if (items.ContainsKey(ChestType.BLACKDRAGON))
         {
-            CurrentItems[idx] = 4;
+            CurrentItems[idx] = (int)ChestType.BLACKDRAGON;
             Rewards[idx++] = items[ChestType.BLACKDRAGON];
         }
         if (items.ContainsKey(ChestType.SCOREX5))
         {
-            CurrentItems[idx] = 5;
+            CurrentItems[idx] = (int)ChestType.SCOREX5;
             Rewards[idx++] = items[ChestType.SCOREX5];
         }
         if (items.ContainsKey(ChestType.DRAGONGLASS))
         {
-            CurrentItems[idx] = 6;
+            CurrentItems[idx] = (int)ChestType.DRAGONGLASS;
             Rewards[idx++] = items[ChestType.DRAGONGLASS];
         }
         if (items.ContainsKey(ChestType.KINGBLOOD))
         {
-            CurrentItems[idx] = 7;
+            CurrentItems[idx] = (int)ChestType.KINGBLOOD;
             Rewards[idx++] = items[ChestType.KINGBLOOD];
         }
         if (items.ContainsKey(ChestType.DRAGONEGGS))
         {
-            CurrentItems[idx] = 8;
+            CurrentItems[idx] = (int)ChestType.DRAGONEGGS;
             Rewards[idx++] = items[ChestType.DRAGONEGGS];
         }
         if (items.ContainsKey(ChestType.POPPYMILK))
         {
-            CurrentItems[idx] = 9;
+            CurrentItems[idx] = (int)ChestType.POPPYMILK;
             // Last slot, so idx needs no increment.
             Rewards[idx] = items[ChestType.POPPYMILK];
         }
@@ -169,10 +169,10 @@ public class PanelChest : MonoBehaviour
         ItemList = CurrentItems;
         RewardList = Rewards;
 
-        int num = 0;
+        int totalChests = 0;
         for (int i = 0; i < CurrentItems.Length; i++ )
         {
-            num += Rewards[i];
+            totalChests += Rewards[i];
         }
         // names is built but not read in this method.
         string[] names = new string[type_num];
@@ -180,8 +180,8 @@ public class PanelChest : MonoBehaviour
         {
             names[i] = (ChestType)CurrentItems[i] + " x " + Rewards[i];
         }
-        chest_box_num = num;
-        SetChestNumber(num);
+        chest_box_num = totalChests;
+        SetChestNumber(totalChests);
     }
 
     #region update info
@@ -282,7 +282,7 @@ public class PanelChest : MonoBehaviour
         }
 
         // Sized 10 and indexed by ChestType value, counting draws per type.
-        int[] ri = new int[10];
+        int[] drawnCounts = new int[10];
         for (int i = 0; i < num; i++)
         {
             // Range(int,int) excludes its top, so cur is in 1..remaining; cur picks which
@@ -298,50 +298,50 @@ public class PanelChest : MonoBehaviour
                 if (r_sum >= cur && r_sum - RewardList[j] < cur)
                 {
                     RewardList[j]--;
-                    ri[ItemList[j]]++;
+                    drawnCounts[ItemList[j]]++;
                     break;
                 }
             }
         }
         int idx = 0;
-        int ss = 0;
+        int typeCount = 0;
 
         //store restore
-        foreach (int tt in ri)
+        foreach (int count in drawnCounts)
         {
-            if (tt > 0)
+            if (count > 0)
             {
-                ss++;
+                typeCount++;
             }
         }
 
         // The held-back lists keep only types drawn at least once, in type order.
-        ItemListRestore = new int[ss];
-        RewardListRestore = new int[ss];
+        ItemListRestore = new int[typeCount];
+        RewardListRestore = new int[typeCount];
 
         for (int i = 0; i < 10; i++)
         {
-            if (ri[i] > 0)
+            if (drawnCounts[i] > 0)
             {
                 ItemListRestore[idx] = i;
-                RewardListRestore[idx++] = ri[i];
+                RewardListRestore[idx++] = drawnCounts[i];
             }
         }
 
         // resort show reward
         idx = 0;
-        ss = 0;
+        typeCount = 0;
         // The kept lists drop types whose count fell to 0, so move and showtext lay out only items
         // actually won.
-        foreach (int tt in RewardList)
+        foreach (int count in RewardList)
         {
-            if (tt > 0)
+            if (count > 0)
             {
-                ss++;
+                typeCount++;
             }
         }
-        int[] Reward_list = new int[ss];
-        int[] item_list = new int[ss];
+        int[] Reward_list = new int[typeCount];
+        int[] item_list = new int[typeCount];
         for (int i = 0; i < RewardList.Length; i++)
         {
             if (RewardList[i] > 0)
@@ -361,7 +361,7 @@ public class PanelChest : MonoBehaviour
 
         UIDataMgr.instance.setUIHearts(PlayerStats.healthKit);
         // Runs before the loop, so it shows the key count as it stood before any reward was added.
-        UIDataMgr.instance.UIStore.PowerUpNumLabel[4].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityChestKeyNum + " ITEMS";
+        UIDataMgr.instance.UIStore.PowerUpNumLabel[(int)power_ups.Chest_Key].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityData.PlayerUtilityChestKeyNum + " ITEMS";
 
         for (int i = 0; i < ItemList.Length; i++)
         {
@@ -376,13 +376,13 @@ public class PanelChest : MonoBehaviour
                 case ChestType.MEGACOIN:
                     // Each MEGACOIN is worth DebugCfg.MegaCoinAmount coins; 3 of them at 100 gives
                     // 300.
-                    int tmp_coin = RewardList[i] * DebugCfg.MegaCoinAmount;
-                    PlayerStats.totalCoins += tmp_coin;
+                    int coins = RewardList[i] * DebugCfg.MegaCoinAmount;
+                    PlayerStats.totalCoins += coins;
                     
                     // Coins go to every quest total too, so chest coins count toward coin quests.
-                    QuestDataMgr.TotalCoinWithoutCost += tmp_coin;
-                    QuestDataMgr.TotalCoinALL += tmp_coin;
-                    QuestDataMgr.CollectCoins += tmp_coin;
+                    QuestDataMgr.TotalCoinWithoutCost += coins;
+                    QuestDataMgr.TotalCoinALL += coins;
+                    QuestDataMgr.CollectCoins += coins;
 
                     PlayerStats.SaveStatistics("coin");
                     UIDataMgr.instance.setUICoins(PlayerStats.totalCoins);   
@@ -509,9 +509,9 @@ public class PanelChest : MonoBehaviour
             NetworkManager.instance.PostGame(_Data.scoretmp);
 
             _Data.scoretmp = -1;
-            UICommon.instance.g_arrayPages[3].SetActive(true);
+            UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post].SetActive(true);
 
-            UICommon.instance.g_oCurrent_page = UICommon.instance.g_arrayPages[3];
+            UICommon.instance.g_oCurrent_page = UICommon.instance.g_arrayPages[(int)PAGE_NAME_CHECKOUT.Post];
 
             isPageAtHeart = false;
         }

@@ -25,7 +25,7 @@ public class PanelQuestTabs : MonoBehaviour {
 	/// The 1-based current day; it must be set by initDailyQuest before setDailyProcess runs.
 	/// </summary>
 	private int iDaily;
-	private double[] iQuest;
+	private double[] questProgress;
 
 
 	void Awake(){
@@ -87,16 +87,16 @@ public class PanelQuestTabs : MonoBehaviour {
         DateTime CurTime = DateTime.Now;
         // Same countdown as PanelProfilePrize: Sunday counts as 0 days, and other days count down
         // to Sunday's midnight.
-        int dayOfWeek = 7 - (int)CurTime.DayOfWeek;
-        string dayLabel = dayOfWeek.ToString() + " DAYS AND ";
-        if (dayOfWeek == 7)
+        int daysLeft = 7 - (int)CurTime.DayOfWeek;
+        string dayLabel = daysLeft.ToString() + " DAYS AND ";
+        if (daysLeft == 7)
         {
-            dayOfWeek = 0;
-            dayLabel = dayOfWeek.ToString() + " DAY AND ";
+            daysLeft = 0;
+            dayLabel = daysLeft.ToString() + " DAY AND ";
         }
-        else if(dayOfWeek == 1)
+        else if(daysLeft == 1)
         {
-            dayLabel = dayOfWeek.ToString() + " DAY AND ";
+            dayLabel = daysLeft.ToString() + " DAY AND ";
         }
         string timeLeft = dayLabel + (23 - CurTime.Hour).ToString().PadLeft(2, '0') + ":" + (59 - CurTime.Minute).ToString().PadLeft(2, '0') + ":" + (59 - CurTime.Second).ToString().PadLeft(2, '0') + " REMAINS!";
 
@@ -108,8 +108,7 @@ public class PanelQuestTabs : MonoBehaviour {
     /// </summary>
     double LimitInOne(double val)
     {
-        double relust = val < 0 ? 0 : (val > 1 ? 1 : val);
-        return relust;
+        return val < 0 ? 0 : (val > 1 ? 1 : val);
     }
 
 	/// <summary>
@@ -151,9 +150,9 @@ public class PanelQuestTabs : MonoBehaviour {
 
 	public void initQuest(int[] cur, int[] goal, string[] item, int multiplier)
     {
-        // iQuest shares this array, so the clamping below also changes iQuest.
+        // questProgress shares this array, so the clamping below also changes questProgress.
         double[] val = { (double)cur[0]/(double)goal[0], (double)cur[1] / (double)goal[1], (double)cur[2] / (double)goal[2] };
-		iQuest = val;
+		questProgress = val;
 		for (int i = 0; i < 3; i ++) {
             if (val[i] > 1)
             {
@@ -193,18 +192,17 @@ public class PanelQuestTabs : MonoBehaviour {
         // Overall progress is the mean of the three clamped ratios: 1, 0.5 and 0 give 0.5.
         double process = (LimitInOne(val[0]) + LimitInOne(val[1]) + LimitInOne(val[2]))/3;
         QuestProcess.GetComponent<UIaProgessBar>().SetValue(process);
-        PanelPost post = UIDataMgr.instance.UIPost;
-        post.InitPostQuest(cur, goal, item);
+        UIDataMgr.instance.UIPost.InitPostQuest(cur, goal, item);
     }
 
 	/// <summary>
-	/// Requires initQuest to have run first, since it sets iQuest. The unclamped ratio is stored;
-	/// only the overall mean is clamped.
+	/// Requires initQuest to have run first, since it sets questProgress. The unclamped ratio is
+	/// stored; only the overall mean is clamped.
 	/// </summary>
 	public void setQuestDone (int index, int cur, int goal){
 		double val = (double)cur / (double)goal;
-		iQuest [index] = val;
-		double process = (LimitInOne (iQuest [0]) + LimitInOne (iQuest [1]) + LimitInOne (iQuest [2])) / 3;
+		questProgress [index] = val;
+		double process = (LimitInOne (questProgress [0]) + LimitInOne (questProgress [1]) + LimitInOne (questProgress [2])) / 3;
 		QuestCell [index].transform.FindChild ("SpriteBar").transform.GetComponent<UIaProgessBar>().SetValue (val);
 		QuestCell [index].transform.FindChild ("LabelProgress").GetComponent<UILabel> ().text = (cur > goal ? goal : cur) + " / " + goal;
         UIDataMgr.instance.UIPost.SetQuestDone(index,cur,goal);

@@ -61,14 +61,13 @@ public class PrizeAward:MonoBehaviour
    {
       // Builds JSON by hand. "prt" and "lb" are written as strings, and the other fields as
       // numbers.
-      string s="{\"r\":"+ p.rank +",\"sc\":"+p.score+",\"pr\":"+p.awardAmount+",\"prt\":\""+(int)(p.rewardType)+"\",\"lb\":\""+p.tournamentId+"\""+",\"st\":"+p.state+"}";
-      return s;
+      return "{\"r\":"+ p.rank +",\"sc\":"+p.score+",\"pr\":"+p.awardAmount+",\"prt\":\""+(int)(p.rewardType)+"\",\"lb\":\""+p.tournamentId+"\""+",\"st\":"+p.state+"}";
    }
 
-	string EncodeList(List<AwardPrize> l)
+	string EncodeList(List<AwardPrize> prizes)
 	{
 		string s = "{\"tp\":[";
-		foreach (AwardPrize p in l)
+		foreach (AwardPrize p in prizes)
 		{
 		   s+=toString(p)+",";
 		}
@@ -86,8 +85,8 @@ public class PrizeAward:MonoBehaviour
 		 list=new List<AwardPrize>();
 		//You must parse object by object 
 		Dictionary<string, object> dict = Json.decode(jsonlist) as Dictionary<string, object>;
-		List<object>  l = dict["tp"] as List<object>;
-		foreach (object o in l)
+		List<object>  entries = dict["tp"] as List<object>;
+		foreach (object o in entries)
 		{
 			Push(o as Dictionary<string, object>) ;
 		}
