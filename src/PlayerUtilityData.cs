@@ -74,7 +74,7 @@ public class PlayerUtilityData : MonoBehaviour
                     PlayerUtilityBlackDragonNum++;
                     // PowerUpNumLabel order is dragon boots 0, green dragon 1, black dragon 2,
                     // multiplier x5 3, chest key 4.
-                    PanelStoreTabs.instance.PowerUpNumLabel[2].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityBlackDragonNum.ToString() + " ITEMS";
+                    PanelStoreTabs.instance.PowerUpNumLabel[(int)power_ups.Black_Dragon].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityBlackDragonNum.ToString() + " ITEMS";
                     UIDataMgr.instance.setUICoins(PlayerStats.totalCoins);
                     canBuy = true;
                 }
@@ -88,7 +88,7 @@ public class PlayerUtilityData : MonoBehaviour
                     QuestDataMgr.TotalSpeenCoins += ChestKeyprice;
                     PlayerStats.totalCoins -= ChestKeyprice;
                     PlayerUtilityChestKeyNum++;
-                    PanelStoreTabs.instance.PowerUpNumLabel[4].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityChestKeyNum.ToString() + " ITEMS";
+                    PanelStoreTabs.instance.PowerUpNumLabel[(int)power_ups.Chest_Key].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityChestKeyNum.ToString() + " ITEMS";
                     UIDataMgr.instance.setUICoins(PlayerStats.totalCoins);
                     canBuy = true;
                 }
@@ -100,7 +100,7 @@ public class PlayerUtilityData : MonoBehaviour
                     QuestDataMgr.TotalSpeenCoins += DragonBootsprice;
                     PlayerStats.totalCoins -= DragonBootsprice;
                     PlayerUtilityDragonBootsNum++;
-                    PanelStoreTabs.instance.PowerUpNumLabel[0].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityDragonBootsNum.ToString() + " ITEMS";
+                    PanelStoreTabs.instance.PowerUpNumLabel[(int)power_ups.Dragon_Boots].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityDragonBootsNum.ToString() + " ITEMS";
                     UIDataMgr.instance.setUICoins(PlayerStats.totalCoins);
                     canBuy = true;
                 }
@@ -112,7 +112,7 @@ public class PlayerUtilityData : MonoBehaviour
                     QuestDataMgr.TotalSpeenCoins += GreenDragonprice;
                     PlayerStats.totalCoins -= GreenDragonprice;
                     PlayerUtilityGreenDragonNum++;
-                    PanelStoreTabs.instance.PowerUpNumLabel[1].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityGreenDragonNum.ToString() + " ITEMS";
+                    PanelStoreTabs.instance.PowerUpNumLabel[(int)power_ups.Green_Dragon].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityGreenDragonNum.ToString() + " ITEMS";
                     UIDataMgr.instance.setUICoins(PlayerStats.totalCoins);
                     canBuy = true;
                 }
@@ -123,7 +123,7 @@ public class PlayerUtilityData : MonoBehaviour
                 QuestDataMgr.TotalSpeenCoins += MutiplyX5sprice;
                 PlayerStats.totalCoins -= MutiplyX5sprice;
                 PlayerUtilityMutiplyX5Num++;
-                PanelStoreTabs.instance.PowerUpNumLabel[3].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityMutiplyX5Num.ToString() + " ITEMS";
+                PanelStoreTabs.instance.PowerUpNumLabel[(int)power_ups.PX5Multiplier].GetComponent<UILabel>().text = "YOU HAVE " + PlayerUtilityMutiplyX5Num.ToString() + " ITEMS";
                 UIDataMgr.instance.setUICoins(PlayerStats.totalCoins);
                 canBuy = true;
             }
