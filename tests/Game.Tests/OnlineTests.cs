@@ -20,6 +20,8 @@ namespace Game.Tests
         GameServer server;
         readonly TimeSpan? week;
         readonly List<string> sent = new List<string>(), read = new List<string>();
+        readonly ManualResetEventSlim open = new ManualResetEventSlim(true);
+        string held;
         int mark;
         public readonly string Prefs = Path.GetTempFileName();
 
@@ -27,7 +29,7 @@ namespace Game.Tests
         {
             this.week = week;
             server = new GameServer(null, week);
-            server.Log = line => { lock (sent) sent.Add(line); };
+            server.Log = Logged;
             server.Start();
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
         }
@@ -38,12 +40,24 @@ namespace Game.Tests
             server.Stop();
             int port = new Uri(server.Url).Port;
             server = new GameServer(null, week);
-            server.Log = line => { lock (sent) sent.Add(line); };
+            server.Log = Logged;
             server.Start(port);
         }
 
+        void Logged(string line)
+        {
+            lock (sent) sent.Add(line);
+            if (held != null && line.StartsWith("POST " + held + " ")) open.Wait();
+        }
+
+        /// <summary>The server's replies on path wait until Release, whatever its speed.</summary>
+        public void Hold(string path) { held = path; open.Reset(); }
+
+        public void Release() { open.Set(); }
+
         public void Dispose()
         {
+            open.Set();
             server.Stop();
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         }
@@ -181,10 +195,12 @@ namespace Game.Tests
                 Assert.Empty(online.Sent("/rc/en"));
 
                 Assert.Null(play.Type("RUNNER1"));
+                online.Hold("/rc/en");
                 Assert.Null(play.Tap("SubmitName"));
                 // OK and Cancel are off while the name waits on the server, and back with its answer.
                 Assert.False(PanelSubmitName.instance.BtnCancel.activeSelf);
                 Assert.NotNull(play.Tap("SubmitName"));
+                online.Release();
                 Assert.True(Online.Until(play, () => notice.text == "USERNAME IS NOT AVAILABLE"), "the taken name was not refused: " + notice.text);
                 Assert.Single(online.Sent("/rc/en"));
                 Assert.Contains("-> {\"c\":12}", online.Sent("/rc/en")[0]);
