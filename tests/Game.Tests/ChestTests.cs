@@ -29,10 +29,7 @@ namespace Game.Tests
         /// <summary>A run that meets this many chests and then an obstacle, until the chest page shows.</summary>
         static Play RunWithChests(int chests)
         {
-            Play play = Run.Boot();
-            Assert.True(Run.Answered(play, () => SPPrefs.HasKey("ApiKey")), "no login"); // on the title page, where no frame moves the runner
-            Assert.Null(play.Tap("onagamestart"));
-            play.Wait(2f);
+            Play play = Run.Running(loggedIn: true);
             Assert.Null(play.Swipe("up")); // the first touch starts input, and with it damage
             play.Wait(1f);
             for (int i = 0; i < chests; i++) Assert.Null(play.Touch("Chest"));

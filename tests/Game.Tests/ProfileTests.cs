@@ -72,10 +72,7 @@ namespace Game.Tests
         {
             using (new WithServer())
             {
-                Play play = Run.Boot();
-                Assert.True(Run.Answered(play, () => SPPrefs.HasKey("ApiKey")), "no login"); // on the title page, where no frame moves the runner
-                Assert.Null(play.Tap("onagamestart"));
-                play.Wait(2f);
+                Play play = Run.Running(loggedIn: true);
                 Assert.Null(play.Swipe("up")); // the first touch starts input, and with it damage
                 play.Wait(1f);
                 Assert.Null(play.Touch("Obstacle"));

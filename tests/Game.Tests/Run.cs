@@ -31,9 +31,11 @@ namespace Game.Tests
         }
 
         /// <summary>Boots and starts a run, then waits for the runner to leave the start house.</summary>
-        public static Play Running()
+        /// <param name="loggedIn">Waits for the server's login first, on the title page, where no frame moves the runner.</param>
+        public static Play Running(bool loggedIn = false)
         {
             Play play = Boot();
+            if (loggedIn) Assert.True(Answered(play, () => SPPrefs.HasKey("ApiKey")), "no login");
             Assert.Null(play.Tap("onagamestart"));
             play.Wait(2f);
             return play;
