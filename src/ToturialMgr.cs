@@ -446,8 +446,8 @@ public class ToturialMgr : MonoBehaviour
 	//重试并不诗词
 	public void ToturialRetryWhitoutStop()
 	{
-		// Keeps the same step and puts it back in PREPARE, not NONE. Update does nothing in
-		// PREPARE, so something else has to advance the status.
+		// Keeps the same step and puts it back in PREPARE, so Update does the step's one-time work
+		// again; in the lava scene that builds the step's road again at the head.
 		EnterIntoStepN(mCurrStep);
 		ChangeStepStatus(ToturialStepStatus.PREPARE);
 	}
@@ -515,6 +515,12 @@ public class ToturialMgr : MonoBehaviour
 		mMtf.DisAllArrow();
 		//此处生产路点队列
 		GetToturialWayPoint(true);
+		// SWIPR has already started the road past its tile, and the lava respawn (the runner's own
+		// waypoint) lies on that road, past the step trigger. The step builds its tile again ahead.
+		if (mCurrStep == ToturialStep.SWIPR)
+		{
+			ToturialRetryWhitoutStop();
+		}
 	}
 	//进入新手熔岩教程
 	public void EnterIntoLavaToturial()

@@ -96,6 +96,29 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors.FindAll(e => e.StartsWith("Exception")));
         }
 
+        // At SWIPR the road past the lesson's tile is built, and the runner is put back on it.
+        [Fact]
+        public void ADeathOnceTheLavaLessonAsksForTheRightSwipeRespawnsAndTheLessonEndsThenADeathOffersTheRevive()
+        {
+            Play play = Run.Boot(true, () => SPPrefs.SetInt("FirestTimeLava", 0));
+            Assert.Null(play.Tap("onagamestart"));
+            play.Wait(2f);
+            Assert.Null(play.Swipe("up"));
+            Assert.True(RunTests.Drive(play, () => Pm.mcellmgr.LavaSenceEnabled && ToturialMgr.mCurrStep == ToturialStep.SWIPL, 60f), "no lava lesson");
+            Assert.Null(play.Swipe("left"));
+            Assert.True(Run.Until(play, () => ToturialMgr.mCurrStep == ToturialStep.SWIPR, 10f), "no right-swipe step");
+            play.Wait(1f);
+            Assert.Null(play.Do("touch Obstacle"));
+            Assert.Equal(GameStatesEnum.Game_Revive, GameStates.state);
+            Assert.True(Run.Until(play, () => GameStates.state == GameStatesEnum.Game, 12f), "the runner was not put back");
+            for (float t = 0; t < 20f && ToturialMgr.IsInToturial; t += Play.Dt) Player(play);
+            Assert.Equal(ToturialStep.COMPLET, ToturialMgr.mCurrStep);
+            Assert.Equal(1, SPPrefs.GetInt("FirestTimeLava", 0));
+
+            Assert.Null(play.Do("touch Obstacle"));
+            Assert.True(UICommon.instance.transform.Find("PanelSaveMe").gameObject.activeSelf, "no revive offer");
+        }
+
         [Fact]
         public void RunningIntoATutorialObstacleRetriesTheStepWithoutAskingForHearts()
         {
