@@ -72,19 +72,26 @@ namespace Game.Tests
             Assert.Equal(1, SPPrefs.GetInt("FirestTimeLava", 0));
         }
 
+        /// <summary>A run with the lava lesson still to do, driven to its first step and swiped left there.</summary>
+        static Play SwipedLeftInTheLavaLesson()
+        {
+            Play play = Run.Boot(true, () => SPPrefs.SetInt("FirestTimeLava", 0));
+            Assert.Null(play.Tap("onagamestart"));
+            play.Wait(2f);
+            Assert.Null(play.Swipe("up"));
+            Assert.True(RunTests.Drive(play, () => Pm.mcellmgr.LavaSenceEnabled && ToturialMgr.mCurrStep == ToturialStep.SWIPL, 60f), "no lava lesson");
+            Assert.Null(play.Swipe("left"));
+            return play;
+        }
+
         // On the lava road the lesson retries for free, from the runner's waypoint (its tiles give the
         // tutorial no waypoints of its own).
         [Fact]
         public void ADeathInTheLavaLessonRespawnsOnTheLavaRoadAndTheLessonGoesOn()
         {
-            Play play = Run.Boot(true, () => SPPrefs.SetInt("FirestTimeLava", 0));
+            Play play = SwipedLeftInTheLavaLesson();
             int hearts = PlayerStats.healthKit;
-            Assert.Null(play.Tap("onagamestart"));
-            play.Wait(2f);
-            Assert.Null(play.Swipe("up"));
             CellManager cells = Pm.mcellmgr;
-            Assert.True(RunTests.Drive(play, () => cells.LavaSenceEnabled && ToturialMgr.mCurrStep == ToturialStep.SWIPL, 60f), "no lava lesson");
-            Assert.Null(play.Swipe("left"));
             play.Wait(1f);
             Assert.Null(play.Do("touch Obstacle"));
             Assert.Equal(GameStatesEnum.Game_Revive, GameStates.state);
@@ -100,12 +107,7 @@ namespace Game.Tests
         [Fact]
         public void ADeathOnceTheLavaLessonAsksForTheRightSwipeRespawnsAndTheLessonEndsThenADeathOffersTheRevive()
         {
-            Play play = Run.Boot(true, () => SPPrefs.SetInt("FirestTimeLava", 0));
-            Assert.Null(play.Tap("onagamestart"));
-            play.Wait(2f);
-            Assert.Null(play.Swipe("up"));
-            Assert.True(RunTests.Drive(play, () => Pm.mcellmgr.LavaSenceEnabled && ToturialMgr.mCurrStep == ToturialStep.SWIPL, 60f), "no lava lesson");
-            Assert.Null(play.Swipe("left"));
+            Play play = SwipedLeftInTheLavaLesson();
             Assert.True(Run.Until(play, () => ToturialMgr.mCurrStep == ToturialStep.SWIPR, 10f), "no right-swipe step");
             play.Wait(1f);
             Assert.Null(play.Do("touch Obstacle"));
